@@ -1,0 +1,532 @@
+using System;
+using System.Collections.Generic;
+using Debuffs;
+using UnityEngine;
+
+public partial class HUD : CachedMonoBehaviour
+{
+	private void updateHUDAnimations()
+	{
+		if (healthIconSizeInterpolator.IsActive)
+		{
+			float v = healthIconSizeInterpolator.GetValue();
+			// GetValue can end the interpolator. Snapping to 1 then leaves the icon at exactly its
+			// default size rather than at the last fractional step.
+			if (!healthIconSizeInterpolator.IsActive)
+			{
+				v = 1f;
+			}
+			HealthIcon.width = Mathf.RoundToInt(defaultHealthIconSize.x * v);
+			HealthIcon.height = Mathf.RoundToInt(defaultHealthIconSize.y * v);
+		}
+		if (moraleIconSizeInterpolator.IsActive)
+		{
+			float v2 = moraleIconSizeInterpolator.GetValue();
+			if (!moraleIconSizeInterpolator.IsActive)
+			{
+				v2 = 1f;
+			}
+			MoraleIcon.width = Mathf.RoundToInt(defaultMoraleIconSize.x * v2);
+			MoraleIcon.height = Mathf.RoundToInt(defaultMoraleIconSize.y * v2);
+		}
+		if (satiationIconSizeInterpolator.IsActive)
+		{
+			float v3 = satiationIconSizeInterpolator.GetValue();
+			if (!satiationIconSizeInterpolator.IsActive)
+			{
+				v3 = 1f;
+			}
+			SatiationIcon.width = Mathf.RoundToInt(defaultSatiationIconSize.x * v3);
+			SatiationIcon.height = Mathf.RoundToInt(defaultSatiationIconSize.y * v3);
+		}
+		if (virusIconSizeInterpolator.IsActive)
+		{
+			float v4 = virusIconSizeInterpolator.GetValue();
+			if (!virusIconSizeInterpolator.IsActive)
+			{
+				v4 = 1f;
+			}
+			VirusIcon.width = Mathf.RoundToInt(defaultVirusIconSize.x * v4);
+			VirusIcon.height = Mathf.RoundToInt(defaultVirusIconSize.y * v4);
+		}
+		if (inventoryButtonInterpolator.IsActive)
+		{
+			float v5 = inventoryButtonInterpolator.GetValue();
+			UITexture tex = InventoryButton.GetTexture();
+			if (!inventoryButtonInterpolator.IsActive)
+			{
+				v5 = 1f;
+			}
+			tex.width = Mathf.RoundToInt(defaultInventoryButtonDynamicTextureSize.x * v5);
+			tex.height = Mathf.RoundToInt(defaultInventoryButtonDynamicTextureSize.y * v5);
+		}
+		if (recipesButtonInterpolator.IsActive)
+		{
+			float v6 = recipesButtonInterpolator.GetValue();
+			UITexture tex2 = StoreButton.GetTexture();
+			if (!recipesButtonInterpolator.IsActive)
+			{
+				v6 = 1f;
+			}
+			tex2.width = Mathf.RoundToInt(defaultRecipesButtonDynamicTextureSize.x * v6);
+			tex2.height = Mathf.RoundToInt(defaultRecipesButtonDynamicTextureSize.y * v6);
+		}
+		if (tasksButtonInterpolator.IsActive)
+		{
+			float v7 = tasksButtonInterpolator.GetValue();
+			UITexture tex3 = GlobalTasksButton.GetTexture();
+			if (!tasksButtonInterpolator.IsActive)
+			{
+				v7 = 1f;
+			}
+			tex3.width = Mathf.RoundToInt(defaultTasksButtonDynamicTextureSize.x * v7);
+			tex3.height = Mathf.RoundToInt(defaultTasksButtonDynamicTextureSize.y * v7);
+		}
+		if (timeIndicatorInterpolator.IsActive)
+		{
+			float v8 = timeIndicatorInterpolator.GetValue();
+			if (!timeIndicatorInterpolator.IsActive)
+			{
+				v8 = 1f;
+			}
+			TimeIndicatorBackground.width = Mathf.RoundToInt(defaultTimeIndicatorBackgroundTextureSize.x * v8);
+			TimeIndicatorBackground.height = Mathf.RoundToInt(defaultTimeIndicatorBackgroundTextureSize.y * v8);
+			TimeIndicatorArrow.width = Mathf.RoundToInt(defaultTimeIndicatorArrowTextureSize.x * v8);
+			TimeIndicatorArrow.height = Mathf.RoundToInt(defaultTimeIndicatorArrowTextureSize.y * v8);
+		}
+		// Coroutines queued elsewhere are started here, once per frame, until the queue is empty.
+		while (nonStartedCoroutines.Count > 0)
+		{
+			StartCoroutine(nonStartedCoroutines.Dequeue());
+		}
+	}
+
+	private void updateAnomalyOutburst()
+	{
+		if (DayController.S != null)
+		{
+			string text = "UI/HUD/TheDay";
+			float num = (float)DayController.S.curMinutes;
+			float num2 = 0f;
+			if (num >= 0f)
+			{
+				TimeSpan timeSpan = TimeSpan.FromSeconds(num);
+				num2 = (float)timeSpan.Minutes * 60f + (float)timeSpan.Seconds;
+				AnomalyOutburstLabel.text = Locale.Instance.Get(text).Replace("{x}", GameClient.player.PlayerData.Day.ToString());
+			}
+			else
+			{
+				AnomalyOutburstLabel.text = string.Empty;
+			}
+			// curMinutes goes into FromSeconds, and only the Minutes and Seconds parts are kept,
+			// so num2 stays in 0..3599 and whole hours are dropped. For example, 750 gives 12 min
+			// 30 s, so num2 is 750, and 750 / 1440 * 360 = 187.5 degrees puts the arrow at 90 -
+			// 187.5 = -97.5. A negative curMinutes leaves num2 at 0, so the arrow rests at 90
+			// degrees and the label is cleared.
+			float angle = Mathf.Clamp01(num2 / 1440f) * 360f;
+			Useful.SetRotationZ(TimeIndicatorArrow.cachedTransform, 90f - angle);
+		}
+		else
+		{
+			Useful.SetRotationZ(TimeIndicatorArrow.cachedTransform, 90f);
+			AnomalyOutburstLabel.text = string.Empty;
+		}
+	}
+
+	private void updateCompass()
+	{
+		// With the radar disabled the compass gets a new random heading every frame instead of
+		// following the player's yaw.
+		float num = ((!GameClient.player.PlayerData.DisableRadar) ? (0f - FPSPlayer.Instance.CachedTransform.eulerAngles.y) : UnityEngine.Random.Range(0f, 360f));
+		Useful.SetRotationZ(Compass.cachedTransform, num);
+	}
+
+	private void updateCrosshair()
+	{
+		if (delayedCrosshairAnimationTime > 0f && Time.time >= delayedCrosshairAnimationTime)
+		{
+			AnimateCrosshair(delayedCrosshairAnimationStretchMode);
+			// Zero means nothing is pending, so clearing it makes the delayed animation fire only
+			// once.
+			delayedCrosshairAnimationTime = 0f;
+		}
+		if (crosshairInterpolator.IsActive)
+		{
+			CrosshairScaleFactor = crosshairInterpolator.GetValue();
+		}
+	}
+
+	private void updateConstructionIndicators()
+	{
+		// num counts the indicators handed out so far. Every pooled indicator from num upward is
+		// hidden after the loop, so the pool never shrinks and the leftovers simply turn
+		// invisible.
+		int num = 0;
+		if (!GameClient.player.PlayerData.DisableRadar)
+		{
+			constructionsList.Clear();
+			Anvil.GetAnvils(sqrConstructionIndicatorMinDistance, sqrConstructionIndicatorMaxDistance, ref constructionsList);
+			Campfire.GetCampfires(sqrConstructionIndicatorMinDistance, sqrConstructionIndicatorMaxDistance, ref constructionsList);
+			Fireplace.GetFireplaces(sqrConstructionIndicatorMinDistance, sqrConstructionIndicatorMaxDistance, ref constructionsList);
+			Fumatory.GetFumatories(sqrConstructionIndicatorMinDistance, sqrConstructionIndicatorMaxDistance, ref constructionsList);
+			PotStill.GetPotStills(sqrConstructionIndicatorMinDistance, sqrConstructionIndicatorMaxDistance, ref constructionsList);
+			Sanctuary.GetSanctuaries(sqrConstructionIndicatorMinDistance, sqrConstructionIndicatorMaxDistance, ref constructionsList);
+			SpawnerConstruct.GetSpawnerConstructs(sqrConstructionIndicatorMinDistance, sqrConstructionIndicatorMaxDistance, ref constructionsList);
+			Stove.GetStoves(sqrConstructionIndicatorMinDistance, sqrConstructionIndicatorMaxDistance, ref constructionsList);
+			TrapTrigger.GetTraps(sqrConstructionIndicatorMinDistance, sqrConstructionIndicatorMaxDistance, ref constructionsList);
+			Turret.GetTurrets(sqrConstructionIndicatorMinDistance, sqrConstructionIndicatorMaxDistance, ref constructionsList);
+			WarehouseTrigger.GetWarehouses(sqrConstructionIndicatorMinDistance, sqrConstructionIndicatorMaxDistance, ref constructionsList);
+			Workbench.GetWorkbenches(sqrConstructionIndicatorMinDistance, sqrConstructionIndicatorMaxDistance, ref constructionsList);
+			for (int i = 0; i < constructionsList.size; i++)
+			{
+				showConstructionIndicator(constructionsList.buffer[i], ref num);
+			}
+		}
+		for (; num < constructionIndicatorsList.size; num++)
+		{
+			constructionIndicatorsList.buffer[num].Visible = false;
+		}
+	}
+
+	private void updateFishingMiniGame()
+	{
+		if (!bFishing)
+		{
+			return;
+		}
+		// When one sweep takes longer than fishingSliderTime, the timer restarts and the direction
+		// flips, so the slider bounces between its two ends.
+		if (Time.time - fishingSliderStartTime > fishingSliderTime)
+		{
+			fishingSliderStartTime = Time.time;
+			bReverseFishingSlider = !bReverseFishingSlider;
+		}
+		// This is the progress of the current sweep, from 0 to 1. For example, 0.6 s into a 1.5 s
+		// sweep gives 0.4.
+		float num = (Time.time - fishingSliderStartTime) / fishingSliderTime;
+		// This is the highest centre position that keeps the slider inside the background. The
+		// background is assumed to be centred on its localPosition.
+		float num2 = FishCatchingBackground.cachedTransform.localPosition.y + (float)(FishCatchingBackground.height / 2) - (float)(FishCatchingSlider.height / 2);
+		// This is the lowest centre position, one background height below the top, less the slider
+		// height.
+		float num3 = num2 - (float)FishCatchingBackground.height + (float)FishCatchingSlider.height;
+		float y = ((!bReverseFishingSlider) ? (num2 - (num2 - num3) * num) : (num3 + (num2 - num3) * num));
+		UI.RepositionY(FishCatchingSlider, y);
+	}
+
+	private void updateMobIndicators()
+	{
+		// The radar is refreshed at most every 0.1 s, not every frame.
+		if (!(Time.time < nextMobIndicatorsUpdateTime))
+		{
+			int num = 0;
+			if (!GameClient.player.PlayerData.DisableRadar)
+			{
+				nearbyMobsList.Clear();
+				AI.GetNPCSNearPlayer(sqrMobIndicatorMaxDistance, true, ref nearbyMobsList);
+				BetterAI.GetNPCSNearPlayer(sqrMobIndicatorMaxDistance, true, ref nearbyMobsList);
+				for (int i = 0; i < nearbyMobsList.size; i++)
+				{
+					NearbyMobData nearbyMobData = nearbyMobsList.buffer[i];
+					showMobIndicator(null, nearbyMobData.Trans, nearbyMobData.State, nearbyMobData.SquareDistance, false, ref num);
+				}
+				for (int j = 0; j < rangedMobIndicatorsList.size; j++)
+				{
+					RangedMobData rangedMobData = rangedMobIndicatorsList.buffer[j];
+					if (!rangedMobData.Interpolator.IsActive)
+					{
+						rangedMobData.Indicator.Visible = false;
+						// RemoveAt shifts the later entries down, so j is stepped back to avoid
+						// skipping the entry that moves into this slot.
+						rangedMobIndicatorsList.RemoveAt(j);
+						j--;
+						// The expired indicator goes back to the cache and its mob is dropped from
+						// the map, so a new ranged hit can create a fresh entry.
+						cachedRangedMobIndicatorsList.Add(rangedMobData.Indicator);
+						rangedMobsMap.Remove(rangedMobData.Mob);
+						continue;
+					}
+					showMobIndicator(rangedMobData.Indicator, rangedMobData.Mob, MobState.Attacking, 0f, true, ref num);
+					// The ranged-attack marker fades from fully opaque to transparent over the
+					// interpolator's run.
+					rangedMobData.Indicator.alpha = 1f - rangedMobData.Interpolator.GetValue();
+				}
+			}
+			for (; num < mobIndicatorsList.size; num++)
+			{
+				mobIndicatorsList.buffer[num].Visible = false;
+			}
+			nextMobIndicatorsUpdateTime = Time.time + 0.1f;
+		}
+	}
+
+	private void updateDamageMarks()
+	{
+		if (damageMarksInterpolator.IsActive)
+		{
+			// Both damage marks share one fade. Only the visible ones are touched, so a hidden
+			// mark keeps its alpha.
+			float num = 1f - damageMarksInterpolator.GetValue();
+			if (LeftDamageMark.Visible)
+			{
+				LeftDamageMark.alpha = num;
+			}
+			if (RightDamageMark.Visible)
+			{
+				RightDamageMark.alpha = num;
+			}
+		}
+	}
+
+	private void updateActiveTask()
+	{
+		if (GlobalPlayerData.S.IsSecondMapMode())
+		{
+			if (ActiveTaskTTLLabel.Visible)
+			{
+				// Only generated quests show a countdown. Zero or negative time leaves the label
+				// empty.
+				float num = ((activeTask != null && activeTask.IsGeneratedQuest) ? (activeTask.CompletionTime - Time.time) : 0f);
+				ActiveTaskTTLLabel.text = ((num <= 0f) ? string.Empty : DayController.RSecondsToString(num));
+			}
+			bool hidden = !ActiveTaskProgressBackground.Visible;
+			// If the progress background is hidden, the arrow and quest buttons move up or down by
+			// its height to fill the space.
+			float y = (hidden ? ActiveTaskProgressBackground.height : 0);
+			UISprite sprite = ActiveTaskCheckButton.GetSprite(2);
+			float num2 = yDefaultActiveTaskCheckButtonArrowSpritePos + y;
+			// Repositioning happens only when the target differs, so the arrow and buttons are not
+			// moved every frame.
+			if ((double)sprite.cachedTransform.localPosition.y != (double)num2)
+			{
+				UI.RepositionY(sprite, num2);
+				Useful.RepositionY(QuestButtons[0].CachedTransform.parent, yDefaultQuestButtonVariantsPos + y);
+			}
+		}
+	}
+
+	private void updateStatus()
+	{
+		HealthIcon.Phase = ((Debuffs.RadiationDamage.curRadationState == RadiationDamage.State.Clean) ? 0 : 1);
+		if (FPSPlayer.GodMode)
+		{
+			if (healthIconInterpolator.IsActive)
+			{
+				HealthIcon.alpha = 1f;
+				healthIconInterpolator.Stop();
+			}
+		}
+		else if ((float)hitPoints <= GameSettings.S.HUDLowPlayerHealthValue && !healthIconInterpolator.IsActive)
+		{
+			healthIconInterpolator.Start();
+			// The pulse direction is taken from the current alpha, so a restart carries on from
+			// the icon's present state instead of jumping.
+			bReverseHealthInterpolatorMode = HealthIcon.alpha < 1f;
+		}
+		else if ((float)hitPoints > GameSettings.S.HUDLowPlayerHealthValue && (healthIconInterpolator.IsActive || HealthIcon.alpha < 1f))
+		{
+			// Recovering from a low value always runs the interpolator in reverse, bringing the
+			// icon back to full alpha. Once alpha reaches 1 and the interpolator stops, this
+			// branch no longer fires.
+			bReverseHealthInterpolatorMode = true;
+			if (!healthIconInterpolator.IsActive)
+			{
+				healthIconInterpolator.Start();
+			}
+		}
+		if (healthIconInterpolator.IsActive)
+		{
+			float value = healthIconInterpolator.GetValue();
+			if (!bReverseHealthInterpolatorMode)
+			{
+				value = 1f - value;
+			}
+			// Alpha spans MinIconsAlpha..1, and size spans 0.8..1 of the default. For example,
+			// value 0.5 gives a scale of 0.9.
+			HealthIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * value;
+			float num = 0.8f + value * (1f - 0.8f);
+			HealthIcon.width = Mathf.RoundToInt(defaultHealthIconSize.x * num);
+			HealthIcon.height = Mathf.RoundToInt(defaultHealthIconSize.y * num);
+		}
+		else if (!healthIconSizeInterpolator.IsActive)
+		{
+			HealthIcon.width = Mathf.RoundToInt(defaultHealthIconSize.x);
+			HealthIcon.height = Mathf.RoundToInt(defaultHealthIconSize.y);
+		}
+		if ((float)GameClient.player.PlayerData.Satiation <= GameSettings.S.HUDLowPlayerSatiationValue && !satiationIconInterpolator.IsActive)
+		{
+			satiationIconInterpolator.Start();
+			bReverseSatiationInterpolatorMode = SatiationIcon.alpha < 1f;
+		}
+		else if ((float)GameClient.player.PlayerData.Satiation > GameSettings.S.HUDLowPlayerSatiationValue && (satiationIconInterpolator.IsActive || SatiationIcon.alpha < 1f))
+		{
+			bReverseSatiationInterpolatorMode = true;
+			if (!satiationIconInterpolator.IsActive)
+			{
+				satiationIconInterpolator.Start();
+			}
+		}
+		if (satiationIconInterpolator.IsActive)
+		{
+			float value2 = satiationIconInterpolator.GetValue();
+			if (!bReverseSatiationInterpolatorMode)
+			{
+				value2 = 1f - value2;
+			}
+			SatiationIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * value2;
+			float num2 = 0.8f + value2 * (1f - 0.8f);
+			SatiationIcon.width = Mathf.RoundToInt(defaultSatiationIconSize.x * num2);
+			SatiationIcon.height = Mathf.RoundToInt(defaultSatiationIconSize.y * num2);
+		}
+		else if (!satiationIconSizeInterpolator.IsActive)
+		{
+			SatiationIcon.width = Mathf.RoundToInt(defaultSatiationIconSize.x);
+			SatiationIcon.height = Mathf.RoundToInt(defaultSatiationIconSize.y);
+		}
+		// At night the morale warning uses its own threshold.
+		float num3 = ((DayController.S != null && DayController.S.CurrentDayTime == TimeOfTheDay.Night) ? GameSettings.S.HUDNightDangerousMoraleValue : GameSettings.S.HUDLowPlayerMoraleValue);
+		if ((float)GameClient.player.PlayerData.Morale <= num3 && !moraleIconInterpolator.IsActive)
+		{
+			moraleIconInterpolator.Start();
+			bReverseMoraleInterpolatorMode = MoraleIcon.alpha < 1f;
+		}
+		else if ((float)GameClient.player.PlayerData.Morale > num3 && (moraleIconInterpolator.IsActive || MoraleIcon.alpha < 1f))
+		{
+			bReverseMoraleInterpolatorMode = true;
+			if (!moraleIconInterpolator.IsActive)
+			{
+				moraleIconInterpolator.Start();
+			}
+		}
+		if (moraleIconInterpolator.IsActive)
+		{
+			float value3 = moraleIconInterpolator.GetValue();
+			if (!bReverseMoraleInterpolatorMode)
+			{
+				value3 = 1f - value3;
+			}
+			MoraleIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * value3;
+			float num4 = 0.8f + value3 * (1f - 0.8f);
+			MoraleIcon.width = Mathf.RoundToInt(defaultMoraleIconSize.x * num4);
+			MoraleIcon.height = Mathf.RoundToInt(defaultMoraleIconSize.y * num4);
+		}
+		else if (!moraleIconSizeInterpolator.IsActive)
+		{
+			MoraleIcon.width = Mathf.RoundToInt(defaultMoraleIconSize.x);
+			MoraleIcon.height = Mathf.RoundToInt(defaultMoraleIconSize.y);
+		}
+		// The virus icon pulses only in the Radiated state, while the health icon's phase changes
+		// for any state other than Clean.
+		bool flag = Debuffs.RadiationDamage.curRadationState == RadiationDamage.State.Radiated;
+		if (flag && !virusIconInterpolator.IsActive)
+		{
+			virusIconInterpolator.Start();
+			bReverseVirusInterpolatorMode = VirusIcon.alpha < 1f;
+		}
+		else if (!flag && (virusIconInterpolator.IsActive || VirusIcon.alpha < 1f))
+		{
+			bReverseVirusInterpolatorMode = true;
+			if (!virusIconInterpolator.IsActive)
+			{
+				virusIconInterpolator.Start();
+			}
+		}
+		if (virusIconInterpolator.IsActive)
+		{
+			float value4 = virusIconInterpolator.GetValue();
+			if (!bReverseVirusInterpolatorMode)
+			{
+				value4 = 1f - value4;
+			}
+			VirusIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * value4;
+			float num5 = 0.8f + value4 * (1f - 0.8f);
+			VirusIcon.width = Mathf.RoundToInt(defaultVirusIconSize.x * num5);
+			VirusIcon.height = Mathf.RoundToInt(defaultVirusIconSize.y * num5);
+		}
+		else if (!virusIconSizeInterpolator.IsActive)
+		{
+			VirusIcon.width = Mathf.RoundToInt(defaultVirusIconSize.x);
+			VirusIcon.height = Mathf.RoundToInt(defaultVirusIconSize.y);
+		}
+	}
+
+	private void updateTargets()
+	{
+		CurrentTarget = null;
+		UITargetData uITargetData = null;
+		float num = 0f;
+		Transform cachedTransform = FPSPlayer.Instance.CachedTransform;
+		Vector3 position = cachedTransform.position;
+		// The list is walked backwards so that RemoveAt on expired targets does not skip entries.
+		for (int num2 = targetsList.size - 1; num2 >= 0; num2--)
+		{
+			UITargetData uITargetData2 = targetsList[num2];
+			// Each target picks its own clock, so real-time targets still expire while game time
+			// is paused or scaled.
+			float time = (uITargetData2.Target.IsRealTime() ? Time.realtimeSinceStartup : Time.time);
+			if (time >= uITargetData2.VanishingTime)
+			{
+				targetsList.RemoveAt(num2);
+				continue;
+			}
+			Vector3 position2 = uITargetData2.Target.GetTransform().position;
+			// The heights are made equal, so the nearest-target test uses horizontal distance
+			// only.
+			position.y = position2.y;
+			float sqrMagnitude = (position2 - position).sqrMagnitude;
+			// The nearest target within the maximum squared distance wins. The first candidate is
+			// accepted even though num starts at 0.
+			if (sqrMagnitude <= GameSettings.S.SqrHUDHealthBarMaxTargetDistance && (uITargetData == null || sqrMagnitude < num))
+			{
+				uITargetData = uITargetData2;
+				num = sqrMagnitude;
+			}
+		}
+		if (uITargetData != null)
+		{
+			ProgressData progressData = uITargetData.Target.ProgressDataCallback();
+			TargetHealthBarLabel.text = progressData.ProgressString;
+			TargetHealthBar.SetProgress(progressData.ProgressFactor);
+			Vector3 worldPos = uITargetData.Target.GetTransform().position;
+			// The bar is anchored above the target's pivot by its height offset.
+			worldPos.y += uITargetData.Target.GetHeightOffset();
+			Vector2 vector = UI.ProjectWorldPoint(FPSPlayer.Instance.mainCamera, worldPos);
+			Vector3 vector2 = new Vector3(worldPos.x, cachedTransform.position.y, worldPos.z);
+			Vector3 normalized = (vector2 - cachedTransform.position).normalized;
+			// A dot product of at least 0.64 keeps only targets within about 50 degrees of the
+			// player's horizontal facing.
+			float num3 = Vector3.Dot(normalized, cachedTransform.forward);
+			if (num3 >= 0.64f && num3 <= 1f && vector.y < 1536f)
+			{
+				// The projected point is clamped into HealthBarArea so the bar stays on screen
+				// near the edges.
+				if (vector.x < HealthBarArea.x)
+				{
+					vector.x = HealthBarArea.x;
+				}
+				else if (vector.x > HealthBarArea.x + HealthBarArea.width)
+				{
+					vector.x = HealthBarArea.x + HealthBarArea.width;
+				}
+				if (vector.y < HealthBarArea.y)
+				{
+					vector.y = HealthBarArea.y;
+				}
+				else if (vector.y > HealthBarArea.y + HealthBarArea.height)
+				{
+					vector.y = HealthBarArea.y + HealthBarArea.height;
+				}
+				UI.RepositionXY(TargetHealthBar, vector.x, vector.y);
+			}
+			else
+			{
+				// If the target is outside the view cone, the bar is hidden and CurrentTarget
+				// stays null, even though a target was in range.
+				uITargetData = null;
+			}
+			CurrentTarget = uITargetData;
+		}
+		TargetHealthBarLabel.Visible = uITargetData != null;
+		TargetHealthBar.Visible = uITargetData != null;
+	}
+}
