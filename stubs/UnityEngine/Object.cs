@@ -1,0 +1,127 @@
+// Stand-in for the engine's object model: Object, GameObject, Component, Behaviour, MonoBehaviour.
+// Objects live in one scene kept by Engine (Engine.cs), which runs their messages each frame.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		internal bool destroyed;
+		string objectName = "";
+
+		public virtual string name { get { return objectName; } set { objectName = value; } }
+
+		// The engine removes a destroyed object at the end of the frame.
+		public static void Destroy(Object obj)
+		{
+			if (obj != null) Engine.destroyQueue.Add(obj);
+		}
+
+		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+
+		// A destroyed object compares equal to null, as in the engine.
+		public static bool operator ==(Object a, Object b)
+		{
+			if (IsNull(a) || IsNull(b)) return IsNull(a) && IsNull(b);
+			return ReferenceEquals(a, b);
+		}
+
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+
+		public static implicit operator bool(Object o) { return !IsNull(o); }
+
+		public override bool Equals(object other) { return other is Object o ? this == o : other == null && IsNull(this); }
+
+		public override int GetHashCode() { return base.GetHashCode(); }
+
+		public override string ToString() { return name; }
+	}
+
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		bool active = true;
+
+		public GameObject() : this("New Game Object") { }
+
+		public GameObject(string name)
+		{
+			this.name = name;
+			transform = new Transform();
+			transform.gameObject = this;
+			components.Add(transform);
+			Engine.objects.Add(this);
+		}
+
+		public Transform transform { get; private set; }
+
+		public int layer;
+
+		public bool activeSelf { get { return active; } }
+
+		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+
+		public void SetActive(bool value)
+		{
+			if (active == value) return;
+			active = value;
+			if (activeInHierarchy) Engine.Wake(this);
+		}
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		public Component AddComponent(Type type)
+		{
+			Component c = (Component)Activator.CreateInstance(type, true);
+			c.gameObject = this;
+			components.Add(c);
+			if (activeInHierarchy && c is MonoBehaviour mb) Engine.Awake(mb);
+			return c;
+		}
+
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in components)
+				if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+			return null;
+		}
+
+		// Calls the named method on every script of this object that has it, as the engine does.
+		public void SendMessage(string methodName, object value)
+		{
+			foreach (Component c in components.ToArray())
+				if (c is MonoBehaviour mb && !c.destroyed) Engine.Send(mb, methodName, value);
+		}
+	}
+
+	public class Component : Object
+	{
+		public GameObject gameObject { get; internal set; }
+
+		public Transform transform { get { return gameObject.transform; } }
+
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+
+		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+
+		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
+
+		public Collider collider { get { return GetComponent<Collider>(); } }
+	}
+
+	public class Behaviour : Component
+	{
+		public bool enabled { get; set; } = true;
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool awoken, started;
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute { }
+}

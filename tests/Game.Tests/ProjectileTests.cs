@@ -1,0 +1,54 @@
+using UnityEngine;
+using Xunit;
+
+public class ProjectileTests : EngineTest
+{
+	AttackProjectile Launch(Vector3 target, System.Collections.Generic.List<Collider> hits)
+	{
+		AttackProjectile p = Spawn<AttackProjectile>("spit", Vector3.zero);
+		p.gameObject.AddComponent<Collider>();
+		p.Direction = target;
+		p.LifeTime = 3f;
+		p.Callback = (col, projectile) => hits.Add(col);
+		return p;
+	}
+
+	[Fact]
+	public void FliesItsArcToTheTargetAndDiesAfterItsLifetime()
+	{
+		System.Collections.Generic.List<Collider> hits = new System.Collections.Generic.List<Collider>();
+		AttackProjectile p = Launch(new Vector3(10f, 0f, 0f), hits);
+		// 20 units a second over 10 units: at the target after half a second, on its height.
+		Engine.RunFrames(26);
+		Assert.Equal(10f, p.transform.position.x, 2);
+		Assert.Equal(0f, p.transform.position.y, 2);
+		Engine.RunFrames(124);
+		Assert.True(p != null);
+		Engine.RunFrames(2);
+		Assert.True(p == null);
+	}
+
+	[Fact]
+	public void HitsOnlyCaredLayersAndNeverItsSource()
+	{
+		System.Collections.Generic.List<Collider> hits = new System.Collections.Generic.List<Collider>();
+		AttackProjectile p = Launch(new Vector3(10f, 0f, 0f), hits);
+		Collider source = Spawn<Collider>("source", Vector3.zero);
+		source.gameObject.layer = 10;
+		p.Source = source.gameObject;
+		Collider wall = Spawn<Collider>("wall", Vector3.zero);
+		wall.gameObject.layer = 2;
+		Collider player = Spawn<Collider>("player", Vector3.zero);
+		player.gameObject.layer = 11;
+		Engine.Frame();
+		p.gameObject.SendMessage("OnTriggerEnter", source);
+		p.gameObject.SendMessage("OnTriggerEnter", wall);
+		Assert.Empty(hits);
+		Assert.True(p.collider.enabled);
+		p.gameObject.SendMessage("OnTriggerEnter", player);
+		Assert.Equal(new[] { player }, hits);
+		Assert.False(p.collider.enabled);
+		Engine.Frame();
+		Assert.True(p == null);
+	}
+}
