@@ -18,6 +18,15 @@ namespace UnityEngine
 			if (obj != null) Engine.destroyQueue.Add(obj);
 		}
 
+		// Copies the object's tree into the scene; for a component, the copy of that component.
+		public static Object Instantiate(Object original)
+		{
+			GameObject source = original is Component c ? c.gameObject : (GameObject)original;
+			GameObject copy = Resources.Clone(source);
+			copy.name = source.name + "(Clone)";
+			return original is Component ? copy.components[source.components.IndexOf((Component)original)] : copy;
+		}
+
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
 		// A destroyed object compares equal to null, as in the engine.
@@ -45,14 +54,20 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 
-		public GameObject(string name)
+		public GameObject(string name) : this(name, false) { }
+
+		// A prefab's objects are assets: they stay out of the scene and their scripts never wake.
+		internal GameObject(string name, bool asset)
 		{
 			this.name = name;
+			isAsset = asset;
 			transform = new Transform();
 			transform.gameObject = this;
 			components.Add(transform);
-			Engine.objects.Add(this);
+			if (!asset) Engine.objects.Add(this);
 		}
+
+		internal readonly bool isAsset;
 
 		public Transform transform { get; private set; }
 
@@ -66,7 +81,7 @@ namespace UnityEngine
 		{
 			if (active == value) return;
 			active = value;
-			if (activeInHierarchy) Engine.Wake(this);
+			if (!isAsset && activeInHierarchy) Engine.Wake(this);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -76,7 +91,7 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);
-			if (activeInHierarchy && c is MonoBehaviour mb) Engine.Awake(mb);
+			if (!isAsset && activeInHierarchy && c is MonoBehaviour mb) Engine.Awake(mb);
 			return c;
 		}
 

@@ -1,0 +1,12 @@
+/// <summary>
+/// Streams the world's grid cells in and out around the player.
+/// </summary>
+public class GridStreaming : CachedMonoBehaviour
+{
+	public static GridStreaming S { get; private set; }
+
+	void Awake()
+	{
+		S = this;
+	}
+}

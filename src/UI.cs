@@ -1,0 +1,6 @@
+/// <summary>
+/// The game's UI helpers.
+/// </summary>
+public static class UI
+{
+}
