@@ -12,6 +12,7 @@ namespace UnityEngine
 	{
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Object> destroyQueue = new List<Object>();
+		internal static readonly List<Action> endOfFrame = new List<Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
 		// What Debug wrote, in order; the host prints it.
@@ -52,6 +53,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
 			objects.Clear();
 			destroyQueue.Clear();
+			endOfFrame.Clear();
 			Log.Clear();
 			Time.time = Time.deltaTime = Time.realtimeSinceStartup = Time.unscaledDeltaTime = 0f;
 			Time.timeScale = 1f;
@@ -109,12 +111,18 @@ namespace UnityEngine
 
 		static void EndOfFrame()
 		{
-			while (destroyQueue.Count > 0)
+			do
 			{
-				Object[] queued = destroyQueue.ToArray();
-				destroyQueue.Clear();
-				foreach (Object o in queued) DestroyNow(o);
-			}
+				while (destroyQueue.Count > 0)
+				{
+					Object[] queued = destroyQueue.ToArray();
+					destroyQueue.Clear();
+					foreach (Object o in queued) DestroyNow(o);
+				}
+				Action[] actions = endOfFrame.ToArray();
+				endOfFrame.Clear();
+				foreach (Action action in actions) action();
+			} while (destroyQueue.Count > 0 || endOfFrame.Count > 0);
 			objects.RemoveAll(go => go.destroyed);
 		}
 

@@ -27,6 +27,15 @@ namespace UnityEngine
 			return original is Component ? copy.components[source.components.IndexOf((Component)original)] : copy;
 		}
 
+		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
+		public static Object FindObjectOfType(Type type)
+		{
+			foreach (GameObject go in Engine.objects)
+				if (!go.destroyed && go.activeInHierarchy && go.GetComponent(type) is Component c) return c;
+			return null;
+		}
+
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
 		// A destroyed object compares equal to null, as in the engine.

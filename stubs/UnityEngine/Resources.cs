@@ -29,6 +29,8 @@ namespace UnityEngine
 
 		public static Object Load(string path) { return Load(path, typeof(GameObject)); }
 
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+
 		public static Object Load(string path, Type type)
 		{
 			if (path == null) return null;
