@@ -651,7 +651,7 @@ public class GameClient : MonoBehaviour
 		int runningQuestID = -1;
 		foreach(QuestTaskData taskData in player.tasksManager.QuestTasks)
 		{
-			if (taskData.IsPrimaryQuest && taskData.State == QuestTaskState.Started)
+			if (taskData.IsPrimaryQuest && taskData.State == BaseTaskData.States.ACTIVE)
 			{
 				runningQuestID = taskData.ID;
 				break;

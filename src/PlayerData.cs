@@ -1,6 +1,50 @@
+using System.IO;
+
 /// <summary>
 /// The player's characteristics and progress in one game.
 /// </summary>
 public class PlayerData
 {
+	private byte version = 0;
+
+	public float Level = 1f;
+	public float MaxHealth = 100f;
+	public float Satiation = 100f;
+	public float Morale = 100f;
+	public float SavedHitPoints = 100f;
+	public bool IsTutorialOver = false;
+	public int DefaultBackpackID = 1;
+
+	// Set for a game started anew in this session.
+	public bool IsFirstGameStart = false;
+
+	// True once this data has been saved or loaded from a save.
+	public bool HasSavedData { get; private set; }
+
+	// One flag per map zone: entered since the last save.
+	public bool[] EnteredMapZones = new bool[16];
+
+	public void Save(BinaryWriter writer)
+	{
+		writer.Write(version);
+		writer.Write(Level);
+		writer.Write(MaxHealth);
+		writer.Write(Satiation);
+		writer.Write(Morale);
+		writer.Write(SavedHitPoints);
+		writer.Write(IsTutorialOver);
+		HasSavedData = true;
+	}
+
+	public void Load(BinaryReader reader)
+	{
+		byte _version = reader.ReadByte();
+		Level = reader.ReadSingle();
+		MaxHealth = reader.ReadSingle();
+		Satiation = reader.ReadSingle();
+		Morale = reader.ReadSingle();
+		SavedHitPoints = reader.ReadSingle();
+		IsTutorialOver = reader.ReadBoolean();
+		HasSavedData = true;
+	}
 }

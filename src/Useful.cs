@@ -1,6 +1,151 @@
+using System;
+using System.IO;
+using UnityEngine;
+
 /// <summary>
 /// The game's helpers: files under the documents folder, device checks and transform helpers.
 /// </summary>
 public static class Useful
 {
+	#region Files under the documents folder
+	// Every save file starts with this; a file with another number is of another save version.
+	private const int SaveFilesVersion = 1;
+	private const string CheckpointFolder = "CHECKPOINT";
+	private const string MainSaveFile = "account.bin";
+
+	private static string getDocumentsPath(string path)
+	{
+		return Path.Combine(NativePlugin.GetDocumentsDirectory(), path);
+	}
+
+	// A folder per game mode, one per map in adventure mode, as GameClient names them.
+	private static string getSaveFolder(GameModes gameMode, int mapID)
+	{
+		return getDocumentsPath(gameMode == GameModes.ADVENTURE ? MapIdentifiers.S.GetValue(mapID) : gameMode.ToString());
+	}
+
+	private static void copyFiles(string fromFolder, string toFolder)
+	{
+		Directory.CreateDirectory(toFolder);
+		foreach (string file in Directory.GetFiles(fromFolder))
+			File.Copy(file, Path.Combine(toFolder, Path.GetFileName(file)), true);
+	}
+
+	/// <summary>
+	/// Reads a file written by SaveFile; the loader returns false when the data is damaged.
+	/// </summary>
+	public static DeserializationResults LoadFile(string path, Func<BinaryReader, bool> loader)
+	{
+		string fullPath = getDocumentsPath(path);
+		if (!File.Exists(fullPath))
+			return DeserializationResults.NOT_FOUND;
+		try
+		{
+			using (BinaryReader reader = new BinaryReader(new MemoryStream(File.ReadAllBytes(fullPath))))
+			{
+				if (reader.ReadInt32() != SaveFilesVersion)
+					return DeserializationResults.VERSIONS_MISMATCH;
+				return loader(reader) ? DeserializationResults.SUCCESS : DeserializationResults.CRITICAL_FAILURE;
+			}
+		}
+		catch (Exception ex)
+		{
+			Debug.LogException(ex);
+			return DeserializationResults.CRITICAL_FAILURE;
+		}
+	}
+
+	public static void SaveFile(string path, Action<BinaryWriter> saver)
+	{
+		string fullPath = getDocumentsPath(path);
+		Directory.CreateDirectory(Path.GetDirectoryName(fullPath));
+		using (BinaryWriter writer = new BinaryWriter(File.Create(fullPath)))
+		{
+			writer.Write(SaveFilesVersion);
+			saver(writer);
+		}
+	}
+
+	/// <summary>
+	/// Removes the save of a mode or map together with its checkpoint.
+	/// </summary>
+	public static void RemoveGameSave(GameModes gameMode, int mapID)
+	{
+		string folder = getSaveFolder(gameMode, mapID);
+		if (Directory.Exists(folder))
+			Directory.Delete(folder, true);
+	}
+
+	/// <summary>
+	/// Replaces the checkpoint with a copy of the save; false when there is no save to copy.
+	/// </summary>
+	public static bool MakeCheckpointFromGameSave(GameModes gameMode, int mapID)
+	{
+		string folder = getSaveFolder(gameMode, mapID);
+		string checkpoint = Path.Combine(folder, CheckpointFolder);
+		if (!File.Exists(Path.Combine(folder, MainSaveFile)))
+			return false;
+		if (Directory.Exists(checkpoint))
+			Directory.Delete(checkpoint, true);
+		copyFiles(folder, checkpoint);
+		return true;
+	}
+
+	/// <summary>
+	/// Replaces the save with the checkpoint's files; false when there is no checkpoint.
+	/// </summary>
+	public static bool RestoreSaveFromCheckpoint(GameModes gameMode, int mapID)
+	{
+		string folder = getSaveFolder(gameMode, mapID);
+		string checkpoint = Path.Combine(folder, CheckpointFolder);
+		if (!File.Exists(Path.Combine(checkpoint, MainSaveFile)))
+			return false;
+		foreach (string file in Directory.GetFiles(folder))
+			File.Delete(file);
+		copyFiles(checkpoint, folder);
+		return true;
+	}
+
+	/// <summary>
+	/// Loads "folder/name.bytes" into the target: the updated copy in the documents folder when it
+	/// was written after bundledDataTime (seconds since 1970, UTC), else the copy shipped with the
+	/// game. False when neither could be read.
+	/// </summary>
+	public static bool LoadUpdatableData(string name, string folder, ISerializable target, double bundledDataTime)
+	{
+		string fileName = Path.Combine(folder, name + ".bytes");
+		string path = getDocumentsPath(fileName);
+		if (!File.Exists(path) || File.GetLastWriteTimeUtc(path) <= DateTime.UnixEpoch.AddSeconds(bundledDataTime))
+			path = Path.Combine(AppContext.BaseDirectory, fileName);
+		try
+		{
+			using (BinaryReader reader = new BinaryReader(File.OpenRead(path)))
+				target.Load(reader);
+			return true;
+		}
+		catch (Exception ex)
+		{
+			Debug.LogException(ex);
+			return false;
+		}
+	}
+	#endregion
+
+	#region Device checks
+	// SystemInfo.deviceModel names iOS devices by their model identifiers.
+	public static bool IsObsoleteIPad()
+	{
+		return SystemInfo.deviceModel.StartsWith("iPad1,");
+	}
+
+	public static bool IsIpad3()
+	{
+		return SystemInfo.deviceModel.StartsWith("iPad3,");
+	}
+
+	public static bool IsIphone4()
+	{
+		return SystemInfo.deviceModel.StartsWith("iPhone3,");
+	}
+	#endregion
 }
