@@ -5,6 +5,10 @@ public class FPSPlayer : CachedMonoBehaviour
 {
 	public static FPSPlayer Instance { get; private set; }
 
+	public float hitPoints = 100f;
+
+	public bool IsDead { get { return hitPoints <= 0f; } }
+
 	void Awake()
 	{
 		Instance = this;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 /// <summary>
 /// The static data sets by storage name, each with the loader that parses its stream from
@@ -7,5 +8,28 @@ using System.Collections.Generic;
 /// </summary>
 public static class StorageNames
 {
-	public static readonly List<KeyValuePair<string, Action>> AllLoaders = new List<KeyValuePair<string, Action>>();
+	public static readonly List<KeyValuePair<string, Action>> AllLoaders = new List<KeyValuePair<string, Action>>
+	{
+		new KeyValuePair<string, Action>("Skills", PlayerSkills.Reload),
+		new KeyValuePair<string, Action>("Quests", QuestTasksSettings.S.Load),
+	};
+
+	/// <summary>
+	/// The records of a parsed text data set: one a line, fields separated by tabs; empty lines and
+	/// lines starting with # are skipped.
+	/// </summary>
+	public static List<string[]> ReadRows(string storage)
+	{
+		List<string[]> rows = new List<string[]>();
+		MemoryStream stream;
+		if (!StaticDataManager.S.DataStreams.TryGetValue(storage, out stream))
+			return rows;
+		StreamReader reader = new StreamReader(stream);
+		for (string line = reader.ReadLine(); line != null; line = reader.ReadLine())
+		{
+			if (line.Trim().Length > 0 && !line.StartsWith("#"))
+				rows.Add(line.Split('\t'));
+		}
+		return rows;
+	}
 }
