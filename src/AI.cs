@@ -4,4 +4,21 @@
 public class AI : CachedMonoBehaviour
 {
 	public float MemoryMod = 1f;
+
+	public MobState State;
+	public UnityEngine.Vector3 realLastSeenPos;
+	public AIHelpers.AITeleporterContols Teleporter = new AIHelpers.AITeleporterContols();
+
+	// The player has hit this mob: a teleporter goes away and comes back near the player.
+	public void OnHitByPlayer()
+	{
+		if (Teleporter.IsTeleporter) Teleporter.OnHit(this, FPSPlayer.Instance, UnityEngine.NavMesh.AllAreas);
+	}
+
+	// Forgets what it was doing and whom it saw.
+	public void ClearAll()
+	{
+		State = MobState.Idle;
+		realLastSeenPos = UnityEngine.Vector3.zero;
+	}
 }

@@ -9,4 +9,7 @@ public class FPSPlayer : CachedMonoBehaviour
 	{
 		Instance = this;
 	}
+
+	public FPSWalker FPSWalkerComponent;
+	public UnityEngine.CharacterController Collision;
 }

@@ -9,4 +9,6 @@ public class MasterSpawner : CachedMonoBehaviour
 	{
 		S = this;
 	}
+
+	public BetterList<UnityEngine.GameObject> AllTriggerableObjects = new BetterList<UnityEngine.GameObject>();
 }

@@ -3,4 +3,7 @@
 /// </summary>
 public class PlayerData
 {
+	// Scales how far mobs see the player; below 1 while the player is partly invisible.
+	public float InvisibleMult = 1f;
+	public bool DisableDetector;
 }

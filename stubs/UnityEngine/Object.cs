@@ -125,6 +125,8 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 
 		public Collider collider { get { return GetComponent<Collider>(); } }
+
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 	}
 
 	public class Behaviour : Component
@@ -132,7 +134,7 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 	}
 
-	public class MonoBehaviour : Behaviour
+	public partial class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
 	}

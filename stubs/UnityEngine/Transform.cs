@@ -60,6 +60,15 @@ namespace UnityEngine
 
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
+		// Turns the forward axis towards the point, keeping the up axis upwards.
+		public void LookAt(Vector3 worldPosition)
+		{
+			Vector3 d = (worldPosition - position).normalized;
+			if (d == Vector3.zero) return;
+			float yaw = (float)System.Math.Atan2(d.x, d.z) * Mathf.Rad2Deg, pitch = -(float)System.Math.Asin(d.y) * Mathf.Rad2Deg;
+			rotation = Quaternion.AngleAxis(yaw, Vector3.up) * Quaternion.AngleAxis(pitch, new Vector3(1f, 0f, 0f));
+		}
+
 		public Vector3 TransformPoint(Vector3 point)
 		{
 			Vector3 s = lossyScale;

@@ -1,0 +1,16 @@
+// Stand-in for the engine's AudioSource: keeps its clip and whether it plays; no sound is made.
+namespace UnityEngine
+{
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+
+		public bool isPlaying { get; private set; }
+
+		public void Play() { isPlaying = clip != null; }
+
+		public void Stop() { isPlaying = false; }
+
+		public void PlayOneShot(AudioClip clip) { }
+	}
+}

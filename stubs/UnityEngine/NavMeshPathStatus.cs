@@ -1,0 +1,10 @@
+// Stand-in for the engine's NavMeshPathStatus.
+namespace UnityEngine
+{
+	public enum NavMeshPathStatus
+	{
+		PathComplete,
+		PathPartial,
+		PathInvalid
+	}
+}
