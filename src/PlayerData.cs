@@ -47,4 +47,7 @@ public class PlayerData
 		IsTutorialOver = reader.ReadBoolean();
 		HasSavedData = true;
 	}
+	// Scales how far mobs see the player; below 1 while the player is partly invisible.
+	public float InvisibleMult = 1f;
+	public bool DisableDetector;
 }
