@@ -36,6 +36,8 @@ public class Item
 	public EquipmentTypes EquipmentType = EquipmentTypes.NONE;
 	public int Amount = 1;
 	public int SlotID = 0;
+	// The kind within the type, from the item catalogue: for ammo, the weapon type it is for.
+	public int SubType;
 	public bool Expires = false;
 	public DateTime ExpirationTime;
 
