@@ -9,4 +9,22 @@ public class FPSPlayer : CachedMonoBehaviour
 	{
 		Instance = this;
 	}
+
+	public UnityEngine.Camera mainCamera;
+
+	public bool IsGrassVisible = true;
+
+	public float hitPoints;
+
+	public void Suicide()
+	{
+		hitPoints = 0f;
+	}
+
+	/// <summary>
+	/// Saves the tutorial helper's progress; the helper system keeps it and joins later.
+	/// </summary>
+	public void SaveHelperData()
+	{
+	}
 }

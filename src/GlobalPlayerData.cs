@@ -4,4 +4,6 @@
 public class GlobalPlayerData
 {
 	public static readonly GlobalPlayerData S = new GlobalPlayerData();
+
+	public Locale.Languages GameLanguage = Locale.Languages.ENGLISH;
 }

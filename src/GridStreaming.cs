@@ -9,4 +9,6 @@ public class GridStreaming : CachedMonoBehaviour
 	{
 		S = this;
 	}
+
+	public bool IsGrassVisible = true;
 }

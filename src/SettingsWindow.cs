@@ -323,7 +323,8 @@ public class SettingsWindow : UIWindow
 		// Slider factor 0..1 mapped to a whole percent, e.g. 0.456 becomes 46.
 		int num = Mathf.RoundToInt(0f + MusicVolumeSlider.FactorValue * 100f);
 		GlobalPlayerData.S.Settings.MusicVolumePercent = num;
-		// While muted the listener stays at 0; the new percent is only stored for later.
+		// While muted, the music box is checked again: its check action un-mutes and sets the
+		// listener from the new percent.
 		if (GlobalPlayerData.S.Settings.MuteSound)
 		{
 			MuteSoundCheckBox.IsChecked = true;

@@ -1,4 +1,5 @@
-// Stand-in for the engine's maths types: Mathf, Vector3, Quaternion and LayerMask, with real maths.
+// Stand-in for the engine's maths types: Mathf, Vector2, Vector3, Quaternion, LayerMask and Color,
+// with real maths.
 using System;
 
 namespace UnityEngine
@@ -13,6 +14,7 @@ namespace UnityEngine
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Clamp01(float value) { return value < 0f ? 0f : value > 1f ? 1f : value; }
+		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 	}
 
 	public struct Vector3
@@ -103,5 +105,21 @@ namespace UnityEngine
 
 		public static implicit operator LayerMask(int mask) { return new LayerMask { value = mask }; }
 		public static implicit operator int(LayerMask mask) { return mask.value; }
+	}
+
+	public struct Vector2
+	{
+		public float x, y;
+
+		public Vector2(float x, float y) { this.x = x; this.y = y; }
+	}
+
+	public struct Color
+	{
+		public float r, g, b, a;
+
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+
+		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 	}
 }

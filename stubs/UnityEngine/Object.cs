@@ -119,6 +119,12 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour mb && !c.destroyed) Engine.Send(mb, methodName, value);
 		}
+
+		public void SendMessage(string methodName)
+		{
+			foreach (Component c in components.ToArray())
+				if (c is MonoBehaviour mb && !c.destroyed) Engine.Send(mb, methodName);
+		}
 	}
 
 	public class Component : Object

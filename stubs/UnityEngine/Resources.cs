@@ -39,6 +39,9 @@ namespace UnityEngine
 			string file = Path.Combine(Folder, path + ".prefab");
 			if (typeof(GameObject).IsAssignableFrom(type) && File.Exists(file))
 				asset = new PrefabReader(File.ReadAllLines(file)).Read();
+			// A text asset is the text of <path>.txt.
+			else if (type == typeof(TextAsset) && File.Exists(Path.ChangeExtension(file, ".txt")))
+				asset = new TextAsset(File.ReadAllText(Path.ChangeExtension(file, ".txt")));
 			else
 				return null;
 			asset.name = Path.GetFileName(path);
