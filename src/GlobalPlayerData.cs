@@ -92,4 +92,5 @@ public class GlobalPlayerData
 		}
 		Settings.Load(reader);
 	}
+	public Locale.Languages GameLanguage = Locale.Languages.ENGLISH;
 }
