@@ -20,8 +20,6 @@ public class FPSPlayer : CachedMonoBehaviour
 
 	public bool IsGrassVisible = true;
 
-	public float hitPoints;
-
 	public void Suicide()
 	{
 		hitPoints = 0f;

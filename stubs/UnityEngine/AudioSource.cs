@@ -5,6 +5,8 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 
+		public float volume = 1f;
+
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = clip != null; }
