@@ -1,4 +1,3 @@
-// Stand-in for the game's copy of NGUI's UIRoot.
 // Stand-in for NGUI's UIRoot: the root of the interface, with the size of the screen in the
 // interface's units.
 using UnityEngine;
