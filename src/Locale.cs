@@ -50,4 +50,18 @@ public class Locale
 		string text;
 		return strings.TryGetValue(key, out text) ? text : key;
 	}
+
+	/// <summary>
+	/// A key with no string gives the fallback, or the key itself when the fallback is null.
+	/// </summary>
+	public string Get(string key, string fallback)
+	{
+		string text;
+		return strings.TryGetValue(key, out text) ? text : fallback ?? key;
+	}
+
+	public bool ContainsKey(string key)
+	{
+		return strings.ContainsKey(key);
+	}
 }

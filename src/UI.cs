@@ -11,28 +11,26 @@ public static class UI
 	/// </summary>
 	public static T AddUIObject<T>(GameObject parent, string prefabPath) where T : Component
 	{
-		GameObject uiObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefabPath));
+		return AddUIObject<T>(parent, Resources.Load<GameObject>(prefabPath));
+	}
+
+	public static T AddUIObject<T>(GameObject parent, GameObject prefab) where T : Component
+	{
+		GameObject uiObject = (GameObject)UnityEngine.Object.Instantiate(prefab);
 		uiObject.transform.parent = parent.transform;
 		uiObject.transform.localPosition = Vector3.zero;
 		uiObject.transform.localScale = Vector3.one;
 		return uiObject.GetComponent<T>();
 	}
 
-	public static void RepositionY(UIWidget widget, float y)
+	public static void RepositionY(UIWidget widget, float y, bool bRound = false)
 	{
-		repositionY(widget.cachedTransform, y);
+		Useful.RepositionY(widget.cachedTransform, y, bRound);
 	}
 
-	public static void RepositionY(CachedMonoBehaviour control, float y)
+	public static void RepositionY(CachedMonoBehaviour control, float y, bool bRound = false)
 	{
-		repositionY(control.CachedTransform, y);
-	}
-
-	private static void repositionY(Transform target, float y)
-	{
-		Vector3 position = target.localPosition;
-		position.y = y;
-		target.localPosition = position;
+		Useful.RepositionY(control.CachedTransform, y, bRound);
 	}
 
 	public static void ResizeBoxCollider(BoxCollider2D collider, int width, int height)
@@ -52,5 +50,99 @@ public static class UI
 		settings.RightButtonText = Locale.Instance.Get("UI/Global/Ok");
 		settings.OnRightButtonClick = onClose;
 		UIMessageBox.Show(settings);
+	}
+
+	// The folder of the textures that the interface loads by name; their paths start with '/'.
+	private const string DynamicTexturesFolder = "UI/Textures";
+
+	public static void LoadDynamicTexture(UITexture texture, string path)
+	{
+		texture.mainTexture = Resources.Load<Texture>(DynamicTexturesFolder + path);
+	}
+
+	public static void RepositionX(UIWidget widget, float x, bool bRound = false)
+	{
+		Useful.RepositionX(widget.cachedTransform, x, bRound);
+	}
+
+	public static void RepositionX(CachedMonoBehaviour control, float x, bool bRound = false)
+	{
+		Useful.RepositionX(control.CachedTransform, x, bRound);
+	}
+
+	public static void RepositionXY(UIWidget widget, float x, float y, bool bRound = false)
+	{
+		Useful.RepositionXY(widget.cachedTransform, x, y, bRound);
+	}
+
+	public static void RepositionXY(CachedMonoBehaviour control, float x, float y, bool bRound = false)
+	{
+		Useful.RepositionXY(control.CachedTransform, x, y, bRound);
+	}
+
+	public static void ScaleWidget(UIWidget widget, float xScale, float yScale)
+	{
+		widget.width = Mathf.RoundToInt(widget.width * xScale);
+		widget.height = Mathf.RoundToInt(widget.height * yScale);
+	}
+
+	public static void ResizeBoxColliderX(BoxCollider2D collider, float width)
+	{
+		collider.size = new Vector2(width, collider.size.y);
+	}
+
+	public static void ChangeBoxColliderCenterX(BoxCollider2D collider, float x)
+	{
+		collider.offset = new Vector2(x, collider.offset.y);
+	}
+
+	/// <summary>
+	/// Sizes each collider under the object to the widget beside it, as after a change of layout.
+	/// </summary>
+	public static void ForceUpdateBoxColliders(GameObject root)
+	{
+		BoxCollider2D collider = root.GetComponent<BoxCollider2D>();
+		UIWidget widget = root.GetComponent<UIWidget>();
+		if (collider != null && widget != null)
+		{
+			ResizeBoxCollider(collider, widget.width, widget.height);
+		}
+		for (int i = 0; i < root.transform.childCount; i++)
+		{
+			ForceUpdateBoxColliders(root.transform.GetChild(i).gameObject);
+		}
+	}
+
+	/// <summary>
+	/// Whether the point is in the rectangle moved by offset.
+	/// </summary>
+	public static bool IsPointInRect(Vector2 point, Rect rect, Vector2 offset)
+	{
+		point -= offset;
+		return point.x >= rect.x && point.x <= rect.x + rect.width && point.y >= rect.y && point.y <= rect.y + rect.height;
+	}
+
+	/// <summary>
+	/// A point of the screen, in pixels from its bottom left corner, in the interface's units from
+	/// the centre of the screen.
+	/// </summary>
+	public static Vector2 ConvertPositionToUIPosition(Vector2 screenPosition)
+	{
+		float scale = (float)UIRoot.Root.activeHeight / Screen.height;
+		return new Vector2((screenPosition.x - Screen.width * 0.5f) * scale, (screenPosition.y - Screen.height * 0.5f) * scale);
+	}
+
+	public static Vector2 GetCursorPosition()
+	{
+		return ConvertPositionToUIPosition(UICamera.lastTouchPosition);
+	}
+
+	/// <summary>
+	/// Where a point of the world is seen through the camera, in the interface's units from the
+	/// centre of the screen.
+	/// </summary>
+	public static Vector2 ProjectWorldPoint(Camera camera, Vector3 worldPosition)
+	{
+		return ConvertPositionToUIPosition(camera.WorldToScreenPoint(worldPosition));
 	}
 }

@@ -80,4 +80,93 @@ public class UICustomButton : CachedMonoBehaviour
 			onClickAction(this);
 		}
 	}
+
+	public UISprite[] Sprites;
+	public UITexture[] Textures;
+	public UILabel OverlayLabel;
+
+	/// <summary>
+	/// What the button stands for (an item, a recipe, a quest, ...), for its click handlers.
+	/// </summary>
+	public object UserData;
+
+	/// <summary>
+	/// Shown as pressed while no touch is on it, as the HUD does for the button under a drag.
+	/// </summary>
+	public bool IsForcedPressedState;
+
+	private int phase;
+
+	/// <summary>
+	/// The look of the button's sprites among their variants.
+	/// </summary>
+	public int Phase
+	{
+		get { return phase; }
+		set
+		{
+			phase = value;
+			foreach (UISprite sprite in Sprites ?? new UISprite[0])
+			{
+				sprite.Phase = value;
+			}
+		}
+	}
+
+	public string OverlayText
+	{
+		get { return OverlayLabel.text; }
+		set { OverlayLabel.text = value; }
+	}
+
+	// A widget of the button by its index, or null when it has none there.
+	public UILabel GetLabel(int index)
+	{
+		return Labels != null && index < Labels.Length ? Labels[index] : null;
+	}
+
+	public UISprite GetSprite(int index)
+	{
+		return Sprites != null && index < Sprites.Length ? Sprites[index] : null;
+	}
+
+	public UITexture GetTexture(int index = 0)
+	{
+		return Textures != null && index < Textures.Length ? Textures[index] : null;
+	}
+
+	/// <summary>
+	/// The sprite of a layer of the button; it has no separate hover, pressed or disabled look.
+	/// </summary>
+	public void SetSpritesForLayer(int layer, string normalSprite, string hoverSprite, string pressedSprite, string disabledSprite)
+	{
+		GetSprite(layer).spriteName = normalSprite;
+	}
+
+	// How much wider and higher the button grows when scaled by the multiplier.
+	public float GetScaleWidthDelta(float multiplier)
+	{
+		return BoxCollision.size.x * (multiplier - 1f);
+	}
+
+	public float GetScaleHeightDelta(float multiplier)
+	{
+		return BoxCollision.size.y * (multiplier - 1f);
+	}
+
+	/// <summary>
+	/// Scales the button's sprites, textures and collider; its labels are left to the caller.
+	/// </summary>
+	public void ScaleContents(float xScale, float yScale)
+	{
+		foreach (UISprite sprite in Sprites ?? new UISprite[0])
+		{
+			UI.ScaleWidget(sprite, xScale, yScale);
+		}
+		foreach (UITexture texture in Textures ?? new UITexture[0])
+		{
+			UI.ScaleWidget(texture, xScale, yScale);
+		}
+		BoxCollision.size = new Vector2(BoxCollision.size.x * xScale, BoxCollision.size.y * yScale);
+	}
 }

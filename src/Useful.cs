@@ -148,4 +148,43 @@ public static class Useful
 		return SystemInfo.deviceModel.StartsWith("iPhone3,");
 	}
 	#endregion
+
+	// Phones' screens are at least 3:2; tablets' are 4:3.
+	public static bool IsIPhoneResolution()
+	{
+		return (float)Screen.width / Screen.height >= 1.5f;
+	}
+
+	#region Transform helpers
+	// bRound puts the position on whole interface units.
+	public static void RepositionX(Transform target, float x, bool bRound = false)
+	{
+		RepositionXY(target, x, target.localPosition.y, bRound);
+	}
+
+	public static void RepositionY(Transform target, float y, bool bRound = false)
+	{
+		RepositionXY(target, target.localPosition.x, y, bRound);
+	}
+
+	public static void RepositionXY(Transform target, float x, float y, bool bRound = false)
+	{
+		target.localPosition = new Vector3(bRound ? Mathf.Round(x) : x, bRound ? Mathf.Round(y) : y, target.localPosition.z);
+	}
+
+	public static void SetRotationZ(Transform target, float degrees)
+	{
+		target.localRotation = Quaternion.AngleAxis(degrees, Vector3.forward);
+	}
+
+	/// <summary>
+	/// The angle in degrees from the object's forward axis to the point, about its up axis,
+	/// positive to its right.
+	/// </summary>
+	public static float GetAngleBetweenTwoObjects(Transform from, Vector3 to)
+	{
+		Vector3 local = from.InverseTransformPoint(to);
+		return Mathf.Atan2(local.x, local.z) * Mathf.Rad2Deg;
+	}
+	#endregion
 }

@@ -3,3 +3,5 @@
 namespace Google2u { }
 namespace FullInspector { }
 namespace Puny_Internal_Types { }
+namespace NSPopUp { }
+namespace SCPopUp { }

@@ -8,6 +8,10 @@ public class UIRoot : MonoBehaviour
 	public static bool IsHighQuality = true;
 	public static UIRoot Root { get; private set; }
 
+	// The game's own addition to its copy of NGUI: interface units per logical unit; the stand-in's
+	// screen is the logical one.
+	public static float LogicalMultiplier = 1f;
+
 	public int activeWidth = 1024;
 	public int activeHeight = 768;
 

@@ -3,5 +3,7 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
+		// In seconds; a clip without samples lasts none.
+		public float length;
 	}
 }

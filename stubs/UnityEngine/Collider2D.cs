@@ -1,4 +1,4 @@
-// Stand-in for the engine's 2D colliders: they keep their size; the interface's touches hit an
+// Stand-in for the engine's 2D colliders: they keep their size and offset; the interface's touches hit an
 // object through its enabled collider (see UICamera in stubs/NGUI).
 namespace UnityEngine
 {
@@ -9,5 +9,6 @@ namespace UnityEngine
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = new Vector2(1f, 1f);
+		public Vector2 offset = Vector2.zero;
 	}
 }

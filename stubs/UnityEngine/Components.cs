@@ -41,6 +41,8 @@ namespace UnityEngine
 			}
 		}
 
+		public Bounds bounds { get { return new Bounds(transform.position + center, extents * 2f); } }
+
 		// Where along the segment from + dir (0 to 1) it enters the box, or -1 when it misses or
 		// starts inside.
 		internal float Entry(Vector3 from, Vector3 dir)

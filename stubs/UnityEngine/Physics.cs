@@ -26,5 +26,10 @@ namespace UnityEngine
 						}
 			return hitInfo.collider != null;
 		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			return Linecast(ray.origin, ray.origin + ray.direction * maxDistance, out hitInfo, AllLayers);
+		}
 	}
 }

@@ -42,6 +42,9 @@ namespace UnityEngine
 			// A text asset is the text of <path>.txt.
 			else if (type == typeof(TextAsset) && File.Exists(Path.ChangeExtension(file, ".txt")))
 				asset = new TextAsset(File.ReadAllText(Path.ChangeExtension(file, ".txt")));
+			// A texture is <path>.png; its pixels are not read.
+			else if (type == typeof(Texture) && File.Exists(Path.ChangeExtension(file, ".png")))
+				asset = new Texture();
 			else
 				return null;
 			asset.name = Path.GetFileName(path);

@@ -35,6 +35,10 @@ namespace UnityEngine
 
 		static float Divide(float a, float b) { return b == 0f ? 0f : a / b; }
 
+		public int childCount { get { return children.Count; } }
+
+		public Transform GetChild(int index) { return children[index]; }
+
 		public Vector3 lossyScale
 		{
 			get
@@ -57,6 +61,21 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
+
+		// In degrees from 0 to 360, turned about z, then x, then y, as the engine gives them.
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				Quaternion q = rotation;
+				float x = (float)System.Math.Asin(Mathf.Clamp(2f * (q.w * q.x - q.y * q.z), -1f, 1f));
+				float y = Mathf.Atan2(2f * (q.w * q.y + q.x * q.z), 1f - 2f * (q.x * q.x + q.y * q.y));
+				float z = Mathf.Atan2(2f * (q.w * q.z + q.x * q.y), 1f - 2f * (q.x * q.x + q.z * q.z));
+				return new Vector3(Degrees(x), Degrees(y), Degrees(z));
+			}
+		}
+
+		static float Degrees(float radians) { return (radians * Mathf.Rad2Deg % 360f + 360f) % 360f; }
 
 		public Vector3 up { get { return rotation * Vector3.up; } }
 

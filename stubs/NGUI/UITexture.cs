@@ -1,0 +1,8 @@
+// Stand-in for NGUI's UITexture: a widget showing a whole texture with a shader; it draws nothing.
+using UnityEngine;
+
+public class UITexture : UIBasicSprite
+{
+	public Texture mainTexture;
+	public Shader shader;
+}
