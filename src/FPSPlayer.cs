@@ -13,4 +13,18 @@ public class FPSPlayer : CachedMonoBehaviour
 	{
 		Instance = this;
 	}
+
+	// What the start found with the saves and the purchases' recovery, for the HUD to tell the player.
+	public static bool ReportCorruptedGlobalSave;
+	public static bool ReportCorruptedSave;
+	public static bool ReportCorruptedSaveCheckpointRecovery;
+	public static bool ReportCorruptedSpawnerSave;
+	public static bool ReportSaveVersionsMismatch;
+	public static bool ReportSuccessfulIAPTransactionsRecovery;
+	public static bool ReportFailedIAPTransactionsRecovery;
+
+	// Saves the tutorial helper's data; the helper system fills it.
+	public void SaveHelperData()
+	{
+	}
 }

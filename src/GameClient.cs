@@ -857,6 +857,7 @@ public class GameClient : MonoBehaviour
 			// One reload happens here and the rest run from Update, so amount 3 gives this reload
 			// plus 2 more.
 			ReloadIterations = amount - 1;
+			LoadTime = Time.realtimeSinceStartup + 10000f;
 			LoadScene(string.Empty, true);
 		}
 	}

@@ -9,4 +9,10 @@ public class GridStreaming : CachedMonoBehaviour
 	{
 		S = this;
 	}
+
+	// Forgets the grid of the session that ended; the next level's grid sets S again.
+	public static void Reset()
+	{
+		S = null;
+	}
 }

@@ -12,6 +12,8 @@ public static class StorageNames
 	{
 		new KeyValuePair<string, Action>("Skills", PlayerSkills.Reload),
 		new KeyValuePair<string, Action>("Quests", QuestTasksSettings.S.Load),
+		new KeyValuePair<string, Action>("Locations", LocationsManager.S.Load),
+		new KeyValuePair<string, Action>("Maps", MapDataManager.S.Load),
 	};
 
 	/// <summary>

@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The game's start, held by the first scene and by each level's scene: loads the player's global
+/// data and the static data, creates what the session needs and sets it going, then removes its
+/// own object, so that saving is allowed from then on.
+/// </summary>
+public class GameLauncher : MonoBehaviour
+{
+	public static bool HasGameStarted { get; private set; }
+
+	// The launcher's object while it is in the scene.
+	public static GameObject InstanceGameObject { get; private set; }
+
+	void Awake()
+	{
+		InstanceGameObject = gameObject;
+
+		if (GlobalPlayerData.S.LoadData() == DeserializationResults.CRITICAL_FAILURE)
+			FPSPlayer.ReportCorruptedGlobalSave = true;
+		loadStaticData();
+
+		new GameObject("DayController").AddComponent<DayController>();
+		new GameObject("MasterSpawner").AddComponent<MasterSpawner>();
+		new GameObject("GameClient").AddComponent<GameClient>();
+
+		HasGameStarted = true;
+		Destroy(gameObject);
+	}
+
+	// The cached data sets are read; a set missing from the cache is taken from the data shipped
+	// with the game and written to the cache, as on the first start.
+	private static void loadStaticData()
+	{
+		StaticDataManager.S.Load(Path.Combine(NativePlugin.GetDocumentsDirectory(), "Data"));
+		bool isSeeded = false;
+		foreach (StaticDataFile file in StaticDataManager.S.DataFiles.Values)
+		{
+			if (file.Data.Length == 0)
+			{
+				file.Data = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Data", file.FileName));
+				isSeeded = true;
+			}
+		}
+		if (isSeeded)
+			StaticDataManager.S.FlushDataFiles();
+		StaticDataManager.S.Parse();
+	}
+}
