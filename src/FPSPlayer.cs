@@ -28,6 +28,16 @@ public class FPSPlayer : CachedMonoBehaviour
 	/// <summary>
 	/// Saves the tutorial helper's progress; the helper system keeps it and joins later.
 	/// </summary>
+	// What the start found with the saves and the purchases' recovery, for the HUD to tell the player.
+	public static bool ReportCorruptedGlobalSave;
+	public static bool ReportCorruptedSave;
+	public static bool ReportCorruptedSaveCheckpointRecovery;
+	public static bool ReportCorruptedSpawnerSave;
+	public static bool ReportSaveVersionsMismatch;
+	public static bool ReportSuccessfulIAPTransactionsRecovery;
+	public static bool ReportFailedIAPTransactionsRecovery;
+
+	// Saves the tutorial helper's data; the helper system fills it.
 	public void SaveHelperData()
 	{
 	}

@@ -11,4 +11,9 @@ public class GridStreaming : CachedMonoBehaviour
 	}
 
 	public bool IsGrassVisible = true;
+	// Forgets the grid of the session that ended; the next level's grid sets S again.
+	public static void Reset()
+	{
+		S = null;
+	}
 }
