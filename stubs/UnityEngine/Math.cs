@@ -114,13 +114,4 @@ namespace UnityEngine
 
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 	}
-
-	public struct Color
-	{
-		public float r, g, b, a;
-
-		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-
-		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-	}
 }
