@@ -25,9 +25,6 @@ public class FPSPlayer : CachedMonoBehaviour
 		hitPoints = 0f;
 	}
 
-	/// <summary>
-	/// Saves the tutorial helper's progress; the helper system keeps it and joins later.
-	/// </summary>
 	// What the start found with the saves and the purchases' recovery, for the HUD to tell the player.
 	public static bool ReportCorruptedGlobalSave;
 	public static bool ReportCorruptedSave;
@@ -37,8 +34,30 @@ public class FPSPlayer : CachedMonoBehaviour
 	public static bool ReportSuccessfulIAPTransactionsRecovery;
 	public static bool ReportFailedIAPTransactionsRecovery;
 
-	// Saves the tutorial helper's data; the helper system fills it.
+	// Saves the tutorial helper's state, which the player's next start in the mode or map loads.
 	public void SaveHelperData()
 	{
+		Useful.SaveFile(helperDataPath, HelperSystem.S.Save);
+	}
+
+	// How deep the player stands in water, and whether the player has been brought back to life.
+	public float WaterDepth;
+	public bool IsRevived;
+
+	// The helper's state is kept beside the account file of the game mode or map.
+	private static string helperDataPath
+	{
+		get { return (GlobalPlayerData.S.CurrentGameMode == GameModes.ADVENTURE ? MapIdentifiers.S.GetValue(GlobalPlayerData.S.CurrentMapID) : GlobalPlayerData.S.CurrentGameMode.ToString()) + "/helper.bin"; }
+	}
+
+	void Start()
+	{
+		if (Useful.LoadFile(helperDataPath, (reader) => { HelperSystem.S.Load(reader); return true; }) != DeserializationResults.SUCCESS)
+			HelperSystem.S.Reset();
+	}
+
+	void Update()
+	{
+		HelperSystem.S.Update();
 	}
 }

@@ -25,6 +25,7 @@ public class GameLauncher : MonoBehaviour
 		new GameObject("DayController").AddComponent<DayController>();
 		new GameObject("MasterSpawner").AddComponent<MasterSpawner>();
 		new GameObject("GameClient").AddComponent<GameClient>();
+		new GameObject("Player").AddComponent<FPSPlayer>();
 
 		HasGameStarted = true;
 		Destroy(gameObject);

@@ -50,4 +50,10 @@ public class Inventory
 		byte _version = reader.ReadByte();
 		Item.LoadItems(reader, items);
 	}
+
+	// The items of the type whose sub-type is the given one (for ammo, the weapon type it is for).
+	public List<Item> GetItems(Item.Types type, int subType)
+	{
+		return items.FindAll((item) => item.Type == type && item.SubType == subType);
+	}
 }

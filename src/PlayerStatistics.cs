@@ -51,4 +51,19 @@ public class PlayerStatistics
 		for (int count = reader.ReadInt32(); count > 0; count--)
 			counts[reader.ReadInt32()] = reader.ReadInt32();
 	}
+
+	public bool WasAnyItemPicked() { return PickedItems.Count > 0; }
+	public bool WasAnyItemUsed() { return UsedItems.Count > 0; }
+	public bool WasAnyWeaponPicked() { return PickedWeapons.Count > 0; }
+
+	public int GetPickedItemsCount(int id) { return getCount(PickedItems, id); }
+	public int GetUsedItemsCount(int id) { return getCount(UsedItems, id); }
+	public int GetPickedWeaponsCount(int id) { return getCount(PickedWeapons, id); }
+
+	private static int getCount(Dictionary<int, int> counts, int id)
+	{
+		int count;
+		counts.TryGetValue(id, out count);
+		return count;
+	}
 }

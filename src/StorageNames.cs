@@ -14,6 +14,9 @@ public static class StorageNames
 		new KeyValuePair<string, Action>("Quests", QuestTasksSettings.S.Load),
 		new KeyValuePair<string, Action>("Locations", LocationsManager.S.Load),
 		new KeyValuePair<string, Action>("Maps", MapDataManager.S.Load),
+		new KeyValuePair<string, Action>("ItemIdentifiers", ItemIdentifiers.S.Load),
+		new KeyValuePair<string, Action>("NPCIdentifiers", NPCIdentifiers.S.Load),
+		new KeyValuePair<string, Action>("Helper", HelperSystem.S.Load),
 	};
 
 	/// <summary>
