@@ -46,6 +46,8 @@ public class AnomalyDetector : CachedMonoBehaviour {
             // Use the closest distance
             distance = distance2;
         }
+        // The queries give squared distances; the bands below are plain distances.
+        distance = Mathf.Sqrt(distance);
 
         // A negative value means the collider radius has not been read yet; it is read once, then
         // reused.

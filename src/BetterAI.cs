@@ -8,6 +8,7 @@ public class BetterAI : CachedMonoBehaviour
 	public float MaxHearingMagnitude = 5f;
 	public AIClickerController Clicker = new AIClickerController();
 	public AIBlindController Blind = new AIBlindController();
+	public AIVisionController Vision = new AIVisionController();
 
 	public MobState State;
 	public AgressionLevelSList Hearing { get; private set; }
@@ -17,5 +18,18 @@ public class BetterAI : CachedMonoBehaviour
 	void Awake()
 	{
 		Hearing = new AgressionLevelSList(CachedTransform, MaxHearingMagnitude);
+	}
+
+	void Start()
+	{
+		Vision.Init(this);
+	}
+
+	void Update()
+	{
+		if (Vision.CanSeePlayerTarget() && State != MobState.Attacking) {
+			State = MobState.Attacking;
+			Vision.OnAttackingState();
+		}
 	}
 }

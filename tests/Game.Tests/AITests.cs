@@ -1,7 +1,9 @@
+using AIHelpers;
 using UnityEngine;
 using Xunit;
 
-// Mobs with the player in one scene: the player faces +z from the origin on layer 10.
+// Mobs with the player in one scene: the player faces +z from the origin on layer 10. A seeing
+// mob's range is 10 and its cone 30 to 90 degrees as its aggression goes from 0 to 10.
 public class AITests : EngineTest
 {
 	static FPSPlayer Player()
@@ -10,6 +12,7 @@ public class AITests : EngineTest
 		player.gameObject.layer = 10;
 		player.Collision = player.gameObject.AddComponent<CharacterController>();
 		player.FPSWalkerComponent = player.gameObject.AddComponent<FPSWalker>();
+		GameClient.player = new Player();
 		return player;
 	}
 
@@ -23,9 +26,14 @@ public class AITests : EngineTest
 		return ai;
 	}
 
-	static void Wall(Vector3 at)
+	// 1 deep, on a layer mobs look through for the player.
+	static GameObject Wall(Vector3 at)
 	{
-		new GameObject("wall").AddComponent<Collider>().transform.position = at;
+		GameObject wall = new GameObject("wall");
+		wall.layer = 11;
+		wall.transform.position = at;
+		wall.AddComponent<Collider>().size = new Vector3(4f, 10f, 1f);
+		return wall;
 	}
 
 	[Fact]
@@ -77,5 +85,84 @@ public class AITests : EngineTest
 		Assert.Equal(new Vector3(0f, 0f, -2.5f), ai.transform.position);
 		Assert.Equal(MobState.Idle, ai.State);
 		Assert.Equal(Vector3.zero, ai.realLastSeenPos);
+	}
+
+	// The mob stands at the point and faces the given point.
+	static BetterAI Mob(Vector3 at, Vector3 facing)
+	{
+		BetterAI mob = Spawn<BetterAI>("mob", at);
+		mob.transform.LookAt(facing);
+		Engine.Frame();
+		return mob;
+	}
+
+	[Fact]
+	public void MobSeesThePlayerInFrontAndAttacks()
+	{
+		Player();
+		BetterAI mob = Mob(new Vector3(0f, 0f, 12f), Vector3.zero);
+		Assert.NotEqual(MobState.Attacking, mob.State);
+		mob.transform.position = new Vector3(0f, 0f, 8f);
+		mob.transform.LookAt(new Vector3(0f, 0f, 20f));
+		Engine.Frame();
+		Assert.NotEqual(MobState.Attacking, mob.State);
+		mob.transform.LookAt(Vector3.zero);
+		GameObject wall = Wall(new Vector3(0f, 0f, 4f));
+		Engine.Frame();
+		Assert.NotEqual(MobState.Attacking, mob.State);
+		wall.SetActive(false);
+		Engine.Frame();
+		Assert.Equal(MobState.Attacking, mob.State);
+		Assert.Equal(Vector3.zero, mob.Blind.TargetPosition);
+		Assert.Equal(new Vector3(0f, 0f, 8f), mob.Blind.SeenFrom);
+	}
+
+	[Fact]
+	public void CrouchingAndInvisibilityShortenTheRange()
+	{
+		FPSPlayer player = Player();
+		AIVisionController vision = Mob(new Vector3(0f, 0f, 8f), Vector3.zero).Vision;
+		Assert.True(vision.CanSeePlayerTarget());
+		player.FPSWalkerComponent.crouched = true;
+		Assert.False(vision.CanSeePlayerTarget());
+		player.FPSWalkerComponent.crouched = false;
+		GameClient.player.PlayerData.InvisibleMult = 0.5f;
+		Assert.False(vision.CanSeePlayerTarget());
+		player.transform.position = new Vector3(0f, 0f, 3.5f);
+		Assert.True(vision.CanSeePlayerTarget());
+	}
+
+	[Fact]
+	public void AggressionWidensTheConeAndTheNoConeRadius()
+	{
+		Player();
+		// The player is 45 degrees off the mob's facing, 5 away.
+		Vector3 at = new Vector3(-3.5355f, 0f, -3.5355f);
+		BetterAI mob = Mob(at, at + Vector3.forward);
+		mob.Vision.MinNoConeRadius = 2f;
+		mob.Vision.MaxNoConeRadius = 4f;
+		Assert.False(mob.Vision.CanSeePlayerTarget());
+		mob.Hearing.HearSound(new HeardSoundData { SoundPosition = at + Vector3.up, SoundTime = Time.time, SoundHearingRange = 10f, SoundMemoryTime = 100f, AggresionPoints = 5f });
+		Assert.Equal(60f, mob.Vision.CurVisionCone, 3);
+		Assert.True(mob.Vision.CanSeePlayerTarget());
+		// Behind the mob, 2.5 away: inside the no-cone radius only once it is angry.
+		mob.transform.position = new Vector3(0f, 0f, 2.5f);
+		mob.transform.LookAt(new Vector3(0f, 0f, 10f));
+		Assert.True(mob.Vision.CanSeePlayerTarget());
+		mob.Hearing.ForgetAllSounds();
+		Assert.False(mob.Vision.CanSeePlayerTarget());
+	}
+
+	[Fact]
+	public void ClickerSeesOnlyWhenItClicks()
+	{
+		Player();
+		BetterAI mob = Mob(new Vector3(0f, 0f, 5f), new Vector3(0f, 0f, 10f));
+		mob.Clicker.IsClicker = true;
+		Assert.True(mob.Vision.CanSeePlayerTarget());
+		mob.transform.LookAt(Vector3.zero);
+		Assert.False(mob.Vision.CanSeePlayerTarget());
+		Engine.RunFrames(160);
+		Assert.Equal(MobState.Attacking, mob.State);
 	}
 }
