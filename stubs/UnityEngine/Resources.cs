@@ -229,7 +229,7 @@ namespace UnityEngine
 			if (from is Collider col) ((Collider)to).enabled = col.enabled;
 			for (Type t = from.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Members | BindingFlags.DeclaredOnly))
-					if (!f.IsNotSerialized && !f.IsLiteral && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+					if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsLiteral && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
 						f.SetValue(to, Map(f.GetValue(from), map));
 		}
 
