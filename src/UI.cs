@@ -52,12 +52,13 @@ public static class UI
 		UIMessageBox.Show(settings);
 	}
 
-	// The folder of the textures that the interface loads by name; their paths start with '/'.
-	private const string DynamicTexturesFolder = "UI/Textures";
-
+	/// <summary>
+	/// The texture shows the icon found at "Textures" and the path under Resources; missing art
+	/// leaves it blank.
+	/// </summary>
 	public static void LoadDynamicTexture(UITexture texture, string path)
 	{
-		texture.mainTexture = Resources.Load<Texture>(DynamicTexturesFolder + path);
+		texture.mainTexture = Resources.Load<Texture>("Textures" + path);
 	}
 
 	public static void RepositionX(UIWidget widget, float x, bool bRound = false)
