@@ -9,4 +9,11 @@ public class GridStreaming : CachedMonoBehaviour
 	{
 		S = this;
 	}
+
+	public bool IsGrassVisible = true;
+	// Forgets the grid of the session that ended; the next level's grid sets S again.
+	public static void Reset()
+	{
+		S = null;
+	}
 }

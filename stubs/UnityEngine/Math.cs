@@ -1,4 +1,5 @@
-// Stand-in for the engine's maths types: Mathf, Vector3, Quaternion and LayerMask, with real maths.
+// Stand-in for the engine's maths types: Mathf, Vector2, Vector3, Quaternion, LayerMask and Color,
+// with real maths.
 using System;
 
 namespace UnityEngine
@@ -14,6 +15,7 @@ namespace UnityEngine
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Clamp01(float value) { return value < 0f ? 0f : value > 1f ? 1f : value; }
+		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 	}
 
 	public struct Vector3
@@ -104,5 +106,12 @@ namespace UnityEngine
 
 		public static implicit operator LayerMask(int mask) { return new LayerMask { value = mask }; }
 		public static implicit operator int(LayerMask mask) { return mask.value; }
+	}
+
+	public struct Vector2
+	{
+		public float x, y;
+
+		public Vector2(float x, float y) { this.x = x; this.y = y; }
 	}
 }
