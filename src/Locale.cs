@@ -50,4 +50,18 @@ public class Locale
 		string text;
 		return strings.TryGetValue(key, out text) ? text : key;
 	}
+
+	public bool ContainsKey(string key)
+	{
+		return strings.ContainsKey(key);
+	}
+
+	/// <summary>
+	/// A key with no string gives defaultValue.
+	/// </summary>
+	public string Get(string key, string defaultValue)
+	{
+		string text;
+		return strings.TryGetValue(key, out text) ? text : defaultValue;
+	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 
 /// <summary>
@@ -5,7 +6,7 @@ using System.IO;
 /// </summary>
 public class PlayerData
 {
-	private byte version = 0;
+	private byte version = 1;
 
 	public float Level = 1f;
 	public float MaxHealth = 100f;
@@ -33,6 +34,7 @@ public class PlayerData
 		writer.Write(Morale);
 		writer.Write(SavedHitPoints);
 		writer.Write(IsTutorialOver);
+		saveQuestsPart(writer);
 		HasSavedData = true;
 	}
 
@@ -45,9 +47,60 @@ public class PlayerData
 		Morale = reader.ReadSingle();
 		SavedHitPoints = reader.ReadSingle();
 		IsTutorialOver = reader.ReadBoolean();
+		if (_version >= 1)
+			loadQuestsPart(reader);
 		HasSavedData = true;
 	}
 	// Scales how far mobs see the player; below 1 while the player is partly invisible.
 	public float InvisibleMult = 1f;
 	public bool DisableDetector;
+
+	// What the quests unlocked, the quest the player selected, the player's log, and when the STORY2
+	// optional quests are to be reported (game time, 0: not to be).
+	public bool IsInventoryAvailable;
+	public bool IsWeaponThrowingAvailable;
+	public int SelectedQuestID = -1;
+	public List<LogEntry> LogEntries = new List<LogEntry>();
+	public float STORY2HouseQuestsReportTime;
+	public float STORY2SparksQuestsReportTime;
+
+	public void RegisterLogEntry(Helper.MessageTypes messageType, LogEntry.EntryTypes entryType, int questID)
+	{
+		LogEntries.Add(new LogEntry { MessageType = messageType, EntryType = entryType, QuestID = questID });
+	}
+
+	public void RegisterLogEntry(Helper.MessageTypes messageType, LogEntry.EntryTypes entryType, string key)
+	{
+		LogEntries.Add(new LogEntry { MessageType = messageType, EntryType = entryType, Key = key });
+	}
+
+	// Whether the player has taken the quest and not completed it.
+	public bool IsQuestActive(int questID)
+	{
+		return GameClient.player.tasksManager.QuestTasks.Exists(task => task.ID == questID && task.IsTaken && task.State == BaseTaskData.States.ACTIVE);
+	}
+
+	private void saveQuestsPart(BinaryWriter writer)
+	{
+		writer.Write(IsInventoryAvailable);
+		writer.Write(IsWeaponThrowingAvailable);
+		writer.Write(SelectedQuestID);
+		writer.Write(LogEntries.Count);
+		foreach (LogEntry entry in LogEntries)
+			entry.Save(writer);
+	}
+
+	private void loadQuestsPart(BinaryReader reader)
+	{
+		IsInventoryAvailable = reader.ReadBoolean();
+		IsWeaponThrowingAvailable = reader.ReadBoolean();
+		SelectedQuestID = reader.ReadInt32();
+		LogEntries.Clear();
+		for (int count = reader.ReadInt32(); count > 0; count--)
+		{
+			LogEntry entry = new LogEntry();
+			entry.Load(reader);
+			LogEntries.Add(entry);
+		}
+	}
 }

@@ -50,4 +50,10 @@ public class QuestTaskDescriptor
 	public string ActivationSoundPath = string.Empty;
 	public string CompletionSoundPath = string.Empty;
 	public string MessageIconPath = string.Empty;
+
+	// The title in the locale, or empty for a quest without one.
+	public string QuestTitle
+	{
+		get { return Locale.Instance.Get("QuestTasks/" + Identifier + "/Title", string.Empty); }
+	}
 }

@@ -14,6 +14,7 @@ public static class StorageNames
 		new KeyValuePair<string, Action>("Quests", QuestTasksSettings.S.Load),
 		new KeyValuePair<string, Action>("Locations", LocationsManager.S.Load),
 		new KeyValuePair<string, Action>("Maps", MapDataManager.S.Load),
+		new KeyValuePair<string, Action>("NPCs", NPCsManager.S.Load),
 	};
 
 	/// <summary>

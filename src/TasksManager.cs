@@ -1,23 +1,153 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The player's quest tasks.
+/// The player's quest tasks. A quest is generated from its descriptor, then taken; once its goal
+/// is reached it is completed, and one with a completion zone is then delivered there. The HUD
+/// reports a completed quest, then hands it in with CompleteQuestTask.
 /// </summary>
 public class TasksManager
 {
 	private byte version = 0;
 	public List<QuestTaskData> QuestTasks = new List<QuestTaskData>();
 
-	// Called each frame: an active task whose completion time has come is completed.
+	// A quest was completed (and delivered, when it has a completion zone).
+	public Action<QuestTaskData> OnQuestTaskCompletion;
+	// A completed quest must now be brought to its completion zone.
+	public Action<QuestTaskData> OnQuestTaskDeliveryStart;
+
+	// Called each frame: an active task whose completion time has come is completed, and a taken
+	// task to find items counts them in the player's inventory.
 	public void Tick()
 	{
 		foreach (QuestTaskData task in QuestTasks)
 		{
-			if (task.State == BaseTaskData.States.ACTIVE && task.CompletionTime > 0f && Time.time >= task.CompletionTime)
-				task.State = BaseTaskData.States.COMPLETED;
+			if (task.State != BaseTaskData.States.ACTIVE)
+				continue;
+			if (task.CompletionTime > 0f && Time.time >= task.CompletionTime)
+				completeTask(task);
+			else if (task.IsTaken && task.Type == TaskTypes.FIND_ITEM)
+			{
+				int amount = 0;
+				Inventory inventory = GameClient.player.Inventory;
+				for (int i = 0; i < inventory.ItemsCount; i++)
+				{
+					if (inventory[i].ID == task.TargetID)
+						amount += inventory[i].Amount;
+				}
+				setAmount(task, amount);
+			}
 		}
+	}
+
+	/// <summary>
+	/// A new quest from the descriptor, not taken yet.
+	/// </summary>
+	public QuestTaskData GenerateQuestTask(QuestTaskDescriptor descriptor)
+	{
+		QuestTaskData task = new QuestTaskData();
+		task.ID = descriptor.ID;
+		task.IsPrimaryQuest = descriptor.IsPrimaryQuest;
+		QuestTasks.Add(task);
+		return task;
+	}
+
+	/// <summary>
+	/// The player takes the quest generated from the descriptor, in the location loaded; a quest to
+	/// hold out starts its time, and what the quest unlocks becomes available.
+	/// </summary>
+	public void ProcessCustomQuestTaking(QuestTaskDescriptor descriptor)
+	{
+		QuestTaskData task = QuestTasks.Find(t => t.ID == descriptor.ID && !t.IsTaken && t.State == BaseTaskData.States.ACTIVE);
+		task.IsTaken = true;
+		task.TakenLocationID = GameClient.player.LoadedLocationID;
+		if (descriptor.TaskType == TaskTypes.HOLD_OUT)
+			task.CompletionTime = Time.time + descriptor.TargetObjectsCount;
+		if (descriptor.UnlockedActionType == QuestTaskDescriptor.UnlockedActionTypes.ALLOW_INVENTORY_ACCESS)
+			GameClient.player.PlayerData.IsInventoryAvailable = true;
+		else if (descriptor.UnlockedActionType == QuestTaskDescriptor.UnlockedActionTypes.ALLOW_THROWABLE_WEAPONS)
+			GameClient.player.PlayerData.IsWeaponThrowingAvailable = true;
+	}
+
+	/// <summary>
+	/// Hands in a completed quest: it is no longer taken. Once every tutorial quest of its mode is
+	/// handed in, the tutorial is over.
+	/// </summary>
+	public void CompleteQuestTask(QuestTaskData task)
+	{
+		task.State = BaseTaskData.States.COMPLETED;
+		task.IsTaken = false;
+		QuestTaskDescriptor descriptor = task.Descriptor;
+		if (!descriptor.IsTutorial)
+			return;
+		HashSet<int> handedIn = new HashSet<int>();
+		foreach (QuestTaskData quest in QuestTasks)
+		{
+			if (!quest.IsTaken && quest.State == BaseTaskData.States.COMPLETED && quest.Descriptor.IsTutorial && quest.Descriptor.GameMode == descriptor.GameMode)
+				handedIn.Add(quest.ID);
+		}
+		if (handedIn.Count == QuestTasksSettings.S.GetTutorialQuestsCount(descriptor.GameMode))
+			GameClient.player.PlayerData.IsTutorialOver = true;
+	}
+
+	public void AbandonOptionalQuest(QuestTaskData task)
+	{
+		QuestTasks.Remove(task);
+	}
+
+	/// <summary>
+	/// The player entered the quest zone: a taken quest to reach it is completed, and a completed
+	/// quest to deliver there is delivered.
+	/// </summary>
+	public void OnQuestZoneEntered(int zoneID)
+	{
+		foreach (QuestTaskData task in QuestTasks)
+		{
+			if (!task.IsTaken)
+				continue;
+			if (task.State == BaseTaskData.States.ACTIVE && task.Type == TaskTypes.REACH_ZONE && task.TargetID == zoneID)
+				setAmount(task, task.TargetObjectsCount);
+			else if (task.State == BaseTaskData.States.COMPLETED && task.CompletionZoneID == zoneID && !task.IsDelivered)
+				deliver(task);
+		}
+	}
+
+	private void setAmount(QuestTaskData task, int amount)
+	{
+		amount = Math.Min(amount, task.TargetObjectsCount);
+		if (amount == task.CurrentAmount)
+			return;
+		task.CurrentAmount = amount;
+		if (amount == task.TargetObjectsCount)
+			completeTask(task);
+		else if (task.onProgressChanged != null)
+			task.onProgressChanged();
+	}
+
+	// A quest with a completion zone the player is not in waits to be delivered there.
+	private void completeTask(QuestTaskData task)
+	{
+		task.State = BaseTaskData.States.COMPLETED;
+		if (task.onProgressChanged != null)
+			task.onProgressChanged();
+		if (task.CompletionZoneID < 0)
+		{
+			if (OnQuestTaskCompletion != null)
+				OnQuestTaskCompletion(task);
+		}
+		else if (QuestZoneTrigger.HasPlayerEnteredZone(task.CompletionZoneID))
+			deliver(task);
+		else if (OnQuestTaskDeliveryStart != null)
+			OnQuestTaskDeliveryStart(task);
+	}
+
+	private void deliver(QuestTaskData task)
+	{
+		task.IsDelivered = true;
+		if (OnQuestTaskCompletion != null)
+			OnQuestTaskCompletion(task);
 	}
 
 	public void Save(BinaryWriter writer)

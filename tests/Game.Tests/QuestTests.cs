@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Quests as the session runs them: taken, counted, completed, delivered and handed in.
+public class QuestTests : EngineTest
+{
+	readonly List<string> events = new List<string>();
+	Player player;
+	TasksManager tasks;
+
+	public QuestTests()
+	{
+		Environment.SetEnvironmentVariable("GAME_DOCUMENTS", Path.Combine(Path.GetTempPath(), "quest-tests-" + Guid.NewGuid().ToString("N")));
+		GlobalPlayerData.S.CurrentGameMode = GameModes.NONE;
+		new GameObject("GameLauncher").AddComponent<GameLauncher>();
+		Engine.Frame();
+		player = GameClient.player;
+		tasks = player.tasksManager;
+		tasks.OnQuestTaskCompletion += task => events.Add("completed " + task.ID);
+		tasks.OnQuestTaskDeliveryStart += task => events.Add("delivery " + task.ID);
+	}
+
+	QuestTaskData take(int id)
+	{
+		QuestTaskDescriptor descriptor = QuestTasksSettings.S.GetQuestDescriptor(id);
+		QuestTaskData task = tasks.GenerateQuestTask(descriptor);
+		tasks.ProcessCustomQuestTaking(descriptor);
+		return task;
+	}
+
+	static QuestZoneTrigger zone(int id)
+	{
+		QuestZoneTrigger zone = new GameObject("Zone").AddComponent<QuestZoneTrigger>();
+		zone.ID = id;
+		return zone;
+	}
+
+	static Collider playerCollider()
+	{
+		GameObject go = new GameObject("Player");
+		go.AddComponent<FPSPlayer>();
+		return go.AddComponent<CharacterController>();
+	}
+
+	[Fact]
+	public void FoundItemsCompleteThePrimaryQuestWhichIsDeliveredToItsZoneAndHandedIn()
+	{
+		QuestTaskData task = take(1);
+		Assert.True(task.IsTaken && task.IsPrimaryQuest && player.PlayerData.IsInventoryAvailable);
+		Assert.Equal(player.LoadedLocationID, task.TakenLocationID);
+		Assert.True(player.PlayerData.IsQuestActive(1));
+
+		player.Inventory.AddItem(Item.Create(Item.Types.AMMO, 2, 2));
+		Engine.Frame();
+		Assert.Equal(2, task.CurrentAmount);
+		player.Inventory.AddItem(Item.Create(Item.Types.AMMO, 2, 5));
+		Engine.Frame();
+		Assert.Equal(3, task.CurrentAmount);
+		Assert.Equal(BaseTaskData.States.COMPLETED, task.State);
+		Assert.Equal(new[] { "delivery 1" }, events);
+
+		Collider collider = playerCollider();
+		zone(1).gameObject.SendMessage("OnTriggerEnter", collider);
+		Assert.True(task.IsDelivered && QuestZoneTrigger.HasPlayerEnteredZone(1));
+		Assert.Equal(new[] { "delivery 1", "completed 1" }, events);
+
+		tasks.CompleteQuestTask(task);
+		Assert.False(task.IsTaken || player.PlayerData.IsQuestActive(1));
+		Assert.True(player.PlayerData.IsTutorialOver);
+
+		// The task and the log are saved with the player.
+		player.PlayerData.RegisterLogEntry(Helper.MessageTypes.QUEST, LogEntry.EntryTypes.QUEST_TASK_CONCLUSION, 1);
+		MemoryStream stream = new MemoryStream();
+		tasks.Save(new BinaryWriter(stream));
+		player.PlayerData.Save(new BinaryWriter(stream));
+		stream.Position = 0;
+		TasksManager loadedTasks = new TasksManager();
+		loadedTasks.Load(new BinaryReader(stream));
+		PlayerData loadedData = new PlayerData();
+		loadedData.Load(new BinaryReader(stream));
+		QuestTaskData loaded = loadedTasks.QuestTasks[0];
+		Assert.True(loaded.IsDelivered && !loaded.IsTaken && loaded.CurrentAmount == 3);
+		Assert.True(loadedData.IsInventoryAvailable);
+		Assert.Equal(1, loadedData.LogEntries[0].QuestID);
+	}
+
+	[Fact]
+	public void ZonesCompleteTheirQuestsAndAQuestCompletedInItsZoneIsDeliveredAtOnce()
+	{
+		Collider collider = playerCollider();
+		QuestZoneTrigger camp = zone(1);
+		QuestZoneTrigger tower = zone(2);
+		QuestTaskData optional = take(2);
+		tower.gameObject.SendMessage("OnTriggerEnter", collider);
+		Assert.Equal(BaseTaskData.States.COMPLETED, optional.State);
+
+		camp.gameObject.SendMessage("OnTriggerEnter", collider);
+		QuestTaskData primary = take(1);
+		player.Inventory.AddItem(Item.Create(Item.Types.AMMO, 2, 3));
+		Engine.Frame();
+		Assert.True(primary.IsDelivered);
+		Assert.Equal(new[] { "completed 2", "completed 1" }, events);
+
+		camp.gameObject.SendMessage("OnTriggerExit", collider);
+		Assert.False(QuestZoneTrigger.HasPlayerEnteredZone(1));
+	}
+
+	[Fact]
+	public void AContractHoldsOutForItsTimeAndAnAbandonedQuestIsDropped()
+	{
+		QuestTaskData contract = take(3);
+		Assert.True(contract.IsGeneratedQuest && contract.IsProgressRequired());
+		Engine.Frame(119f);
+		Assert.Equal(BaseTaskData.States.ACTIVE, contract.State);
+		Engine.Frame(2f);
+		Assert.Equal(new[] { "completed 3" }, events);
+
+		QuestTaskData optional = take(2);
+		tasks.AbandonOptionalQuest(optional);
+		Assert.DoesNotContain(optional, tasks.QuestTasks);
+	}
+
+	[Fact]
+	public void TheDescriptionShowsItsMobsAndGivesTheirPlaces()
+	{
+		BetterList<BaseTaskData.OffsetData> offsets = new BetterList<BaseTaskData.OffsetData>();
+		string text = take(1).GetEnhancedDescription(null, player.LoadedLocationID, ref offsets);
+		Assert.Equal("Find three supplies; keep away from the stalkers.", text);
+		Assert.Equal(1, offsets.size);
+		Assert.Equal("stalkers", text.Substring(offsets[0].Start, offsets[0].Length));
+		Assert.Equal(1, offsets[0].MobID);
+	}
+}
