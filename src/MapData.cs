@@ -5,4 +5,9 @@ public class MapData
 {
 	public int MapID;
 	public string Name;
+	// The ground the zone covers: X and Z of its corner, its width along X and depth along Z.
+	public float X;
+	public float Z;
+	public float Width;
+	public float Depth;
 }

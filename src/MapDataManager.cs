@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// The zones of each map, from the "Maps" static data set.
@@ -9,7 +10,8 @@ public class MapDataManager
 
 	private Dictionary<int, List<MapData>> maps = new Dictionary<int, List<MapData>>();
 
-	// Columns: map ID, zone name; a map's zones come in their order.
+	// Columns: map ID, zone name, and the zone's ground: X, Z, width, depth; a map's zones come in
+	// their order.
 	public void Load()
 	{
 		maps.Clear();
@@ -18,6 +20,10 @@ public class MapDataManager
 			MapData zone = new MapData();
 			zone.MapID = int.Parse(row[0]);
 			zone.Name = row[1];
+			zone.X = float.Parse(row[2], CultureInfo.InvariantCulture);
+			zone.Z = float.Parse(row[3], CultureInfo.InvariantCulture);
+			zone.Width = float.Parse(row[4], CultureInfo.InvariantCulture);
+			zone.Depth = float.Parse(row[5], CultureInfo.InvariantCulture);
 			List<MapData> zones;
 			if (!maps.TryGetValue(zone.MapID, out zones))
 			{

@@ -1,12 +1,21 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// The map window. Its fog of war is kept for each zone of the current map, one byte a texel:
-/// 255 where the zone is unexplored (black), less where it has been seen.
+/// 255 where the zone is unexplored (black), less where it has been seen. Opened on Location, it
+/// shows the zone the player is in, with its fog and the player's place.
 /// </summary>
-public class MiniMapWindow : CachedMonoBehaviour
+public class MiniMapWindow : UIWindow
 {
+	public static LocationData Location;
+
+	public UILabel LocationLabel;
+	public UITexture Map;
+	public UISprite PlayerMarker;
+	public UICustomButton CloseButton;
+
 	// The side of a zone's fog of war texture, in texels.
 	public const int FOWTextureSize = 64;
 
@@ -37,5 +46,40 @@ public class MiniMapWindow : CachedMonoBehaviour
 		byte[] texels = new byte[FOWTextureSize * FOWTextureSize];
 		Array.Fill(texels, (byte)255);
 		return texels;
+	}
+
+	/// <summary>
+	/// The zone of the current map that holds the position, and its index; null and -1 outside
+	/// them.
+	/// </summary>
+	public static MapData GetCurrentMapData(Vector3 position, out int index)
+	{
+		List<MapData> zones = MapDataManager.S.GetData(GlobalPlayerData.S.CurrentMapID);
+		for (index = 0; zones != null && index < zones.Count; index++)
+		{
+			MapData zone = zones[index];
+			if (position.x >= zone.X && position.x < zone.X + zone.Width && position.z >= zone.Z && position.z < zone.Z + zone.Depth)
+				return zone;
+		}
+		index = -1;
+		return null;
+	}
+
+	private void Start()
+	{
+		CloseButton.onClickAction = delegate
+		{
+			Close(AnimationTypes.FADE);
+		};
+		LocationLabel.text = Locale.Instance.Get("Locations/" + Location.LevelName);
+		Vector3 position = FPSPlayer.Instance.CachedTransform.position;
+		int zoneIndex;
+		MapData zone = GetCurrentMapData(position, out zoneIndex);
+		PlayerMarker.Visible = zone != null;
+		if (zone == null)
+			return;
+		if (FOWTexture != null)
+			ApplyChangesToFOWTexture(zoneIndex);
+		PlayerMarker.cachedTransform.localPosition = Map.cachedTransform.localPosition + new Vector3(((position.x - zone.X) / zone.Width - 0.5f) * Map.width, ((position.z - zone.Z) / zone.Depth - 0.5f) * Map.height, 0f);
 	}
 }

@@ -53,4 +53,32 @@ public static class UI
 		settings.OnRightButtonClick = onClose;
 		UIMessageBox.Show(settings);
 	}
+
+	/// <summary>
+	/// The texture shows the icon found at "Textures" and the path under Resources; missing art
+	/// leaves it blank.
+	/// </summary>
+	public static void LoadDynamicTexture(UITexture texture, string path)
+	{
+		texture.mainTexture = Resources.Load<Texture>("Textures" + path);
+	}
+
+	// The icon of the message type, among the info icons.
+	public static void LoadInfoTexture(UITexture texture, Helper.MessageTypes messageType)
+	{
+		LoadDynamicTexture(texture, "/Info/" + messageType);
+	}
+
+	/// <summary>
+	/// An info box with the message, the icon of its type and an Ok button.
+	/// </summary>
+	public static void ShowSimpleInfoBox(string message, Helper.MessageTypes messageType, UIInfoBox.BackgroundTypes backgroundType)
+	{
+		UIInfoBoxSettings settings = new UIInfoBoxSettings();
+		settings.Message = message;
+		settings.MessageType = messageType;
+		settings.BackgroundType = backgroundType;
+		settings.ButtonText = Locale.Instance.Get("UI/Global/Ok");
+		UIInfoBox.Show(settings);
+	}
 }

@@ -61,6 +61,12 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		bool active = true;
 
+		// The active object with the name, as the engine finds it.
+		public static GameObject Find(string name)
+		{
+			return Engine.objects.Find(go => !go.destroyed && go.activeInHierarchy && go.name == name);
+		}
+
 		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name) : this(name, false) { }

@@ -182,7 +182,7 @@ public class GameClientTests : EngineTest
 	{
 		string cache = Path.Combine(documents, "Data");
 		Directory.CreateDirectory(cache);
-		File.WriteAllText(Path.Combine(cache, "Maps.bytes"), "0\tWEST\n0\tEAST\n0\tNORTH\n");
+		File.WriteAllText(Path.Combine(cache, "Maps.bytes"), "0\tWEST\t0\t0\t1\t1\n0\tEAST\t1\t0\t1\t1\n0\tNORTH\t0\t1\t2\t1\n");
 		Start();
 		Assert.Equal(3, MapDataManager.S.GetData(0).Count);
 		Assert.Null(MapDataManager.S.GetData(1));

@@ -132,5 +132,43 @@ public class QuestTests : EngineTest
 		Assert.Equal(1, offsets.size);
 		Assert.Equal("stalkers", text.Substring(offsets[0].Start, offsets[0].Length));
 		Assert.Equal(1, offsets[0].MobID);
+		Assert.Equal("hunter", NPCsManager.S[QuestTasksSettings.S.GetQuestDescriptor(2).DialogNPCID].IconName);
+	}
+
+	[Fact]
+	public void AnInfoBoxTurnsItsPagesAndTheContractWindowTakesAndHandsInTheContract()
+	{
+		new GameObject("UI").AddComponent<UICamera>();
+		bool bDone = false;
+		UIInfoBoxSettings settings = new UIInfoBoxSettings { Message = "page 1", CloseWindowOnActionButtonClick = false };
+		settings.OnButtonClick = delegate
+		{
+			UIInfoBox.Instance.MessageLabel.text = "page 2";
+			settings.CloseWindowOnActionButtonClick = true;
+			settings.OnButtonClick = () => bDone = true;
+		};
+		UIInfoBox.Show(settings);
+		UIInfoBox box = UIInfoBox.Instance;
+		Assert.False(box.RightActionButton.Visible);
+		UICamera.Click(box.ActionButton.CachedGameObject);
+		Assert.Equal("page 2", box.MessageLabel.text);
+		Assert.False(bDone);
+		UICamera.Click(box.ActionButton.CachedGameObject);
+		Engine.RunFrames(20);
+		Assert.True(bDone && UIInfoBox.Instance == null);
+
+		QuestTaskData contract = tasks.GenerateQuestTask(QuestTasksSettings.S.GetQuestDescriptor(3));
+		ContractWindow.Contract = contract;
+		foreach (ContractWindow.Modes mode in new[] { ContractWindow.Modes.CONFIRMATION, ContractWindow.Modes.COMPLETION })
+		{
+			ContractWindow.Mode = mode;
+			UIWindowsManager.OpenWindow<ContractWindow>();
+			Engine.Frame();
+			UICamera.Click(UIWindowsManager.GetOpenedWindow<ContractWindow>().AcceptButton.CachedGameObject);
+			Assert.Equal(mode == ContractWindow.Modes.CONFIRMATION, contract.IsTaken);
+			Engine.Frame(121f);
+		}
+		Assert.Equal(new[] { "completed 3" }, events);
+		Assert.Equal(BaseTaskData.States.COMPLETED, contract.State);
 	}
 }
