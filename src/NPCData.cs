@@ -5,11 +5,10 @@
 public class NPCData
 {
 	public int ID;
-	public string Identifier;
 	public string IconName;
 
 	public string Title
 	{
-		get { return Locale.Instance.Get("NPCs/" + Identifier); }
+		get { return Locale.Instance.Get("NPCs/" + NPCIdentifiers.S.GetValue(ID)); }
 	}
 }

@@ -9,7 +9,7 @@ public class NPCsManager
 
 	private Dictionary<int, NPCData> npcs = new Dictionary<int, NPCData>();
 
-	// Columns: ID, identifier, icon name.
+	// Columns: ID, icon name.
 	public void Load()
 	{
 		npcs.Clear();
@@ -17,8 +17,7 @@ public class NPCsManager
 		{
 			NPCData npc = new NPCData();
 			npc.ID = int.Parse(row[0]);
-			npc.Identifier = row[1];
-			npc.IconName = row[2];
+			npc.IconName = row[1];
 			npcs.Add(npc.ID, npc);
 		}
 	}

@@ -53,10 +53,10 @@ public class QuestTests : EngineTest
 		Assert.Equal(player.LoadedLocationID, task.TakenLocationID);
 		Assert.True(player.PlayerData.IsQuestActive(1));
 
-		player.Inventory.AddItem(Item.Create(Item.Types.AMMO, 2, 2));
+		player.Inventory.AddItem(Item.Create(Item.Types.AMMO, 31, 2));
 		Engine.Frame();
 		Assert.Equal(2, task.CurrentAmount);
-		player.Inventory.AddItem(Item.Create(Item.Types.AMMO, 2, 5));
+		player.Inventory.AddItem(Item.Create(Item.Types.AMMO, 31, 5));
 		Engine.Frame();
 		Assert.Equal(3, task.CurrentAmount);
 		Assert.Equal(BaseTaskData.States.COMPLETED, task.State);
@@ -99,7 +99,7 @@ public class QuestTests : EngineTest
 
 		camp.gameObject.SendMessage("OnTriggerEnter", collider);
 		QuestTaskData primary = take(1);
-		player.Inventory.AddItem(Item.Create(Item.Types.AMMO, 2, 3));
+		player.Inventory.AddItem(Item.Create(Item.Types.AMMO, 31, 3));
 		Engine.Frame();
 		Assert.True(primary.IsDelivered);
 		Assert.Equal(new[] { "completed 2", "completed 1" }, events);
@@ -128,7 +128,7 @@ public class QuestTests : EngineTest
 	{
 		BetterList<BaseTaskData.OffsetData> offsets = new BetterList<BaseTaskData.OffsetData>();
 		string text = take(1).GetEnhancedDescription(null, player.LoadedLocationID, ref offsets);
-		Assert.Equal("Find three supplies; keep away from the stalkers.", text);
+		Assert.Equal("Find three cans of food; keep away from the stalkers.", text);
 		Assert.Equal(1, offsets.size);
 		Assert.Equal("stalkers", text.Substring(offsets[0].Start, offsets[0].Length));
 		Assert.Equal(1, offsets[0].MobID);
