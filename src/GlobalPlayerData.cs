@@ -93,4 +93,14 @@ public class GlobalPlayerData
 		Settings.Load(reader);
 	}
 	public Locale.Languages GameLanguage = Locale.Languages.ENGLISH;
+	// The modes played on the second map, where optional quests and contracts are offered.
+	public bool IsSecondMapMode()
+	{
+		return CurrentGameMode == GameModes.STORY2 || CurrentGameMode == GameModes.SURVIVAL2;
+	}
+
+	public bool IsSurvivalMode()
+	{
+		return CurrentGameMode == GameModes.SURVIVAL || CurrentGameMode == GameModes.SURVIVAL2;
+	}
 }
