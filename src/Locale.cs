@@ -51,17 +51,17 @@ public class Locale
 		return strings.TryGetValue(key, out text) ? text : key;
 	}
 
-	/// <summary>
-	/// A key with no string gives the fallback, or the key itself when the fallback is null.
-	/// </summary>
-	public string Get(string key, string fallback)
-	{
-		string text;
-		return strings.TryGetValue(key, out text) ? text : fallback ?? key;
-	}
-
 	public bool ContainsKey(string key)
 	{
 		return strings.ContainsKey(key);
+	}
+
+	/// <summary>
+	/// A key with no string gives defaultValue.
+	/// </summary>
+	public string Get(string key, string defaultValue)
+	{
+		string text;
+		return strings.TryGetValue(key, out text) ? text : defaultValue;
 	}
 }

@@ -146,4 +146,23 @@ public static class UI
 	{
 		return ConvertPositionToUIPosition(camera.WorldToScreenPoint(worldPosition));
 	}
+
+	// The icon of the message type, among the info icons.
+	public static void LoadInfoTexture(UITexture texture, Helper.MessageTypes messageType)
+	{
+		LoadDynamicTexture(texture, "/Info/" + messageType);
+	}
+
+	/// <summary>
+	/// An info box with the message, the icon of its type and an Ok button.
+	/// </summary>
+	public static void ShowSimpleInfoBox(string message, Helper.MessageTypes messageType, UIInfoBox.BackgroundTypes backgroundType)
+	{
+		UIInfoBoxSettings settings = new UIInfoBoxSettings();
+		settings.Message = message;
+		settings.MessageType = messageType;
+		settings.BackgroundType = backgroundType;
+		settings.ButtonText = Locale.Instance.Get("UI/Global/Ok");
+		UIInfoBox.Show(settings);
+	}
 }
