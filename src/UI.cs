@@ -147,6 +147,15 @@ public static class UI
 		return ConvertPositionToUIPosition(camera.WorldToScreenPoint(worldPosition));
 	}
 
+	/// <summary>
+	/// The gradient takes the colour of the task's difficulty; a harder one than the colours go takes the last.
+	/// </summary>
+	public static void SetTaskGradientColor(QuestTaskData task, UISprite gradient)
+	{
+		Color[] colors = UIColors.Instance.TaskDifficultyGradientColors;
+		gradient.color = colors[Math.Max(0, Math.Min(task.GetDifficultyPhase(), colors.Length - 1))];
+	}
+
 	// The icon of the message type, among the info icons.
 	public static void LoadInfoTexture(UITexture texture, Helper.MessageTypes messageType)
 	{

@@ -31,4 +31,7 @@ public class UIColors
 	public Color AngryMobStateIndicatorColor = new Color(1f, 0.6f, 0.2f, 1f);
 	public Color AttackingMobStateIndicatorColor = new Color(1f, 0.2f, 0.2f, 1f);
 	public Color SearchingForPlayerMobStateIndicatorColor = new Color(1f, 1f, 0.3f, 1f);
+
+	// The gradient behind a task's details, by the task's difficulty from easy.
+	public Color[] TaskDifficultyGradientColors = { new Color(0.4f, 0.8f, 0.4f, 1f), new Color(0.9f, 0.8f, 0.3f, 1f), new Color(0.9f, 0.3f, 0.3f, 1f) };
 }
