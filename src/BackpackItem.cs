@@ -6,6 +6,7 @@ using System.IO;
 public class BackpackItem : Item
 {
 	public bool IsDefault = false;
+	public int AdditionalArtifactSlots;
 
 	public BackpackItem()
 	{

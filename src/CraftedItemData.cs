@@ -12,6 +12,8 @@ public class CraftedItemData
 	public int RecipeID;
 	public int ItemID;
 	public float CraftStartTime;
+	// Where the station crafting it stands (zero for a craft in the player's hands).
+	public Vector3 NearestLinkedEntityPosition;
 
 	public void Save(BinaryWriter writer)
 	{
@@ -19,6 +21,9 @@ public class CraftedItemData
 		writer.Write(RecipeID);
 		writer.Write(ItemID);
 		writer.Write(Time.time - CraftStartTime);
+		writer.Write(NearestLinkedEntityPosition.x);
+		writer.Write(NearestLinkedEntityPosition.y);
+		writer.Write(NearestLinkedEntityPosition.z);
 	}
 
 	public void Load(BinaryReader reader)
@@ -27,5 +32,6 @@ public class CraftedItemData
 		RecipeID = reader.ReadInt32();
 		ItemID = reader.ReadInt32();
 		CraftStartTime = Time.time - reader.ReadSingle();
+		NearestLinkedEntityPosition = new Vector3(reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle());
 	}
 }

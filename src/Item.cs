@@ -18,7 +18,9 @@ public class Item
 		FIREWOOD,
 		SANCTUARY,
 		SIMPLE_CONSTRUCTION,
-		THROWABLE
+		THROWABLE,
+		REMEDY,
+		ARMOR
 	}
 
 	public enum EquipmentTypes : byte
@@ -26,7 +28,11 @@ public class Item
 		NONE,
 		BACKPACK,
 		HELMET,
-		VEST
+		VEST,
+		PRIMARY_WEAPON,
+		SECONDARY_WEAPON,
+		MELEE_WEAPON,
+		TOOL
 	}
 
 	private byte version = 0;
@@ -41,14 +47,68 @@ public class Item
 	public bool Expires = false;
 	public DateTime ExpirationTime;
 
+	// From the item catalogue (ShopsManager): the name, icon, weight in grams and shop information
+	// (null: not sold).
+	public string Title = string.Empty;
+	public string IconName = string.Empty;
+	public float Weight;
+	public ShopItemInfo ShopInfo;
+
+	public class ShopItemInfo
+	{
+		public int Price;
+		public float RequiredLevel;
+	}
+
+	public virtual bool IsBroken
+	{
+		get { return false; }
+	}
+
+	// The item of the catalogue's class for the type, with the catalogue's data for the ID.
 	public static Item Create(Types type, int id, int amount)
 	{
-		Item item = (type == Types.BACKPACK) ? new BackpackItem() : new Item();
+		Item item;
+		switch (type)
+		{
+			case Types.WEAPON: item = new WeaponItem(); break;
+			case Types.ARTIFACT: item = new ArtifactItem(); break;
+			case Types.BACKPACK: item = new BackpackItem(); break;
+			case Types.BOOK: item = new BookItem(); break;
+			case Types.FIREWOOD: item = new FirewoodItem(); break;
+			case Types.THROWABLE: item = new ThrowableItem(); break;
+			case Types.REMEDY: item = new RemedyItem(); break;
+			case Types.ARMOR: item = new ArmorItem(); break;
+			default: item = new Item(); break;
+		}
 		item.Type = type;
 		item.ID = id;
 		item.Amount = amount;
+		item.copyCatalogueData();
 		return item;
 	}
+
+	public Item Clone()
+	{
+		return (Item)MemberwiseClone();
+	}
+
+	// Takes the catalogue's values of the fields the catalogue sets (those of the item's class and
+	// its bases that are not kept per item); the instance keeps its own amount, slot and state.
+	private void copyCatalogueData()
+	{
+		Item source = ShopsManager.S.GetAnyShopItem(ID);
+		if (source == null || source.GetType() != GetType())
+			return;
+		foreach (System.Reflection.FieldInfo field in GetType().GetFields())
+		{
+			if (field.IsInitOnly || Array.IndexOf(InstanceFields, field.Name) >= 0)
+				continue;
+			field.SetValue(this, field.GetValue(source));
+		}
+	}
+
+	private static readonly string[] InstanceFields = { "ID", "Amount", "SlotID", "Expires", "ExpirationTime", "Durability", "IsRead", "IsDefault", "CurrentReactionState" };
 
 	public virtual void Save(BinaryWriter writer)
 	{
@@ -70,6 +130,7 @@ public class Item
 		Expires = reader.ReadBoolean();
 		if (Expires)
 			ExpirationTime = new DateTime(reader.ReadInt64(), DateTimeKind.Utc);
+		copyCatalogueData();
 	}
 
 	// Each item is written after its type, which Load needs to create the right class.

@@ -50,4 +50,79 @@ public class PlayerData
 	// Scales how far mobs see the player; below 1 while the player is partly invisible.
 	public float InvisibleMult = 1f;
 	public bool DisableDetector;
+
+	// The throwable the player has selected (-1: none), the recipes marked as favourite, and
+	// whether the story mode has opened the inventory and throwing yet.
+	public int SelectedThrowableItemID = -1;
+	public System.Collections.Generic.List<int> FavouriteRecipeIDs = new System.Collections.Generic.List<int>();
+	public bool IsInventoryAvailable;
+	public bool IsWeaponThrowingAvailable;
+	// Crafts and placings in progress that keep the player from moving.
+	public int MovementBlocksCount;
+	// When each remedy's cooldown ends, by item ID.
+	public System.Collections.Generic.Dictionary<int, float> ItemCooldownEndTimes = new System.Collections.Generic.Dictionary<int, float>();
+	private System.Collections.Generic.HashSet<int> viewedRecipeIDs = new System.Collections.Generic.HashSet<int>();
+	private System.Collections.Generic.HashSet<int> reportedRecipeIDs = new System.Collections.Generic.HashSet<int>();
+
+	public bool IsAroundCamp { get { return ConstructionData.IsPlayerNear(typeof(Campfire)); } }
+	public bool IsNearFireplace { get { return ConstructionData.IsPlayerNear(typeof(Fireplace)); } }
+	public bool IsNearStove { get { return ConstructionData.IsPlayerNear(typeof(Stove)); } }
+	public bool IsNearFumatory { get { return ConstructionData.IsPlayerNear(typeof(Fumatory)); } }
+	public bool IsNearPotStill { get { return ConstructionData.IsPlayerNear(typeof(PotStill)); } }
+	public bool IsNearAnvil { get { return ConstructionData.IsPlayerNear(typeof(Anvil)); } }
+	public bool IsNearWorkbench { get { return ConstructionData.IsPlayerNear(typeof(Workbench)); } }
+	public bool IsNearMetalWorkbench { get { return ConstructionData.IsPlayerNear(typeof(MetalWorkbench)); } }
+	public bool IsNearSanctuary { get { return ConstructionData.IsPlayerNear(typeof(Sanctuary)); } }
+
+	public ICampfireConstruction GetClosestCampfire(UnityEngine.Vector3 position, bool bActiveOnly, out float squareDistance)
+	{
+		return Campfire.GetNearest(position, bActiveOnly, out squareDistance);
+	}
+
+	public ICampfireConstruction GetClosestFireplace(UnityEngine.Vector3 position, bool bActiveOnly, out float squareDistance)
+	{
+		return Fireplace.GetNearest(position, bActiveOnly, out squareDistance);
+	}
+
+	public bool IsRecipeBeingFavourite(int recipeID)
+	{
+		return FavouriteRecipeIDs.Contains(recipeID);
+	}
+
+	public void MarkRecipeAsViewed(int recipeID)
+	{
+		viewedRecipeIDs.Add(recipeID);
+	}
+
+	// A recipe that became craftable is reported once, until it stops being craftable.
+	public bool WasAvailableRecipeReported(int recipeID)
+	{
+		return reportedRecipeIDs.Contains(recipeID);
+	}
+
+	public void RegisterAvailableRecipeReport(int recipeID)
+	{
+		reportedRecipeIDs.Add(recipeID);
+	}
+
+	public void RemoveAvailableRecipeReport(int recipeID)
+	{
+		reportedRecipeIDs.Remove(recipeID);
+	}
+
+	// When the item's cooldown ends, or -1 when none runs.
+	public float GetItemCooldownEndTime(int itemID)
+	{
+		float endTime;
+		return ItemCooldownEndTimes.TryGetValue(itemID, out endTime) ? endTime : -1f;
+	}
+
+	public void UpdateCooldowns()
+	{
+		foreach (int itemID in new System.Collections.Generic.List<int>(ItemCooldownEndTimes.Keys))
+		{
+			if (UnityEngine.Time.time >= ItemCooldownEndTimes[itemID])
+				ItemCooldownEndTimes.Remove(itemID);
+		}
+	}
 }

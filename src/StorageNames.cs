@@ -11,6 +11,10 @@ public static class StorageNames
 	public static readonly List<KeyValuePair<string, Action>> AllLoaders = new List<KeyValuePair<string, Action>>
 	{
 		new KeyValuePair<string, Action>("Skills", PlayerSkills.Reload),
+		new KeyValuePair<string, Action>("Items", ShopsManager.S.LoadItems),
+		new KeyValuePair<string, Action>("Recipes", RecipesManager.S.Load),
+		new KeyValuePair<string, Action>("Blueprints", BlueprintsManager.S.Load),
+		new KeyValuePair<string, Action>("Shops", ShopsManager.S.LoadShops),
 		new KeyValuePair<string, Action>("Quests", QuestTasksSettings.S.Load),
 		new KeyValuePair<string, Action>("Locations", LocationsManager.S.Load),
 		new KeyValuePair<string, Action>("Maps", MapDataManager.S.Load),

@@ -1,7 +1,8 @@
 /// <summary>
-/// A weapon item.
+/// A weapon item: its kind, whether it is a premium one and how long it burns as fuel (0: it
+/// doesn't).
 /// </summary>
-public class WeaponItem : Item
+public class WeaponItem : UIWeaponItem
 {
 	public enum Types : byte
 	{
@@ -11,5 +12,19 @@ public class WeaponItem : Item
 		RIFLE,
 		SHOTGUN,
 		FISHING_ROD
+	}
+
+	public Types WeaponType;
+	public bool IsPremium;
+	public float ThermalPower;
+
+	public float RealThermalPower
+	{
+		get { return ThermalPower * GameSettings.S.FuelSecondsPerThermalPower; }
+	}
+
+	public static bool IsMeleeWeapon(Types weaponType)
+	{
+		return weaponType == Types.MELEE || weaponType == Types.Empty;
 	}
 }

@@ -1,0 +1,7 @@
+/// <summary>
+/// A throwable weapon; the one of the lowest Priority is offered first.
+/// </summary>
+public class ThrowableItem : Item
+{
+	public int Priority;
+}
