@@ -55,12 +55,9 @@ public class PlayerData
 	public float InvisibleMult = 1f;
 	public bool DisableDetector;
 
-	// The throwable the player has selected (-1: none), the recipes marked as favourite, and
-	// whether the story mode has opened the inventory and throwing yet.
+	// The throwable the player has selected (-1: none) and the recipes marked as favourite.
 	public int SelectedThrowableItemID = -1;
 	public System.Collections.Generic.List<int> FavouriteRecipeIDs = new System.Collections.Generic.List<int>();
-	public bool IsInventoryAvailable;
-	public bool IsWeaponThrowingAvailable;
 	// Crafts and placings in progress that keep the player from moving.
 	public int MovementBlocksCount;
 	// When each remedy's cooldown ends, by item ID.
@@ -127,6 +124,9 @@ public class PlayerData
 		{
 			if (UnityEngine.Time.time >= ItemCooldownEndTimes[itemID])
 				ItemCooldownEndTimes.Remove(itemID);
+		}
+	}
+
 	// What the quests unlocked, the quest the player selected, the player's log, and when the STORY2
 	// optional quests are to be reported (game time, 0: not to be).
 	public bool IsInventoryAvailable;
