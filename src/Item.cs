@@ -65,9 +65,13 @@ public class Item
 		get { return false; }
 	}
 
-	// The item of the catalogue's class for the type, with the catalogue's data for the ID.
+	// The item of the catalogue's class for its type (for an ID the catalogue lacks, the type
+	// given), with the catalogue's data.
 	public static Item Create(Types type, int id, int amount)
 	{
+		Item source = ShopsManager.S.GetAnyShopItem(id);
+		if (source != null)
+			type = source.Type;
 		Item item;
 		switch (type)
 		{

@@ -14,7 +14,7 @@ public class PlayerData
 	public float Morale = 100f;
 	public float SavedHitPoints = 100f;
 	public bool IsTutorialOver = false;
-	public int DefaultBackpackID = 1;
+	public int DefaultBackpackID = 3;
 
 	// Set for a game started anew in this session.
 	public bool IsFirstGameStart = false;
