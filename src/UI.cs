@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -80,5 +81,42 @@ public static class UI
 		settings.BackgroundType = backgroundType;
 		settings.ButtonText = Locale.Instance.Get("UI/Global/Ok");
 		UIInfoBox.Show(settings);
+	}
+
+	public static void ShowItemInformationWindow(Item item)
+	{
+		ItemInfoWindow.CurrentItem = item;
+		UIWindowsManager.OpenWindow<ItemInfoWindow>(UIWindow.AnimationTypes.FADE_AND_SCALE);
+	}
+
+	/// <summary>
+	/// Tells what the item still needs (item ID to amount); with its recipe, the store can be
+	/// opened on it.
+	/// </summary>
+	public static void ShowNotEnoughIngredientsMessageBox(IEnumerable<KeyValuePair<int, int>> requirements, int itemID, RecipeData recipe)
+	{
+		UIMessageBoxSettings settings = new UIMessageBoxSettings();
+		settings.Message = string.Format(Locale.Instance.Get("UI/Shop/NotEnoughIngredients"), ShopsManager.S.GetAnyShopItem(itemID).Title, GetIngredientsText(requirements));
+		settings.RightButtonText = Locale.Instance.Get(recipe != null ? "UI/Shop/Header" : "UI/Global/Ok");
+		if (recipe != null)
+		{
+			settings.Mode = UIMessageBox.Modes.YES_NO;
+			settings.LeftButtonText = Locale.Instance.Get("UI/Global/No");
+			settings.OnRightButtonClick = delegate
+			{
+				ShopWindow.RequestedRecipe = recipe;
+				UIWindowsManager.OpenWindow<ShopWindow>(UIWindow.AnimationTypes.TOP);
+			};
+		}
+		UIMessageBox.Show(settings);
+	}
+
+	// "Firewood x3, Coal x2" for the items' IDs and amounts.
+	public static string GetIngredientsText(IEnumerable<KeyValuePair<int, int>> ingredients)
+	{
+		List<string> parts = new List<string>();
+		foreach (KeyValuePair<int, int> ingredient in ingredients)
+			parts.Add(ShopsManager.S.GetAnyShopItem(ingredient.Key).Title + " x" + ingredient.Value);
+		return string.Join(", ", parts);
 	}
 }

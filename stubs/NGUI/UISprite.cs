@@ -2,4 +2,6 @@
 public class UISprite : UIWidget
 {
 	public string spriteName;
+	// The filled part of a filled sprite, from 0 to 1.
+	public float fillAmount = 1f;
 }

@@ -33,6 +33,10 @@ namespace UnityEngine
 			}
 		}
 
+		public int childCount { get { return children.Count; } }
+
+		public Transform GetChild(int index) { return children[index]; }
+
 		static float Divide(float a, float b) { return b == 0f ? 0f : a / b; }
 
 		public Vector3 lossyScale

@@ -1,0 +1,74 @@
+using UnityEngine;
+
+/// <summary>
+/// A HUD shortcut of a recipe (its item's icon, and its progress while the player crafts it), or a
+/// special button: build or cancel a construction site, or exchange an item at a puddle. A recipe
+/// shortcut shown for a while vanishes when its time is up, or at once when AllowVanishing is set,
+/// unless vanishing is not allowed or its recipe is being crafted.
+/// </summary>
+public class UICraftShortcutButton : UICustomButton
+{
+	public enum SpecialTypes
+	{
+		NONE,
+		BUILD_BUTTON,
+		BUILD_CANCEL_BUTTON,
+		PUDDLE_SHORTCUT
+	}
+
+	public SpecialTypes SpecialType;
+	public RecipeData CurrentRecipe;
+	public Item CurrentItem;
+	// The item a puddle shortcut gives for CurrentItem.
+	public Item ResultItem;
+	public UISprite ProgressBar;
+	// Game time at which the shortcut vanishes (0: it stays).
+	public float VanishingTime;
+	public bool IsVanishingAllowed = true;
+	public bool AllowVanishing;
+	public Vector2 AnimationStartPosition;
+
+	// A recipe shortcut shown for visibilityTime seconds (0: until taken away); without a recipe the
+	// button is hidden.
+	public void SetData(RecipeData recipe, Item item, float visibilityTime = 0f)
+	{
+		setContents(SpecialTypes.NONE, recipe, item, null);
+		VanishingTime = visibilityTime > 0f ? Time.time + visibilityTime : 0f;
+		Visible = recipe != null;
+		Update();
+	}
+
+	// A special button; the time is the construction's build time, shown on the build button.
+	public void SetCustomData(SpecialTypes type, float time, Item item, Item resultItem)
+	{
+		setContents(type, null, item, resultItem);
+		Text = type == SpecialTypes.BUILD_BUTTON ? Mathf.RoundToInt(time) + "s" : string.Empty;
+		Visible = true;
+		Update();
+	}
+
+	private void setContents(SpecialTypes type, RecipeData recipe, Item item, Item resultItem)
+	{
+		SpecialType = type;
+		CurrentRecipe = recipe;
+		CurrentItem = item;
+		ResultItem = resultItem;
+		IsVanishingAllowed = true;
+		AllowVanishing = false;
+		DynamicIconSubFolder = "Items";
+		DynamicIcon = resultItem != null ? resultItem.IconName : item != null ? item.IconName : type.ToString();
+		UI.LoadDynamicTexture(GetTexture(0), "/Items/" + DynamicIcon);
+	}
+
+	private void Update()
+	{
+		BetterList<CraftedItemData> crafts = null;
+		if (CurrentRecipe != null)
+			GameClient.player.CraftedItemsMap.TryGetValue(CurrentRecipe.ID, out crafts);
+		ProgressBar.Visible = crafts != null && crafts.size > 0;
+		if (ProgressBar.Visible)
+			ProgressBar.fillAmount = Mathf.Clamp01((Time.time - crafts[0].CraftStartTime) / CurrentRecipe.ActualCraftTime);
+		else if (Visible && SpecialType == SpecialTypes.NONE && IsVanishingAllowed && (AllowVanishing || (VanishingTime > 0f && Time.time >= VanishingTime)))
+			SetData(null, null);
+	}
+}

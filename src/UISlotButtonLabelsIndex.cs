@@ -1,0 +1,7 @@
+/// <summary>
+/// The labels of a belt slot button, by index.
+/// </summary>
+public enum UISlotButtonLabelsIndex
+{
+	BULLET_QUANTITY
+}
