@@ -12,10 +12,17 @@ public class ConstructionData : CachedMonoBehaviour
 
 	public int Type;
 	public float Radius = 4f;
+	public Color ArrowColor = Color.white;
 
 	public virtual bool IsActive
 	{
 		get { return true; }
+	}
+
+	// The colour of its indicator while it is active.
+	public Color GetArrowColor()
+	{
+		return ArrowColor;
 	}
 
 	public Transform Trans
