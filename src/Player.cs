@@ -99,8 +99,8 @@ public class Player
 
 	/// <summary>
 	/// Uses amount of the item: a remedy out of its cooldown recovers what it recovers, fuel near a
-	/// fire burns in it, a book is read, an artifact or a piece of equipment is equipped; what is
-	/// used up leaves the inventory.
+	/// campfire burns in it (firewood is kept elsewhere), a book is read, an artifact or a piece of
+	/// equipment is equipped; what is used up leaves the inventory.
 	/// </summary>
 	public void UseItem(Item item, int amount)
 	{
@@ -122,6 +122,8 @@ public class Player
 		}
 		else if (thermalPower > 0f && PlayerData.IsAroundCamp)
 			PlayerData.GetClosestCampfire(FPSPlayer.Instance.CachedTransform.position, false, out distance).AddFuel(thermalPower * amount);
+		else if (item.Type == Item.Types.FIREWOOD)
+			return;
 		else if (item.Type == Item.Types.BOOK)
 		{
 			((BookItem)item).IsRead = true;
