@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -81,45 +82,13 @@ public class UICustomButton : CachedMonoBehaviour
 		}
 	}
 
+	// The button's other widgets, by index, and the visual state it shows.
 	public UISprite[] Sprites;
 	public UITexture[] Textures;
-	public UILabel OverlayLabel;
-
-	/// <summary>
-	/// What the button stands for (an item, a recipe, a quest, ...), for its click handlers.
-	/// </summary>
-	public object UserData;
-
-	/// <summary>
-	/// Shown as pressed while no touch is on it, as the HUD does for the button under a drag.
-	/// </summary>
+	public int Phase;
+	// Drawn pressed while set, as when a drag over a list holds the button.
 	public bool IsForcedPressedState;
 
-	private int phase;
-
-	/// <summary>
-	/// The look of the button's sprites among their variants.
-	/// </summary>
-	public int Phase
-	{
-		get { return phase; }
-		set
-		{
-			phase = value;
-			foreach (UISprite sprite in Sprites ?? new UISprite[0])
-			{
-				sprite.Phase = value;
-			}
-		}
-	}
-
-	public string OverlayText
-	{
-		get { return OverlayLabel.text; }
-		set { OverlayLabel.text = value; }
-	}
-
-	// A widget of the button by its index, or null when it has none there.
 	public UILabel GetLabel(int index)
 	{
 		return Labels != null && index < Labels.Length ? Labels[index] : null;
@@ -135,15 +104,14 @@ public class UICustomButton : CachedMonoBehaviour
 		return Textures != null && index < Textures.Length ? Textures[index] : null;
 	}
 
-	/// <summary>
-	/// The sprite of a layer of the button; it has no separate hover, pressed or disabled look.
-	/// </summary>
-	public void SetSpritesForLayer(int layer, string normalSprite, string hoverSprite, string pressedSprite, string disabledSprite)
+	// The second label's text.
+	public string OverlayText
 	{
-		GetSprite(layer).spriteName = normalSprite;
+		get { return Labels[1].text; }
+		set { Labels[1].text = value; }
 	}
 
-	// How much wider and higher the button grows when scaled by the multiplier.
+	// How much wider or higher the button gets scaled by the multiplier.
 	public float GetScaleWidthDelta(float multiplier)
 	{
 		return BoxCollision.size.x * (multiplier - 1f);
@@ -154,19 +122,27 @@ public class UICustomButton : CachedMonoBehaviour
 		return BoxCollision.size.y * (multiplier - 1f);
 	}
 
-	/// <summary>
-	/// Scales the button's sprites, textures and collider; its labels are left to the caller.
-	/// </summary>
-	public void ScaleContents(float xScale, float yScale)
+	// Scales the button's collider, sprites and textures.
+	public void ScaleContents(float horizontalMultiplier, float verticalMultiplier)
 	{
-		foreach (UISprite sprite in Sprites ?? new UISprite[0])
+		BoxCollision.size = new Vector2(BoxCollision.size.x * horizontalMultiplier, BoxCollision.size.y * verticalMultiplier);
+		foreach (UIWidget widget in new UIWidget[0].Concat(Sprites ?? new UISprite[0]).Concat(Textures ?? new UITexture[0]))
 		{
-			UI.ScaleWidget(sprite, xScale, yScale);
+			widget.width = Mathf.RoundToInt(widget.width * horizontalMultiplier);
+			widget.height = Mathf.RoundToInt(widget.height * verticalMultiplier);
 		}
-		foreach (UITexture texture in Textures ?? new UITexture[0])
-		{
-			UI.ScaleWidget(texture, xScale, yScale);
-		}
-		BoxCollision.size = new Vector2(BoxCollision.size.x * xScale, BoxCollision.size.y * yScale);
+	}
+
+	/// <summary>
+	/// What the button stands for (an item, a recipe, a quest, ...), for its click handlers.
+	/// </summary>
+	public object UserData;
+
+	/// <summary>
+	/// The sprite of a layer of the button; it has no separate hover, pressed or disabled look.
+	/// </summary>
+	public void SetSpritesForLayer(int layer, string normalSprite, string hoverSprite, string pressedSprite, string disabledSprite)
+	{
+		GetSprite(layer).spriteName = normalSprite;
 	}
 }

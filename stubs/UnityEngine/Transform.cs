@@ -33,11 +33,11 @@ namespace UnityEngine
 			}
 		}
 
-		static float Divide(float a, float b) { return b == 0f ? 0f : a / b; }
-
 		public int childCount { get { return children.Count; } }
 
 		public Transform GetChild(int index) { return children[index]; }
+
+		static float Divide(float a, float b) { return b == 0f ? 0f : a / b; }
 
 		public Vector3 lossyScale
 		{
