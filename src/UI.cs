@@ -149,7 +149,38 @@ public static class UI
 	}
 
 	/// <summary>
-	/// The gradient takes the colour of the task's difficulty; a harder one than the colours go takes the last.
+	/// The icon of a task, the name of its folder and the sprite behind it: the target item's icon
+	/// for a task on an item, else the icon of the task's type.
+	/// </summary>
+	public static string GetTaskIcon(TaskTypes taskType, int targetID, out string iconSubFolder, out string backgroundSprite)
+	{
+		Item item = null;
+		if (taskType == TaskTypes.FIND_ITEM || taskType == TaskTypes.USE_ITEM || taskType == TaskTypes.BLOW_ITEM || taskType == TaskTypes.SLEEP || taskType == TaskTypes.LEARN_RECIPE)
+		{
+			item = ShopsManager.S.GetAnyShopItem(targetID);
+		}
+		iconSubFolder = item != null ? "Items" : "Tasks";
+		backgroundSprite = item != null ? "dummy" : "TaskIconBackground";
+		return item != null ? item.IconName : taskType.ToString();
+	}
+
+	/// <summary>
+	/// The button shows the task's icon over its background; it is left as it is without a task.
+	/// </summary>
+	public static void ConfigureTaskButton(UICheckButton button, QuestTaskData task)
+	{
+		if (task == null)
+		{
+			return;
+		}
+		string backgroundSprite;
+		button.DynamicIcon = GetTaskIcon(task.Type, task.TargetID, out button.DynamicIconSubFolder, out backgroundSprite);
+		button.SetSpritesForLayer(1, backgroundSprite, null, null, null);
+		button.UserData = task;
+	}
+
+	/// <summary>
+	/// The gradient takes the colour of the task's difficulty, the last one beyond the colours.
 	/// </summary>
 	public static void SetTaskGradientColor(QuestTaskData task, UISprite gradient)
 	{
