@@ -21,4 +21,34 @@ public class AI : CachedMonoBehaviour
 		State = MobState.Idle;
 		realLastSeenPos = UnityEngine.Vector3.zero;
 	}
+
+	private static readonly System.Collections.Generic.List<AI> mobs = new System.Collections.Generic.List<AI>();
+
+	void Awake()
+	{
+		mobs.Add(this);
+	}
+
+	void OnDestroy()
+	{
+		mobs.Remove(this);
+	}
+
+	// How many of these mobs are in each state, by MobState.
+	public static int[] MobStatesCounter
+	{
+		get
+		{
+			int[] counter = new int[System.Enum.GetValues(typeof(MobState)).Length];
+			foreach (AI mob in mobs)
+				counter[(int)mob.State]++;
+			return counter;
+		}
+	}
+
+	public static void GetNPCSNearPlayer(float sqrDistance, bool bActiveOnly, ref BetterList<NearbyMobData> list)
+	{
+		foreach (AI mob in mobs)
+			NearbyMobData.AddIfNear(mob, mob.State, sqrDistance, bActiveOnly, ref list);
+	}
 }

@@ -41,4 +41,78 @@ public class FPSPlayer : CachedMonoBehaviour
 	public void SaveHelperData()
 	{
 	}
+
+	// No harm comes to the player while it is set.
+	public static bool GodMode;
+	public bool IsInvulnerable;
+	public bool IsInitialized { get; private set; }
+	public DeathReason LastDeathReason { get; private set; }
+
+	// Asked by the HUD's buttons, done by the character.
+	public bool PickItem;
+	public bool Reload;
+
+	// The object of the player's weapons, and the sounds of crafting.
+	public UnityEngine.GameObject weaponObj;
+	public UnityEngine.AudioClip[] CraftSounds;
+
+	// What the player's state keeps the player from doing.
+	public class Disfunctions
+	{
+		public bool DisableSprint;
+	}
+
+	public Disfunctions DisfunctionData = new Disfunctions();
+
+	public UnityEngine.Transform mainCamTransform
+	{
+		get { return mainCamera.transform; }
+	}
+
+	private float weaponsUnblockTime;
+	private System.Action onWeaponsUnblocked;
+
+	void Start()
+	{
+		IsInitialized = true;
+	}
+
+	void Update()
+	{
+		if (onWeaponsUnblocked != null && UnityEngine.Time.time >= weaponsUnblockTime)
+		{
+			System.Action callback = onWeaponsUnblocked;
+			onWeaponsUnblocked = null;
+			callback();
+		}
+		GameClient.player.PlayerData.myDebuffsController.Update();
+	}
+
+	/// <summary>
+	/// Takes damage off the player's health, unless the player is dead, in god mode or
+	/// invulnerable (bIgnoreInvulnerability passes the last); the reason of a death is kept.
+	/// bSilent damage shows no pain, painColor tints the pain the damage shows.
+	/// </summary>
+	public void ApplyDamage(UnityEngine.Transform attacker, float damage, Debuffs.DamageType damageType, DeathReason deathReason, bool bIgnoreInvulnerability, CharacterDamage.DamageDirection damageDirection, bool bSilent, UnityEngine.Color painColor)
+	{
+		if (IsDead || GodMode || (IsInvulnerable && !bIgnoreInvulnerability))
+			return;
+		hitPoints = UnityEngine.Mathf.Max(hitPoints - damage, 0f);
+		if (IsDead)
+			LastDeathReason = deathReason;
+	}
+
+	// The weapons stay blocked for duration seconds, then onUnblocked is called.
+	public void BlockWeapons(float duration, System.Action onUnblocked)
+	{
+		weaponsUnblockTime = UnityEngine.Time.time + duration;
+		onWeaponsUnblocked = onUnblocked;
+	}
+
+	public UnityEngine.AudioClip GetRandomCraftSound()
+	{
+		if (CraftSounds == null || CraftSounds.Length == 0)
+			return null;
+		return CraftSounds[UnityEngine.Random.Range(0, CraftSounds.Length)];
+	}
 }

@@ -11,6 +11,8 @@ public static class StorageNames
 	public static readonly List<KeyValuePair<string, Action>> AllLoaders = new List<KeyValuePair<string, Action>>
 	{
 		new KeyValuePair<string, Action>("Skills", PlayerSkills.Reload),
+		new KeyValuePair<string, Action>("Mobs", MobIdentifiers.S.Load),
+		new KeyValuePair<string, Action>("Artifacts", ArtifactsDescriptions.S.Load),
 		new KeyValuePair<string, Action>("Quests", QuestTasksSettings.S.Load),
 		new KeyValuePair<string, Action>("Locations", LocationsManager.S.Load),
 		new KeyValuePair<string, Action>("Maps", MapDataManager.S.Load),

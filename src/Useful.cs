@@ -148,4 +148,56 @@ public static class Useful
 		return SystemInfo.deviceModel.StartsWith("iPhone3,");
 	}
 	#endregion
+
+	// The kind of the map being played, by its map ID.
+	public static MapTypes GetCurrentMapType()
+	{
+		return (MapTypes)GlobalPlayerData.S.CurrentMapID;
+	}
+
+	#region Transform helpers
+	public static bool IsIPhoneResolution()
+	{
+		return SystemInfo.deviceModel.StartsWith("iPhone");
+	}
+
+	// Local positions, rounded to whole units with bRound.
+	public static void RepositionX(Transform target, float x, bool bRound = false)
+	{
+		RepositionXY(target, x, target.localPosition.y, bRound);
+	}
+
+	public static void RepositionY(Transform target, float y, bool bRound = false)
+	{
+		RepositionXY(target, target.localPosition.x, y, bRound);
+	}
+
+	public static void RepositionXY(Transform target, float x, float y, bool bRound = false)
+	{
+		Vector3 position = target.localPosition;
+		position.x = bRound ? Mathf.Round(x) : x;
+		position.y = bRound ? Mathf.Round(y) : y;
+		target.localPosition = position;
+	}
+
+	// Turns the target about its z axis only, as the interface's objects turn.
+	public static void SetRotationZ(Transform target, float angle)
+	{
+		target.localRotation = Quaternion.AngleAxis(angle, Vector3.forward);
+	}
+
+	// The angle (degrees, -180 to 180, clockwise seen from above) from where the object faces to
+	// the point, on the ground plane.
+	public static float GetAngleBetweenTwoObjects(Transform from, Vector3 point)
+	{
+		Vector3 direction = point - from.position;
+		Vector3 forward = from.forward;
+		float angle = (Mathf.Atan2(direction.x, direction.z) - Mathf.Atan2(forward.x, forward.z)) * Mathf.Rad2Deg;
+		if (angle > 180f)
+			angle -= 360f;
+		else if (angle < -180f)
+			angle += 360f;
+		return angle;
+	}
+	#endregion
 }
