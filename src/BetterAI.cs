@@ -8,6 +8,7 @@ public class BetterAI : CachedMonoBehaviour
 	public float MaxHearingMagnitude = 5f;
 	public AIClickerController Clicker = new AIClickerController();
 	public AIBlindController Blind = new AIBlindController();
+	public AIVisionController Vision = new AIVisionController();
 
 	public MobState State;
 	public AgressionLevelSList Hearing { get; private set; }
@@ -43,5 +44,18 @@ public class BetterAI : CachedMonoBehaviour
 	{
 		foreach (BetterAI mob in mobs)
 			NearbyMobData.AddIfNear(mob, mob.State, sqrDistance, bActiveOnly, ref list);
+	}
+
+	void Start()
+	{
+		Vision.Init(this);
+	}
+
+	void Update()
+	{
+		if (Vision.CanSeePlayerTarget() && State != MobState.Attacking) {
+			State = MobState.Attacking;
+			Vision.OnAttackingState();
+		}
 	}
 }
