@@ -54,11 +54,19 @@ public class FPSPlayer : CachedMonoBehaviour
 	{
 		if (Useful.LoadFile(helperDataPath, (reader) => { HelperSystem.S.Load(reader); return true; }) != DeserializationResults.SUCCESS)
 			HelperSystem.S.Reset();
+		IsInitialized = true;
 	}
 
 	void Update()
 	{
 		HelperSystem.S.Update();
+		if (onWeaponsUnblocked != null && UnityEngine.Time.time >= weaponsUnblockTime)
+		{
+			System.Action callback = onWeaponsUnblocked;
+			onWeaponsUnblocked = null;
+			callback();
+		}
+		GameClient.player.PlayerData.myDebuffsController.Update();
 	}
 
 	// No harm comes to the player while it is set.
@@ -83,6 +91,10 @@ public class FPSPlayer : CachedMonoBehaviour
 
 	public Disfunctions DisfunctionData = new Disfunctions();
 
+	// Set while the player stands in a puddle's zone, of that zone's type.
+	public bool IsInPuddle;
+	public WaterFreeZoneTrigger.ZoneTypes PuddleZoneType;
+
 	public UnityEngine.Transform mainCamTransform
 	{
 		get { return mainCamera.transform; }
@@ -90,22 +102,6 @@ public class FPSPlayer : CachedMonoBehaviour
 
 	private float weaponsUnblockTime;
 	private System.Action onWeaponsUnblocked;
-
-	void Start()
-	{
-		IsInitialized = true;
-	}
-
-	void Update()
-	{
-		if (onWeaponsUnblocked != null && UnityEngine.Time.time >= weaponsUnblockTime)
-		{
-			System.Action callback = onWeaponsUnblocked;
-			onWeaponsUnblocked = null;
-			callback();
-		}
-		GameClient.player.PlayerData.myDebuffsController.Update();
-	}
 
 	/// <summary>
 	/// Takes damage off the player's health, unless the player is dead, in god mode or

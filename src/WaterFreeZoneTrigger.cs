@@ -41,4 +41,21 @@ public class WaterFreeZoneTrigger : MonoBehaviour
 		}
 		return best;
 	}
+
+	// The player inside the zone can gather from its puddle.
+	void OnTriggerEnter(Collider other)
+	{
+		FPSPlayer player = other.GetComponent<FPSPlayer>();
+		if (player == null)
+			return;
+		player.IsInPuddle = true;
+		player.PuddleZoneType = ZoneType;
+	}
+
+	void OnTriggerExit(Collider other)
+	{
+		FPSPlayer player = other.GetComponent<FPSPlayer>();
+		if (player != null)
+			player.IsInPuddle = false;
+	}
 }
