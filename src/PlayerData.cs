@@ -65,13 +65,9 @@ public class PlayerData
 
 	// What the player can carry, in kilograms.
 	public float StrengthValue = 30f;
-	// Things that hold the player from running (a run needs none).
-	public int MovementBlocksCount;
 	// Scales the blackouts' blinking times.
 	public float BlackoutSpeedFactor = 1f;
 	public bool DisableRadar;
-	public bool IsInventoryAvailable = true;
-	public bool IsWeaponThrowingAvailable = true;
 
 	// The radiation (virus) the player has taken, and the share of it that reaches the player:
 	// below 1 under shelter.
@@ -79,76 +75,4 @@ public class PlayerData
 	public float RadiationModificator = 1f;
 
 	public Debuffs.DebuffsController myDebuffsController = new Debuffs.DebuffsController();
-
-	// Set by the constructions the player is near.
-	public bool IsAroundCamp;
-	public bool IsNearFireplace;
-	public bool IsNearStove;
-	public bool IsNearFumatory;
-	public bool IsNearPotStill;
-	public bool IsNearAnvil;
-	public bool IsNearWorkbench;
-	public bool IsNearMetalWorkbench;
-	public bool IsNearSanctuary;
-
-	public int SelectedQuestID = -1;
-	public int SelectedThrowableItemID = -1;
-
-	// When the second story's optional quests were last told about.
-	public float STORY2HouseQuestsReportTime;
-	public float STORY2SparksQuestsReportTime;
-
-	public System.Collections.Generic.List<int> FavouriteRecipeIDs = new System.Collections.Generic.List<int>();
-	private System.Collections.Generic.HashSet<int> viewedRecipeIDs = new System.Collections.Generic.HashSet<int>();
-	// Recipes reported as craftable, until they are not craftable again.
-	private System.Collections.Generic.HashSet<int> reportedRecipeIDs = new System.Collections.Generic.HashSet<int>();
-
-	public bool IsRecipeBeingFavourite(int recipeID)
-	{
-		return FavouriteRecipeIDs.Contains(recipeID);
-	}
-
-	public void MarkRecipeAsViewed(int recipeID)
-	{
-		viewedRecipeIDs.Add(recipeID);
-	}
-
-	public void RegisterAvailableRecipeReport(int recipeID)
-	{
-		reportedRecipeIDs.Add(recipeID);
-	}
-
-	public void RemoveAvailableRecipeReport(int recipeID)
-	{
-		reportedRecipeIDs.Remove(recipeID);
-	}
-
-	public bool WasAvailableRecipeReported(int recipeID)
-	{
-		return reportedRecipeIDs.Contains(recipeID);
-	}
-
-	// When each item's cooldown ends (game time), by item ID.
-	public System.Collections.Generic.Dictionary<int, float> ItemCooldowns = new System.Collections.Generic.Dictionary<int, float>();
-
-	// A negative time: the item has no cooldown running.
-	public float GetItemCooldownEndTime(int itemID)
-	{
-		float endTime;
-		return ItemCooldowns.TryGetValue(itemID, out endTime) ? endTime : -1f;
-	}
-
-	public void UpdateCooldowns()
-	{
-		foreach (int itemID in new System.Collections.Generic.List<int>(ItemCooldowns.Keys))
-		{
-			if (UnityEngine.Time.time >= ItemCooldowns[itemID])
-				ItemCooldowns.Remove(itemID);
-		}
-	}
-
-	public bool IsQuestActive(int questID)
-	{
-		return GameClient.player.tasksManager.QuestTasks.Exists((task) => task.ID == questID && task.State == BaseTaskData.States.ACTIVE);
-	}
 }
