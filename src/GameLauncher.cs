@@ -26,6 +26,12 @@ public class GameLauncher : MonoBehaviour
 		new GameObject("MasterSpawner").AddComponent<MasterSpawner>();
 		new GameObject("GameClient").AddComponent<GameClient>();
 		new GameObject("Player").AddComponent<FPSPlayer>();
+		// The secondary map has the anomalies' outbursts and their radiation.
+		if (Useful.GetCurrentMapType() == MapTypes.SECONDARY)
+		{
+			new GameObject("OutburstController").AddComponent<OutburstController>();
+			new GameObject("RadiationController").AddComponent<Debuffs.RadiationController>();
+		}
 
 		HasGameStarted = true;
 		Destroy(gameObject);
