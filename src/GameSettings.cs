@@ -64,13 +64,13 @@ public class GameSettings
 	public int NightMessageMinHour = 21;
 	public int NightMessageMaxHour = 5;
 	public int NightMessageLastDay = 3;
-	public int NightMessageCampfireIdentifier = 1;
+	public int NightMessageCampfireIdentifier = 3;
 	public int OutburstMessageSanctuaryIdentifier = 2;
 	public float OutburstMessageTimeTillOutburst = 6f;
 
 	// Puddles: the item filled there by the empty item.
-	public Dictionary<int, int> AcidPuddleExchangeMap = new Dictionary<int, int> { { 30, 31 } };
-	public Dictionary<int, int> WaterPuddleExhchangeMap = new Dictionary<int, int> { { 30, 32 } };
+	public Dictionary<int, int> AcidPuddleExchangeMap = new Dictionary<int, int> { { 80, 81 } };
+	public Dictionary<int, int> WaterPuddleExhchangeMap = new Dictionary<int, int> { { 80, 82 } };
 
 	// Story mode: the recipe shown during the tutorial, and the tutorial quest that shows each
 	// other recipe's shortcut.
@@ -79,9 +79,9 @@ public class GameSettings
 
 	// The second story's optional quests: the quest after which each is told, and the seconds
 	// between the reminders.
-	public int STORY2OptionalQuestsHouseRequiredQuest = 1;
+	public int STORY2OptionalQuestsHouseRequiredQuest = 2;
 	public float STORY2OptionalQuestsHouseMessageTimeout = 600f;
-	public int STORY2OptionalQuestsSparksRequiredQuest = 2;
+	public int STORY2OptionalQuestsSparksRequiredQuest = 3;
 	public float STORY2OptionalQuestsSparksMessageTimeout = 600f;
 
 	// The day from which the player is asked to rate the game, in the store of AppID.
