@@ -149,9 +149,12 @@ public static class Useful
 	}
 	#endregion
 
-	// The kind of the map being played, by its map ID.
+	// The kind of the map being played: the second map's modes play the secondary map, adventure
+	// plays the map of its map ID, the other modes the default map.
 	public static MapTypes GetCurrentMapType()
 	{
-		return (MapTypes)GlobalPlayerData.S.CurrentMapID;
+		if (GlobalPlayerData.S.IsSecondMapMode())
+			return MapTypes.SECONDARY;
+		return GlobalPlayerData.S.CurrentGameMode == GameModes.ADVENTURE ? (MapTypes)GlobalPlayerData.S.CurrentMapID : MapTypes.DEFAULT_MAP;
 	}
 }
