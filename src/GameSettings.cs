@@ -95,4 +95,6 @@ public class GameSettings
 	{
 		return unlockedRecipeIDs;
 	}
+	// Seconds a fire burns for each unit of an item's thermal power.
+	public float FuelSecondsPerThermalPower = 60f;
 }
