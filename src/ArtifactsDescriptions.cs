@@ -9,14 +9,16 @@ public class ArtifactsDescriptions
 
 	private Dictionary<int, Item> items = new Dictionary<int, Item>();
 
-	// Columns: item ID.
+	// Columns: item ID, title, icon.
 	public void Load()
 	{
 		items.Clear();
 		foreach (string[] row in StorageNames.ReadRows("Artifacts"))
 		{
-			int id = int.Parse(row[0]);
-			items.Add(id, Item.Create(Item.Types.ARTIFACT, id, 1));
+			Item item = Item.Create(Item.Types.ARTIFACT, int.Parse(row[0]), 1);
+			item.Title = row[1];
+			item.IconName = row[2];
+			items.Add(item.ID, item);
 		}
 	}
 

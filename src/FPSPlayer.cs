@@ -54,6 +54,12 @@ public class FPSPlayer : CachedMonoBehaviour
 	{
 		if (Useful.LoadFile(helperDataPath, (reader) => { HelperSystem.S.Load(reader); return true; }) != DeserializationResults.SUCCESS)
 			HelperSystem.S.Reset();
+		if (weaponObj == null)
+		{
+			weaponObj = new UnityEngine.GameObject("Weapons");
+			weaponObj.transform.parent = CachedTransform;
+			weaponObj.AddComponent<PlayerWeapons>();
+		}
 		IsInitialized = true;
 	}
 
@@ -67,6 +73,7 @@ public class FPSPlayer : CachedMonoBehaviour
 			callback();
 		}
 		GameClient.player.PlayerData.myDebuffsController.Update();
+		updateArtifactsReaction();
 	}
 
 	// No harm comes to the player while it is set.
@@ -129,5 +136,35 @@ public class FPSPlayer : CachedMonoBehaviour
 		if (CraftSounds == null || CraftSounds.Length == 0)
 			return null;
 		return CraftSounds[UnityEngine.Random.Range(0, CraftSounds.Length)];
+	}
+
+	// The weapon of the item among the player's weapons (the children of weaponObj), or null.
+	public WeaponBehavior FindWeapon(WeaponItem weapon)
+	{
+		UnityEngine.Transform weapons = weaponObj.transform;
+		for (int i = 0; i < weapons.childCount; i++)
+		{
+			WeaponBehavior behavior = weapons.GetChild(i).GetComponent<WeaponBehavior>();
+			if (behavior != null && behavior.Weapon != null && behavior.Weapon.ID == weapon.ID)
+				return behavior;
+		}
+		return null;
+	}
+
+	// The artifacts in the artifact slots react to the nearest anomaly within
+	// GameSettings.ArtifactReactionDistance, the more the nearer.
+	private void updateArtifactsReaction()
+	{
+		UnityEngine.Vector3 position = CachedTransform.position;
+		Anomalies.RandomAnomaly randomAnomaly;
+		CripplingAnomaly cripplingAnomaly;
+		float sqrDistance = UnityEngine.Mathf.Min(Anomalies.RandomAnomaly.GetNearestAnomalySqrDistance(position, 0f, false, out randomAnomaly), CripplingAnomaly.GetNearestAnomalySqrDistance(position, 0f, false, out cripplingAnomaly, true));
+		float reaction = UnityEngine.Mathf.Clamp01(1f - UnityEngine.Mathf.Sqrt(sqrDistance) / GameSettings.S.ArtifactReactionDistance);
+		for (int slotID = 40; slotID < 47; slotID++)
+		{
+			ArtifactItem artifact = GameClient.player.InventorySlots.GetItemForSlot(slotID) as ArtifactItem;
+			if (artifact != null)
+				artifact.CurrentReactionState = reaction;
+		}
 	}
 }

@@ -53,6 +53,7 @@ public class GameSettings
 	public float InteractiveObjectMaxDistance = 3f;
 	public float SqrHUDHealthBarMaxTargetDistance = 400f;
 	public float FishingMaxDistance = 8f;
+	public float ArtifactReactionDistance = 30f;
 
 	// Fishing: the slider's first sweep time, shortened by this share at each miss.
 	public float FishingInitialFishingSliderTime = 2f;

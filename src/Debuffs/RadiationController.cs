@@ -6,7 +6,8 @@ namespace Debuffs
 {
 	/// <summary>
 	/// The radiation (virus) of a map with outbursts: the player takes radiation during an
-	/// outburst, less under shelter (PlayerData.RadiationModificator). Radiation past each change
+	/// outburst, less inside a sanctuary that shelters from it (PlayerData.RadiationModificator).
+	/// Radiation past each change
 	/// place raises the grade, and each grade costs the player health every second. The first
 	/// radiation taken activates the controller.
 	/// </summary>
@@ -18,6 +19,9 @@ namespace Debuffs
 		public List<float> RadiationChangePlaces = new List<float> { 25f, 50f, 75f };
 		// Radiation taken each second of an outburst, without shelter.
 		public float OutburstRadiationPerSecond = 0.5f;
+		// The share of the radiation that reaches the player inside a sanctuary that shelters from
+		// outbursts.
+		public float ShelterRadiationFactor = 0f;
 		// Health lost each second for each grade.
 		public float DamagePerSecond = 0.2f;
 
@@ -55,6 +59,7 @@ namespace Debuffs
 		{
 			Player player = GameClient.player;
 			PlayerData data = player.PlayerData;
+			data.RadiationModificator = Sanctuary.AllSanctuaries.Exists((sanctuary) => sanctuary.IsPlayerInside && sanctuary.OffersSurgeProtection) ? ShelterRadiationFactor : 1f;
 			if (OutburstController.isInstantiated() && OutburstController.S.IsInOutburst)
 				data.RadiationLevel = Mathf.Min(data.RadiationLevel + OutburstRadiationPerSecond * data.RadiationModificator * Time.deltaTime, MaxRadiation);
 

@@ -90,7 +90,7 @@ public class PlayerStateTests : EngineTest
 		Assert.IsType<RadiationDamage>(Assert.Single(data.myDebuffsController.DebuffsList));
 		Assert.Equal(1, GameClient.player.PlayerStatistics.TotalViralInfectionsCount);
 
-		data.RadiationModificator = 0f;
+		Spawn<Sanctuary>("Sanctuary", Vector3.zero).OffersSurgeProtection = true;
 		Engine.RunFrames(850);
 		Assert.Equal(40f, radiation.CurrentRadiation, 0);
 		Assert.False(outburst.IsInOutburst);
