@@ -11,7 +11,7 @@ public static class StorageNames
 	public static readonly List<KeyValuePair<string, Action>> AllLoaders = new List<KeyValuePair<string, Action>>
 	{
 		new KeyValuePair<string, Action>("Skills", PlayerSkills.Reload),
-		new KeyValuePair<string, Action>("Mobs", MobIdentifiers.S.Load),
+		new KeyValuePair<string, Action>("MobIdentifiers", MobIdentifiers.S.Load),
 		new KeyValuePair<string, Action>("Artifacts", ArtifactsDescriptions.S.Load),
 		new KeyValuePair<string, Action>("Items", ShopsManager.S.LoadItems),
 		new KeyValuePair<string, Action>("Recipes", RecipesManager.S.Load),
