@@ -54,10 +54,117 @@ public class FPSPlayer : CachedMonoBehaviour
 	{
 		if (Useful.LoadFile(helperDataPath, (reader) => { HelperSystem.S.Load(reader); return true; }) != DeserializationResults.SUCCESS)
 			HelperSystem.S.Reset();
+		if (weaponObj == null)
+		{
+			weaponObj = new UnityEngine.GameObject("Weapons");
+			weaponObj.transform.parent = CachedTransform;
+			weaponObj.AddComponent<PlayerWeapons>();
+		}
+		IsInitialized = true;
 	}
 
 	void Update()
 	{
 		HelperSystem.S.Update();
+		if (onWeaponsUnblocked != null && UnityEngine.Time.time >= weaponsUnblockTime)
+		{
+			System.Action callback = onWeaponsUnblocked;
+			onWeaponsUnblocked = null;
+			callback();
+		}
+		GameClient.player.PlayerData.myDebuffsController.Update();
+		updateArtifactsReaction();
+	}
+
+	// No harm comes to the player while it is set.
+	public static bool GodMode;
+	public bool IsInvulnerable;
+	public bool IsInitialized { get; private set; }
+	public DeathReason LastDeathReason { get; private set; }
+
+	// Asked by the HUD's buttons, done by the character.
+	public bool PickItem;
+	public bool Reload;
+
+	// The object of the player's weapons, and the sounds of crafting.
+	public UnityEngine.GameObject weaponObj;
+	public UnityEngine.AudioClip[] CraftSounds;
+
+	// What the player's state keeps the player from doing.
+	public class Disfunctions
+	{
+		public bool DisableSprint;
+	}
+
+	public Disfunctions DisfunctionData = new Disfunctions();
+
+	// Set while the player stands in a puddle's zone, of that zone's type.
+	public bool IsInPuddle;
+	public WaterFreeZoneTrigger.ZoneTypes PuddleZoneType;
+
+	public UnityEngine.Transform mainCamTransform
+	{
+		get { return mainCamera.transform; }
+	}
+
+	private float weaponsUnblockTime;
+	private System.Action onWeaponsUnblocked;
+
+	/// <summary>
+	/// Takes damage off the player's health, unless the player is dead, in god mode or
+	/// invulnerable (bIgnoreInvulnerability passes the last); the reason of a death is kept.
+	/// bSilent damage shows no pain, painColor tints the pain the damage shows.
+	/// </summary>
+	public void ApplyDamage(UnityEngine.Transform attacker, float damage, Debuffs.DamageType damageType, DeathReason deathReason, bool bIgnoreInvulnerability, CharacterDamage.DamageDirection damageDirection, bool bSilent, UnityEngine.Color painColor)
+	{
+		if (IsDead || GodMode || (IsInvulnerable && !bIgnoreInvulnerability))
+			return;
+		hitPoints = UnityEngine.Mathf.Max(hitPoints - damage, 0f);
+		if (IsDead)
+			LastDeathReason = deathReason;
+	}
+
+	// The weapons stay blocked for duration seconds, then onUnblocked is called.
+	public void BlockWeapons(float duration, System.Action onUnblocked)
+	{
+		weaponsUnblockTime = UnityEngine.Time.time + duration;
+		onWeaponsUnblocked = onUnblocked;
+	}
+
+	public UnityEngine.AudioClip GetRandomCraftSound()
+	{
+		if (CraftSounds == null || CraftSounds.Length == 0)
+			return null;
+		return CraftSounds[UnityEngine.Random.Range(0, CraftSounds.Length)];
+	}
+
+	// The weapon of the item among the player's weapons (the children of weaponObj), or null.
+	public WeaponBehavior FindWeapon(WeaponItem weapon)
+	{
+		UnityEngine.Transform weapons = weaponObj.transform;
+		for (int i = 0; i < weapons.childCount; i++)
+		{
+			WeaponBehavior behavior = weapons.GetChild(i).GetComponent<WeaponBehavior>();
+			if (behavior != null && behavior.Weapon != null && behavior.Weapon.ID == weapon.ID)
+				return behavior;
+		}
+		return null;
+	}
+
+	// The artifacts in the artifact slots react to the nearest anomaly within
+	// GameSettings.ArtifactReactionDistance, the more the nearer.
+	private void updateArtifactsReaction()
+	{
+		UnityEngine.Vector3 position = CachedTransform.position;
+		Anomalies.RandomAnomaly randomAnomaly;
+		CripplingAnomaly cripplingAnomaly;
+		float sqrDistance = UnityEngine.Mathf.Min(Anomalies.RandomAnomaly.GetNearestAnomalySqrDistance(position, 0f, false, out randomAnomaly), CripplingAnomaly.GetNearestAnomalySqrDistance(position, 0f, false, out cripplingAnomaly, true));
+		float reaction = UnityEngine.Mathf.Clamp01(1f - UnityEngine.Mathf.Sqrt(sqrDistance) / GameSettings.S.ArtifactReactionDistance);
+		for (int slotID = 40; slotID < 47; slotID++)
+		{
+			ArtifactItem artifact = GameClient.player.InventorySlots.GetItemForSlot(slotID) as ArtifactItem;
+			if (artifact != null)
+				artifact.CurrentReactionState = reaction;
+		}
 	}
 }

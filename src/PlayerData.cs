@@ -55,6 +55,30 @@ public class PlayerData
 	public float InvisibleMult = 1f;
 	public bool DisableDetector;
 
+	// The player's health: the character's in the scene, else the saved one.
+	public float HP
+	{
+		get { return FPSPlayer.Instance != null ? FPSPlayer.Instance.hitPoints : SavedHitPoints; }
+	}
+
+	// The game's day, from 1, by the day clock.
+	public int Day
+	{
+		get { return DayController.S != null ? DayController.S.Day : 1; }
+	}
+
+	// What the player can carry, in kilograms.
+	public float StrengthValue = 30f;
+	// Scales the blackouts' blinking times.
+	public float BlackoutSpeedFactor = 1f;
+	public bool DisableRadar;
+
+	// The radiation (virus) the player has taken, and the share of it that reaches the player:
+	// below 1 under shelter.
+	public float RadiationLevel;
+	public float RadiationModificator = 1f;
+
+	public Debuffs.DebuffsController myDebuffsController = new Debuffs.DebuffsController();
 	// The throwable the player has selected (-1: none) and the recipes marked as favourite.
 	public int SelectedThrowableItemID = -1;
 	public System.Collections.Generic.List<int> FavouriteRecipeIDs = new System.Collections.Generic.List<int>();
