@@ -8,7 +8,7 @@ public class GlobalPlayerData
 {
 	public static readonly GlobalPlayerData S = new GlobalPlayerData();
 
-	private byte version = 0;
+	private byte version = 1;
 
 	public GameModes CurrentGameMode = GameModes.NONE;
 	public int CurrentMapID = 0;
@@ -68,6 +68,10 @@ public class GlobalPlayerData
 				writer.Write(containerID);
 		}
 		Settings.Save(writer);
+		writer.Write(HasPlayerRatedGame);
+		writer.Write(UnlockedGameModes.Count);
+		foreach (GameModes gameMode in UnlockedGameModes)
+			writer.Write((byte)gameMode);
 	}
 
 	private void load(BinaryReader reader)
@@ -91,6 +95,14 @@ public class GlobalPlayerData
 				containerIDs.Add(reader.ReadInt32());
 		}
 		Settings.Load(reader);
+		// Version 0 saves had neither the rating nor the unlocked modes.
+		HasPlayerRatedGame = false;
+		UnlockedGameModes.Clear();
+		if (_version < 1)
+			return;
+		HasPlayerRatedGame = reader.ReadBoolean();
+		for (int count = reader.ReadInt32(); count > 0; count--)
+			UnlockedGameModes.Add((GameModes)reader.ReadByte());
 	}
 	public Locale.Languages GameLanguage = Locale.Languages.ENGLISH;
 	// The modes played on the second map, where optional quests and contracts are offered.
@@ -102,5 +114,17 @@ public class GlobalPlayerData
 	public bool IsSurvivalMode()
 	{
 		return CurrentGameMode == GameModes.SURVIVAL || CurrentGameMode == GameModes.SURVIVAL2;
+	}
+
+	// The rating window is offered until the player rates the game or puts it off.
+	public bool HasPlayerRatedGame;
+
+	// The modes opened to the player by finishing another's story.
+	public List<GameModes> UnlockedGameModes = new List<GameModes>();
+
+	public void UnlockGameMode(GameModes gameMode)
+	{
+		if (!UnlockedGameModes.Contains(gameMode))
+			UnlockedGameModes.Add(gameMode);
 	}
 }

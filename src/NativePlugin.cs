@@ -27,4 +27,9 @@ public static class NativePlugin
 	{
 		return typeof(NativePlugin).Assembly.GetName().Version.ToString();
 	}
+
+	// There is no store on this machine to take the player to.
+	public static void SendToReviewApp(string appID)
+	{
+	}
 }

@@ -188,6 +188,52 @@ public static class UI
 		gradient.color = colors[Math.Max(0, Math.Min(task.GetDifficultyPhase(), colors.Length - 1))];
 	}
 
+	/// <summary>
+	/// Keeps a touch control over each mob's name in a description: one from the prefab under the
+	/// parent for each keyword, drawn at the depth over the name's place in the first label among
+	/// the parent's children (its text from the top left, characters half as wide as the font is
+	/// high, lines the label's width); the controls left over are hidden.
+	/// </summary>
+	public static void SynchronizeKeywordCollisions(GameObject parent, GameObject prefab, int depth, ref BetterList<BaseTaskData.OffsetData> offsets, ref BetterList<MobInfoControl> controls)
+	{
+		UILabel label = null;
+		for (int i = 0; label == null && i < parent.transform.childCount; i++)
+		{
+			label = parent.transform.GetChild(i).GetComponent<UILabel>();
+		}
+		for (int i = 0; i < offsets.size; i++)
+		{
+			if (i == controls.size)
+			{
+				controls.Add(AddUIObject<MobInfoControl>(parent, prefab));
+			}
+			MobInfoControl control = controls[i];
+			BaseTaskData.OffsetData offset = offsets[i];
+			control.UserData = offset.MobID;
+			control.Visible = true;
+			foreach (UISprite sprite in control.Sprites ?? new UISprite[0])
+			{
+				sprite.depth = depth;
+			}
+			int charWidth = Math.Max(1, label.fontSize / 2), perLine = Math.Max(1, label.width / charWidth), line = 0;
+			string[] paragraphs = label.text.Substring(0, offset.Start).Split('\n');
+			for (int p = 0; p < paragraphs.Length - 1; p++)
+			{
+				line += Math.Max(1, (paragraphs[p].Length + perLine - 1) / perLine);
+			}
+			int column = paragraphs[paragraphs.Length - 1].Length;
+			line += column / perLine;
+			column %= perLine;
+			Vector3 origin = label.cachedTransform.localPosition;
+			RepositionXY(control, origin.x + (column + offset.Length * 0.5f) * charWidth, origin.y - (line + 0.5f) * label.fontSize, true);
+			ResizeBoxCollider(control.BoxCollision, offset.Length * charWidth, label.fontSize);
+		}
+		for (int i = offsets.size; i < controls.size; i++)
+		{
+			controls[i].Visible = false;
+		}
+	}
+
 	// The icon of the message type, among the info icons.
 	public static void LoadInfoTexture(UITexture texture, Helper.MessageTypes messageType)
 	{

@@ -71,4 +71,7 @@ public class UICraftShortcutButton : UICustomButton
 		else if (Visible && SpecialType == SpecialTypes.NONE && IsVanishingAllowed && (AllowVanishing || (VanishingTime > 0f && Time.time >= VanishingTime)))
 			SetData(null, null);
 	}
+
+	// Moves the copy of a vanishing shortcut to the recipes button.
+	public CustomInterpolator Interpolator;
 }

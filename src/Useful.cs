@@ -187,6 +187,7 @@ public static class Useful
 		return Mathf.Atan2(local.x, local.z) * Mathf.Rad2Deg;
 	}
 	#endregion
+
 	// The kind of the map being played: the second map's modes play the secondary map, adventure
 	// plays the map of its map ID, the other modes the default map.
 	public static MapTypes GetCurrentMapType()

@@ -1,6 +1,7 @@
 // Stand-in for the engine's coroutines on MonoBehaviour. StartCoroutine runs a routine up to its
 // first yield; the loop (Engine.Frame) steps it after Update: `yield return null` waits a frame,
-// WaitForSeconds waits game time. Routines end when their object goes inactive or is destroyed.
+// WaitForSeconds waits game time. Routines end when their object goes inactive or is destroyed, or
+// when StopCoroutine is given them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,6 +28,11 @@ namespace UnityEngine
 			}
 			Routine r = new Routine { body = routine };
 			if (Step(r)) routines.Add(r);
+		}
+
+		public void StopCoroutine(IEnumerator routine)
+		{
+			routines.RemoveAll(r => r.body == routine);
 		}
 
 		internal void RunCoroutines()

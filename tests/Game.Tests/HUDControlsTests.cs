@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -71,5 +73,23 @@ public class HUDControlsTests : EngineTest
 		group.alignment = UIControlsGroup.Alignment.LEFT;
 		group.Reposition();
 		Assert.Equal(new Vector3(100f, 0f, 0f), children[2].localPosition);
+	}
+
+	[Fact]
+	public void RatingAndUnlockedModesAreKeptInTheGlobalSave()
+	{
+		Environment.SetEnvironmentVariable("GAME_DOCUMENTS", Path.Combine(Path.GetTempPath(), "hud-tests-" + Guid.NewGuid().ToString("N")));
+		GlobalPlayerData data = GlobalPlayerData.S;
+		data.HasPlayerRatedGame = true;
+		data.UnlockGameMode(GameModes.SURVIVAL2);
+		data.UnlockGameMode(GameModes.SURVIVAL2);
+		data.SaveData();
+		data.HasPlayerRatedGame = false;
+		data.UnlockedGameModes.Clear();
+		Assert.Equal(DeserializationResults.SUCCESS, data.LoadData());
+		Assert.True(data.HasPlayerRatedGame);
+		Assert.Equal(new[] { GameModes.SURVIVAL2 }, data.UnlockedGameModes);
+		data.HasPlayerRatedGame = false;
+		data.UnlockedGameModes.Clear();
 	}
 }
