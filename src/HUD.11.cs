@@ -393,7 +393,7 @@ public partial class HUD : CachedMonoBehaviour
                         {
                             if (recipe.IsBlockingCraft)
                             {
-                                StartCrafting(recipe);
+                                StartCrafting(recipe, null);
                             }
 
                             ShowUsedIngredientsMessages(recipe);

@@ -608,9 +608,9 @@ public partial class HUD : CachedMonoBehaviour
 
         // The areas are copied before recalculateUIAreas, so the unmodified values stay available
         // as a baseline.
-        defaultHealthBarArea.Set(HealthBarArea.x, HealthBarArea.y, HealthBarArea.z, HealthBarArea.w);
-        defaultJoystickMovementArea.Set(JoystickMovementArea.x, JoystickMovementArea.y, JoystickMovementArea.z, JoystickMovementArea.w);
-        defaultThrowablesActiveArea.Set(ThrowablesActiveArea.x, ThrowablesActiveArea.y, ThrowablesActiveArea.z, ThrowablesActiveArea.w);
+        defaultHealthBarArea.Set(HealthBarArea.x, HealthBarArea.y, HealthBarArea.width, HealthBarArea.height);
+        defaultJoystickMovementArea.Set(JoystickMovementArea.x, JoystickMovementArea.y, JoystickMovementArea.width, JoystickMovementArea.height);
+        defaultThrowablesActiveArea.Set(ThrowablesActiveArea.x, ThrowablesActiveArea.y, ThrowablesActiveArea.width, ThrowablesActiveArea.height);
 
         recalculateUIAreas();
 

@@ -458,7 +458,7 @@ public partial class HUD : CachedMonoBehaviour
         // The multi-quest selector only appears in second-map mode when more than one quest slot
         // is filled.
         QuestSelectorPhases questSelectorPhase = GlobalPlayerData.S.IsSecondMapMode() && getQuestsCount() > 1 ?
-            QuestSelectorPhases.FEW_QUESTS : QuestSelectorPhases.SINGLE_QUEST;
+            QuestSelectorPhases.WITH_ARROW : QuestSelectorPhases.DEFAULT;
 
         ActiveTaskCheckButton.Phase = (int)questSelectorPhase;
         UI.ConfigureTaskButton(ActiveTaskCheckButton, activeTask);

@@ -589,7 +589,7 @@ public partial class HUD : CachedMonoBehaviour
 							};
 							//
 							// embed the quest dialogs
-							embedQuestDialogs(Settings, questDescriptor, questTask); 
+							embedQuestDialogs(Settings, questDescriptor, questTask, false); 
 						}
 						UIInfoBox.Show(Settings, null);
 					} else

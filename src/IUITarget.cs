@@ -12,4 +12,6 @@ public interface IUITarget
 
 	// True when the target's time on the HUD runs in real time rather than game time.
 	bool IsRealTime();
+
+	HUD.ProgressData ProgressDataCallback();
 }

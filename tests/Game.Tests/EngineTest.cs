@@ -3,10 +3,14 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts on an empty scene with the clocks at zero.
+// Each test starts on an empty scene with the clocks at zero, and an empty documents folder.
 public abstract class EngineTest
 {
-	protected EngineTest() { Engine.Reset(); }
+	protected EngineTest()
+	{
+		Engine.Reset();
+		System.Environment.SetEnvironmentVariable("GAME_DOCUMENTS", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N")));
+	}
 
 	protected static T Spawn<T>(string name, Vector3 position) where T : Component
 	{
