@@ -22,16 +22,25 @@ public class GameLauncher : MonoBehaviour
 			FPSPlayer.ReportCorruptedGlobalSave = true;
 		loadStaticData();
 
+		// The interface's root and camera, as the scene holds them; the HUD goes under the camera.
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		uiRoot.AddComponent<UICamera>();
 		new GameObject("DayController").AddComponent<DayController>();
 		new GameObject("MasterSpawner").AddComponent<MasterSpawner>();
 		new GameObject("GameClient").AddComponent<GameClient>();
-		new GameObject("Player").AddComponent<FPSPlayer>();
+		// The player with its camera, which renders the scene into a texture.
+		FPSPlayer player = new GameObject("Player").AddComponent<FPSPlayer>();
+		player.mainCamera = new GameObject("Main Camera").AddComponent<Camera>();
+		player.mainCamera.gameObject.AddComponent<RenderTextureController>();
+		player.mainCamera.transform.parent = player.transform;
 		// The secondary map has the anomalies' outbursts and their radiation.
 		if (Useful.GetCurrentMapType() == MapTypes.SECONDARY)
 		{
 			new GameObject("OutburstController").AddComponent<OutburstController>();
 			new GameObject("RadiationController").AddComponent<Debuffs.RadiationController>();
 		}
+		HUD.AddToScene();
 
 		HasGameStarted = true;
 		Destroy(gameObject);
