@@ -23,8 +23,7 @@ public class HUDTests : EngineTest
 		Assert.Equal(-240f, hud.GetSlotButton(0).transform.localPosition.x);
 		Assert.Equal(10, hud.CraftShortcutsGroup.transform.childCount);
 		Assert.False(hud.CraftShortcutsGroup.transform.GetChild(0).gameObject.activeSelf);
-		Assert.Equal("Pause", hud.PauseLabel.text);
-		Assert.False(hud.PauseLabel.Visible);
+		Assert.Equal("Day 1", hud.AnomalyOutburstLabel.text);
 
 		// The belt follows the player's slots.
 		Player player = GameClient.player;
