@@ -23,6 +23,7 @@ public class GameLauncher : MonoBehaviour
 		loadStaticData();
 
 		// The interface's root and camera, as the scene holds them; the HUD goes under the camera.
+		// Made before the game client, so that an unloaded scene takes the HUD away before it.
 		GameObject uiRoot = new GameObject("UI Root");
 		uiRoot.AddComponent<UIRoot>();
 		uiRoot.AddComponent<UICamera>();
