@@ -21,6 +21,7 @@ public class CraftController : CachedMonoBehaviour
 		controller.Placeholder = placeholder;
 		Instance = controller;
 		GameClient.player.PlayerData.MovementBlocksCount++;
+		FPSPlayer.UpdateHUDStatus();
 		return controller;
 	}
 
@@ -73,5 +74,6 @@ public class CraftController : CachedMonoBehaviour
 		if (Instance == this)
 			Instance = null;
 		GameClient.player.PlayerData.MovementBlocksCount--;
+		FPSPlayer.UpdateHUDStatus();
 	}
 }

@@ -23,6 +23,7 @@ public class FPSPlayer : CachedMonoBehaviour
 	public void Suicide()
 	{
 		hitPoints = 0f;
+		UpdateHUDStatus();
 	}
 
 	// What the start found with the saves and the purchases' recovery, for the HUD to tell the player.
@@ -60,6 +61,8 @@ public class FPSPlayer : CachedMonoBehaviour
 			weaponObj.transform.parent = CachedTransform;
 			weaponObj.AddComponent<PlayerWeapons>();
 		}
+		GameClient.player.Inventory.onChange += UpdateHUDStatus;
+		UpdateHUDStatus();
 		IsInitialized = true;
 	}
 
@@ -122,6 +125,7 @@ public class FPSPlayer : CachedMonoBehaviour
 		hitPoints = UnityEngine.Mathf.Max(hitPoints - damage, 0f);
 		if (IsDead)
 			LastDeathReason = deathReason;
+		UpdateHUDStatus();
 	}
 
 	// The weapons stay blocked for duration seconds, then onUnblocked is called.
@@ -166,5 +170,20 @@ public class FPSPlayer : CachedMonoBehaviour
 			if (artifact != null)
 				artifact.CurrentReactionState = reaction;
 		}
+	}
+
+	// Shows the player's health, satiation, morale, stamina and the weight carried (red past the
+	// strength) on the HUD, when there are both; called at the start and as they change.
+	public static void UpdateHUDStatus()
+	{
+		HUD hud = HUD.Instance;
+		if (hud == null || Instance == null)
+			return;
+		PlayerData data = GameClient.player.PlayerData;
+		hud.UpdateHealth();
+		hud.UpdateSatiation(UnityEngine.Mathf.RoundToInt(data.Satiation));
+		hud.UpdateMorale(UnityEngine.Mathf.RoundToInt(data.Morale));
+		hud.UpdateStamina(UnityEngine.Mathf.RoundToInt(data.Stamina));
+		hud.UpdateWeight(GameClient.player.Inventory.CurrentWeight / 1000f > data.StrengthValue);
 	}
 }

@@ -64,7 +64,12 @@ public class Player
 		{
 			Item item = Inventory[i];
 			if (item.Expires && item.ExpirationTime <= now)
+			{
+				// The HUD puts another stack of the item in its belt slot first.
+				if (HUD.Instance != null)
+					HUD.Instance.OnBeforeItemExpiration(item);
 				Inventory.RemoveItem(item);
+			}
 		}
 	}
 
@@ -119,6 +124,13 @@ public class Player
 			else if (remedy.Effect == OptimalItemTypes.MORALE_RECOVERY)
 				PlayerData.Morale = Math.Min(PlayerData.Morale + value, 100f);
 			PlayerData.ItemCooldownEndTimes[item.ID] = UnityEngine.Time.time + remedy.CooldownTime;
+			// The HUD's icon of what the remedy recovers pops.
+			if (HUD.Instance != null && remedy.Effect == OptimalItemTypes.HEALTH_RECOVERY)
+				HUD.Instance.PlayCriticalHealthChangeAnimation();
+			else if (HUD.Instance != null && remedy.Effect == OptimalItemTypes.SATIATION_RECOVERY)
+				HUD.Instance.PlayCriticalSatiationChangeAnimation();
+			else if (HUD.Instance != null && remedy.Effect == OptimalItemTypes.MORALE_RECOVERY)
+				HUD.Instance.PlayCriticalMoraleChangeAnimation();
 		}
 		else if (thermalPower > 0f && PlayerData.IsAroundCamp)
 			PlayerData.GetClosestCampfire(FPSPlayer.Instance.CachedTransform.position, false, out distance).AddFuel(thermalPower * amount);

@@ -199,4 +199,7 @@ public class PlayerData
 			LogEntries.Add(entry);
 		}
 	}
+
+	// The stamina left for sprinting, in percent.
+	public float Stamina = 100f;
 }

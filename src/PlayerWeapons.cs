@@ -15,4 +15,31 @@ public class PlayerWeapons : MonoBehaviour
 		yield return new WaitForSeconds(SwitchTime);
 		currentWeapon = index;
 	}
+
+	// A weapon object for each weapon slot, holding the slot's weapon; the HUD's fire button
+	// attacks with the weapon in hand.
+	void Start()
+	{
+		InventorySlots slots = GameClient.player.InventorySlots;
+		for (int i = 0; i < slots.WeaponsCount; i++)
+			new GameObject("Weapon" + i).AddComponent<WeaponBehavior>().transform.parent = transform;
+		slots.onSlotChanged += (slotID, oldItem, newItem) => refreshWeapons();
+		refreshWeapons();
+		if (HUD.Instance != null)
+			HUD.Instance.FireButton.onPressAction = onFireButtonPress;
+	}
+
+	private void refreshWeapons()
+	{
+		for (int i = 0; i < transform.childCount; i++)
+			transform.GetChild(i).GetComponent<WeaponBehavior>().Weapon = GameClient.player.InventorySlots.GetWeapon(i);
+	}
+
+	private void onFireButtonPress(UICustomButton button, bool bPressed)
+	{
+		InventorySlots slots = GameClient.player.InventorySlots;
+		WeaponItem weapon = slots.GetWeapon(slots.GetWeaponIndex());
+		if (bPressed && weapon != null)
+			FPSPlayer.Instance.FindWeapon(weapon).Attack();
+	}
 }

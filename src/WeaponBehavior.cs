@@ -19,4 +19,26 @@ public class WeaponBehavior : MonoBehaviour
 			return stacks.Find((stack) => stack.Amount > 0) ?? (stacks.Count > 0 ? stacks[0] : null);
 		}
 	}
+
+	// An attack, unless the weapons are held down or this one is broken: a weapon that shoots
+	// spends a round (with none left the HUD changes the weapon), each attack wears the weapon,
+	// and the HUD's fire button cools down.
+	public void Attack()
+	{
+		if (HideWeapon || Weapon.IsBroken || HUD.Instance == null)
+			return;
+		bool bShoots = !WeaponItem.IsMeleeWeapon(Weapon.WeaponType);
+		Item ammo = bShoots ? Ammo : null;
+		if (bShoots && (ammo == null || ammo.Amount == 0))
+		{
+			HUD.Instance.WeaponIsOutOfAmmo();
+			return;
+		}
+		if (ammo != null && --ammo.Amount == 0)
+			GameClient.player.Inventory.RemoveItem(ammo);
+		else if (ammo != null && GameClient.player.Inventory.onChange != null)
+			GameClient.player.Inventory.onChange();
+		Weapon.Durability = Mathf.Max(Weapon.Durability - Weapon.WearPerAttack, 0f);
+		HUD.Instance.SetAttackButtonCooldown(Weapon.AttackCooldown);
+	}
 }

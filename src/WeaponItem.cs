@@ -27,4 +27,8 @@ public class WeaponItem : UIWeaponItem
 	{
 		return weaponType == Types.MELEE || weaponType == Types.Empty;
 	}
+
+	// The seconds the fire button cools down after an attack, and the durability an attack wears.
+	public float AttackCooldown = 0.5f;
+	public float WearPerAttack = 0.01f;
 }

@@ -29,6 +29,9 @@ namespace Debuffs
 		public bool IsActive { get; private set; }
 
 		private RadiationDamage debuff;
+		// The radiation and grade the HUD shows.
+		private float shownRadiation = -1f;
+		private int shownGrade;
 
 		public float CurrentRadiation
 		{
@@ -84,6 +87,16 @@ namespace Debuffs
 			}
 
 			int grade = Grade;
+			// The HUD shows the radiation as it changes; its virus icon pops at a change of grade.
+			if (HUD.Instance != null && (data.RadiationLevel != shownRadiation || grade != shownGrade))
+			{
+				HUD.Instance.UpdateVirusPercent();
+				HUD.Instance.UpdateVirusGrade(grade);
+				if (grade != shownGrade)
+					HUD.Instance.PlayCriticalVirusChangeAnimation();
+				shownRadiation = data.RadiationLevel;
+				shownGrade = grade;
+			}
 			if (grade > 0 && FPSPlayer.Instance != null)
 				FPSPlayer.Instance.ApplyDamage(null, DamagePerSecond * grade * Time.deltaTime, DamageType.RADIATION, DeathReason.RADIATION, false, CharacterDamage.DamageDirection.UNKNOWN_SIDE, true, Color.green);
 		}
