@@ -26,6 +26,8 @@ public class BetterAI : CachedMonoBehaviour
 	void OnDestroy()
 	{
 		mobs.Remove(this);
+		if (bIsKickPossible && HUD.Instance != null)
+			HUD.Instance.OnMobKickStateChange(CachedTransform, false, null);
 	}
 
 	// How many of these mobs are in each state, by MobState.
@@ -57,5 +59,22 @@ public class BetterAI : CachedMonoBehaviour
 			State = MobState.Attacking;
 			Vision.OnAttackingState();
 		}
+		// The HUD's push-off button can kick the mob while it attacks within KickDistance.
+		bool bKickIsPossible = State == MobState.Attacking && FPSPlayer.Instance != null && (FPSPlayer.Instance.CachedTransform.position - CachedTransform.position).sqrMagnitude <= KickDistance * KickDistance;
+		if (bKickIsPossible != bIsKickPossible && HUD.Instance != null)
+		{
+			bIsKickPossible = bKickIsPossible;
+			HUD.Instance.OnMobKickStateChange(CachedTransform, bKickIsPossible, onKicked);
+		}
+	}
+
+	public float KickDistance = 2f;
+	private bool bIsKickPossible;
+
+	// A kicked mob is thrown back from the player by KickDistance.
+	private void onKicked()
+	{
+		bIsKickPossible = false;
+		CachedTransform.position += (CachedTransform.position - FPSPlayer.Instance.CachedTransform.position).normalized * KickDistance;
 	}
 }

@@ -35,6 +35,10 @@ public class ContractWindow : UIWindow
 			if (bConfirmation)
 			{
 				tasksManager.ProcessCustomQuestTaking(contract.Descriptor);
+				if (HUD.Instance != null)
+				{
+					HUD.Instance.OnTakeContract(contract);
+				}
 			}
 			else
 			{

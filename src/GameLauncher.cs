@@ -30,8 +30,12 @@ public class GameLauncher : MonoBehaviour
 		new GameObject("DayController").AddComponent<DayController>();
 		new GameObject("MasterSpawner").AddComponent<MasterSpawner>();
 		new GameObject("GameClient").AddComponent<GameClient>();
-		// The player with its camera, which renders the scene into a texture.
+		// The player with its camera, which renders the scene into a texture, its walker and its
+		// collider on the layer that the mobs look for.
 		FPSPlayer player = new GameObject("Player").AddComponent<FPSPlayer>();
+		player.gameObject.layer = 10;
+		player.Collision = player.gameObject.AddComponent<CharacterController>();
+		player.FPSWalkerComponent = player.gameObject.AddComponent<FPSWalker>();
 		player.mainCamera = new GameObject("Main Camera").AddComponent<Camera>();
 		player.mainCamera.gameObject.AddComponent<RenderTextureController>();
 		player.mainCamera.transform.parent = player.transform;

@@ -589,6 +589,7 @@ public partial class HUD : CachedMonoBehaviour
         {
             pushOffCallbacksMap.Remove(mob);
         }
+        PushOffButton.Visible = pushOffCallbacksMap.Count > 0;
     }
 
     #endregion

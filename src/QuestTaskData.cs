@@ -50,9 +50,14 @@ public class QuestTaskData : BaseTaskData
 		get { return Title.Length > 0 ? "[ffcc00]" + Title + "[-]" : string.Empty; }
 	}
 
+	// The description for the location the player is in, mobs' names without their marks.
 	public string Description
 	{
-		get { return Locale.Instance.Get("QuestTasks/" + Descriptor.Identifier + "/Description", string.Empty); }
+		get
+		{
+			BetterList<OffsetData> offsets = new BetterList<OffsetData>();
+			return GetEnhancedDescription(null, GameClient.player.LoadedLocationID, ref offsets);
+		}
 	}
 
 	public int GetDifficultyPhase()
@@ -73,7 +78,7 @@ public class QuestTaskData : BaseTaskData
 	public string GetEnhancedDescription(UILabel label, int locationID, ref BetterList<OffsetData> offsets)
 	{
 		string key = "QuestTasks/" + Descriptor.Identifier + "/Description/" + locationID;
-		string text = Locale.Instance.ContainsKey(key) ? Locale.Instance.Get(key) : Description;
+		string text = Locale.Instance.Get(Locale.Instance.ContainsKey(key) ? key : "QuestTasks/" + Descriptor.Identifier + "/Description", string.Empty);
 		offsets.Clear();
 		for (int start = text.IndexOf("[mob="); start >= 0; start = text.IndexOf("[mob=", start))
 		{

@@ -42,6 +42,11 @@ public class QuestTasksSettings
 		}
 	}
 
+	public IEnumerable<QuestTaskDescriptor> Descriptors
+	{
+		get { return descriptors.Values; }
+	}
+
 	public QuestTaskDescriptor GetQuestDescriptor(int id)
 	{
 		QuestTaskDescriptor descriptor;

@@ -18,10 +18,18 @@ public class TasksManager
 	// A completed quest must now be brought to its completion zone.
 	public Action<QuestTaskData> OnQuestTaskDeliveryStart;
 
-	// Called each frame: an active task whose completion time has come is completed, and a taken
-	// task to find items counts them in the player's inventory.
+	// The quests offered to the player in this session.
+	private HashSet<int> offeredQuestIDs = new HashSet<int>();
+
+	// Called each frame: the next primary quest is taken, an active task whose completion time has
+	// come is completed, and a taken task to find items counts them in the player's inventory.
 	public void Tick()
 	{
+		// A player holding no primary quest takes the game mode's next one, which the HUD shows
+		// with its dialogs and what it unlocks.
+		if (takeNextPrimaryQuest(GlobalPlayerData.S.CurrentGameMode) && HUD.Instance != null)
+			HUD.Instance.ProcessActiveTask(true);
+		offerQuests();
 		foreach (QuestTaskData task in QuestTasks)
 		{
 			if (task.State != BaseTaskData.States.ACTIVE)
@@ -69,6 +77,48 @@ public class TasksManager
 			GameClient.player.PlayerData.IsInventoryAvailable = true;
 		else if (descriptor.UnlockedActionType == QuestTaskDescriptor.UnlockedActionTypes.ALLOW_THROWABLE_WEAPONS)
 			GameClient.player.PlayerData.IsWeaponThrowingAvailable = true;
+		if (descriptor.UnlockedActionType != QuestTaskDescriptor.UnlockedActionTypes.NONE && HUD.Instance != null)
+			HUD.Instance.OnFunctionalityUnlock(descriptor.UnlockedActionType);
+	}
+
+	/// <summary>
+	/// A player holding no primary quest takes the game mode's next one: the primary quest of the
+	/// mode with the lowest ID that it has not had yet. Returns whether one was taken.
+	/// </summary>
+	private bool takeNextPrimaryQuest(GameModes gameMode)
+	{
+		if (QuestTasks.Exists(t => t.IsPrimaryQuest && t.IsTaken))
+			return false;
+		QuestTaskDescriptor next = null;
+		foreach (QuestTaskDescriptor descriptor in QuestTasksSettings.S.Descriptors)
+		{
+			if (descriptor.IsPrimaryQuest && descriptor.GameMode == gameMode && !QuestTasks.Exists(t => t.ID == descriptor.ID) && (next == null || descriptor.ID < next.ID))
+				next = descriptor;
+		}
+		if (next == null)
+			return false;
+		GenerateQuestTask(next);
+		ProcessCustomQuestTaking(next);
+		return true;
+	}
+
+	// In the second map's modes, each optional quest and contract of the mode that the player has
+	// not taken is offered once a session through the HUD's messages: a contract is generated, to be
+	// taken or declined in its window; an optional quest is taken from its message.
+	private void offerQuests()
+	{
+		if (HUD.Instance == null || !GlobalPlayerData.S.IsSecondMapMode())
+			return;
+		foreach (QuestTaskDescriptor descriptor in QuestTasksSettings.S.Descriptors)
+		{
+			if (descriptor.IsPrimaryQuest || descriptor.GameMode != GlobalPlayerData.S.CurrentGameMode || offeredQuestIDs.Contains(descriptor.ID) || QuestTasks.Exists(t => t.ID == descriptor.ID && (t.IsTaken || t.State != BaseTaskData.States.ACTIVE)))
+				continue;
+			offeredQuestIDs.Add(descriptor.ID);
+			if (descriptor.IsGeneratedQuest)
+				HUD.Instance.RegisterGeneratedQuestMessage(QuestTasks.Find(t => t.ID == descriptor.ID) ?? GenerateQuestTask(descriptor));
+			else
+				HUD.Instance.RegisterSecondaryQuestMessage(descriptor);
+		}
 	}
 
 	/// <summary>

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		public static string loadedLevelName { get; private set; } = "";
+		public static string loadedLevelName { get; internal set; } = "";
 
 		public static bool genuineCheckAvailable { get { return true; } }
 

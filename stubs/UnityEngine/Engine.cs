@@ -48,7 +48,8 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in LiveScripts()) if (mb.awoken) Send(mb, message, args);
 		}
 
-		// Empties the scene at once and sets the clocks back, as a fresh start of the program.
+		// Empties the scene at once, with no level loaded, and sets the clocks back, as a fresh start
+		// of the program.
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
@@ -59,6 +60,8 @@ namespace UnityEngine
 			Time.time = Time.deltaTime = Time.realtimeSinceStartup = Time.unscaledDeltaTime = 0f;
 			Time.timeScale = 1f;
 			Time.frameCount = 0;
+			Application.loadedLevelName = "";
+			Application.LevelContents = null;
 		}
 
 		static bool Runs(MonoBehaviour mb) { return !mb.destroyed && mb.enabled && mb.awoken && mb.gameObject.activeInHierarchy; }

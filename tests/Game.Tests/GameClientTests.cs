@@ -88,10 +88,9 @@ public class GameClientTests : EngineTest
 	public void DamagedSaveComesBackFromItsCheckpointElseItIsRemoved()
 	{
 		Player player = Start();
-		player.tasksManager.QuestTasks.Add(new QuestTaskData { ID = 2, IsPrimaryQuest = true });
 		player.Account.HardCurrency = 7;
 		GameClient.S.SaveCheckpoint(false);
-		Assert.Equal(2, GlobalPlayerData.S.Story1ModeCheckpointActiveTaskID);
+		Assert.Equal(1, GlobalPlayerData.S.Story1ModeCheckpointActiveTaskID);
 		player.Account.HardCurrency = 9;
 		GameClient.S.saveData();
 		byte[] save = File.ReadAllBytes(Story("account.bin"));
@@ -102,7 +101,7 @@ public class GameClientTests : EngineTest
 		player = Start();
 		Assert.True(FPSPlayer.ReportCorruptedSave && FPSPlayer.ReportCorruptedSaveCheckpointRecovery);
 		Assert.Equal(7, player.Account.HardCurrency);
-		Assert.Equal(2, player.tasksManager.QuestTasks[0].ID);
+		Assert.Equal(1, player.tasksManager.QuestTasks[0].ID);
 
 		// A save of another version is removed with its checkpoint.
 		save = File.ReadAllBytes(Story("account.bin"));
@@ -167,7 +166,7 @@ public class GameClientTests : EngineTest
 		Engine.RunFrames(1000);
 		Assert.Equal(3, loads);
 		Assert.NotSame(player, GameClient.player);
-		Assert.Equal(BaseTaskData.States.COMPLETED, GameClient.player.tasksManager.QuestTasks[0].State);
+		Assert.Equal(BaseTaskData.States.COMPLETED, GameClient.player.tasksManager.QuestTasks[1].State);
 
 		bool isReset = false;
 		GameClient client = GameClient.S;

@@ -37,7 +37,7 @@ public class HUDTests : EngineTest
 	[Fact]
 	public void SettingsButtonOpensTheSettingsWindowWhichUnchecksItWhenClosed()
 	{
-		HUD hud = StartGame();
+		HUD hud = StartGame(GameModes.SURVIVAL);
 		UICamera.Click(hud.SettingsButton.gameObject);
 		Engine.RunFrames(20);
 		SettingsWindow window = Assert.IsType<SettingsWindow>(UIWindowsManager.TopWindow);

@@ -23,8 +23,12 @@ public class QuestTests : EngineTest
 		tasks.OnQuestTaskDeliveryStart += task => events.Add("delivery " + task.ID);
 	}
 
+	// The session gives the first primary quest itself.
 	QuestTaskData take(int id)
 	{
+		QuestTaskData given = tasks.QuestTasks.Find(t => t.ID == id && t.IsTaken);
+		if (given != null)
+			return given;
 		QuestTaskDescriptor descriptor = QuestTasksSettings.S.GetQuestDescriptor(id);
 		QuestTaskData task = tasks.GenerateQuestTask(descriptor);
 		tasks.ProcessCustomQuestTaking(descriptor);
@@ -49,7 +53,7 @@ public class QuestTests : EngineTest
 	public void FoundItemsCompleteThePrimaryQuestWhichIsDeliveredToItsZoneAndHandedIn()
 	{
 		QuestTaskData task = take(1);
-		Assert.True(task.IsTaken && task.IsPrimaryQuest && player.PlayerData.IsInventoryAvailable);
+		Assert.True(task.IsTaken && task.IsPrimaryQuest && !player.PlayerData.IsInventoryAvailable);
 		Assert.Equal(player.LoadedLocationID, task.TakenLocationID);
 		Assert.True(player.PlayerData.IsQuestActive(1));
 
@@ -70,6 +74,9 @@ public class QuestTests : EngineTest
 		tasks.CompleteQuestTask(task);
 		Assert.False(task.IsTaken || player.PlayerData.IsQuestActive(1));
 		Assert.True(player.PlayerData.IsTutorialOver);
+		// The next primary quest is taken, and unlocks the inventory.
+		Engine.Frame();
+		Assert.True(player.PlayerData.IsQuestActive(4) && player.PlayerData.IsInventoryAvailable);
 
 		// The task and the log are saved with the player.
 		player.PlayerData.RegisterLogEntry(Helper.MessageTypes.QUEST, LogEntry.EntryTypes.QUEST_TASK_CONCLUSION, 1);
