@@ -15,8 +15,11 @@ public class ConstructionPlaceholderTrigger : CachedMonoBehaviour
 	public int ManualPlaceholderRecipeID = -1;
 	public float Radius = 4f;
 	public ConstructionPlaceholder Placeholder;
+	// How high over the site the bar of its building progress stands.
+	public float ProgressHeight = 2f;
 
 	private bool bPlayerInside;
+	private ThreeDimensionalProgress progress;
 
 	public float SquareDistanceToPlayer
 	{
@@ -38,6 +41,8 @@ public class ConstructionPlaceholderTrigger : CachedMonoBehaviour
 
 	private void Update()
 	{
+		if (progress == null && Placeholder.IsConstructionInProgress() && HUD.Instance != null)
+			progress = HUD.Instance.Register3DProgress(CachedTransform.position, ProgressHeight, Color.white, getBuildProgress);
 		bool bInside = SquareDistanceToPlayer <= Radius * Radius;
 		if (bInside == bPlayerInside)
 			return;
@@ -48,8 +53,18 @@ public class ConstructionPlaceholderTrigger : CachedMonoBehaviour
 			NearestPlaceholder = null;
 	}
 
+	private HUD.ProgressData getBuildProgress()
+	{
+		HUD.ProgressData data;
+		data.ProgressFactor = Mathf.Clamp01(Placeholder.BuildProgress / Placeholder.Recipe.ActualCraftTime);
+		data.ProgressString = Mathf.FloorToInt(data.ProgressFactor * 100f) + "%";
+		return data;
+	}
+
 	private void OnDestroy()
 	{
+		if (progress != null && HUD.Instance != null)
+			HUD.Instance.Free3DProgress(progress);
 		AllPlaceholders.Remove(this);
 		if (NearestPlaceholder == this)
 			NearestPlaceholder = null;

@@ -659,8 +659,8 @@ public partial class HUD : CachedMonoBehaviour
 		{
 			QuestMessageData MessageData = questMessagesList.buffer[0];
 			// Same retry rule: the head message is removed only after showQuestMessage reports
-			// success.
-			if (showQuestMessage(MessageData.Message, MessageData.bUseInfoBox) == true)
+			// success; it stays the head, so it is not queued again.
+			if (showQuestMessage(MessageData.Message, MessageData.bUseInfoBox, false) == true)
 			{
                 questMessagesList.RemoveAt( 0 );
             }

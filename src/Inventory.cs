@@ -69,7 +69,12 @@ public class Inventory
 		if (stack != null)
 			stack.Amount += item.Amount;
 		else if (!items.Contains(item))
+		{
 			items.Add(item);
+			// A book or an artifact come upon is brought to the player's notice until read or equipped.
+			if ((item.Type == Item.Types.BOOK || item.Type == Item.Types.ARTIFACT) && HUD.Instance != null)
+				HUD.Instance.RegisterItemMessage(item);
+		}
 		if (onItemAdded != null)
 			onItemAdded(item.ID, item.Amount);
 		if (onChange != null)

@@ -51,6 +51,9 @@ public class TasksManager
 		task.ID = descriptor.ID;
 		task.IsPrimaryQuest = descriptor.IsPrimaryQuest;
 		QuestTasks.Add(task);
+		// A contract is offered to the player through the HUD's night message.
+		if (descriptor.IsGeneratedQuest && HUD.Instance != null)
+			HUD.Instance.RegisterGeneratedQuestMessage(task);
 		return task;
 	}
 
