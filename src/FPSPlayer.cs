@@ -74,6 +74,7 @@ public class FPSPlayer : CachedMonoBehaviour
 		}
 		GameClient.player.PlayerData.myDebuffsController.Update();
 		updateArtifactsReaction();
+		FishingRod.Update();
 	}
 
 	// No harm comes to the player while it is set.
@@ -122,6 +123,12 @@ public class FPSPlayer : CachedMonoBehaviour
 		hitPoints = UnityEngine.Mathf.Max(hitPoints - damage, 0f);
 		if (IsDead)
 			LastDeathReason = deathReason;
+		// The pain fades with the damage marks.
+		if (!bSilent && HUD.Instance != null)
+		{
+			HUD.Instance.ShowDamageMarks(damageDirection);
+			HUD.Instance.StartPainEffect(painColor, GameSettings.S.HUDDamageMarksFadeDuration);
+		}
 	}
 
 	// The weapons stay blocked for duration seconds, then onUnblocked is called.

@@ -24,6 +24,10 @@ namespace Debuffs
 		public float ShelterRadiationFactor = 0f;
 		// Health lost each second for each grade.
 		public float DamagePerSecond = 0.2f;
+		// The green blackout that blinks over the HUD while the player is radiated.
+		public float BlackoutMaxAlpha = 0.5f;
+		public float BlackoutFadeLength = 1f;
+		public float BlackoutDelay = 2f;
 
 		public Action OnActivated;
 		public bool IsActive { get; private set; }
@@ -76,11 +80,15 @@ namespace Debuffs
 				player.PlayerStatistics.TotalViralInfectionsCount++;
 				debuff = new RadiationDamage();
 				data.myDebuffsController.ApplyDebuff(debuff);
+				if (HUD.Instance != null)
+					HUD.Instance.StartBlackout(BlackoutMaxAlpha, BlackoutFadeLength, BlackoutDelay, BlackoutTypes.VIRUS);
 			}
 			else if (!bRadiated && debuff != null)
 			{
 				data.myDebuffsController.ClearDebuff(debuff);
 				debuff = null;
+				if (HUD.Instance != null)
+					HUD.Instance.StopBlackout();
 			}
 
 			int grade = Grade;

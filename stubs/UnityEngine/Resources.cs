@@ -74,7 +74,8 @@ namespace UnityEngine
 			{
 				GameObject go = new GameObject(lines[line].Trim(), true);
 				line++;
-				if (parent != null) go.transform.parent = parent;
+				// A child without a Transform line sits at its parent's origin.
+				if (parent != null) { go.transform.parent = parent; go.transform.localPosition = Vector3.zero; }
 				while (line < lines.Length)
 				{
 					string text = lines[line];
