@@ -77,6 +77,7 @@ public class FPSPlayer : CachedMonoBehaviour
 		}
 		GameClient.player.PlayerData.myDebuffsController.Update();
 		updateArtifactsReaction();
+		FishingRod.Update();
 	}
 
 	// No harm comes to the player while it is set.
@@ -126,6 +127,12 @@ public class FPSPlayer : CachedMonoBehaviour
 		if (IsDead)
 			LastDeathReason = deathReason;
 		UpdateHUDStatus();
+		// The pain fades with the damage marks.
+		if (!bSilent && HUD.Instance != null)
+		{
+			HUD.Instance.ShowDamageMarks(damageDirection);
+			HUD.Instance.StartPainEffect(painColor, GameSettings.S.HUDDamageMarksFadeDuration);
+		}
 	}
 
 	// The weapons stay blocked for duration seconds, then onUnblocked is called.
