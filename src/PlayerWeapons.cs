@@ -39,7 +39,8 @@ public class PlayerWeapons : MonoBehaviour
 	{
 		InventorySlots slots = GameClient.player.InventorySlots;
 		WeaponItem weapon = slots.GetWeapon(slots.GetWeaponIndex());
-		if (bPressed && weapon != null)
+		// The fishing rod fishes (FishingRod) instead.
+		if (bPressed && weapon != null && weapon.WeaponType != WeaponItem.Types.FISHING_ROD)
 			FPSPlayer.Instance.FindWeapon(weapon).Attack();
 	}
 }

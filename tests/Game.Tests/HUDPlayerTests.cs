@@ -191,13 +191,13 @@ public class HUDPlayerTests : EngineTest
 		((WeaponItem)give(Item.Types.WEAPON, 2, 1)).Durability = 0.3f;
 		WeaponItem rifle = (WeaponItem)give(Item.Types.WEAPON, 2, 1);
 		rifle.Durability = 0.8f;
-		give(Item.Types.WEAPON, 11, 1);
+		give(Item.Types.WEAPON, 12, 1);
 		UICamera.Click(hud.WeaponButtons[0].gameObject);
 		// The other equipped slots (bare hands for the empty one), then the unequipped weapons.
 		Assert.Equal("Pistol", hud.WeaponButtons[1].CurrentWeapon.Title);
 		Assert.Equal("•", hud.WeaponButtons[1].OverlayText);
 		Assert.Null(hud.WeaponButtons[2].CurrentWeapon);
-		Assert.Equal(11, hud.WeaponButtons[3].CurrentWeapon.ID);
+		Assert.Equal(12, hud.WeaponButtons[3].CurrentWeapon.ID);
 		Assert.Same(rifle, hud.WeaponButtons[4].CurrentWeapon);
 		Assert.Equal(string.Empty, hud.WeaponButtons[4].OverlayText);
 
