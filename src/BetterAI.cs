@@ -1,9 +1,10 @@
 using AIHelpers;
 
 /// <summary>
-/// A mob whose aggression comes from the sounds it hears (AgressionLevelSList).
+/// A mob whose aggression comes from the sounds it hears (AgressionLevelSList). While it sees the
+/// player it is the HUD's target, its health shown on the target bar.
 /// </summary>
-public class BetterAI : CachedMonoBehaviour
+public class BetterAI : CachedMonoBehaviour, IUITarget
 {
 	public float MaxHearingMagnitude = 5f;
 	public AIClickerController Clicker = new AIClickerController();
@@ -18,6 +19,7 @@ public class BetterAI : CachedMonoBehaviour
 	void Awake()
 	{
 		Hearing = new AgressionLevelSList(CachedTransform, MaxHearingMagnitude);
+		Clicker.Owner = CachedTransform;
 		mobs.Add(this);
 	}
 
@@ -26,6 +28,8 @@ public class BetterAI : CachedMonoBehaviour
 	void OnDestroy()
 	{
 		mobs.Remove(this);
+		if (HUD.Instance != null)
+			HUD.Instance.RegisterTarget(this, 0f);
 	}
 
 	// How many of these mobs are in each state, by MobState.
@@ -53,9 +57,40 @@ public class BetterAI : CachedMonoBehaviour
 
 	void Update()
 	{
-		if (Vision.CanSeePlayerTarget() && State != MobState.Attacking) {
+		if (!Vision.CanSeePlayerTarget())
+			return;
+		if (State != MobState.Attacking) {
 			State = MobState.Attacking;
 			Vision.OnAttackingState();
 		}
+		if (HUD.Instance != null)
+			HUD.Instance.RegisterTarget(this, UnityEngine.Time.time + TargetVanishingTime);
+	}
+
+	// Its health, shown HealthBarHeight above it, until TargetVanishingTime after it last saw the
+	// player.
+	public float Health = 100f;
+	public float MaxHealth = 100f;
+	public float HealthBarHeight = 2f;
+	public float TargetVanishingTime = 3f;
+
+	public UnityEngine.Transform GetTransform()
+	{
+		return CachedTransform;
+	}
+
+	public float GetHeightOffset()
+	{
+		return HealthBarHeight;
+	}
+
+	public bool IsRealTime()
+	{
+		return false;
+	}
+
+	public HUD.ProgressData ProgressDataCallback()
+	{
+		return new HUD.ProgressData { ProgressFactor = Health / MaxHealth, ProgressString = UnityEngine.Mathf.RoundToInt(Health).ToString() };
 	}
 }

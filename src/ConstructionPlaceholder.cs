@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A construction site: the recipe of the construction and the ingredients put into it so far
-/// (one unit an item). Building takes the recipe's craft time once started, and can be paused.
+/// (one unit an item), taken out one by one when the site is cancelled. Building takes the
+/// recipe's craft time once started, and can be paused.
 /// </summary>
 public class ConstructionPlaceholder
 {
@@ -33,9 +34,16 @@ public class ConstructionPlaceholder
 		get { return items.Count; }
 	}
 
+	// Reading an item takes it out of the site: its one reader, the cancel of a site, hands each
+	// item back to the inventory until the site is empty.
 	public Item this[int index]
 	{
-		get { return items[index]; }
+		get
+		{
+			Item item = items[index];
+			items.RemoveAt(index);
+			return item;
+		}
 	}
 
 	public void AddItem(Item item)

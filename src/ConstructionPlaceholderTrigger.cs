@@ -54,6 +54,9 @@ public class ConstructionPlaceholderTrigger : CachedMonoBehaviour
 		if (NearestPlaceholder == this)
 			NearestPlaceholder = null;
 		if (LastPlacedPlaceholder == this)
+		{
 			LastPlacedPlaceholder = null;
+			HUD.OnLastPlacedPlaceholderChanged();
+		}
 	}
 }

@@ -24,10 +24,15 @@ public class CraftController : CachedMonoBehaviour
 		return controller;
 	}
 
-	// Cancels the recipe's crafts (their ingredients come back), or pauses the building.
+	// Cancels the recipe's crafts (their ingredients come back), or pauses the building; the HUD
+	// stops its craft sound and takes the paused building's shortcut away.
 	public void Cancel()
 	{
-		if (Placeholder != null)
+		if (HUD.Instance != null && Placeholder != null)
+			HUD.Instance.PauseConstruction(Placeholder);
+		else if (HUD.Instance != null)
+			HUD.Instance.CancelQTE(Recipe.ID);
+		else if (Placeholder != null)
 			Placeholder.IsCraftPaused = true;
 		else
 			GameClient.player.CancelItemCraft(Recipe.ID);

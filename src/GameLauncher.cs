@@ -35,6 +35,16 @@ public class GameLauncher : MonoBehaviour
 		player.mainCamera = new GameObject("Main Camera").AddComponent<Camera>();
 		player.mainCamera.gameObject.AddComponent<RenderTextureController>();
 		player.mainCamera.transform.parent = player.transform;
+		// Its walker and collision, on the layer the mobs look for the player on.
+		player.gameObject.layer = 10;
+		player.FPSWalkerComponent = player.gameObject.AddComponent<FPSWalker>();
+		player.Collision = player.gameObject.AddComponent<CharacterController>();
+		// The view: a camera looking at the mesh that shows the player camera's texture, which fills
+		// its orthographic view.
+		G view = new GameObject("G").AddComponent<G>();
+		view.ViewPortCamera = new GameObject("ViewPortCamera").AddComponent<Camera>();
+		view.ViewPortCamera.orthographicSize = 0.5f;
+		view.ViewRenderedTextureMeshRenderer = new GameObject("ViewRenderedTexture").AddComponent<MeshRenderer>();
 		// The secondary map has the anomalies' outbursts and their radiation.
 		if (Useful.GetCurrentMapType() == MapTypes.SECONDARY)
 		{

@@ -334,8 +334,8 @@ public partial class HUD : CachedMonoBehaviour
             case UICraftShortcutButton.SpecialTypes.BUILD_CANCEL_BUTTON:
                 {
                     // Cancel returns every item in the placeholder to the inventory, then destroys
-                    // the placeholder object. The loop expects AddItem to take entry 0 out of the
-                    // placeholder, because otherwise ItemsCount would never fall.
+                    // the placeholder object. Reading entry 0 takes it out of the placeholder, so
+                    // ItemsCount falls to 0.
                     while (nearestPlaceholderTrigger.Placeholder.ItemsCount > 0)
                     {
                         GameClient.player.Inventory.AddItem(nearestPlaceholderTrigger.Placeholder[0]);
@@ -485,12 +485,13 @@ public partial class HUD : CachedMonoBehaviour
             List<Item> items = GameClient.player.Inventory.GetItemsByID(data.ItemID);
             if (items != null && items.Count > 0)
             {
-                // One unit is moved into the placeholder as an Amount 1 clone, and the inventory
-                // stack is reduced by one directly.
+                // One unit is moved into the placeholder as an Amount 1 clone, and taken from the
+                // inventory, which drops the stack it empties.
                 Item clonedItem = items[0].Clone();
                 clonedItem.Amount = 1;
                 ConstructionPlaceholderTrigger.NearestPlaceholder.Placeholder.AddItem(clonedItem);
-                items[0].Amount--;
+                int takenAmount = 1;
+                GameClient.player.TakePlayerItems(data.ItemID, ref tempItemsList, ref takenAmount);
 
                 updateCampfireFuelButtons();
             }

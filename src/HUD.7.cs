@@ -460,6 +460,7 @@ public partial class HUD : CachedMonoBehaviour
 		updateCompass();
 		updateCrosshair();
 		updateDamageMarks();
+		updateEnemyAlertNotifications();
         updateRadiationShelterNotifications();
         updateConstructionIndicators();
 		updateFishingMiniGame();

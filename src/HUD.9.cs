@@ -699,9 +699,9 @@ public partial class HUD : CachedMonoBehaviour {
 			UIDebuffButton button = clickerNotificationsList.buffer[i];
 			float timeFromStart = UnityEngine.Time.time - button.ClickerSoundStartTime;
 
-			// A start time at or after now ends the notification; otherwise alpha fades linearly
-			// over ClickerSoundPeriod.
-			if (timeFromStart <= 0.0f)
+			// A full ClickerSoundPeriod without a new click ends the notification; until then alpha
+			// fades linearly over the period.
+			if (timeFromStart >= button.ClickerSoundPeriod)
 			{
 				button.MobController = null;
 				button.Alpha = 1.0f;

@@ -34,6 +34,7 @@ public class PlaceholderPlacementController : CachedMonoBehaviour
 		trigger.Placeholder = new ConstructionPlaceholder(Recipe);
 		ConstructionPlaceholderTrigger.LastPlacedPlaceholder = trigger;
 		Cancel();
+		HUD.OnLastPlacedPlaceholderChanged();
 		return trigger;
 	}
 

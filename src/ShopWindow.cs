@@ -105,7 +105,14 @@ public class ShopWindow : UIWindow, IShopOwner
 		bool bClearIngredients = false;
 		GameClient.player.BuyItem(selectedItem.Shop, selectedItem.CurrentItem, selectedItem.Recipe, 1, ref bClearIngredients, NoCraftLimits);
 		if (!bClearIngredients && selectedItem.Recipe != null && selectedItem.Recipe.IsBlockingCraft && GameClient.player.CraftedItemsMap.ContainsKey(selectedItem.Recipe.ID))
-			CraftController.AddToScene(selectedItem.Recipe);
+		{
+			// The HUD starts the craft with its sound, through its quick time event when the recipe
+			// has one.
+			if (HUD.Instance != null)
+				HUD.Instance.StartCrafting(selectedItem.Recipe, null);
+			else
+				CraftController.AddToScene(selectedItem.Recipe);
+		}
 		OnShopItemClick(selectedItem);
 	}
 }

@@ -32,9 +32,15 @@ public class UICraftShortcutButton : UICustomButton
 	// button is hidden.
 	public void SetData(RecipeData recipe, Item item, float visibilityTime = 0f)
 	{
+		if (recipe == null && Visible && HUD.Instance != null)
+			HUD.Instance.HideCraftShortcutButton(this);
 		setContents(SpecialTypes.NONE, recipe, item, null);
 		VanishingTime = visibilityTime > 0f ? Time.time + visibilityTime : 0f;
 		Visible = recipe != null;
+		// A shortcut shown takes its place in the row of its group.
+		UIControlsGroup group = CachedTransform.parent.GetComponent<UIControlsGroup>();
+		if (Visible && group != null)
+			group.Reposition(true);
 		Update();
 	}
 
@@ -60,16 +66,23 @@ public class UICraftShortcutButton : UICustomButton
 		UI.LoadDynamicTexture(GetTexture(0), "/Items/" + DynamicIcon);
 	}
 
+	// Shows the progress of the recipe's first craft or of the building of its site.
 	private void Update()
 	{
 		BetterList<CraftedItemData> crafts = null;
-		if (CurrentRecipe != null)
-			GameClient.player.CraftedItemsMap.TryGetValue(CurrentRecipe.ID, out crafts);
-		ProgressBar.Visible = crafts != null && crafts.size > 0;
+		ConstructionPlaceholderTrigger site = null;
+		if (CurrentRecipe != null && !GameClient.player.CraftedItemsMap.TryGetValue(CurrentRecipe.ID, out crafts))
+			site = ConstructionPlaceholderTrigger.AllPlaceholders.Find((trigger) => trigger.Placeholder.Recipe == CurrentRecipe && trigger.Placeholder.IsConstructionInProgress() && !trigger.Placeholder.IsCraftPaused);
+		ProgressBar.Visible = (crafts != null && crafts.size > 0) || site != null;
 		if (ProgressBar.Visible)
-			ProgressBar.fillAmount = Mathf.Clamp01((Time.time - crafts[0].CraftStartTime) / CurrentRecipe.ActualCraftTime);
-		else if (Visible && SpecialType == SpecialTypes.NONE && IsVanishingAllowed && (AllowVanishing || (VanishingTime > 0f && Time.time >= VanishingTime)))
+			ProgressBar.fillAmount = Mathf.Clamp01((site != null ? site.Placeholder.BuildProgress : Time.time - crafts[0].CraftStartTime) / CurrentRecipe.ActualCraftTime);
+		else if (Visible && IsClickable && SpecialType == SpecialTypes.NONE && IsVanishingAllowed && (AllowVanishing || (VanishingTime > 0f && Time.time >= VanishingTime)))
+		{
+			// The copy of the shortcut flies to the recipes button.
+			if (HUD.Instance != null)
+				HUD.Instance.StartVanishingCraftShortcutAnimation(this);
 			SetData(null, null);
+		}
 	}
 
 	// Moves the copy of a vanishing shortcut to the recipes button.

@@ -13,8 +13,20 @@ public class UIDebuffButton : UICustomButton
 	// The icon, which fades with the labels.
 	public UIWidget Icon;
 
-	// The clicker mob this button tells of, with the period and the start of its sound.
-	public Transform MobController;
+	// The clicker mob this button tells of, with its icon, and the period and the start of its
+	// sound.
+	public Transform MobController
+	{
+		get { return mobController; }
+		set
+		{
+			mobController = value;
+			if (value != null)
+				SetCustomTexture("ClickerIndicator");
+		}
+	}
+
+	private Transform mobController;
 	public float ClickerSoundPeriod;
 	public float ClickerSoundStartTime;
 

@@ -14,11 +14,16 @@ namespace AIHelpers
 		[System.NonSerialized]
 		private float nextClickTime;
 
+		// The mob that clicks; the HUD tells the player of each click.
+		[System.NonSerialized]
+		public Transform Owner;
+
 		// True when a clicker clicks now; asked each update.
 		public bool CheckClick()
 		{
 			if (!IsClicker || Time.time < nextClickTime) return false;
 			nextClickTime = Time.time + ClickPeriod;
+			if (HUD.Instance != null) HUD.Instance.OnClickerSound(Owner, ClickPeriod);
 			return true;
 		}
 	}
