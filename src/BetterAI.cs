@@ -30,6 +30,8 @@ public class BetterAI : CachedMonoBehaviour, IUITarget
 		mobs.Remove(this);
 		if (HUD.Instance != null)
 			HUD.Instance.RegisterTarget(this, 0f);
+		if (bIsKickPossible && HUD.Instance != null)
+			HUD.Instance.OnMobKickStateChange(CachedTransform, false, null);
 	}
 
 	// How many of these mobs are in each state, by MobState.
@@ -57,14 +59,31 @@ public class BetterAI : CachedMonoBehaviour, IUITarget
 
 	void Update()
 	{
-		if (!Vision.CanSeePlayerTarget())
-			return;
-		if (State != MobState.Attacking) {
-			State = MobState.Attacking;
-			Vision.OnAttackingState();
+		if (Vision.CanSeePlayerTarget()) {
+			if (State != MobState.Attacking) {
+				State = MobState.Attacking;
+				Vision.OnAttackingState();
+			}
+			if (HUD.Instance != null)
+				HUD.Instance.RegisterTarget(this, UnityEngine.Time.time + TargetVanishingTime);
 		}
-		if (HUD.Instance != null)
-			HUD.Instance.RegisterTarget(this, UnityEngine.Time.time + TargetVanishingTime);
+		// The HUD's push-off button can kick the mob while it attacks within KickDistance.
+		bool bKickIsPossible = State == MobState.Attacking && FPSPlayer.Instance != null && (FPSPlayer.Instance.CachedTransform.position - CachedTransform.position).sqrMagnitude <= KickDistance * KickDistance;
+		if (bKickIsPossible != bIsKickPossible && HUD.Instance != null)
+		{
+			bIsKickPossible = bKickIsPossible;
+			HUD.Instance.OnMobKickStateChange(CachedTransform, bKickIsPossible, onKicked);
+		}
+	}
+
+	public float KickDistance = 2f;
+	private bool bIsKickPossible;
+
+	// A kicked mob is thrown back from the player by KickDistance.
+	private void onKicked()
+	{
+		bIsKickPossible = false;
+		CachedTransform.position += (CachedTransform.position - FPSPlayer.Instance.CachedTransform.position).normalized * KickDistance;
 	}
 
 	// Its health, shown HealthBarHeight above it, until TargetVanishingTime after it last saw the
