@@ -27,13 +27,9 @@ public class HUDIndicatorsTests : EngineTest
 	{
 		HUD hud = HUDTests.StartGame();
 		Player player = GameClient.player;
-		QuestTaskDescriptor quest = QuestTasksSettings.S.GetQuestDescriptor(1);
-		player.tasksManager.GenerateQuestTask(quest);
-		player.tasksManager.ProcessCustomQuestTaking(quest);
-		hud.ProcessActiveTask(false);
 		QuestZoneTrigger zone = Spawn<QuestZoneTrigger>("Zone", new Vector3(-30f, 0f, 30f));
 		zone.ID = 1;
-		// Its goal reached, the quest is delivered at its zone, ahead on the left.
+		// The story's first quest reached its goal: it is delivered at its zone, ahead on the left.
 		player.Inventory.AddItem(Item.Create(Item.Types.REMEDY, 31, 3));
 		Engine.RunFrames(10);
 		Assert.True(hud.QuestIndicator.Visible);
