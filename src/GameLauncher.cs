@@ -39,6 +39,12 @@ public class GameLauncher : MonoBehaviour
 		player.mainCamera = new GameObject("Main Camera").AddComponent<Camera>();
 		player.mainCamera.gameObject.AddComponent<RenderTextureController>();
 		player.mainCamera.transform.parent = player.transform;
+		// The view: a camera looking at the mesh that shows the player camera's texture, which fills
+		// its orthographic view.
+		G view = new GameObject("G").AddComponent<G>();
+		view.ViewPortCamera = new GameObject("ViewPortCamera").AddComponent<Camera>();
+		view.ViewPortCamera.orthographicSize = 0.5f;
+		view.ViewRenderedTextureMeshRenderer = new GameObject("ViewRenderedTexture").AddComponent<MeshRenderer>();
 		// The secondary map has the anomalies' outbursts and their radiation.
 		if (Useful.GetCurrentMapType() == MapTypes.SECONDARY)
 		{
