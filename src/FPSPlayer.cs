@@ -61,6 +61,8 @@ public class FPSPlayer : CachedMonoBehaviour
 			weaponObj.transform.parent = CachedTransform;
 			weaponObj.AddComponent<PlayerWeapons>();
 		}
+		// The character comes in with the hit points its save kept.
+		hitPoints = GameClient.player.PlayerData.SavedHitPoints;
 		GameClient.player.Inventory.onChange += UpdateHUDStatus;
 		UpdateHUDStatus();
 		IsInitialized = true;

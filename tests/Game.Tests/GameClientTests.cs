@@ -44,6 +44,7 @@ public class GameClientTests : EngineTest
 		Assert.True(((BackpackItem)player.Inventory.GetItemsByType(Item.Types.BACKPACK)[0]).IsDefault);
 		Assert.False(player.PlayerData.IsTutorialOver);
 		player.Account.SoftCurrency = 42;
+		FPSPlayer.Instance.hitPoints = 37f;
 		int seed = MasterSpawner.S.SpawnSeed;
 		Engine.Broadcast("OnApplicationQuit");
 		Assert.True(File.Exists(Story("spawn.bin")));
@@ -52,6 +53,7 @@ public class GameClientTests : EngineTest
 		player = Start();
 		Assert.True(player.PlayerData.HasSavedData);
 		Assert.Equal(42, player.Account.SoftCurrency);
+		Assert.Equal(37f, FPSPlayer.Instance.hitPoints);
 		Assert.Equal(110f, player.PlayerData.MaxHealth);
 		Assert.Equal(seed, MasterSpawner.S.SpawnSeed);
 		Item backpack = Assert.Single(player.Inventory.GetItemsByType(Item.Types.BACKPACK));

@@ -43,10 +43,10 @@ public class SettingsWindowTests : EngineTest
 		FPSPlayer player = new GameObject("Player").AddComponent<FPSPlayer>();
 		player.mainCamera = new GameObject("Main Camera").AddComponent<Camera>();
 		RenderTextureController renderTexture = player.mainCamera.gameObject.AddComponent<RenderTextureController>();
-		player.hitPoints = 50f;
 		GridStreaming grid = new GameObject("Grid").AddComponent<GridStreaming>();
 		GlobalPlayerData.S.CurrentGameMode = GameModes.SURVIVAL;
 		SettingsWindow window = Open(GraphicsQualityTypes.MEDIUM);
+		player.hitPoints = 50f;
 
 		Click(window.AndroidNextGraphicsQualityButton);
 		Assert.True(renderTexture.IsRetinaGraphicsQuality);
