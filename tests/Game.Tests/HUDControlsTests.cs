@@ -78,7 +78,6 @@ public class HUDControlsTests : EngineTest
 	[Fact]
 	public void RatingAndUnlockedModesAreKeptInTheGlobalSave()
 	{
-		Environment.SetEnvironmentVariable("GAME_DOCUMENTS", Path.Combine(Path.GetTempPath(), "hud-tests-" + Guid.NewGuid().ToString("N")));
 		GlobalPlayerData data = GlobalPlayerData.S;
 		data.HasPlayerRatedGame = true;
 		data.UnlockGameMode(GameModes.SURVIVAL2);

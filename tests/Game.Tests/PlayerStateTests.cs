@@ -10,7 +10,6 @@ public class PlayerStateTests : EngineTest
 {
 	public PlayerStateTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_DOCUMENTS", Path.Combine(Path.GetTempPath(), "player-state-tests"));
 		GameClient.player = new Player();
 		FPSPlayer.GodMode = false;
 	}

@@ -13,10 +13,7 @@ public class QuestTests : EngineTest
 
 	public QuestTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_DOCUMENTS", Path.Combine(Path.GetTempPath(), "quest-tests-" + Guid.NewGuid().ToString("N")));
-		GlobalPlayerData.S.CurrentGameMode = GameModes.NONE;
-		new GameObject("GameLauncher").AddComponent<GameLauncher>();
-		Engine.Frame();
+		HUDTests.StartGame();
 		player = GameClient.player;
 		tasks = player.tasksManager;
 		tasks.OnQuestTaskCompletion += task => events.Add("completed " + task.ID);

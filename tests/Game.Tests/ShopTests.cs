@@ -11,10 +11,7 @@ public class ShopTests : EngineTest
 
 	public ShopTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_DOCUMENTS", Path.Combine(Path.GetTempPath(), "shop-tests-" + Guid.NewGuid().ToString("N")));
-		GlobalPlayerData.S.CurrentGameMode = GameModes.NONE;
-		new GameObject("GameLauncher").AddComponent<GameLauncher>();
-		Engine.Frame();
+		HUDTests.StartGame();
 		player = GameClient.player;
 	}
 

@@ -9,7 +9,6 @@ public class WorldTests : EngineTest
 {
 	public WorldTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_DOCUMENTS", Path.Combine(Path.GetTempPath(), "world-tests"));
 		GameClient.player = new Player();
 	}
 
