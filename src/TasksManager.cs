@@ -37,16 +37,7 @@ public class TasksManager
 			if (task.CompletionTime > 0f && Time.time >= task.CompletionTime)
 				completeTask(task);
 			else if (task.IsTaken && task.Type == TaskTypes.FIND_ITEM)
-			{
-				int amount = 0;
-				Inventory inventory = GameClient.player.Inventory;
-				for (int i = 0; i < inventory.ItemsCount; i++)
-				{
-					if (inventory[i].ID == task.TargetID)
-						amount += inventory[i].Amount;
-				}
-				setAmount(task, amount);
-			}
+				setAmount(task, GameClient.player.Inventory.GetTotalAmount(task.TargetID));
 		}
 	}
 
