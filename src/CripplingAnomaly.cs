@@ -25,18 +25,6 @@ public class CripplingAnomaly : MonoBehaviour
 	/// </summary>
 	public static float GetNearestAnomalySqrDistance(Vector3 position, float nearDistance, bool flat, out CripplingAnomaly nearest, bool activeOnly)
 	{
-		nearest = null;
-		float best = float.MaxValue;
-		foreach (CripplingAnomaly a in present) {
-			if (activeOnly && !a.gameObject.activeInHierarchy) continue;
-			Vector3 v = a.transform.position - position;
-			if (flat) v.y = 0;
-			if (v.sqrMagnitude < best) {
-				best = v.sqrMagnitude;
-				nearest = a;
-				if (best <= nearDistance*nearDistance) break;
-			}
-		}
-		return best;
+		return Useful.GetNearestSqrDistance(present, position, nearDistance, flat, activeOnly, out nearest);
 	}
 }

@@ -27,17 +27,8 @@ public class FishController : CachedMonoBehaviour
 	// The spot nearest to position (null when there is none), with its squared distance.
 	public static FishController GetNearest(Vector3 position, out float sqrDistance)
 	{
-		FishController nearest = null;
-		sqrDistance = float.MaxValue;
-		foreach (FishController spot in spots)
-		{
-			float spotSqrDistance = (spot.CachedTransform.position - position).sqrMagnitude;
-			if (spotSqrDistance < sqrDistance)
-			{
-				sqrDistance = spotSqrDistance;
-				nearest = spot;
-			}
-		}
+		FishController nearest;
+		sqrDistance = Useful.GetNearestSqrDistance(spots, position, 0f, false, false, out nearest);
 		return nearest;
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -185,6 +186,33 @@ public static class Useful
 	{
 		Vector3 local = from.InverseTransformPoint(to);
 		return Mathf.Atan2(local.x, local.z) * Mathf.Rad2Deg;
+	}
+
+	/// <summary>
+	/// Squared distance from position to the nearest of the objects (float.MaxValue when there is
+	/// none); the search stops at the first one within nearDistance. flat measures on the ground
+	/// plane, activeOnly skips inactive objects.
+	/// </summary>
+	public static float GetNearestSqrDistance<T>(List<T> objects, Vector3 position, float nearDistance, bool flat, bool activeOnly, out T nearest) where T : Component
+	{
+		nearest = null;
+		float best = float.MaxValue;
+		foreach (T o in objects)
+		{
+			if (activeOnly && !o.gameObject.activeInHierarchy)
+				continue;
+			Vector3 v = o.transform.position - position;
+			if (flat)
+				v.y = 0f;
+			if (v.sqrMagnitude < best)
+			{
+				best = v.sqrMagnitude;
+				nearest = o;
+				if (best <= nearDistance * nearDistance)
+					break;
+			}
+		}
+		return best;
 	}
 	#endregion
 

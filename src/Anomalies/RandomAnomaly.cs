@@ -45,18 +45,7 @@ namespace Anomalies
 		/// </summary>
 		public static float GetNearestAnomalySqrDistance(Vector3 position, float nearDistance, bool flat, out RandomAnomaly nearest)
 		{
-			nearest = null;
-			float best = float.MaxValue;
-			foreach (RandomAnomaly a in present) {
-				Vector3 v = a.transform.position - position;
-				if (flat) v.y = 0;
-				if (v.sqrMagnitude < best) {
-					best = v.sqrMagnitude;
-					nearest = a;
-					if (best <= nearDistance*nearDistance) break;
-				}
-			}
-			return best;
+			return Useful.GetNearestSqrDistance(present, position, nearDistance, flat, false, out nearest);
 		}
 	}
 }
