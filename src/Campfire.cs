@@ -2,12 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A campfire: it burns while it has fuel.
+/// A campfire: it burns while it has fuel, with the clock of its fuel time left over it.
 /// </summary>
-public class Campfire : ConstructionData, ICampfireConstruction
+public class Campfire : CampfireConstruction
 {
-	// Seconds of burning left.
-	public float FuelTime;
 	// How high over it the clock of its fuel time left stands while it burns.
 	public float ClockHeight = 1.5f;
 
@@ -18,14 +16,9 @@ public class Campfire : ConstructionData, ICampfireConstruction
 		get { return getAll<Campfire>(); }
 	}
 
-	public override bool IsActive
+	public override void AddFuel(float seconds)
 	{
-		get { return FuelTime > 0f; }
-	}
-
-	public void AddFuel(float seconds)
-	{
-		FuelTime += seconds;
+		base.AddFuel(seconds);
 		if (HUD.Instance != null)
 			HUD.Instance.Show3DLabel(CachedTransform.position, ClockHeight, "+" + ThreeDimensionalLabel.TimeToString(seconds), UIColors.Instance.ItemPickupMessageColor);
 	}
@@ -33,7 +26,6 @@ public class Campfire : ConstructionData, ICampfireConstruction
 	protected override void Update()
 	{
 		base.Update();
-		FuelTime = Mathf.Max(FuelTime - Time.deltaTime, 0f);
 		if (IsActive && clock == null && HUD.Instance != null)
 			clock = HUD.Instance.Register3DClock(CachedTransform.position, ClockHeight, Color.white, () => FuelTime);
 		else if (!IsActive && clock != null)

@@ -4,30 +4,11 @@ using UnityEngine;
 /// <summary>
 /// A fireplace: it burns while it has fuel.
 /// </summary>
-public class Fireplace : ConstructionData, ICampfireConstruction
+public class Fireplace : CampfireConstruction
 {
-	// Seconds of burning left.
-	public float FuelTime;
-
 	public static List<Fireplace> AllFireplaces
 	{
 		get { return getAll<Fireplace>(); }
-	}
-
-	public override bool IsActive
-	{
-		get { return FuelTime > 0f; }
-	}
-
-	public void AddFuel(float seconds)
-	{
-		FuelTime += seconds;
-	}
-
-	protected override void Update()
-	{
-		base.Update();
-		FuelTime = Mathf.Max(FuelTime - Time.deltaTime, 0f);
 	}
 
 	public static void GetFireplaces(float minSquareDistance, float maxSquareDistance, ref BetterList<ConstructionData> list)
