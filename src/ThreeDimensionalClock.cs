@@ -1,25 +1,12 @@
-using UnityEngine;
-
 /// <summary>
 /// A clock in the world over an object, turned to the player's camera, with the time its callback
 /// gives. A hidden one's object is inactive, and the HUD keeps it to show again.
 /// </summary>
-public class ThreeDimensionalClock : CachedMonoBehaviour
+public class ThreeDimensionalClock : ThreeDimensionalObject
 {
 	public UILabel TimeLabel;
 
 	public HUD.TimeRequestDelegate TimeRequestCallback;
-
-	public bool Visible
-	{
-		get { return CachedGameObject.activeSelf; }
-		set { CachedGameObject.SetActive(value); }
-	}
-
-	public void Initialize(Vector3 hostPosition, float yOffset)
-	{
-		CachedTransform.position = hostPosition + Vector3.up * yOffset;
-	}
 
 	public void UpdateTime()
 	{
@@ -31,14 +18,6 @@ public class ThreeDimensionalClock : CachedMonoBehaviour
 		if (TimeRequestCallback != null)
 		{
 			UpdateTime();
-		}
-	}
-
-	private void LateUpdate()
-	{
-		if (FPSPlayer.Instance != null && FPSPlayer.Instance.mainCamera != null)
-		{
-			CachedTransform.rotation = FPSPlayer.Instance.mainCamera.transform.rotation;
 		}
 	}
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// its callback gives, or a text that rises and fades away once. A hidden one's object is
 /// inactive, and the HUD keeps it to show again.
 /// </summary>
-public class ThreeDimensionalLabel : CachedMonoBehaviour
+public class ThreeDimensionalLabel : ThreeDimensionalObject
 {
 	public UILabel Label;
 	public float AnimationTime = 1.5f;
@@ -19,13 +19,7 @@ public class ThreeDimensionalLabel : CachedMonoBehaviour
 	private CustomInterpolator riseInterpolator;
 	private Vector3 position;
 
-	public bool Visible
-	{
-		get { return CachedGameObject.activeSelf; }
-		set { CachedGameObject.SetActive(value); }
-	}
-
-	public void Initialize(Vector3 hostPosition, float yOffset)
+	public override void Initialize(Vector3 hostPosition, float yOffset)
 	{
 		riseInterpolator = null;
 		Label.alpha = 1f;
@@ -74,14 +68,6 @@ public class ThreeDimensionalLabel : CachedMonoBehaviour
 					OnAnimationEnd(this);
 				}
 			}
-		}
-	}
-
-	private void LateUpdate()
-	{
-		if (FPSPlayer.Instance != null && FPSPlayer.Instance.mainCamera != null)
-		{
-			CachedTransform.rotation = FPSPlayer.Instance.mainCamera.transform.rotation;
 		}
 	}
 }
