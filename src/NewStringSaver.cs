@@ -1,19 +1,15 @@
 /// <summary>
 /// The current way saves store strings. The save code opens its operations before it reads or
-/// writes a save and closes them after; openings nest.
+/// writes a save and closes them after; the saves' strings are written and read by BinaryWriter
+/// and BinaryReader either way, so opening and closing change nothing.
 /// </summary>
 public static class NewStringSaver
 {
-	private static int openOperations = 0;
-
 	public static void StartOperations()
 	{
-		openOperations++;
 	}
 
 	public static void EndOperations()
 	{
-		if (openOperations > 0)
-			openOperations--;
 	}
 }
