@@ -48,7 +48,7 @@ public class FPSPlayer : CachedMonoBehaviour
 	// The helper's state is kept beside the account file of the game mode or map.
 	private static string helperDataPath
 	{
-		get { return (GlobalPlayerData.S.CurrentGameMode == GameModes.ADVENTURE ? MapIdentifiers.S.GetValue(GlobalPlayerData.S.CurrentMapID) : GlobalPlayerData.S.CurrentGameMode.ToString()) + "/helper.bin"; }
+		get { return Useful.GetSaveFolderName(GlobalPlayerData.S.CurrentGameMode, GlobalPlayerData.S.CurrentMapID) + "/helper.bin"; }
 	}
 
 	void Start()

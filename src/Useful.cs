@@ -20,9 +20,14 @@ public static class Useful
 	}
 
 	// A folder per game mode, one per map in adventure mode, as GameClient names them.
+	public static string GetSaveFolderName(GameModes gameMode, int mapID)
+	{
+		return gameMode == GameModes.ADVENTURE ? MapIdentifiers.S.GetValue(mapID) : gameMode.ToString();
+	}
+
 	private static string getSaveFolder(GameModes gameMode, int mapID)
 	{
-		return getDocumentsPath(gameMode == GameModes.ADVENTURE ? MapIdentifiers.S.GetValue(mapID) : gameMode.ToString());
+		return getDocumentsPath(GetSaveFolderName(gameMode, mapID));
 	}
 
 	private static void copyFiles(string fromFolder, string toFolder)
