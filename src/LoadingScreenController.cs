@@ -41,6 +41,6 @@ public class LoadingScreenController : MonoBehaviour
 	private void Update()
 	{
 		savedIndicatorDegrees += SavedIndicatorDegreesPerSecond * Time.unscaledDeltaTime;
-		SavedIndicator.cachedTransform.localRotation = Quaternion.AngleAxis(-savedIndicatorDegrees, Vector3.forward);
+		Useful.SetRotationZ(SavedIndicator.cachedTransform, -savedIndicatorDegrees);
 	}
 }
