@@ -1,7 +1,8 @@
 // Stand-in for the engine's player loop: it holds the scene's objects and plays the engine's part
 // for the host and the tests. Each frame it calls Start before a script's first Update, then
-// FixedUpdate and Update, then steps the coroutines (MonoBehaviour.cs), and destroys what was destroyed during the frame. Scripts declare these
-// messages as private methods, so they are found by name, as the engine finds them.
+// FixedUpdate and Update, then steps the coroutines (MonoBehaviour.cs), then calls LateUpdate, and
+// destroys what was destroyed during the frame. Scripts declare these messages as private methods,
+// so they are found by name, as the engine finds them.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

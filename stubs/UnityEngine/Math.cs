@@ -1,5 +1,5 @@
-// Stand-in for the engine's maths types: Mathf, Vector2, Vector3, Quaternion, LayerMask and Color,
-// with real maths.
+// Stand-in for the engine's maths types: Mathf, Vector2, Vector3, Quaternion and LayerMask, with
+// real maths.
 using System;
 
 namespace UnityEngine
