@@ -31,7 +31,7 @@ public class UIStatusBar : CachedMonoBehaviour
 		Health = GameClient.player.PlayerData.SavedHitPoints;
 	}
 
-	// The player's data keeps no radiation or weight yet, so the bar has none to show.
+	// The bar shows neither the radiation nor the weight.
 	public void UpdateRadiation()
 	{
 	}
