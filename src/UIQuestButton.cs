@@ -6,8 +6,6 @@ public class UIQuestButton : UICustomButton
 {
 	public UISprite Background;
 
-	public bool IsForcedPressedState;
-
 	private QuestTaskData currentQuest;
 
 	public QuestTaskData CurrentQuest
