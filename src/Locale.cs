@@ -47,8 +47,7 @@ public class Locale
 	/// </summary>
 	public string Get(string key)
 	{
-		string text;
-		return strings.TryGetValue(key, out text) ? text : key;
+		return Get(key, key);
 	}
 
 	public bool ContainsKey(string key)
