@@ -97,11 +97,12 @@ namespace UnityEngine
 				{
 					int eq = parts[i].IndexOf('=');
 					string member = parts[i].Substring(0, eq), value = parts[i].Substring(eq + 1);
-					Type memberType = MemberType(type, member);
-					if (memberType == null) throw new InvalidDataException(type.Name + " has no field " + member);
+					MemberInfo m = FindMember(type, member);
+					if (m == null) throw new InvalidDataException(type.Name + " has no field " + member);
+					Type memberType = m is FieldInfo f ? f.FieldType : ((PropertyInfo)m).PropertyType;
 					if (value.StartsWith("@") || value.StartsWith("[@"))
-						references.Add(() => SetMember(c, member, Parse(value, memberType)));
-					else SetMember(c, member, Parse(value, memberType));
+						references.Add(() => SetMember(c, m, Parse(value, memberType)));
+					else SetMember(c, m, Parse(value, memberType));
 				}
 			}
 
@@ -170,27 +171,24 @@ namespace UnityEngine
 
 		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-		static Type MemberType(Type type, string member)
+		// The field, or else the writable property, of the name on the type or its bases; null when
+		// there is none.
+		static MemberInfo FindMember(Type type, string member)
 		{
 			for (Type t = type; t != null; t = t.BaseType)
 			{
 				FieldInfo f = t.GetField(member, Members | BindingFlags.DeclaredOnly);
-				if (f != null) return f.FieldType;
+				if (f != null) return f;
 				PropertyInfo p = t.GetProperty(member, Members | BindingFlags.DeclaredOnly);
-				if (p != null && p.CanWrite) return p.PropertyType;
+				if (p != null && p.CanWrite) return p;
 			}
 			return null;
 		}
 
-		static void SetMember(object target, string member, object value)
+		static void SetMember(object target, MemberInfo m, object value)
 		{
-			for (Type t = target.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(member, Members | BindingFlags.DeclaredOnly);
-				if (f != null) { f.SetValue(target, value); return; }
-				PropertyInfo p = t.GetProperty(member, Members | BindingFlags.DeclaredOnly);
-				if (p != null && p.CanWrite) { p.SetValue(target, value); return; }
-			}
+			if (m is FieldInfo f) f.SetValue(target, value);
+			else ((PropertyInfo)m).SetValue(target, value);
 		}
 
 		// Copies an object tree into the scene, as Instantiate does.
