@@ -96,9 +96,7 @@ public class HelperSystem
 		writer.Write(queuedMessages.Count);
 		foreach (string message in queuedMessages)
 			writer.Write(message);
-		writer.Write(groups.Count);
-		foreach (HelperConditionsGroup group in groups)
-			group.Save(writer);
+		Useful.SaveList(writer, groups);
 	}
 
 	public void Load(BinaryReader reader)
@@ -107,12 +105,6 @@ public class HelperSystem
 		queuedMessages.Clear();
 		for (int count = reader.ReadInt32(); count > 0; count--)
 			queuedMessages.Enqueue(reader.ReadString());
-		groups.Clear();
-		for (int count = reader.ReadInt32(); count > 0; count--)
-		{
-			HelperConditionsGroup group = new HelperConditionsGroup();
-			group.Load(reader);
-			groups.Add(group);
-		}
+		Useful.LoadList(reader, groups);
 	}
 }

@@ -4,7 +4,7 @@ using System.IO;
 /// An entry of the player's log: a quest's text, by the quest's ID, or a helper message, by its
 /// locale key.
 /// </summary>
-public class LogEntry
+public class LogEntry : ISerializable
 {
 	public enum EntryTypes : byte
 	{

@@ -181,9 +181,7 @@ public class PlayerData
 		writer.Write(IsInventoryAvailable);
 		writer.Write(IsWeaponThrowingAvailable);
 		writer.Write(SelectedQuestID);
-		writer.Write(LogEntries.Count);
-		foreach (LogEntry entry in LogEntries)
-			entry.Save(writer);
+		Useful.SaveList(writer, LogEntries);
 	}
 
 	private void loadQuestsPart(BinaryReader reader)
@@ -191,13 +189,7 @@ public class PlayerData
 		IsInventoryAvailable = reader.ReadBoolean();
 		IsWeaponThrowingAvailable = reader.ReadBoolean();
 		SelectedQuestID = reader.ReadInt32();
-		LogEntries.Clear();
-		for (int count = reader.ReadInt32(); count > 0; count--)
-		{
-			LogEntry entry = new LogEntry();
-			entry.Load(reader);
-			LogEntries.Add(entry);
-		}
+		Useful.LoadList(reader, LogEntries);
 	}
 
 	// The stamina left for sprinting, in percent.

@@ -7,7 +7,7 @@ using UnityEngine;
 /// What the task asks comes from its descriptor; its texts from the locale, under
 /// "QuestTasks/(identifier)/".
 /// </summary>
-public class QuestTaskData : BaseTaskData
+public class QuestTaskData : BaseTaskData, ISerializable
 {
 	private byte version = 1;
 

@@ -197,20 +197,12 @@ public class TasksManager
 	public void Save(BinaryWriter writer)
 	{
 		writer.Write(version);
-		writer.Write(QuestTasks.Count);
-		foreach (QuestTaskData task in QuestTasks)
-			task.Save(writer);
+		Useful.SaveList(writer, QuestTasks);
 	}
 
 	public void Load(BinaryReader reader)
 	{
 		byte _version = reader.ReadByte();
-		QuestTasks.Clear();
-		for (int count = reader.ReadInt32(); count > 0; count--)
-		{
-			QuestTaskData task = new QuestTaskData();
-			task.Load(reader);
-			QuestTasks.Add(task);
-		}
+		Useful.LoadList(reader, QuestTasks);
 	}
 }

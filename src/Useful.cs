@@ -61,6 +61,25 @@ public static class Useful
 		}
 	}
 
+	// A list of records in a save: its count, then each record.
+	public static void SaveList<T>(BinaryWriter writer, List<T> records) where T : ISerializable
+	{
+		writer.Write(records.Count);
+		foreach (T record in records)
+			record.Save(writer);
+	}
+
+	public static void LoadList<T>(BinaryReader reader, List<T> records) where T : ISerializable, new()
+	{
+		records.Clear();
+		for (int count = reader.ReadInt32(); count > 0; count--)
+		{
+			T record = new T();
+			record.Load(reader);
+			records.Add(record);
+		}
+	}
+
 	public static void SaveFile(string path, Action<BinaryWriter> saver)
 	{
 		string fullPath = getDocumentsPath(path);

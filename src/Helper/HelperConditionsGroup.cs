@@ -7,7 +7,7 @@ namespace Helper
 	/// <summary>
 	/// A helper message with the conditions that must all hold for it to be shown.
 	/// </summary>
-	public class HelperConditionsGroup
+	public class HelperConditionsGroup : ISerializable
 	{
 		public String MessageKey;
 		public List<Condition> Conditions = new List<Condition>();
