@@ -24,10 +24,11 @@ namespace UnityEngine
 	}
 
 	// Its shape is a box of the given size around its object's position plus center, scaled with the
-	// object and not turned; Physics.cs queries it.
+	// object and not turned; Physics.cs queries it, and sends the trigger messages of a trigger's box.
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
+		public bool isTrigger;
 
 		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
@@ -42,6 +43,12 @@ namespace UnityEngine
 		}
 
 		public Bounds bounds { get { return new Bounds(transform.position + center, extents * 2f); } }
+
+		internal bool Overlaps(Collider other)
+		{
+			Vector3 d = transform.position + center - other.transform.position - other.center, h = extents + other.extents;
+			return Mathf.Abs(d.x) <= h.x && Mathf.Abs(d.y) <= h.y && Mathf.Abs(d.z) <= h.z;
+		}
 
 		// Where along the segment from + dir (0 to 1) it enters the box, or -1 when it misses or
 		// starts inside.

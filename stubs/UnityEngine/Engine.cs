@@ -1,8 +1,9 @@
 // Stand-in for the engine's player loop: it holds the scene's objects and plays the engine's part
 // for the host and the tests. Each frame it calls Start before a script's first Update, then
-// FixedUpdate and Update, then steps the coroutines (MonoBehaviour.cs), then calls LateUpdate, and
-// destroys what was destroyed during the frame. Scripts declare these messages as private methods,
-// so they are found by name, as the engine finds them.
+// FixedUpdate, then sends the trigger messages (Physics.cs), then calls Update, then steps the
+// coroutines (MonoBehaviour.cs), then calls LateUpdate, and destroys what was destroyed during the
+// frame. Scripts declare these messages as private methods, so they are found by name, as the
+// engine finds them.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -36,6 +37,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in live)
 				if (!mb.started && Runs(mb)) { mb.started = true; Send(mb, "Start"); }
 			foreach (MonoBehaviour mb in live) if (mb.started && Runs(mb)) Send(mb, "FixedUpdate");
+			Physics.Step();
 			foreach (MonoBehaviour mb in live) if (mb.started && Runs(mb)) Send(mb, "Update");
 			foreach (MonoBehaviour mb in live) mb.RunCoroutines();
 			foreach (MonoBehaviour mb in live) if (mb.started && Runs(mb)) Send(mb, "LateUpdate");

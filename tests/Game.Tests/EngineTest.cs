@@ -18,4 +18,19 @@ public abstract class EngineTest
 		go.transform.position = position;
 		return go.AddComponent<T>();
 	}
+
+	// A zone of the level with its trigger's box, as the scene holds it.
+	protected static T SpawnZone<T>(string name, Vector3 position) where T : Component
+	{
+		T zone = Spawn<T>(name, position);
+		zone.gameObject.AddComponent<Collider>().isTrigger = true;
+		return zone;
+	}
+
+	// The player walks into the zone, and the frame tells it.
+	protected static void Enter(Component zone)
+	{
+		FPSPlayer.Instance.transform.position = zone.transform.position;
+		Engine.Frame();
+	}
 }

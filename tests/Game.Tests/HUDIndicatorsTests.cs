@@ -27,7 +27,7 @@ public class HUDIndicatorsTests : EngineTest
 	{
 		HUD hud = HUDTests.StartGame();
 		Player player = GameClient.player;
-		QuestZoneTrigger zone = Spawn<QuestZoneTrigger>("Zone", new Vector3(-30f, 0f, 30f));
+		QuestZoneTrigger zone = SpawnZone<QuestZoneTrigger>("Zone", new Vector3(-30f, 0f, 30f));
 		zone.ID = 1;
 		// The story's first quest reached its goal: it is delivered at its zone, ahead on the left.
 		player.Inventory.AddItem(Item.Create(Item.Types.REMEDY, 31, 3));
@@ -43,7 +43,7 @@ public class HUDIndicatorsTests : EngineTest
 		Assert.Equal("(0,45)", Vector3Int(hud.PlaceholderIndicator.ArrowIndicator.transform.localPosition));
 		Assert.Equal(-80f, hud.QuestIndicator.transform.localPosition.x);
 		Assert.Equal(80f, hud.PlaceholderIndicator.transform.localPosition.x);
-		zone.gameObject.SendMessage("OnTriggerEnter", FPSPlayer.Instance.Collision);
+		Enter(zone);
 		Engine.RunFrames(10);
 		Assert.False(hud.QuestIndicator.Visible);
 		Assert.Equal(0f, hud.PlaceholderIndicator.transform.localPosition.x);

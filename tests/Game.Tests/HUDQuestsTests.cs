@@ -28,13 +28,6 @@ public class HUDQuestsTests : EngineTest
 		return hud.ActiveTaskCheckButton.Visible ? (QuestTaskData)hud.ActiveTaskCheckButton.UserData : null;
 	}
 
-	static QuestZoneTrigger Zone(int id)
-	{
-		QuestZoneTrigger zone = new GameObject("Zone").AddComponent<QuestZoneTrigger>();
-		zone.ID = id;
-		return zone;
-	}
-
 	[Fact]
 	public void StoryQuestsComeInTurnWithTheirDialogsDetailsReportsAndUnlocks()
 	{
@@ -54,7 +47,7 @@ public class HUDQuestsTests : EngineTest
 		Engine.RunFrames(2);
 		Assert.True(hud.ActiveTaskCompletionIcon.Visible && !hud.ActiveTaskProgressLabel.Visible);
 		Assert.Equal("Quest: First steps\n\nBring the food to the camp.", Page());
-		Zone(1).gameObject.SendMessage("OnTriggerEnter", FPSPlayer.Instance.Collision);
+		Enter(QuestTests.Zone(1));
 		Assert.Equal("[FFD966]Trader[-]: Good work. That will keep us going.", Page());
 		Assert.Equal("Quest completed: First steps\n\nThe trader has his food.", Page());
 		Assert.Equal("[80CCFF]You[-]: What now?", Page());
@@ -68,7 +61,7 @@ public class HUDQuestsTests : EngineTest
 		Assert.True(hud.IsPopupMessageShownOrQueued("The inventory is open to you now"));
 
 		// Its details show the way to the tower on the map.
-		Zone(2);
+		QuestTests.Zone(2);
 		UICamera.Click(hud.ActiveTaskCheckButton.CachedGameObject);
 		Assert.True(hud.TaskDetailsFocusButton.Visible);
 		UICamera.Click(hud.TaskDetailsFocusButton.CachedGameObject);

@@ -20,7 +20,6 @@ public class HelperTests : EngineTest
 		Engine.Frame();
 		player = GameClient.player;
 		fpsPlayer = FPSPlayer.Instance;
-		fpsPlayer.gameObject.AddComponent<Collider>();
 	}
 
 	static T Make<T>(ConditionTypes type, HelperData.ComparisonTypes comparison, float value) where T : ValueComparisonCondition
@@ -52,9 +51,9 @@ public class HelperTests : EngineTest
 			() => Spawn<WaterFreeZoneTrigger>("acid", new Vector3(3f, 0f, 0f)).ZoneType = WaterFreeZoneTrigger.ZoneTypes.ACID,
 			() =>
 			{
-				Anomalies.RandomAnomaly anomaly = Spawn<Anomalies.RandomAnomaly>("anomaly", Vector3.zero);
+				Anomalies.RandomAnomaly anomaly = SpawnZone<Anomalies.RandomAnomaly>("anomaly", new Vector3(0f, 0f, 10f));
 				anomaly.ID = 1;
-				anomaly.gameObject.SendMessage("OnTriggerEnter", fpsPlayer.GetComponent<Collider>());
+				Enter(anomaly);
 			},
 		};
 		for (int i = 0; i < changes.Length; i++)

@@ -106,18 +106,18 @@ public class PlayerStateTests : EngineTest
 	public void ASecuritySystemKillsThePlayerStillInsideWhenItsTimeRunsOut()
 	{
 		FPSPlayer player = Spawn<FPSPlayer>("Player", Vector3.zero);
-		Collider body = player.gameObject.AddComponent<CharacterController>();
-		SecuritySystemTrigger trigger = Spawn<SecuritySystemTrigger>("Security", Vector3.zero);
+		player.gameObject.AddComponent<CharacterController>();
+		SecuritySystemTrigger trigger = SpawnZone<SecuritySystemTrigger>("Security", new Vector3(0f, 0f, 10f));
 		trigger.TimeToLive = 1f;
-		trigger.gameObject.SendMessage("OnTriggerEnter", body);
-		Engine.RunFrames(25);
+		Enter(trigger);
+		Engine.RunFrames(24);
 		Assert.Same(trigger, SecuritySystemTrigger.ActiveSecuritySystem);
-		trigger.gameObject.SendMessage("OnTriggerExit", body);
+		player.transform.position = Vector3.zero;
 		Engine.RunFrames(50);
 		Assert.False(player.IsDead);
 
-		trigger.gameObject.SendMessage("OnTriggerEnter", body);
-		Engine.RunFrames(55);
+		Enter(trigger);
+		Engine.RunFrames(54);
 		Assert.True(player.IsDead);
 		Assert.Equal(DeathReason.SECURITY_SYSTEM, player.LastDeathReason);
 		Assert.Null(SecuritySystemTrigger.ActiveSecuritySystem);

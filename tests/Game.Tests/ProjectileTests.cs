@@ -6,7 +6,7 @@ public class ProjectileTests : EngineTest
 	AttackProjectile Launch(Vector3 target, System.Collections.Generic.List<Collider> hits)
 	{
 		AttackProjectile p = Spawn<AttackProjectile>("spit", Vector3.zero);
-		p.gameObject.AddComponent<Collider>();
+		p.gameObject.AddComponent<Collider>().isTrigger = true;
 		p.Direction = target;
 		p.LifeTime = 3f;
 		p.Callback = (col, projectile) => hits.Add(col);
@@ -33,22 +33,21 @@ public class ProjectileTests : EngineTest
 	{
 		System.Collections.Generic.List<Collider> hits = new System.Collections.Generic.List<Collider>();
 		AttackProjectile p = Launch(new Vector3(10f, 0f, 0f), hits);
+		// It starts inside its source and flies through a wall on its way to the player.
 		Collider source = Spawn<Collider>("source", Vector3.zero);
 		source.gameObject.layer = 10;
 		p.Source = source.gameObject;
-		Collider wall = Spawn<Collider>("wall", Vector3.zero);
+		Collider wall = Spawn<Collider>("wall", new Vector3(4f, 0f, 0f));
 		wall.gameObject.layer = 2;
-		Collider player = Spawn<Collider>("player", Vector3.zero);
+		Collider player = Spawn<Collider>("player", new Vector3(10f, 0f, 0f));
 		player.gameObject.layer = 11;
-		Engine.Frame();
-		p.gameObject.SendMessage("OnTriggerEnter", source);
-		p.gameObject.SendMessage("OnTriggerEnter", wall);
+		Engine.RunFrames(15);
 		Assert.Empty(hits);
-		Assert.True(p.collider.enabled);
-		p.gameObject.SendMessage("OnTriggerEnter", player);
+		Collider body = p.collider;
+		Assert.True(body.enabled);
+		Engine.RunFrames(15);
 		Assert.Equal(new[] { player }, hits);
-		Assert.False(p.collider.enabled);
-		Engine.Frame();
+		Assert.False(body.enabled);
 		Assert.True(p == null);
 	}
 }

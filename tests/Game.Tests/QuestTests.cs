@@ -32,18 +32,12 @@ public class QuestTests : EngineTest
 		return task;
 	}
 
-	static QuestZoneTrigger zone(int id)
+	// The quest's zone, away from the player.
+	internal static QuestZoneTrigger Zone(int id)
 	{
-		QuestZoneTrigger zone = new GameObject("Zone").AddComponent<QuestZoneTrigger>();
+		QuestZoneTrigger zone = SpawnZone<QuestZoneTrigger>("Zone", new Vector3(0f, 0f, 10f * id));
 		zone.ID = id;
 		return zone;
-	}
-
-	static Collider playerCollider()
-	{
-		GameObject go = new GameObject("Player");
-		go.AddComponent<FPSPlayer>();
-		return go.AddComponent<CharacterController>();
 	}
 
 	[Fact]
@@ -63,8 +57,7 @@ public class QuestTests : EngineTest
 		Assert.Equal(BaseTaskData.States.COMPLETED, task.State);
 		Assert.Equal(new[] { "delivery 1" }, events);
 
-		Collider collider = playerCollider();
-		zone(1).gameObject.SendMessage("OnTriggerEnter", collider);
+		Enter(Zone(1));
 		Assert.True(task.IsDelivered && QuestZoneTrigger.HasPlayerEnteredZone(1));
 		Assert.Equal(new[] { "delivery 1", "completed 1" }, events);
 
@@ -94,21 +87,20 @@ public class QuestTests : EngineTest
 	[Fact]
 	public void ZonesCompleteTheirQuestsAndAQuestCompletedInItsZoneIsDeliveredAtOnce()
 	{
-		Collider collider = playerCollider();
-		QuestZoneTrigger camp = zone(1);
-		QuestZoneTrigger tower = zone(2);
+		QuestZoneTrigger camp = Zone(1);
+		QuestZoneTrigger tower = Zone(2);
 		QuestTaskData optional = take(2);
-		tower.gameObject.SendMessage("OnTriggerEnter", collider);
+		Enter(tower);
 		Assert.Equal(BaseTaskData.States.COMPLETED, optional.State);
 
-		camp.gameObject.SendMessage("OnTriggerEnter", collider);
+		Enter(camp);
 		QuestTaskData primary = take(1);
 		player.Inventory.AddItem(Item.Create(Item.Types.AMMO, 31, 3));
 		Engine.Frame();
 		Assert.True(primary.IsDelivered);
 		Assert.Equal(new[] { "completed 2", "completed 1" }, events);
 
-		camp.gameObject.SendMessage("OnTriggerExit", collider);
+		Enter(tower);
 		Assert.False(QuestZoneTrigger.HasPlayerEnteredZone(1));
 	}
 
