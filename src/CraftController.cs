@@ -4,6 +4,7 @@ using UnityEngine;
 /// A craft the player waits for, blocking the player's movement: a blocking recipe's items being
 /// crafted, or the building of a construction site. It ends when the recipe has nothing left to
 /// craft (finished or cancelled), when the construction is built, or when its building is paused.
+/// Its view lies over the screen and takes the player's presses; its cancel button calls Cancel.
 /// </summary>
 public class CraftController : CachedMonoBehaviour
 {
@@ -11,18 +12,24 @@ public class CraftController : CachedMonoBehaviour
 
 	public RecipeData Recipe;
 	public ConstructionPlaceholder Placeholder;
+	public UICustomButton CancelButton;
 
 	public static CraftController AddToScene(RecipeData recipe, ConstructionPlaceholder placeholder = null)
 	{
 		if (Instance != null)
 			Destroy(Instance.CachedGameObject);
-		CraftController controller = new GameObject("CraftController").AddComponent<CraftController>();
+		CraftController controller = UI.AddUIObject<CraftController>(UICamera.list[0].CachedGameObject, "UI/Global/CraftController");
 		controller.Recipe = recipe;
 		controller.Placeholder = placeholder;
 		Instance = controller;
 		GameClient.player.PlayerData.MovementBlocksCount++;
 		FPSPlayer.UpdateHUDStatus();
 		return controller;
+	}
+
+	private void Awake()
+	{
+		CancelButton.onClickAction = (button) => Cancel();
 	}
 
 	// Cancels the recipe's crafts (their ingredients come back), or pauses the building; the HUD

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The quick time event of a craft: a marker runs along a bar, once a second, and the player taps
 /// while it is in the bar's zone. Enough hits in time succeed; a miss or running out of time
-/// fails; the player may cancel. OnQTEEnd gets the result.
+/// fails; the player may cancel. OnQTEEnd gets the result. Its view lies over the screen: a tap on
+/// it is the player's tap, and its cancel button cancels.
 /// </summary>
 public class QTEController : CachedMonoBehaviour
 {
@@ -23,6 +24,7 @@ public class QTEController : CachedMonoBehaviour
 	public float Duration = 5f;
 	public float ZoneStart = 0.6f;
 	public float ZoneEnd = 0.8f;
+	public UICustomButton CancelButton;
 
 	private float startTime;
 	private int hits;
@@ -31,8 +33,18 @@ public class QTEController : CachedMonoBehaviour
 	{
 		if (Instance != null)
 			Destroy(Instance.CachedGameObject);
-		Instance = new GameObject("QTEController").AddComponent<QTEController>();
+		Instance = UI.AddUIObject<QTEController>(UICamera.list[0].CachedGameObject, "UI/Global/QTEController");
 		Instance.startTime = Time.time;
+	}
+
+	private void Awake()
+	{
+		CancelButton.onClickAction = (button) => Cancel();
+	}
+
+	private void OnClick()
+	{
+		Tap();
 	}
 
 	// Where the marker is along the bar, from 0 to 1.

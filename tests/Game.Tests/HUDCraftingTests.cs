@@ -72,7 +72,7 @@ public class HUDCraftingTests : EngineTest
 		for (int i = 0; i < 3; i++)
 		{
 			Engine.Frame(i == 0 ? 0.7f : 1f);
-			QTEController.Instance.Tap();
+			UICamera.Click(QTEController.Instance.gameObject);
 		}
 		Engine.Frame();
 		Assert.Equal(1, player.Inventory.GetTotalAmount(70));
@@ -109,7 +109,7 @@ public class HUDCraftingTests : EngineTest
 		HUD hud = StartWithIngredients();
 		Player player = GameClient.player;
 		player.BuildConstructionPlaceholder(ShopsManager.S.GetAnyShopItem(90), RecipesManager.S[3]);
-		PlaceholderPlacementController.Instance.Place();
+		UICamera.Click(PlaceholderPlacementController.Instance.PlaceButton.gameObject);
 		Engine.RunFrames(3);
 		Assert.Equal("Craft Campfire:", hud.ConstructionActionsLabel.text);
 		UICraftShortcutButton build = Shortcut(hud, UICraftShortcutButton.SpecialTypes.BUILD_BUTTON);
@@ -124,7 +124,7 @@ public class HUDCraftingTests : EngineTest
 		Assert.Equal(0.4f, building.ProgressBar.fillAmount, 1);
 
 		// Paused: its shortcut goes; back at the site it is built.
-		CraftController.Instance.Cancel();
+		UICamera.Click(CraftController.Instance.CancelButton.gameObject);
 		Engine.Frame();
 		Assert.False(building.Visible);
 		FPSPlayer.Instance.transform.position = new Vector3(0f, 0f, -20f);
@@ -142,8 +142,14 @@ public class HUDCraftingTests : EngineTest
 		HUD hud = HUDTests.StartGame(GameModes.SURVIVAL);
 		Player player = GameClient.player;
 		player.Inventory.AddItem(Item.Create(Item.Types.FIREWOOD, 40, 1));
+		// A placing cancelled leaves no site.
 		player.BuildConstructionPlaceholder(ShopsManager.S.GetAnyShopItem(90), RecipesManager.S[3]);
-		PlaceholderPlacementController.Instance.Place();
+		UICamera.Click(PlaceholderPlacementController.Instance.CancelButton.gameObject);
+		Engine.Frame();
+		Assert.Null(PlaceholderPlacementController.Instance);
+		Assert.Empty(ConstructionPlaceholderTrigger.AllPlaceholders);
+		player.BuildConstructionPlaceholder(ShopsManager.S.GetAnyShopItem(90), RecipesManager.S[3]);
+		UICamera.Click(PlaceholderPlacementController.Instance.PlaceButton.gameObject);
 		Engine.RunFrames(3);
 		UICamera.Click(FuelButton(hud).gameObject);
 		Assert.Null(player.Inventory.GetItemsByID(40));
@@ -185,10 +191,10 @@ public class HUDCraftingTests : EngineTest
 		Assert.NotNull(QTEController.Instance);
 		Assert.True(hud.SpecialSoundsSource.isPlaying);
 		Engine.Frame(0.3f);
-		QTEController.Instance.Tap();
+		UICamera.Click(QTEController.Instance.gameObject);
 		Engine.Frame();
 		Assert.NotNull(CraftController.Instance);
-		CraftController.Instance.Cancel();
+		UICamera.Click(CraftController.Instance.CancelButton.gameObject);
 		Engine.Frame();
 		Assert.Equal(4, player.Inventory.GetTotalAmount(41));
 		Assert.Equal(5, player.Inventory.GetTotalAmount(40));

@@ -35,11 +35,14 @@ public class HUDIndicatorsTests : EngineTest
 		Assert.True(hud.QuestIndicator.Visible);
 		Assert.Equal("(-32,32)", Vector3Int(hud.QuestIndicator.ArrowIndicator.transform.localPosition));
 
-		player.BuildConstructionPlaceholder(ShopsManager.S.GetAnyShopItem(90), RecipesManager.S[3]);
-		PlaceholderPlacementController.Instance.Place();
+		// At nine in the evening the night message's button places a campfire's site.
+		Engine.Frame(780f);
+		UICamera.Click(hud.NightMessageButton.gameObject);
+		UICamera.Click(PlaceholderPlacementController.Instance.PlaceButton.gameObject);
 		FPSPlayer.Instance.transform.position = new Vector3(0f, 0f, -20f);
 		Engine.RunFrames(10);
 		Assert.True(hud.PlaceholderIndicator.Visible);
+		Assert.False(hud.NightMessageButton.Visible);
 		Assert.Equal("(0,45)", Vector3Int(hud.PlaceholderIndicator.ArrowIndicator.transform.localPosition));
 		Assert.Equal(-80f, hud.QuestIndicator.transform.localPosition.x);
 		Assert.Equal(80f, hud.PlaceholderIndicator.transform.localPosition.x);

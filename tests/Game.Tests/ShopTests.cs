@@ -77,7 +77,7 @@ public class ShopTests : EngineTest
 
 		player.Inventory.AddItem(Item.Create(Item.Types.FIREWOOD, 40, 1));
 		player.BuyItem(null, grenade, recipe, 1, ref bClear, false);
-		CraftController.AddToScene(recipe).Cancel();
+		UICamera.Click(CraftController.AddToScene(recipe).CancelButton.gameObject);
 		Engine.Frame();
 		Assert.Null(CraftController.Instance);
 		Assert.Equal(1, player.Inventory.GetTotalAmount(40));
@@ -91,7 +91,8 @@ public class ShopTests : EngineTest
 		player.Inventory.AddItem(Item.Create(Item.Types.FIREWOOD, 40, 5));
 		RecipeData siteRecipe = RecipesManager.S[3];
 		Assert.True(player.BuildConstructionPlaceholder(ShopsManager.S.GetAnyShopItem(90), siteRecipe, true));
-		ConstructionPlaceholderTrigger site = PlaceholderPlacementController.Instance.Place();
+		UICamera.Click(PlaceholderPlacementController.Instance.PlaceButton.gameObject);
+		ConstructionPlaceholderTrigger site = ConstructionPlaceholderTrigger.LastPlacedPlaceholder;
 		Engine.Frame();
 		Assert.Same(site, ConstructionPlaceholderTrigger.NearestPlaceholder);
 		player.StartBuildingConstruction(site.Placeholder, null, siteRecipe);
@@ -116,7 +117,7 @@ public class ShopTests : EngineTest
 	}
 
 	[Fact]
-	public void TheQuickTimeEventSucceedsOnThreeTapsInItsZoneAndFailsOnAMiss()
+	public void TheQuickTimeEventSucceedsOnThreeTapsInItsZoneFailsOnAMissOrRunningOutAndIsCancelled()
 	{
 		List<QTEController.QTEResult> results = new List<QTEController.QTEResult>();
 		QTEController.LinkedRecipe = RecipesManager.S[1];
@@ -125,12 +126,16 @@ public class ShopTests : EngineTest
 		for (int i = 0; i < 3; i++)
 		{
 			Engine.Frame(i == 0 ? 0.7f : 1f);
-			QTEController.Instance.Tap();
+			UICamera.Click(QTEController.Instance.gameObject);
 		}
 		QTEController.AddToScene();
 		Engine.Frame(0.3f);
-		QTEController.Instance.Tap();
-		Assert.Equal(new[] { QTEController.QTEResult.SUCCESS, QTEController.QTEResult.FAILURE }, results);
+		UICamera.Click(QTEController.Instance.gameObject);
+		QTEController.AddToScene();
+		Engine.RunFrames(6, 1f);
+		QTEController.AddToScene();
+		UICamera.Click(QTEController.Instance.CancelButton.gameObject);
+		Assert.Equal(new[] { QTEController.QTEResult.SUCCESS, QTEController.QTEResult.FAILURE, QTEController.QTEResult.FAILURE, QTEController.QTEResult.CANCELLED }, results);
 		Assert.Null(QTEController.Instance);
 	}
 }
