@@ -57,6 +57,11 @@ public class BetterAI : CachedMonoBehaviour, IUITarget
 		Vision.Init(this);
 	}
 
+	// Where it last saw the player, which it searches for SearchTime once it has lost the player.
+	public UnityEngine.Vector3 realLastSeenPos;
+	public float SearchTime = 10f;
+	private float lostTime;
+
 	void Update()
 	{
 		if (Vision.CanSeePlayerTarget()) {
@@ -64,8 +69,19 @@ public class BetterAI : CachedMonoBehaviour, IUITarget
 				State = MobState.Attacking;
 				Vision.OnAttackingState();
 			}
+			lostTime = UnityEngine.Time.time + TargetVanishingTime;
 			if (HUD.Instance != null)
-				HUD.Instance.RegisterTarget(this, UnityEngine.Time.time + TargetVanishingTime);
+				HUD.Instance.RegisterTarget(this, lostTime);
+		}
+		// TargetVanishingTime after it last saw the player it turns to search where it saw it,
+		// then goes idle.
+		else if (State == MobState.Attacking && UnityEngine.Time.time >= lostTime) {
+			State = MobState.LookingForPlayer;
+			realLastSeenPos = Vision.LastSeenPosition;
+			CachedTransform.LookAt(new UnityEngine.Vector3(realLastSeenPos.x, CachedTransform.position.y, realLastSeenPos.z));
+		}
+		else if (State == MobState.LookingForPlayer && UnityEngine.Time.time >= lostTime + SearchTime) {
+			State = MobState.Idle;
 		}
 		// The HUD's push-off button can kick the mob while it attacks within KickDistance.
 		bool bKickIsPossible = State == MobState.Attacking && FPSPlayer.Instance != null && (FPSPlayer.Instance.CachedTransform.position - CachedTransform.position).sqrMagnitude <= KickDistance * KickDistance;
@@ -92,6 +108,14 @@ public class BetterAI : CachedMonoBehaviour, IUITarget
 	public float MaxHealth = 100f;
 	public float HealthBarHeight = 2f;
 	public float TargetVanishingTime = 3f;
+
+	// A hit of the player's weapon takes its damage off the health; at none the mob dies.
+	public void ApplyDamage(float damage)
+	{
+		Health = UnityEngine.Mathf.Max(Health - damage, 0f);
+		if (Health <= 0f)
+			Destroy(CachedGameObject);
+	}
 
 	public UnityEngine.Transform GetTransform()
 	{

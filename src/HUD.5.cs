@@ -53,6 +53,7 @@ public partial class HUD : CachedMonoBehaviour
 		// Only the first throwable and weapon button are wired; the rest are hidden below and act
 		// as extra slots.
 		ThrowableButtons[0].onPressAction = onCurrentThrowablePress;
+		WeaponButtons[0].onPressAction = onCurrentWeaponPress;
 
 		WeaponButtons[0].onClickAction = onWeaponSelectorButtonClick;
 

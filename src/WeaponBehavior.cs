@@ -21,8 +21,8 @@ public class WeaponBehavior : MonoBehaviour
 	}
 
 	// An attack, unless the weapons are held down or this one is broken: a weapon that shoots
-	// spends a round (with none left the HUD changes the weapon), each attack wears the weapon,
-	// and the HUD's fire button cools down.
+	// spends a round (with none left the HUD changes the weapon), each attack wears the weapon
+	// and hits the mob aimed at, and the HUD's fire button cools down.
 	public void Attack()
 	{
 		if (HideWeapon || Weapon.IsBroken || HUD.Instance == null)
@@ -40,5 +40,18 @@ public class WeaponBehavior : MonoBehaviour
 			GameClient.player.Inventory.onChange();
 		Weapon.Durability = Mathf.Max(Weapon.Durability - Weapon.WearPerAttack, 0f);
 		HUD.Instance.SetAttackButtonCooldown(Weapon.AttackCooldown);
+		// The mob that the player's camera looks at within the weapon's reach is hit: it is told
+		// so and loses the weapon's damage.
+		Transform aim = FPSPlayer.Instance.mainCamTransform;
+		RaycastHit hit;
+		if (Physics.Raycast(new Ray(aim.position, aim.forward), out hit, Weapon.Reach))
+		{
+			AI ai = hit.collider.GetComponent<AI>();
+			if (ai != null)
+				ai.OnHitByPlayer();
+			BetterAI mob = hit.collider.GetComponent<BetterAI>();
+			if (mob != null)
+				mob.ApplyDamage(Weapon.Damage);
+		}
 	}
 }

@@ -31,4 +31,8 @@ public class WeaponItem : UIWeaponItem
 	// The seconds the fire button cools down after an attack, and the durability an attack wears.
 	public float AttackCooldown = 0.5f;
 	public float WearPerAttack = 0.01f;
+
+	// How far an attack reaches, and the health it takes off the mob it hits.
+	public float Reach = 2f;
+	public float Damage = 10f;
 }

@@ -16,10 +16,31 @@ public class AITests : EngineTest
 		return player;
 	}
 
+	// The game from its start, the player holding a pistol with the rounds, which its weapon
+	// button's long press chose from the list.
+	public static HUD Armed(int rounds)
+	{
+		HUD hud = HUDTests.StartGame(GameModes.SURVIVAL);
+		Item pistol = Item.Create(Item.Types.WEAPON, 1, 1);
+		GameClient.player.Inventory.AddItem(pistol);
+		GameClient.player.AutoEquipItem(pistol);
+		GameClient.player.Inventory.AddItem(Item.Create(Item.Types.AMMO, 20, rounds));
+		UICamera.Press(hud.WeaponButtons[0].gameObject, true);
+		Engine.RunFrames(30);
+		UICamera.Press(hud.WeaponButtons[1].gameObject, false);
+		return hud;
+	}
+
+	public static void Fire()
+	{
+		UICamera.Press(HUD.Instance.FireButton.gameObject, true);
+		UICamera.Press(HUD.Instance.FireButton.gameObject, false);
+	}
+
 	static AI Teleporter(Vector3 at)
 	{
-		Spawn<MasterSpawner>("spawner", Vector3.zero);
 		AI ai = Spawn<AI>("mob", at);
+		ai.gameObject.AddComponent<Collider>();
 		ai.Teleporter.IsTeleporter = true;
 		ai.Teleporter.MinTPTime = ai.Teleporter.MaxTPTime = 3f;
 		Engine.Frame();
@@ -39,13 +60,13 @@ public class AITests : EngineTest
 	[Fact]
 	public void HitTeleporterVanishesAndComesBackBehindThePlayer()
 	{
-		Player();
+		Armed(1);
 		AI ai = Teleporter(new Vector3(0f, 0f, 10f));
 		ParticleSystem effect = Spawn<ParticleSystem>("out", Vector3.zero);
 		effect.gameObject.AddComponent<AudioSource>();
 		ai.Teleporter.OutPartSyst = effect;
 		ai.Teleporter.OutSound = new AudioClip();
-		ai.OnHitByPlayer();
+		Fire();
 		ParticleSystem shown = ai.Teleporter.OutPartSyst;
 		Assert.NotSame(effect, shown);
 		Assert.True(shown.isPlaying);
@@ -66,20 +87,24 @@ public class AITests : EngineTest
 	[Fact]
 	public void TeleporterWithoutAFullPathGoesIdleOrStaysWhereItHid()
 	{
-		FPSPlayer player = Player();
+		Armed(2);
+		Transform player = FPSPlayer.Instance.transform;
 		AI ai = Teleporter(new Vector3(0f, 0f, 10f));
 		ai.State = MobState.Attacking;
-		Wall(new Vector3(0f, 0f, -3f));
-		ai.OnHitByPlayer();
+		GameObject wall = Wall(new Vector3(0f, 0f, -3f));
+		Fire();
 		Engine.RunFrames(300);
 		Assert.Equal(new Vector3(0f, 0f, -2.5f), ai.transform.position);
 		Assert.Equal(MobState.Idle, ai.State);
-		Assert.Equal(player.transform.position, ai.realLastSeenPos);
+		Assert.Equal(player.position, ai.realLastSeenPos);
 
-		// Too far from the player: back where it hid, with its state cleared.
+		// Hit from behind the wall's place, the player runs too far: back where it hid, with its
+		// state cleared.
 		ai.State = MobState.Attacking;
-		player.transform.position = new Vector3(0f, 0f, 60f);
-		ai.OnHitByPlayer();
+		wall.SetActive(false);
+		player.position = new Vector3(0f, 0f, -10f);
+		Fire();
+		player.position = new Vector3(0f, 0f, 60f);
 		Engine.RunFrames(300);
 		Assert.True(ai.gameObject.activeSelf);
 		Assert.Equal(new Vector3(0f, 0f, -2.5f), ai.transform.position);
@@ -120,12 +145,13 @@ public class AITests : EngineTest
 	[Fact]
 	public void CrouchingAndInvisibilityShortenTheRange()
 	{
-		FPSPlayer player = Player();
+		HUD hud = HUDTests.StartGame(GameModes.SURVIVAL);
+		FPSPlayer player = FPSPlayer.Instance;
 		AIVisionController vision = Mob(new Vector3(0f, 0f, 8f), Vector3.zero).Vision;
 		Assert.True(vision.CanSeePlayerTarget());
-		player.FPSWalkerComponent.crouched = true;
+		UICamera.Click(hud.CrouchButton.gameObject);
 		Assert.False(vision.CanSeePlayerTarget());
-		player.FPSWalkerComponent.crouched = false;
+		UICamera.Click(hud.CrouchButton.gameObject);
 		GameClient.player.PlayerData.InvisibleMult = 0.5f;
 		Assert.False(vision.CanSeePlayerTarget());
 		player.transform.position = new Vector3(0f, 0f, 3.5f);

@@ -95,8 +95,9 @@ public class HUDIndicatorsTests : EngineTest
 	[Fact]
 	public void MobSeeingThePlayerIsTheTargetWithItsHealthAndItsClicksAreNoticed()
 	{
-		HUD hud = HUDTests.StartGame(GameModes.SURVIVAL);
-		BetterAI mob = Spawn<BetterAI>("Mob", new Vector3(2f, 0f, 8f));
+		HUD hud = AITests.Armed(2);
+		BetterAI mob = Spawn<BetterAI>("Mob", new Vector3(0f, 0f, 8f));
+		mob.gameObject.AddComponent<Collider>();
 		mob.transform.LookAt(Vector3.zero);
 		mob.Health = 40f;
 		mob.Clicker.IsClicker = true;
@@ -104,11 +105,30 @@ public class HUDIndicatorsTests : EngineTest
 		Assert.True(hud.TargetHealthBar.Visible);
 		Assert.Equal("40", hud.TargetHealthBarLabel.text);
 		Assert.Equal(0.4f, hud.TargetHealthBar.Bar.fillAmount);
-		Assert.Equal("(166,166)", Vector3Int(hud.TargetHealthBar.transform.localPosition));
+		Assert.Equal("(0,166)", Vector3Int(hud.TargetHealthBar.transform.localPosition));
 		UIDebuffButton clicker = hud.DebuffsGroup.transform.GetChild(0).GetComponent<UIDebuffButton>();
 		Assert.Equal("ClickerIndicator", clicker.DynamicIcon);
 		Assert.True(clicker.Icon.alpha < 1f);
-		Object.Destroy(mob.gameObject);
+		UIDebuffButton alert = hud.DebuffsGroup.transform.GetChild(1).GetComponent<UIDebuffButton>();
+		Assert.Equal(1f, alert.Icon.alpha);
+		AITests.Fire();
+		Engine.Frame();
+		Assert.Equal("15", hud.TargetHealthBarLabel.text);
+
+		// Crouched, the player is out of its sight: it searches where it saw the player, then
+		// goes idle.
+		UICamera.Click(hud.CrouchButton.gameObject);
+		Engine.RunFrames(150);
+		Assert.Equal(0.5f, alert.Icon.alpha);
+		Engine.RunFrames(500);
+		Assert.False(alert.Visible);
+		Assert.False(hud.TargetHealthBar.Visible);
+
+		// Seen again, it is shot dead.
+		UICamera.Click(hud.CrouchButton.gameObject);
+		Engine.RunFrames(150);
+		Assert.True(hud.TargetHealthBar.Visible);
+		AITests.Fire();
 		Engine.Frame();
 		Assert.False(hud.TargetHealthBar.Visible);
 		Engine.RunFrames(150);

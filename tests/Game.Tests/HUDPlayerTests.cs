@@ -126,14 +126,20 @@ public class HUDPlayerTests : EngineTest
 		give(Item.Types.WEAPON, 10, 1, true);
 		WeaponItem pistol = (WeaponItem)give(Item.Types.WEAPON, 1, 1, true);
 		give(Item.Types.AMMO, 20, 1);
-		UICamera.Click(hud.WeaponButtons[0].gameObject);
-		UICamera.Click(hud.WeaponButtons[1].gameObject);
+		// Held, the weapon button lists the weapons; the one released on is chosen.
+		UICamera.Press(hud.WeaponButtons[0].gameObject, true);
+		Engine.RunFrames(30);
+		UICamera.Press(hud.WeaponButtons[1].gameObject, false);
 		Engine.Frame();
 		Assert.Same(pistol, hud.FireButton.CurrentWeapon);
 		Assert.Equal("1", hud.FireButton.GetLabel(0).text);
 
+		// The shot hits the mob in front.
+		BetterAI mob = Spawn<BetterAI>("Mob", new Vector3(0f, 0f, 30f));
+		mob.gameObject.AddComponent<Collider>();
 		press(hud.FireButton, 1);
 		Engine.Frame();
+		Assert.Equal(75f, mob.Health);
 		Assert.True(hud.FireButton.IsDisabled);
 		Assert.Equal("0", hud.FireButton.GetLabel(0).text);
 		Assert.Equal(0.95f, hud.SelectedWeaponDurabilityProgressBar.Bar.fillAmount, 3);
