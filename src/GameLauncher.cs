@@ -39,6 +39,8 @@ public class GameLauncher : MonoBehaviour
 		player.mainCamera = new GameObject("Main Camera").AddComponent<Camera>();
 		player.mainCamera.gameObject.AddComponent<RenderTextureController>();
 		player.mainCamera.transform.parent = player.transform;
+		// The anomaly detector that the player carries, with its audio source.
+		((GameObject)Instantiate(Resources.Load<GameObject>("AnomalyDetector"))).transform.parent = player.transform;
 		// The view: a camera looking at the mesh that shows the player camera's texture, which fills
 		// its orthographic view.
 		G view = new GameObject("G").AddComponent<G>();

@@ -45,6 +45,9 @@ namespace UnityEngine
 			// A texture is <path>.png; its pixels are not read.
 			else if (type == typeof(Texture) && File.Exists(Path.ChangeExtension(file, ".png")))
 				asset = new Texture();
+			// A sound is <path>.wav; its samples are not read.
+			else if (type == typeof(AudioClip) && File.Exists(Path.ChangeExtension(file, ".wav")))
+				asset = new AudioClip();
 			else
 				return null;
 			asset.name = Path.GetFileName(path);
