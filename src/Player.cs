@@ -123,6 +123,8 @@ public class Player
 				PlayerData.Satiation = Math.Min(PlayerData.Satiation + value, 100f);
 			else if (remedy.Effect == OptimalItemTypes.MORALE_RECOVERY)
 				PlayerData.Morale = Math.Min(PlayerData.Morale + value, 100f);
+			else if (remedy.Effect == OptimalItemTypes.VIRUS_RECOVERY)
+				PlayerData.RadiationLevel = Math.Max(PlayerData.RadiationLevel - value, 0f);
 			PlayerData.ItemCooldownEndTimes[item.ID] = UnityEngine.Time.time + remedy.CooldownTime;
 			// The HUD's icon of what the remedy recovers pops.
 			if (HUD.Instance != null && remedy.Effect == OptimalItemTypes.HEALTH_RECOVERY)

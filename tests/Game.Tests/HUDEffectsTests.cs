@@ -62,9 +62,11 @@ public class HUDEffectsTests : EngineTest
 		Assert.Equal(Color.green.g, hud.BlackoutTexture.color.g);
 		Assert.InRange(hud.BlackoutPanel.alpha, 0.05f, 0.3f);
 
-		// After the outburst, the cured player's screen clears.
+		// After the outburst, the player cured with an antirad through the virus icon: the screen
+		// clears.
 		Engine.Frame(130f);
-		GameClient.player.PlayerData.RadiationLevel = 0f;
+		GameClient.player.Inventory.AddItem(Item.Create(Item.Types.REMEDY, 34, 1));
+		UICamera.Click(hud.VirusIcon.gameObject);
 		Engine.RunFrames(5);
 		Assert.Equal(0f, hud.BlackoutPanel.alpha);
 		Assert.False(hud.OutburstCountdownLabel.Visible);

@@ -44,13 +44,6 @@ public class HUDPlayerTests : EngineTest
 		Assert.True(hud.HealthIcon.width > 32);
 		Assert.Equal("0.5 / 30 kg", hud.InventoryWeightLabel.text);
 
-		// Radiation past the first change place (25 of 25, 50, 75): 20 % into the next grade.
-		GameClient.player.PlayerData.RadiationLevel = 30f;
-		Engine.RunFrames(2);
-		Assert.True(hud.VirusIcon.Visible);
-		Assert.Equal("20", hud.PlayerVirusLabel.text);
-		Assert.Equal(1, hud.VirusGradeIcon.Phase);
-
 		// No sprint while a craft keeps the player from moving.
 		CraftController.AddToScene(RecipesManager.S[4]);
 		Assert.False(hud.RunButton.Visible);
@@ -61,6 +54,21 @@ public class HUDPlayerTests : EngineTest
 		Engine.RunFrames(20);
 		UIMessageBox box = Assert.IsType<UIMessageBox>(UIWindowsManager.TopWindow);
 		Assert.Equal("Stamina. Sprinting spends it.", box.MessageLabel.text);
+
+		// A minute of the outburst radiates past the first change place (25 of 25, 50, 75): 20 %
+		// into the next grade; the virus icon uses an antirad.
+		Engine.Frame(OutburstController.S.SecondsTillOutburst - 1f);
+		Engine.Frame(60f);
+		Engine.RunFrames(2);
+		Assert.True(hud.VirusIcon.Visible);
+		Assert.Equal("20", hud.PlayerVirusLabel.text);
+		Assert.Equal(1, hud.VirusGradeIcon.Phase);
+		give(Item.Types.REMEDY, 34, 1);
+		UICamera.Click(hud.VirusIcon.gameObject);
+		Engine.Frame();
+		Assert.Equal("0", hud.PlayerVirusLabel.text);
+		Assert.Equal(0, hud.VirusGradeIcon.Phase);
+		Assert.Equal(0, GameClient.player.Inventory.GetTotalAmount(34));
 		Assert.DoesNotContain(Engine.Log, (line) => line.StartsWith("Exception"));
 	}
 
