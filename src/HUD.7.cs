@@ -748,6 +748,14 @@ public partial class HUD : CachedMonoBehaviour
                 GameClient.player.PlayerData.RegisterLogEntry(MessageType, LogEntry.EntryTypes.HELPER_MESSAGE, Key);
                 GameClient.player.PlayerData.STORY2SparksQuestsReportTime = 0.0f;
             }
+            else if (HelperSystem.S.QueuedMessagesCount > 0 && IsInfoMessageBeingShown() == false)
+            {
+                // The helper's tips come in turn, each once the box before it is closed.
+                string Key = HelperSystem.S.DequeueMessage();
+                Helper.MessageTypes MessageType = Helper.MessageTypes.LIGHTBULB;
+                UI.ShowSimpleInfoBox(Locale.Instance.Get(Key), MessageType, UIInfoBox.BackgroundTypes.DEFAULT);
+                GameClient.player.PlayerData.RegisterLogEntry(MessageType, LogEntry.EntryTypes.HELPER_MESSAGE, Key);
+            }
             else if (beltItemInfoShowTime != 0.0f && Time.time >= beltItemInfoShowTime)
             {
                 if (pressedBeltButton != null)

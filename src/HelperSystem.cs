@@ -90,6 +90,14 @@ public class HelperSystem
 		}
 	}
 
+	/// <summary>
+	/// The key of the message queued first, which leaves the queue: the HUD shows it.
+	/// </summary>
+	public string DequeueMessage()
+	{
+		return queuedMessages.Dequeue();
+	}
+
 	public void Save(BinaryWriter writer)
 	{
 		writer.Write(version);

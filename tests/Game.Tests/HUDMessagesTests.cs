@@ -82,36 +82,47 @@ public class HUDMessagesTests : EngineTest
 
 		hud.ShowMessage(new HUD.MessageData(new TaskData { State = BaseTaskData.States.COMPLETED }));
 		hud.ShowMessage(new HUD.MessageData(new SubTaskData { Description = "Scout", State = BaseTaskData.States.FAILED }));
+		hud.ShowMessage(new HUD.MessageData(new TaskData { Type = TaskTypes.FIND_ITEM, TargetID = 31, TargetObjectsCount = 3, CurrentAmount = 1 }));
+		hud.ShowMessage(new HUD.MessageData(new TaskData { Type = TaskTypes.KILL_MOB, TargetID = 2, TargetObjectsCount = 2 }));
 		Assert.Equal("Task completed", hud.MessageLabel.text);
 		Engine.RunFrames(110);
 		Assert.False(hud.MessageLabel.Visible);
 		Engine.RunFrames(50);
 		Assert.True(hud.MessageLabel.Visible);
 		Assert.Equal("Failed: Scout", hud.MessageLabel.text);
+		Engine.RunFrames(160);
+		Assert.Equal("Found 1 of 3: Canned food", hud.MessageLabel.text);
+		Engine.RunFrames(160);
+		Assert.Equal("Kill 2 × Clicker", hud.MessageLabel.text);
 	}
 
 	[Fact]
 	public void InfoMessagesQueueBehindTheShownOneWithTheirCount()
 	{
+		// The helper's message waits with them, counted, and comes last in the info box.
 		HUD hud = HUDTests.StartGame(GameModes.SURVIVAL);
+		GameClient.player.PlayerData.Satiation = 20f;
 		hud.ShowMessage(new HUD.MessageData(new GlobalTaskData { Description = "Hunt", State = BaseTaskData.States.COMPLETED }));
 		hud.ShowMessage(new HUD.MessageData(new GlobalTaskData { Description = "Fish", State = BaseTaskData.States.FAILED }));
 		hud.ShowMessage(new HUD.MessageData(new GlobalTaskData { Description = "Dig", State = BaseTaskData.States.COMPLETED }));
 		Engine.RunFrames(20);
 		Assert.Equal("Task completed: Hunt", hud.InfoMessageLabel.text);
 		Assert.True(hud.InfoMessageQueueLabel.Visible);
-		Assert.Equal("2", hud.InfoMessageQueueLabel.text);
+		Assert.Equal("3", hud.InfoMessageQueueLabel.text);
 
 		UICamera.Click(hud.InfoMessageCollisionControl.gameObject);
 		Engine.RunFrames(1);
 		Assert.Equal("Task expired: Fish", hud.InfoMessageLabel.text);
-		Assert.Equal("1", hud.InfoMessageQueueLabel.text);
+		Assert.Equal("2", hud.InfoMessageQueueLabel.text);
 		// Each closes by itself after its time.
 		Engine.RunFrames(260);
 		Assert.Equal("Task completed: Dig", hud.InfoMessageLabel.text);
-		Assert.False(hud.InfoMessageQueueLabel.Visible);
+		Assert.Equal("1", hud.InfoMessageQueueLabel.text);
+		Assert.Null(UIWindowsManager.TopWindow);
 		Engine.RunFrames(260);
 		Assert.False(hud.InfoMessageLabel.Visible);
+		Assert.Equal("You are hungry: eat something.", UIInfoBox.Instance.MessageLabel.text);
+		Assert.Equal(0, HelperSystem.S.QueuedMessagesCount);
 	}
 
 	[Fact]

@@ -50,6 +50,9 @@ public class HUDPlayerTests : EngineTest
 		Assert.True(hud.VirusIcon.Visible);
 		Assert.Equal("20", hud.PlayerVirusLabel.text);
 		Assert.Equal(1, hud.VirusGradeIcon.Phase);
+		// The helper's message of the infection, which the player closes.
+		Assert.Equal("You are infected: find a cure for the virus.", UIInfoBox.Instance.MessageLabel.text);
+		UICamera.Click(UIInfoBox.Instance.ActionButton.gameObject);
 
 		// No sprint while a craft keeps the player from moving.
 		CraftController.AddToScene(RecipesManager.S[4]);

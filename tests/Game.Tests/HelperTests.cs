@@ -8,16 +8,12 @@ using Xunit;
 // The tutorial helper's conditions on a player state set up here, in a game the launcher starts.
 public class HelperTests : EngineTest
 {
-	readonly string documents = Path.Combine(Path.GetTempPath(), "helper-tests-" + Guid.NewGuid().ToString("N"));
 	readonly Player player;
 	readonly FPSPlayer fpsPlayer;
 
 	public HelperTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_DOCUMENTS", documents);
-		GlobalPlayerData.S.CurrentGameMode = GameModes.NONE;
-		new GameObject("GameLauncher").AddComponent<GameLauncher>();
-		Engine.Frame();
+		HUDTests.StartGame();
 		player = GameClient.player;
 		fpsPlayer = FPSPlayer.Instance;
 		fpsPlayer.gameObject.AddComponent<Collider>();
@@ -68,12 +64,22 @@ public class HelperTests : EngineTest
 		fpsPlayer.SaveHelperData();
 		Engine.Reset();
 		HelperSystem.S.Reset();
-		new GameObject("GameLauncher").AddComponent<GameLauncher>();
-		Engine.Frame();
+		HUDTests.StartGame();
 		Assert.Equal(changes.Length, HelperSystem.S.QueuedMessagesCount);
 		FPSPlayer.Instance.hitPoints = 20f;
 		Engine.Frame();
 		Assert.Equal(changes.Length + 1, HelperSystem.S.QueuedMessagesCount);
+
+		// The messages wait for the story's first boxes to close, then come in turn in the info box.
+		string[] shown = { "[80CCFF]You[-]: I will see what I can find.", "Find three cans of food; keep away from the stalkers.", "You are hungry: eat something.", "You are infected: find a cure for the virus." };
+		foreach (string text in shown)
+		{
+			UICamera.Click(UIInfoBox.Instance.ActionButton.gameObject);
+			Engine.RunFrames(30);
+			Assert.Equal(text, UIInfoBox.Instance.MessageLabel.text);
+		}
+		Assert.Equal(changes.Length - 1, HelperSystem.S.QueuedMessagesCount);
+		Assert.Equal("UI/Helper/ViralInfection", GameClient.player.PlayerData.LogEntries[^1].Key);
 	}
 
 	[Fact]
