@@ -80,6 +80,20 @@ public class FPSPlayer : CachedMonoBehaviour
 		GameClient.player.PlayerData.myDebuffsController.Update();
 		updateArtifactsReaction();
 		FishingRod.Update();
+		revealMapZone();
+	}
+
+	// The zone of the current map that the player is in is marked entered, for the next save to
+	// write its fog of war, and its fog is cleared around the player.
+	private void revealMapZone()
+	{
+		UnityEngine.Vector3 position = CachedTransform.position;
+		int zoneIndex;
+		MapData zone = MiniMapWindow.GetCurrentMapData(position, out zoneIndex);
+		if (zone == null)
+			return;
+		GameClient.player.PlayerData.EnteredMapZones[zoneIndex] = true;
+		MiniMapWindow.RevealFOW(zone, zoneIndex, position);
 	}
 
 	// No harm comes to the player while it is set.

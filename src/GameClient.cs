@@ -306,9 +306,7 @@ public class GameClient : MonoBehaviour
 			MasterSpawner.RefreshQuests = true;
 		}
 		
-		// Fog of war is skipped after a corrupted or mismatched save, because those saves have
-		// just been removed and fresh black textures are wanted.
-		if (UIGameMenu.Instance == null && IsFogOfWarLoadingAllowed && (playerDataLoad != DeserializationResults.CRITICAL_FAILURE && playerDataLoad != DeserializationResults.VERSIONS_MISMATCH))
+		if (UIGameMenu.Instance == null && IsFogOfWarLoadingAllowed)
 		{
 			List<MapData> mapDatas = MapDataManager.S.GetData(GlobalPlayerData.S.CurrentMapID);
 			if (mapDatas != null)
@@ -316,7 +314,9 @@ public class GameClient : MonoBehaviour
 				//Make 2 fog of war textures(one for minimap and one for maxmap, and fill them with black color
 				MiniMapWindow.CreateFOWTextures();
 
-				for (int j = 0; j < mapDatas.Count; j++)
+				// Fog of war is not loaded after a corrupted or mismatched save, because those saves
+				// have just been removed and the fresh black textures are wanted.
+				for (int j = 0; j < mapDatas.Count && playerDataLoad != DeserializationResults.CRITICAL_FAILURE && playerDataLoad != DeserializationResults.VERSIONS_MISMATCH; j++)
 				{
 					// LoadFogOfWar has no index parameter, so the map zone being read is passed
 					// through this field.

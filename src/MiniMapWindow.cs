@@ -19,6 +19,9 @@ public class MiniMapWindow : UIWindow
 	// The side of a zone's fog of war texture, in texels.
 	public const int FOWTextureSize = 64;
 
+	// How far around the player the fog of war clears, in the world's units.
+	public const float FOWRevealRadius = 30f;
+
 	// The texels of the fog of war texture the map draws; null until CreateFOWTextures.
 	public static byte[] FOWTexture;
 
@@ -39,6 +42,26 @@ public class MiniMapWindow : UIWindow
 	public static void ApplyChangesToFOWTexture(int index)
 	{
 		Array.Copy(FOWTexturesColors[index], FOWTexture, FOWTexture.Length);
+	}
+
+	// Clears the fog of the zone at the index wherever a texel's centre is within FOWRevealRadius of
+	// the position; the texels run along the zone's X, their rows along its Z.
+	public static void RevealFOW(MapData zone, int index, Vector3 position)
+	{
+		if (FOWTexturesColors == null)
+			return;
+		float texelWidth = zone.Width / FOWTextureSize;
+		float texelDepth = zone.Depth / FOWTextureSize;
+		for (int row = 0; row < FOWTextureSize; row++)
+		{
+			float dz = zone.Z + (row + 0.5f) * texelDepth - position.z;
+			for (int column = 0; column < FOWTextureSize; column++)
+			{
+				float dx = zone.X + (column + 0.5f) * texelWidth - position.x;
+				if (dx * dx + dz * dz <= FOWRevealRadius * FOWRevealRadius)
+					FOWTexturesColors[index][row * FOWTextureSize + column] = 0;
+			}
+		}
 	}
 
 	private static byte[] createBlackTexels()

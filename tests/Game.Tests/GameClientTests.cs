@@ -117,34 +117,46 @@ public class GameClientTests : EngineTest
 		Assert.Equal(-1, GlobalPlayerData.S.Story1ModeCheckpointActiveTaskID);
 		Assert.Equal(0, player.Account.HardCurrency);
 
-		// Damaged with no checkpoint: removed, and a fresh player starts.
+		// Damaged with no checkpoint: removed, and a fresh player starts, in a new process.
 		player.Account.HardCurrency = 9;
 		GameClient.S.saveData();
 		File.WriteAllBytes(Story("account.bin"), new byte[] { 1, 0, 0, 0, 5 });
 		Engine.Reset();
 		ClearReports();
+		MiniMapWindow.FOWTexture = null;
 		player = Start();
 		Assert.True(FPSPlayer.ReportCorruptedSave);
 		Assert.False(FPSPlayer.ReportCorruptedSaveCheckpointRecovery);
 		Assert.False(File.Exists(Story("account.bin")));
 		Assert.Equal(0, player.Account.HardCurrency);
+
+		// The fresh player's save has its spawner again, which the next start loads.
+		GameClient.S.saveData();
+		Engine.Reset();
+		ClearReports();
+		Start();
+		Assert.False(FPSPlayer.ReportCorruptedSpawnerSave);
 	}
 
 	[Fact]
 	public void FogOfWarIsWrittenOnlyForZonesEnteredSinceTheLastSave()
 	{
-		Player player = Start();
-		player.PlayerData.EnteredMapZones[1] = true;
-		MiniMapWindow.FOWTexturesColors[1][0] = 0;
+		// The player starts at the middle of map 0, on the northern zone's edge, then walks into the
+		// southern zone's middle.
+		Start();
 		GameClient.S.saveData();
-		Assert.False(File.Exists(Story("fogOfWar_1.bin")));
-		Assert.True(File.Exists(Story("fogOfWar_2.bin")));
-		Assert.False(player.PlayerData.EnteredMapZones[1]);
+		File.Delete(Story("fogOfWar_2.bin"));
+		FPSPlayer.Instance.transform.position = new Vector3(0f, 0f, -250f);
+		Engine.Frame();
+		GameClient.S.saveData();
+		Assert.True(File.Exists(Story("fogOfWar_1.bin")));
+		Assert.False(File.Exists(Story("fogOfWar_2.bin")));
 
 		Engine.Reset();
 		Start();
-		Assert.Equal(0, MiniMapWindow.FOWTexturesColors[1][0]);
+		Assert.Equal(0, MiniMapWindow.FOWTexturesColors[0][32 * 64 + 32]);
 		Assert.Equal(255, MiniMapWindow.FOWTexturesColors[0][0]);
+		Assert.Equal(255, MiniMapWindow.FOWTexturesColors[0][32 * 64 + 40]);
 	}
 
 	[Fact]
