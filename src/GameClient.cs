@@ -819,9 +819,10 @@ public class GameClient : MonoBehaviour
 		{
 			int buffer_length = reader.ReadInt32();
 			byte[] buffer = reader.ReadBytes(buffer_length);
-			// Texture index i must already exist, which CreateFOWTextures guarantees before
-			// loading.
-			MiniMapWindow.FOWTexturesColors[i] = CLZF2.Decompress(ref buffer);
+			// Each file holds every zone's texture as it was at its save, but only its own zone's
+			// is the latest: a zone's file is written whenever the zone has been entered.
+			if (i == currentMapIndex)
+				MiniMapWindow.FOWTexturesColors[i] = CLZF2.Decompress(ref buffer);
 		}
 
 		return true;

@@ -145,12 +145,13 @@ public class GameClientTests : EngineTest
 		// southern zone's middle.
 		Start();
 		GameClient.S.saveData();
-		File.Delete(Story("fogOfWar_2.bin"));
+		Assert.False(File.Exists(Story("fogOfWar_1.bin")));
+		byte[] northFog = File.ReadAllBytes(Story("fogOfWar_2.bin"));
 		FPSPlayer.Instance.transform.position = new Vector3(0f, 0f, -250f);
 		Engine.Frame();
 		GameClient.S.saveData();
 		Assert.True(File.Exists(Story("fogOfWar_1.bin")));
-		Assert.False(File.Exists(Story("fogOfWar_2.bin")));
+		Assert.Equal(northFog, File.ReadAllBytes(Story("fogOfWar_2.bin")));
 
 		Engine.Reset();
 		Start();
