@@ -306,9 +306,7 @@ public class GameClient : MonoBehaviour
 			MasterSpawner.RefreshQuests = true;
 		}
 		
-		// Fog of war is skipped after a corrupted or mismatched save, because those saves have
-		// just been removed and fresh black textures are wanted.
-		if (UIGameMenu.Instance == null && IsFogOfWarLoadingAllowed && (playerDataLoad != DeserializationResults.CRITICAL_FAILURE && playerDataLoad != DeserializationResults.VERSIONS_MISMATCH))
+		if (UIGameMenu.Instance == null && IsFogOfWarLoadingAllowed)
 		{
 			List<MapData> mapDatas = MapDataManager.S.GetData(GlobalPlayerData.S.CurrentMapID);
 			if (mapDatas != null)
@@ -316,7 +314,9 @@ public class GameClient : MonoBehaviour
 				//Make 2 fog of war textures(one for minimap and one for maxmap, and fill them with black color
 				MiniMapWindow.CreateFOWTextures();
 
-				for (int j = 0; j < mapDatas.Count; j++)
+				// Fog of war is not loaded after a corrupted or mismatched save, because those saves
+				// have just been removed and the fresh black textures are wanted.
+				for (int j = 0; j < mapDatas.Count && playerDataLoad != DeserializationResults.CRITICAL_FAILURE && playerDataLoad != DeserializationResults.VERSIONS_MISMATCH; j++)
 				{
 					// LoadFogOfWar has no index parameter, so the map zone being read is passed
 					// through this field.
@@ -819,9 +819,10 @@ public class GameClient : MonoBehaviour
 		{
 			int buffer_length = reader.ReadInt32();
 			byte[] buffer = reader.ReadBytes(buffer_length);
-			// Texture index i must already exist, which CreateFOWTextures guarantees before
-			// loading.
-			MiniMapWindow.FOWTexturesColors[i] = CLZF2.Decompress(ref buffer);
+			// Each file holds every zone's texture as it was at its save, but only its own zone's
+			// is the latest: a zone's file is written whenever the zone has been entered.
+			if (i == currentMapIndex)
+				MiniMapWindow.FOWTexturesColors[i] = CLZF2.Decompress(ref buffer);
 		}
 
 		return true;
