@@ -1,7 +1,7 @@
-// The engine's part for the game, from the start: the first scene holds the game's launcher,
-// frames of 0.02 s run, the application quits, and the engine's log is printed with the save
-// reports and the files under the documents folder. A level load fills the new scene with a
-// launcher again, as each level's scene holds one.
+// The engine's part for the game, from the start: the first scene, the level of the wasteland
+// (a location of the game), holds the game's launcher, frames of 0.02 s run, the application
+// quits, and the engine's log is printed with the save reports and the files under the documents
+// folder. A level load fills the new scene with a launcher again, as each level's scene holds one.
 //
 //   dotnet run --project host -- N [M]
 //
@@ -24,7 +24,7 @@ public static class Program
 			Console.WriteLine("Frame " + Time.frameCount + ": level \"" + level + "\" loaded");
 			new GameObject("GameLauncher").AddComponent<GameLauncher>();
 		};
-		new GameObject("GameLauncher").AddComponent<GameLauncher>();
+		Engine.LoadFirstLevel("wasteland");
 		PlayerData data = GameClient.player.PlayerData;
 		Console.WriteLine("Started: " + GlobalPlayerData.S.CurrentGameMode + ", map " + GlobalPlayerData.S.CurrentMapID
 			+ (data.HasSavedData ? ", save loaded" : ", new player") + ", tutorial over: " + data.IsTutorialOver);

@@ -29,6 +29,9 @@ public class GameLauncher : MonoBehaviour
 		uiRoot.AddComponent<UICamera>();
 		new GameObject("DayController").AddComponent<DayController>();
 		new GameObject("MasterSpawner").AddComponent<MasterSpawner>();
+		// A location's level holds its streaming grid.
+		if (LocationsManager.S.FindLocationData(Application.loadedLevelName) != null)
+			new GameObject("Grid").AddComponent<GridStreaming>();
 		new GameObject("GameClient").AddComponent<GameClient>();
 		// The player with its camera, which renders the scene into a texture, its walker and its
 		// collider on the layer that the mobs look for.

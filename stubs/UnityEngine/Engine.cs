@@ -49,6 +49,14 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in LiveScripts()) if (mb.awoken) Send(mb, message, args);
 		}
 
+		// Opens the program's first scene, as the engine opens the first level of a build: the level
+		// is loaded and its contents come at once, with no OnLevelWasLoaded.
+		public static void LoadFirstLevel(string levelName)
+		{
+			Application.loadedLevelName = levelName;
+			if (Application.LevelContents != null) Application.LevelContents(levelName);
+		}
+
 		// Empties the scene at once, with no level loaded, and sets the clocks back, as a fresh start
 		// of the program.
 		public static void Reset()

@@ -143,10 +143,10 @@ public class HUDQuestsTests : EngineTest
 		hud.OnPlayerAbandonedSecondaryQuestTask(contract);
 		Assert.Same(primary, Active(hud));
 		Assert.Equal(1, GameClient.player.PlayerData.SelectedQuestID);
-		primary.TakenLocationID = 2;
+		primary.TakenLocationID = 1;
 		hud.OnPlayerAbandonedSecondaryQuestTask(primary);
 		Assert.Same(optional, Active(hud));
-		optional.TakenLocationID = 2;
+		optional.TakenLocationID = 1;
 		hud.OnPlayerAbandonedSecondaryQuestTask(optional);
 		Assert.Same(contract, Active(hud));
 		Assert.Equal(0, hud.ActiveTaskCheckButton.Phase);

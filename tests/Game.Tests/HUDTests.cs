@@ -4,12 +4,14 @@ using Xunit;
 // The HUD as the launcher adds it to the running game.
 public class HUDTests : EngineTest
 {
-	// The game from its launcher in the mode (NONE: the story, as on a first start), after its
-	// first frame; returns the HUD that the launcher added under the UI camera.
+	// The game in the mode (NONE: the story, as on a first start) from the launcher of its first
+	// scene, the wasteland's level, as the host starts it, after its first frame; returns the HUD
+	// that the launcher added under the UI camera. Each level loaded holds a launcher too.
 	public static HUD StartGame(GameModes mode = GameModes.NONE)
 	{
 		GlobalPlayerData.S.CurrentGameMode = mode;
-		new GameObject("GameLauncher").AddComponent<GameLauncher>();
+		Application.LevelContents = (level) => new GameObject("GameLauncher").AddComponent<GameLauncher>();
+		Engine.LoadFirstLevel("wasteland");
 		Engine.Frame();
 		return HUD.Instance;
 	}

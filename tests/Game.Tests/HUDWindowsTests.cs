@@ -4,18 +4,10 @@ using Xunit;
 // The windows the HUD opens, its joystick and its push-off button, in the running game.
 public class HUDWindowsTests : EngineTest
 {
-	// The game started in the wasteland's scene, which holds the launcher and the world's grid.
+	// The game started in the wasteland's level, as the host starts it.
 	public static HUD StartInLevel(GameModes mode)
 	{
-		GlobalPlayerData.S.CurrentGameMode = mode;
-		Application.LevelContents = (level) =>
-		{
-			new GameObject("GameLauncher").AddComponent<GameLauncher>();
-			new GameObject("Grid").AddComponent<GridStreaming>();
-		};
-		Application.LoadLevelAsync("wasteland");
-		Engine.RunFrames(2);
-		return HUD.Instance;
+		return HUDTests.StartGame(mode);
 	}
 
 	static T Opened<T>(GameObject button) where T : UIWindow

@@ -37,15 +37,19 @@ public class SettingsWindowTests : EngineTest
 		Engine.RunFrames(20);
 	}
 
+	// From the start, opened by the HUD's settings button; the scene is the game's, without the UI
+	// root above.
 	[Fact]
 	public void SettingsWindowRunsItsControls()
 	{
-		FPSPlayer player = new GameObject("Player").AddComponent<FPSPlayer>();
-		player.mainCamera = new GameObject("Main Camera").AddComponent<Camera>();
-		RenderTextureController renderTexture = player.mainCamera.gameObject.AddComponent<RenderTextureController>();
-		GridStreaming grid = new GameObject("Grid").AddComponent<GridStreaming>();
-		GlobalPlayerData.S.CurrentGameMode = GameModes.SURVIVAL;
-		SettingsWindow window = Open(GraphicsQualityTypes.MEDIUM);
+		Engine.Reset();
+		HUD hud = HUDTests.StartGame(GameModes.SURVIVAL);
+		FPSPlayer player = FPSPlayer.Instance;
+		RenderTextureController renderTexture = player.mainCamera.GetComponent<RenderTextureController>();
+		GridStreaming grid = GridStreaming.S;
+		Settings.GraphicsQuality = GraphicsQualityTypes.MEDIUM;
+		Click(hud.SettingsButton);
+		SettingsWindow window = Assert.IsType<SettingsWindow>(UIWindowsManager.TopWindow);
 		player.hitPoints = 50f;
 
 		Click(window.AndroidNextGraphicsQualityButton);
