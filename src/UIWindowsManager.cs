@@ -105,6 +105,11 @@ public static class UIWindowsManager
 	internal static void AnimationEnded(UIWindow window)
 	{
 		animatedWindows.Remove(window);
+		// The last window has closed: the HUD's window buttons are unchecked and take touches again.
+		if (TopWindow == null && HUD.Instance != null)
+		{
+			HUD.Instance.OnAllWindowsClosure();
+		}
 		if (animatedWindows.Count == 0 && OnAnimationsEnd != null)
 		{
 			Action action = OnAnimationsEnd;

@@ -32,6 +32,8 @@ public class HUDWindowsTests : EngineTest
 		HUD hud = StartInLevel(GameModes.SURVIVAL);
 		InventoryWindow inventory = Opened<InventoryWindow>(hud.InventoryButton.CachedGameObject);
 		Assert.Equal("Small backpack x1\n", inventory.ItemsLabel.text);
+		Close(inventory.CloseButton, hud.InventoryButton);
+		Opened<InventoryWindow>(hud.InventoryButton.CachedGameObject);
 		UICamera.Click(hud.InventoryButton.CachedGameObject);
 		Engine.RunFrames(30);
 		Assert.Null(UIWindowsManager.TopWindow);
