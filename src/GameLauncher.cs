@@ -20,6 +20,8 @@ public class GameLauncher : MonoBehaviour
 
 		if (GlobalPlayerData.S.LoadData() == DeserializationResults.CRITICAL_FAILURE)
 			FPSPlayer.ReportCorruptedGlobalSave = true;
+		// The strings in the language that the global data keeps.
+		Locale.Reset();
 		loadStaticData();
 
 		// The interface's root and camera, as the scene holds them; the HUD goes under the camera.

@@ -8,7 +8,7 @@ public class GlobalPlayerData
 {
 	public static readonly GlobalPlayerData S = new GlobalPlayerData();
 
-	private byte version = 1;
+	private byte version = 2;
 
 	public GameModes CurrentGameMode = GameModes.NONE;
 	public int CurrentMapID = 0;
@@ -72,6 +72,7 @@ public class GlobalPlayerData
 		writer.Write(UnlockedGameModes.Count);
 		foreach (GameModes gameMode in UnlockedGameModes)
 			writer.Write((byte)gameMode);
+		writer.Write((byte)GameLanguage);
 	}
 
 	private void load(BinaryReader reader)
@@ -95,14 +96,18 @@ public class GlobalPlayerData
 				containerIDs.Add(reader.ReadInt32());
 		}
 		Settings.Load(reader);
-		// Version 0 saves had neither the rating nor the unlocked modes.
+		// Version 0 saves had neither the rating nor the unlocked modes, version 1 saves no language.
 		HasPlayerRatedGame = false;
 		UnlockedGameModes.Clear();
+		GameLanguage = Locale.Languages.ENGLISH;
 		if (_version < 1)
 			return;
 		HasPlayerRatedGame = reader.ReadBoolean();
 		for (int count = reader.ReadInt32(); count > 0; count--)
 			UnlockedGameModes.Add((GameModes)reader.ReadByte());
+		if (_version < 2)
+			return;
+		GameLanguage = (Locale.Languages)reader.ReadByte();
 	}
 	public Locale.Languages GameLanguage = Locale.Languages.ENGLISH;
 	// The modes played on the second map, where optional quests and contracts are offered.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The interface's strings in the game's language, read once from the Locale table under
+/// The interface's strings in the game's language, read at the start from the Locale table under
 /// Resources: a line a key, then a tab and the key's string in each of Languages, in their order.
 /// A change of the game's language shows after a restart.
 /// </summary>
@@ -26,6 +26,14 @@ public class Locale
 			}
 			return instance;
 		}
+	}
+
+	/// <summary>
+	/// The strings are read again when next asked for, in the language the global data has then.
+	/// </summary>
+	public static void Reset()
+	{
+		instance = null;
 	}
 
 	private readonly Dictionary<string, string> strings = new Dictionary<string, string>();

@@ -3,12 +3,15 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts on an empty scene with the clocks at zero, and an empty documents folder.
+// Each test starts on an empty scene with the clocks at zero, and an empty documents folder, in
+// the game's first language.
 public abstract class EngineTest
 {
 	protected EngineTest()
 	{
 		Engine.Reset();
+		GlobalPlayerData.S.GameLanguage = Locale.Languages.ENGLISH;
+		Locale.Reset();
 		System.Environment.SetEnvironmentVariable("GAME_DOCUMENTS", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N")));
 	}
 

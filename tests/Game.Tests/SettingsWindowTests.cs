@@ -14,7 +14,6 @@ public class SettingsWindowTests : EngineTest
 		GameObject root = new GameObject("UI Root");
 		root.AddComponent<UIRoot>();
 		new GameObject("UI Camera").AddComponent<UICamera>().transform.parent = root.transform;
-		GlobalPlayerData.S.GameLanguage = Locale.Languages.ENGLISH;
 		Settings.MuteSound = false;
 		Settings.MusicVolumePercent = Settings.AmbientVolumePercent = 100;
 		UIWindowsManager.OnAnimationsEnd = null;
@@ -103,6 +102,12 @@ public class SettingsWindowTests : EngineTest
 		Assert.Equal(205, LoadingScreenController.Instance.PanelDepth);
 		Engine.RunFrames(2);
 		Assert.Equal("start", Application.loadedLevelName);
+
+		// The language chosen is the game's from the next start, a new program's till then.
+		Engine.Reset();
+		GlobalPlayerData.S.GameLanguage = Locale.Languages.ENGLISH;
+		Click(HUDTests.StartGame(GameModes.SURVIVAL).SettingsButton);
+		Assert.Equal("Язык", ((SettingsWindow)UIWindowsManager.TopWindow).GameLanguageLabel.text);
 	}
 
 	[Fact]
