@@ -43,6 +43,10 @@ public class ContractWindow : UIWindow
 			else
 			{
 				tasksManager.CompleteQuestTask(contract);
+				if (HUD.Instance != null)
+				{
+					HUD.Instance.OnPlayerAbandonedSecondaryQuestTask(contract);
+				}
 			}
 		};
 		DeclineButton.onClickAction = delegate

@@ -107,8 +107,23 @@ public class HUDQuestsTests : EngineTest
 		UICamera.Press(hud.QuestButtons[0].CachedGameObject, false);
 		Assert.Equal(2, Active(hud).ID);
 		Assert.False(hud.QuestButtons[0].Visible);
+		UICamera.Press(hud.ActiveTaskCheckButton.CachedGameObject, true);
+		Engine.RunFrames(60);
+		UICamera.Press(hud.QuestButtons[0].CachedGameObject, false);
+		Assert.Same(contract, Active(hud));
+
+		// The contract held out is reported in its window, which hands it in: the HUD moves on.
+		Engine.Frame(120f);
+		Engine.RunFrames(30);
+		window = Assert.IsType<ContractWindow>(UIWindowsManager.TopWindow);
+		Assert.Equal("The contract is fulfilled.", window.DescriptionLabel.text);
+		UICamera.Click(window.AcceptButton.CachedGameObject);
+		Assert.False(contract.IsTaken);
+		Assert.Equal(2, Active(hud).ID);
+		Assert.Equal(0, hud.ActiveTaskCheckButton.Phase);
 
 		// An optional quest is refused from its details.
+		Engine.RunFrames(30);
 		UICamera.Click(hud.ActiveTaskCheckButton.CachedGameObject);
 		Assert.True(hud.TaskRefuseButton.Visible && !hud.TaskDetailsFocusButton.Visible);
 		UICamera.Click(hud.TaskRefuseButton.CachedGameObject);
@@ -116,16 +131,7 @@ public class HUDQuestsTests : EngineTest
 		UIMessageBox box = Assert.IsType<UIMessageBox>(UIWindowsManager.TopWindow);
 		Assert.Equal("Abandon this quest?", box.MessageLabel.text);
 		UICamera.Click(box.RightButton.CachedGameObject);
-		Assert.Same(contract, Active(hud));
-		Assert.Equal(0, hud.ActiveTaskCheckButton.Phase);
-
-		// The contract held out is reported in its window, which hands it in.
-		Engine.Frame(120f);
-		Engine.RunFrames(30);
-		window = Assert.IsType<ContractWindow>(UIWindowsManager.TopWindow);
-		Assert.Equal("The contract is fulfilled.", window.DescriptionLabel.text);
-		UICamera.Click(window.AcceptButton.CachedGameObject);
-		Assert.False(contract.IsTaken);
+		Assert.DoesNotContain(GameClient.player.tasksManager.QuestTasks, (task) => task.ID == 2);
 		Assert.DoesNotContain(Engine.Log, (line) => line.StartsWith("Exception"));
 	}
 
