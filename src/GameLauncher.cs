@@ -20,6 +20,8 @@ public class GameLauncher : MonoBehaviour
 
 		if (GlobalPlayerData.S.LoadData() == DeserializationResults.CRITICAL_FAILURE)
 			FPSPlayer.ReportCorruptedGlobalSave = true;
+		// The strings in the language that the global data keeps.
+		Locale.Reset();
 		loadStaticData();
 
 		// The interface's root and camera, as the scene holds them; the HUD goes under the camera.
@@ -29,6 +31,9 @@ public class GameLauncher : MonoBehaviour
 		uiRoot.AddComponent<UICamera>();
 		new GameObject("DayController").AddComponent<DayController>();
 		new GameObject("MasterSpawner").AddComponent<MasterSpawner>();
+		// A location's level holds its streaming grid.
+		if (LocationsManager.S.FindLocationData(Application.loadedLevelName) != null)
+			new GameObject("Grid").AddComponent<GridStreaming>();
 		new GameObject("GameClient").AddComponent<GameClient>();
 		// The player with its camera, which renders the scene into a texture, its walker and its
 		// collider on the layer that the mobs look for.

@@ -14,7 +14,6 @@ public class SettingsWindowTests : EngineTest
 		GameObject root = new GameObject("UI Root");
 		root.AddComponent<UIRoot>();
 		new GameObject("UI Camera").AddComponent<UICamera>().transform.parent = root.transform;
-		GlobalPlayerData.S.GameLanguage = Locale.Languages.ENGLISH;
 		Settings.MuteSound = false;
 		Settings.MusicVolumePercent = Settings.AmbientVolumePercent = 100;
 		UIWindowsManager.OnAnimationsEnd = null;
@@ -37,15 +36,19 @@ public class SettingsWindowTests : EngineTest
 		Engine.RunFrames(20);
 	}
 
+	// From the start, opened by the HUD's settings button; the scene is the game's, without the UI
+	// root above.
 	[Fact]
 	public void SettingsWindowRunsItsControls()
 	{
-		FPSPlayer player = new GameObject("Player").AddComponent<FPSPlayer>();
-		player.mainCamera = new GameObject("Main Camera").AddComponent<Camera>();
-		RenderTextureController renderTexture = player.mainCamera.gameObject.AddComponent<RenderTextureController>();
-		GridStreaming grid = new GameObject("Grid").AddComponent<GridStreaming>();
-		GlobalPlayerData.S.CurrentGameMode = GameModes.SURVIVAL;
-		SettingsWindow window = Open(GraphicsQualityTypes.MEDIUM);
+		Engine.Reset();
+		HUD hud = HUDTests.StartGame(GameModes.SURVIVAL);
+		FPSPlayer player = FPSPlayer.Instance;
+		RenderTextureController renderTexture = player.mainCamera.GetComponent<RenderTextureController>();
+		GridStreaming grid = GridStreaming.S;
+		Settings.GraphicsQuality = GraphicsQualityTypes.MEDIUM;
+		Click(hud.SettingsButton);
+		SettingsWindow window = Assert.IsType<SettingsWindow>(UIWindowsManager.TopWindow);
 		player.hitPoints = 50f;
 
 		Click(window.AndroidNextGraphicsQualityButton);
@@ -99,6 +102,12 @@ public class SettingsWindowTests : EngineTest
 		Assert.Equal(205, LoadingScreenController.Instance.PanelDepth);
 		Engine.RunFrames(2);
 		Assert.Equal("start", Application.loadedLevelName);
+
+		// The language chosen is the game's from the next start, a new program's till then.
+		Engine.Reset();
+		GlobalPlayerData.S.GameLanguage = Locale.Languages.ENGLISH;
+		Click(HUDTests.StartGame(GameModes.SURVIVAL).SettingsButton);
+		Assert.Equal("Язык", ((SettingsWindow)UIWindowsManager.TopWindow).GameLanguageLabel.text);
 	}
 
 	[Fact]
