@@ -94,6 +94,9 @@ public class SettingsWindowTests : EngineTest
 		Click(Open(GraphicsQualityTypes.LOW).SuicideButton);
 		Click(Box.RightButton);
 		Assert.Equal(0f, player.hitPoints);
+		// The helper's tip of the low health comes, and is closed.
+		Assert.Equal(Text("UI/Helper/UseMedkit"), UIInfoBox.Instance.MessageLabel.text);
+		Click(UIInfoBox.Instance.ActionButton);
 		Assert.Null(UIWindowsManager.TopWindow);
 		Assert.False(WeaponBehavior.HideWeapon || FPSGestures.AreGesturesBlocked);
 
