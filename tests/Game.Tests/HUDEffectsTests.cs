@@ -69,6 +69,8 @@ public class HUDEffectsTests : EngineTest
 		UICamera.Click(hud.VirusIcon.gameObject);
 		Engine.RunFrames(5);
 		Assert.Equal(0f, hud.BlackoutPanel.alpha);
+		Assert.Equal(RadiationDamage.State.Clean, RadiationDamage.curRadationState);
+		Assert.Equal(0, GameClient.player.PlayerData.myDebuffsController.DebuffsList.size);
 		Assert.False(hud.OutburstCountdownLabel.Visible);
 		Assert.True(hud.AnomalyOutburstWarningLabel.Visible);
 		Assert.DoesNotContain(Engine.Log, (line) => line.StartsWith("Exception"));

@@ -95,10 +95,6 @@ public class PlayerStateTests : EngineTest
 		Assert.False(outburst.IsInOutburst);
 		Assert.Equal(9f, outburst.SecondsTillOutburst, 0);
 
-		data.RadiationLevel = 0f;
-		Engine.Frame();
-		Assert.Equal(RadiationDamage.State.Clean, RadiationDamage.curRadationState);
-		Assert.Equal(0, data.myDebuffsController.DebuffsList.size);
 		Assert.Equal(1, activations);
 	}
 
