@@ -4,14 +4,13 @@ using AIHelpers;
 /// A mob whose aggression comes from the sounds it hears (AgressionLevelSList). While it sees the
 /// player it is the HUD's target, its health shown on the target bar.
 /// </summary>
-public class BetterAI : CachedMonoBehaviour, IUITarget
+public class BetterAI : Mob<BetterAI>, IUITarget
 {
 	public float MaxHearingMagnitude = 5f;
 	public AIClickerController Clicker = new AIClickerController();
 	public AIBlindController Blind = new AIBlindController();
 	public AIVisionController Vision = new AIVisionController();
 
-	public MobState State;
 	public AgressionLevelSList Hearing { get; private set; }
 
 	public float Agression { get { return Hearing.agressionLevel; } }
@@ -23,8 +22,6 @@ public class BetterAI : CachedMonoBehaviour, IUITarget
 		mobs.Add(this);
 	}
 
-	private static readonly System.Collections.Generic.List<BetterAI> mobs = new System.Collections.Generic.List<BetterAI>();
-
 	void OnDestroy()
 	{
 		mobs.Remove(this);
@@ -34,31 +31,12 @@ public class BetterAI : CachedMonoBehaviour, IUITarget
 			HUD.Instance.OnMobKickStateChange(CachedTransform, false, null);
 	}
 
-	// How many of these mobs are in each state, by MobState.
-	public static int[] MobStatesCounter
-	{
-		get
-		{
-			int[] counter = new int[System.Enum.GetValues(typeof(MobState)).Length];
-			foreach (BetterAI mob in mobs)
-				counter[(int)mob.State]++;
-			return counter;
-		}
-	}
-
-	public static void GetNPCSNearPlayer(float sqrDistance, bool bActiveOnly, ref BetterList<NearbyMobData> list)
-	{
-		foreach (BetterAI mob in mobs)
-			NearbyMobData.AddIfNear(mob, mob.State, sqrDistance, bActiveOnly, ref list);
-	}
-
 	void Start()
 	{
 		Vision.Init(this);
 	}
 
-	// Where it last saw the player, which it searches for SearchTime once it has lost the player.
-	public UnityEngine.Vector3 realLastSeenPos;
+	// How long it searches where it last saw the player once it has lost the player.
 	public float SearchTime = 10f;
 	private float lostTime;
 

@@ -11,12 +11,13 @@ public class MasterSpawner : CachedMonoBehaviour
 	}
 
 	public BetterList<UnityEngine.GameObject> AllTriggerableObjects = new BetterList<UnityEngine.GameObject>();
-	// Set when a save with its spawn has been loaded: the quests' spawned objects are placed again.
+	// Set when a save with its spawn has been loaded; nothing here reads it.
 	public static bool RefreshQuests;
 
 	private byte version = 0;
 
-	// The roll that decides what spawns where; a loaded spawn keeps the saved roll.
+	// A random number kept with the spawn file: saved, loaded back and rolled again; nothing spawns by
+	// it here.
 	public int SpawnSeed = new System.Random().Next();
 
 	public void SaveScene(System.IO.BinaryWriter writer)

@@ -19,8 +19,6 @@ public class UICraftShortcutButton : UICustomButton
 	public SpecialTypes SpecialType;
 	public RecipeData CurrentRecipe;
 	public Item CurrentItem;
-	// The item a puddle shortcut gives for CurrentItem.
-	public Item ResultItem;
 	public UISprite ProgressBar;
 	// Game time at which the shortcut vanishes (0: it stays).
 	public float VanishingTime;
@@ -58,7 +56,6 @@ public class UICraftShortcutButton : UICustomButton
 		SpecialType = type;
 		CurrentRecipe = recipe;
 		CurrentItem = item;
-		ResultItem = resultItem;
 		IsVanishingAllowed = true;
 		AllowVanishing = false;
 		DynamicIconSubFolder = "Items";

@@ -9,10 +9,6 @@ public class UIHilight : CachedMonoBehaviour
 	// The hilight shown; null once it has gone.
 	public static UIHilight Instance { get; private set; }
 
-	public QuestTaskDescriptor.UIHilightedElementTypes ElementType;
-	// Which of the element's kind, for elements that come in lists (-1: the element itself).
-	public int ElementIndex = -1;
-
 	private float endTime;
 
 	/// <summary>
@@ -21,8 +17,6 @@ public class UIHilight : CachedMonoBehaviour
 	public static void AddToScene(QuestTaskDescriptor.UIHilightedElementTypes elementType, QuestTaskDescriptor.UIHilightTypes hilightType, int elementIndex, float duration)
 	{
 		Instance = UI.AddUIObject<UIHilight>(UICamera.list[0].CachedGameObject, "UI/Global/UIHilight");
-		Instance.ElementType = elementType;
-		Instance.ElementIndex = elementIndex;
 		Instance.endTime = Time.time + duration;
 		GameObject element = GameObject.Find("StoreButton");
 		if (element != null)

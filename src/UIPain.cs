@@ -11,9 +11,6 @@ public class UIPain : CachedMonoBehaviour
 
 	public Action<UIPain> OnFaded;
 
-	// The mask that shapes the flash, a texture of the HUD's.
-	public string MaskTextureName { get; private set; }
-
 	private float fadeStartTime;
 	private float fadeTime;
 	private float maxAlpha;
@@ -22,7 +19,6 @@ public class UIPain : CachedMonoBehaviour
 	{
 		Texture.color = color;
 		maxAlpha = color.a;
-		MaskTextureName = maskTextureName;
 		this.fadeTime = fadeTime;
 		fadeStartTime = Time.time;
 		CachedGameObject.SetActive(true);

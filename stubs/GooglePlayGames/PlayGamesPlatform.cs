@@ -1,21 +1,16 @@
-// Stand-in for the Google Play Games sign-in plug-in: the configuration is kept, and the platform
-// signs nobody in (the engine's Social stand-in answers not signed in).
+// Stand-in for the Google Play Games sign-in plug-in: it takes its configuration and signs nobody
+// in (the engine's Social stand-in answers not signed in).
 namespace GooglePlayGames.BasicApi
 {
 	public class PlayGamesClientConfiguration
 	{
-		public bool EnableSavedGames { get; private set; }
-		public bool RequireGooglePlus { get; private set; }
-
 		public class Builder
 		{
-			readonly PlayGamesClientConfiguration configuration = new PlayGamesClientConfiguration();
+			public Builder EnableSavedGames() { return this; }
 
-			public Builder EnableSavedGames() { configuration.EnableSavedGames = true; return this; }
+			public Builder RequireGooglePlus() { return this; }
 
-			public Builder RequireGooglePlus() { configuration.RequireGooglePlus = true; return this; }
-
-			public PlayGamesClientConfiguration Build() { return configuration; }
+			public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(); }
 		}
 	}
 }
@@ -24,11 +19,8 @@ namespace GooglePlayGames
 {
 	public static class PlayGamesPlatform
 	{
-		public static BasicApi.PlayGamesClientConfiguration Configuration { get; private set; }
-		public static bool Activated { get; private set; }
+		public static void InitializeInstance(BasicApi.PlayGamesClientConfiguration configuration) { }
 
-		public static void InitializeInstance(BasicApi.PlayGamesClientConfiguration configuration) { Configuration = configuration; }
-
-		public static void Activate() { Activated = true; }
+		public static void Activate() { }
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Soomla Store plug-in's VirtualGood: an in-app product. Billing is a stand-in
-// that answers unpaid: the balance (how many the player has bought) starts at 0, and only Give,
-// which a test calls, adds to it.
+// that answers unpaid: the balance (how many the player has bought) is always 0.
 namespace Soomla.Store
 {
 	public class VirtualGood
@@ -8,7 +7,6 @@ namespace Soomla.Store
 		public string Name;
 		public string Description;
 		public string ItemId;
-		int balance;
 
 		public VirtualGood(string name, string description, string itemId)
 		{
@@ -17,8 +15,6 @@ namespace Soomla.Store
 			ItemId = itemId;
 		}
 
-		public int GetBalance() { return balance; }
-
-		public void Give(int amount) { balance += amount; }
+		public int GetBalance() { return 0; }
 	}
 }
