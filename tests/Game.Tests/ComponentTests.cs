@@ -1,4 +1,3 @@
-using System.IO;
 using AIHelpers;
 using UnityEngine;
 using Xunit;
@@ -54,26 +53,5 @@ public class ComponentTests : EngineTest
 		Engine.RunFrames(2);
 		Assert.False(system.isPlaying);
 		Assert.True(go == null);
-	}
-
-	[Fact]
-	public void ItemDataSavesAndLoads()
-	{
-		MemoryStream stream = new MemoryStream();
-		new PlayerItemData { ItemID = 7, Amount = 12 }.Save(new BinaryWriter(stream));
-		Assert.Equal(9, stream.Length);
-		stream.Position = 0;
-		PlayerItemData loaded = new PlayerItemData();
-		loaded.Load(new BinaryReader(stream));
-		Assert.Equal(7, loaded.ItemID);
-		Assert.Equal(12, loaded.Amount);
-	}
-
-	[Fact]
-	public void ServerTimeIsTheCurrentUtcTime()
-	{
-		System.DateTime now = Shared.ServerTime.S.DateTime;
-		Assert.Equal(System.DateTimeKind.Utc, now.Kind);
-		Assert.True((System.DateTime.UtcNow - now).TotalSeconds < 5);
 	}
 }

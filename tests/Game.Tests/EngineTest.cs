@@ -4,13 +4,14 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts on an empty scene with the clocks at zero, and an empty documents folder, in
-// the game's first language.
+// the game's first language and with the first start's settings.
 public abstract class EngineTest
 {
 	protected EngineTest()
 	{
 		Engine.Reset();
 		GlobalPlayerData.S.GameLanguage = Locale.Languages.ENGLISH;
+		GlobalPlayerData.S.Settings = new PlayerSettingsData();
 		Locale.Reset();
 		System.Environment.SetEnvironmentVariable("GAME_DOCUMENTS", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N")));
 	}

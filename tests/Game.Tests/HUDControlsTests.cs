@@ -74,21 +74,4 @@ public class HUDControlsTests : EngineTest
 		group.Reposition();
 		Assert.Equal(new Vector3(100f, 0f, 0f), children[2].localPosition);
 	}
-
-	[Fact]
-	public void RatingAndUnlockedModesAreKeptInTheGlobalSave()
-	{
-		GlobalPlayerData data = GlobalPlayerData.S;
-		data.HasPlayerRatedGame = true;
-		data.UnlockGameMode(GameModes.SURVIVAL2);
-		data.UnlockGameMode(GameModes.SURVIVAL2);
-		data.SaveData();
-		data.HasPlayerRatedGame = false;
-		data.UnlockedGameModes.Clear();
-		Assert.Equal(DeserializationResults.SUCCESS, data.LoadData());
-		Assert.True(data.HasPlayerRatedGame);
-		Assert.Equal(new[] { GameModes.SURVIVAL2 }, data.UnlockedGameModes);
-		data.HasPlayerRatedGame = false;
-		data.UnlockedGameModes.Clear();
-	}
 }

@@ -40,7 +40,7 @@ public class HUDCraftingTests : EngineTest
 		HUD hud = HUDTests.StartGame(GameModes.SURVIVAL);
 		Player player = GameClient.player;
 		player.PlayerData.Level = 2;
-		player.Account.SoftCurrency = 100;
+		player.Account.SoftCurrency = 150;
 		player.Inventory.AddItem(Item.Create(Item.Types.FIREWOOD, 40, 5));
 		player.Inventory.AddItem(Item.Create(Item.Types.FIREWOOD, 41, 4));
 		Engine.RunFrames(5);
@@ -179,7 +179,7 @@ public class HUDCraftingTests : EngineTest
 	}
 
 	[Fact]
-	public void QuickTimeEventFromTheStoreFallsBackToTheTimedCraftOnAMissAndCancelGivesTheIngredientsBack()
+	public void QuickTimeEventFromTheStoreFallsBackToTheTimedCraftOnAMissOrRunningOutAndCancelGivesTheIngredientsBack()
 	{
 		HUD hud = StartWithIngredients();
 		Player player = GameClient.player;
@@ -187,7 +187,8 @@ public class HUDCraftingTests : EngineTest
 		ShopWindow.RequestedRecipe = RecipesManager.S[1];
 		UIWindowsManager.OpenWindow<ShopWindow>(UIWindow.AnimationTypes.TOP);
 		Engine.RunFrames(20);
-		UICamera.Click(((ShopWindow)UIWindowsManager.TopWindow).MakeButton.gameObject);
+		GameObject make = ((ShopWindow)UIWindowsManager.TopWindow).MakeButton.gameObject;
+		UICamera.Click(make);
 		Assert.NotNull(QTEController.Instance);
 		Assert.True(hud.SpecialSoundsSource.isPlaying);
 		Engine.Frame(0.3f);
@@ -199,5 +200,20 @@ public class HUDCraftingTests : EngineTest
 		Assert.Equal(4, player.Inventory.GetTotalAmount(41));
 		Assert.Equal(5, player.Inventory.GetTotalAmount(40));
 		Assert.False(hud.SpecialSoundsSource.isPlaying);
+
+		// Running out of time falls back to the timed craft too; the quick time event's own cancel
+		// gives the ingredients back.
+		UICamera.Click(make);
+		Engine.RunFrames(6, 1f);
+		Assert.Null(QTEController.Instance);
+		UICamera.Click(CraftController.Instance.CancelButton.gameObject);
+		Engine.Frame();
+		UICamera.Click(make);
+		UICamera.Click(QTEController.Instance.CancelButton.gameObject);
+		Engine.Frame();
+		Assert.Null(QTEController.Instance);
+		Assert.Null(CraftController.Instance);
+		Assert.Equal(4, player.Inventory.GetTotalAmount(41));
+		Assert.Equal(5, player.Inventory.GetTotalAmount(40));
 	}
 }

@@ -166,7 +166,7 @@ public class HUDIndicatorsTests : EngineTest
 	}
 
 	[Fact]
-	public void SanctuarySheltersFromOutburstsWithItsNotice()
+	public void PlayerInsideASanctuaryIsShownItsShelterNotice()
 	{
 		HUD hud = HUDTests.StartGame(GameModes.SURVIVAL2);
 		Spawn<Sanctuary>("Sanctuary", Vector3.zero).OffersSurgeProtection = true;

@@ -69,6 +69,17 @@ public class HUDQuestsTests : EngineTest
 		Assert.IsType<MiniMapWindow>(UIWindowsManager.TopWindow);
 		Assert.False(hud.ActiveTaskCheckButton.IsChecked || hud.TaskDetailsDescriptionLabel.Visible);
 		Assert.DoesNotContain(Engine.Log, (line) => line.StartsWith("Exception"));
+
+		// Saved on quit, the quest handed in, the open inventory and the log come back at the next
+		// start.
+		Engine.Broadcast("OnApplicationQuit");
+		Engine.Reset();
+		HUDTests.StartGame();
+		PlayerData data = GameClient.player.PlayerData;
+		QuestTaskData first = GameClient.player.tasksManager.QuestTasks.Find((task) => task.ID == 1);
+		Assert.True(first.IsDelivered && !first.IsTaken && first.CurrentAmount == 3);
+		Assert.True(data.IsInventoryAvailable && data.IsQuestActive(4));
+		Assert.Contains(data.LogEntries, (entry) => entry.QuestID == 1);
 	}
 
 	[Fact]

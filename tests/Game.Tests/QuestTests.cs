@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -38,50 +37,6 @@ public class QuestTests : EngineTest
 		QuestZoneTrigger zone = SpawnZone<QuestZoneTrigger>("Zone", new Vector3(0f, 0f, 10f * id));
 		zone.ID = id;
 		return zone;
-	}
-
-	[Fact]
-	public void FoundItemsCompleteThePrimaryQuestWhichIsDeliveredToItsZoneAndHandedIn()
-	{
-		QuestTaskData task = take(1);
-		Assert.True(task.IsTaken && task.IsPrimaryQuest && !player.PlayerData.IsInventoryAvailable);
-		Assert.Equal(player.LoadedLocationID, task.TakenLocationID);
-		Assert.True(player.PlayerData.IsQuestActive(1));
-
-		player.Inventory.AddItem(Item.Create(Item.Types.AMMO, 31, 2));
-		Engine.Frame();
-		Assert.Equal(2, task.CurrentAmount);
-		player.Inventory.AddItem(Item.Create(Item.Types.AMMO, 31, 5));
-		Engine.Frame();
-		Assert.Equal(3, task.CurrentAmount);
-		Assert.Equal(BaseTaskData.States.COMPLETED, task.State);
-		Assert.Equal(new[] { "delivery 1" }, events);
-
-		Enter(Zone(1));
-		Assert.True(task.IsDelivered && QuestZoneTrigger.HasPlayerEnteredZone(1));
-		Assert.Equal(new[] { "delivery 1", "completed 1" }, events);
-
-		tasks.CompleteQuestTask(task);
-		Assert.False(task.IsTaken || player.PlayerData.IsQuestActive(1));
-		Assert.True(player.PlayerData.IsTutorialOver);
-		// The next primary quest is taken, and unlocks the inventory.
-		Engine.Frame();
-		Assert.True(player.PlayerData.IsQuestActive(4) && player.PlayerData.IsInventoryAvailable);
-
-		// The task and the log are saved with the player.
-		player.PlayerData.RegisterLogEntry(Helper.MessageTypes.QUEST, LogEntry.EntryTypes.QUEST_TASK_CONCLUSION, 1);
-		MemoryStream stream = new MemoryStream();
-		tasks.Save(new BinaryWriter(stream));
-		player.PlayerData.Save(new BinaryWriter(stream));
-		stream.Position = 0;
-		TasksManager loadedTasks = new TasksManager();
-		loadedTasks.Load(new BinaryReader(stream));
-		PlayerData loadedData = new PlayerData();
-		loadedData.Load(new BinaryReader(stream));
-		QuestTaskData loaded = loadedTasks.QuestTasks[0];
-		Assert.True(loaded.IsDelivered && !loaded.IsTaken && loaded.CurrentAmount == 3);
-		Assert.True(loadedData.IsInventoryAvailable);
-		Assert.Equal(1, loadedData.LogEntries[0].QuestID);
 	}
 
 	[Fact]

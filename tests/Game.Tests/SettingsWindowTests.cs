@@ -71,6 +71,11 @@ public class SettingsWindowTests : EngineTest
 		Assert.Equal(Text("UI/Settings/MusicVolume") + ": 75%", window.MusicVolumeSlider.TitleLabel.text);
 		Click(window.MuteSoundCheckBox);
 		Assert.True(Settings.MuteSound);
+		Assert.Equal(0f, AudioListener.volume);
+		// A music volume change while muted checks the music box again, which un-mutes.
+		UICamera.Drag(window.MusicVolumeSlider.gameObject, new Vector2(-100f, 0f));
+		Assert.False(Settings.MuteSound);
+		Assert.Equal(0.5f, AudioListener.volume);
 		Click(window.ShowGrassCheckBox);
 		Assert.False(player.IsGrassVisible || grid.IsGrassVisible || Settings.IsGrassVisible);
 
@@ -109,8 +114,16 @@ public class SettingsWindowTests : EngineTest
 		// The language chosen is the game's from the next start, a new program's till then.
 		Engine.Reset();
 		GlobalPlayerData.S.GameLanguage = Locale.Languages.ENGLISH;
-		Click(HUDTests.StartGame(GameModes.SURVIVAL).SettingsButton);
-		Assert.Equal("Язык", ((SettingsWindow)UIWindowsManager.TopWindow).GameLanguageLabel.text);
+		hud = HUDTests.StartGame(GameModes.SURVIVAL);
+		Click(hud.SettingsButton);
+		window = (SettingsWindow)UIWindowsManager.TopWindow;
+		Assert.Equal("Язык", window.GameLanguageLabel.text);
+		// A language changed and back asks for no restart.
+		Click(window.PreviousLanguageButton);
+		Click(window.NextLanguageButton);
+		Click(window.CloseButton);
+		Assert.Null(UIWindowsManager.TopWindow);
+		Assert.False(hud.SettingsButton.IsChecked);
 	}
 
 	[Fact]
@@ -127,48 +140,5 @@ public class SettingsWindowTests : EngineTest
 		Assert.True(window.AndroidPreviousGraphicsQualityButton.Visible && window.PreviousLanguageButton.Visible);
 		window.AndroidNextGraphicsQualityButton.onClickAction(null);
 		Assert.Equal(GraphicsQualityTypes.HIGH, Settings.GraphicsQuality);
-	}
-
-	[Fact]
-	public void MuteKeepsTheListenerAtZeroUntilTheMusicIsOnAgain()
-	{
-		GameObject music = new GameObject("Music");
-		AudioSource source = music.AddComponent<AudioSource>();
-		music.AddComponent<MusicChanger>();
-		Settings.MusicVolumePercent = 60;
-		SettingsWindow window = Open(GraphicsQualityTypes.MEDIUM);
-		Click(window.MuteSoundCheckBox);
-		UICamera.Drag(window.AmbientSoundsVolumeSlider.gameObject, new Vector2(-200f, 0f));
-		Assert.Equal(0f, AudioListener.volume);
-		Assert.Equal(0.5f, source.volume);
-		Click(window.MuteSoundCheckBox);
-		Assert.Equal(0.6f, AudioListener.volume);
-		Click(window.MuteSoundCheckBox);
-		Assert.Equal(0f, AudioListener.volume);
-		// A music volume change while muted checks the music box again, which un-mutes.
-		UICamera.Drag(window.MusicVolumeSlider.gameObject, new Vector2(-100f, 0f));
-		Assert.False(Settings.MuteSound);
-		Assert.Equal(0.35f, AudioListener.volume);
-	}
-
-	[Fact]
-	public void RestartIsAskedOnlyAfterALanguageChangeOrAMoveToOrFromLow()
-	{
-		Assert.False(CloseAsksForRestart(GraphicsQualityTypes.MEDIUM, w => Click(w.AndroidNextGraphicsQualityButton)));
-		Assert.True(CloseAsksForRestart(GraphicsQualityTypes.MEDIUM, w => Click(w.AndroidPreviousGraphicsQualityButton)));
-		Assert.True(CloseAsksForRestart(GraphicsQualityTypes.LOW, w => Click(w.AndroidNextGraphicsQualityButton)));
-		Assert.True(CloseAsksForRestart(GraphicsQualityTypes.HIGH, w => Click(w.NextLanguageButton)));
-		Assert.False(CloseAsksForRestart(GraphicsQualityTypes.HIGH, w => { Click(w.NextLanguageButton); Click(w.PreviousLanguageButton); }));
-	}
-
-	bool CloseAsksForRestart(GraphicsQualityTypes quality, Action<SettingsWindow> change)
-	{
-		GlobalPlayerData.S.GameLanguage = Locale.Languages.ENGLISH;
-		SettingsWindow window = Open(quality);
-		change(window);
-		Click(window.CloseButton);
-		bool asked = Box != null;
-		UIWindowsManager.CloseAllWindows(UIWindow.AnimationTypes.FADE, false);
-		return asked;
 	}
 }

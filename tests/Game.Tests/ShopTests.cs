@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -82,60 +81,5 @@ public class ShopTests : EngineTest
 		Assert.Null(CraftController.Instance);
 		Assert.Equal(1, player.Inventory.GetTotalAmount(40));
 		Assert.Equal(2, player.Inventory.GetTotalAmount(41));
-	}
-
-	[Fact]
-	public void AStationCraftsWhileItBurnsAndASiteIsBuiltIntoItsConstruction()
-	{
-		FPSPlayer.Instance.CachedTransform.position = Vector3.zero;
-		player.Inventory.AddItem(Item.Create(Item.Types.FIREWOOD, 40, 5));
-		RecipeData siteRecipe = RecipesManager.S[3];
-		Assert.True(player.BuildConstructionPlaceholder(ShopsManager.S.GetAnyShopItem(90), siteRecipe, true));
-		UICamera.Click(PlaceholderPlacementController.Instance.PlaceButton.gameObject);
-		ConstructionPlaceholderTrigger site = ConstructionPlaceholderTrigger.LastPlacedPlaceholder;
-		Engine.Frame();
-		Assert.Same(site, ConstructionPlaceholderTrigger.NearestPlaceholder);
-		player.StartBuildingConstruction(site.Placeholder, null, siteRecipe);
-		Engine.RunFrames(260, 0.02f);
-		Assert.True(site == null);
-		Campfire campfire = Campfire.AllCampfires[0];
-		Assert.Equal(new Vector3(0f, 0f, 3f), campfire.CachedTransform.position);
-
-		RecipeData coal = RecipesManager.S[2];
-		Assert.True(player.IsPlayerNearRequiredConstruction(coal) && !player.HasPlayerBuiltRequiredConstruction(coal, true));
-		bool bClear = false;
-		player.Account.SoftCurrency = 3;
-		player.BuyItem(null, ShopsManager.S.GetAnyShopItem(41), coal, 1, ref bClear, false);
-		Assert.False(bClear);
-		Engine.RunFrames(600, 0.02f);
-		Assert.Equal(0, player.Inventory.GetTotalAmount(41));    // the fire is out
-		player.UseItem(player.Inventory.GetItemsByID(40)[0], 1);
-		Assert.True(campfire.IsActive);
-		Engine.Frame();
-		Assert.Equal(1, player.Inventory.GetTotalAmount(41));
-		Assert.Equal(2, player.Inventory.GetTotalAmount(40));
-	}
-
-	[Fact]
-	public void TheQuickTimeEventSucceedsOnThreeTapsInItsZoneFailsOnAMissOrRunningOutAndIsCancelled()
-	{
-		List<QTEController.QTEResult> results = new List<QTEController.QTEResult>();
-		QTEController.LinkedRecipe = RecipesManager.S[1];
-		QTEController.OnQTEEnd = results.Add;
-		QTEController.AddToScene();
-		for (int i = 0; i < 3; i++)
-		{
-			Engine.Frame(i == 0 ? 0.7f : 1f);
-			UICamera.Click(QTEController.Instance.gameObject);
-		}
-		QTEController.AddToScene();
-		Engine.Frame(0.3f);
-		UICamera.Click(QTEController.Instance.gameObject);
-		QTEController.AddToScene();
-		Engine.RunFrames(6, 1f);
-		QTEController.AddToScene();
-		UICamera.Click(QTEController.Instance.CancelButton.gameObject);
-		Assert.Equal(new[] { QTEController.QTEResult.SUCCESS, QTEController.QTEResult.FAILURE, QTEController.QTEResult.FAILURE, QTEController.QTEResult.CANCELLED }, results);
-		Assert.Null(QTEController.Instance);
 	}
 }

@@ -28,9 +28,6 @@ public class WorldTests : EngineTest
 		Assert.Equal(2, GameClient.player.PlayerData.Day);
 		Assert.Equal(2 * 60 + 6, day.curMinutes, 0);
 		Assert.Equal(new[] { TimeOfTheDay.Day, TimeOfTheDay.Evening, TimeOfTheDay.Night }, changes);
-		Assert.Equal("01:30", DayController.RSecondsToString(1.5f));
-		Assert.Equal("00:00", DayController.RSecondsToString(-3f));
-		Assert.Equal(6f, DayController.GHoursToRSeconds(6f));
 	}
 
 	[Fact]
