@@ -18,7 +18,7 @@ public class AITests : EngineTest
 
 	// The game from its start, the player holding a pistol with the rounds, which its weapon
 	// button's long press chose from the list.
-	public static HUD Armed(int rounds)
+	internal static HUD Armed(int rounds)
 	{
 		HUD hud = HUDTests.StartGame(GameModes.SURVIVAL);
 		Item pistol = Item.Create(Item.Types.WEAPON, 1, 1);
@@ -31,7 +31,7 @@ public class AITests : EngineTest
 		return hud;
 	}
 
-	public static void Fire()
+	internal static void Fire()
 	{
 		UICamera.Press(HUD.Instance.FireButton.gameObject, true);
 		UICamera.Press(HUD.Instance.FireButton.gameObject, false);
