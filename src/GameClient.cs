@@ -316,7 +316,8 @@ public class GameClient : MonoBehaviour
 
 				// Fog of war is not loaded after a corrupted or mismatched save, because those saves
 				// have just been removed and the fresh black textures are wanted.
-				for (int j = 0; j < mapDatas.Count && playerDataLoad != DeserializationResults.CRITICAL_FAILURE && playerDataLoad != DeserializationResults.VERSIONS_MISMATCH; j++)
+				bool bIsSaveRemoved = playerDataLoad == DeserializationResults.CRITICAL_FAILURE || playerDataLoad == DeserializationResults.VERSIONS_MISMATCH;
+				for (int j = 0; !bIsSaveRemoved && j < mapDatas.Count; j++)
 				{
 					// LoadFogOfWar has no index parameter, so the map zone being read is passed
 					// through this field.

@@ -45,17 +45,22 @@ public class MiniMapWindow : UIWindow
 	}
 
 	// Clears the fog of the zone at the index wherever a texel's centre is within FOWRevealRadius of
-	// the position; the texels run along the zone's X, their rows along its Z.
+	// the position; the texels run along the zone's X, their rows along its Z. Only the texels of
+	// the square around the position are looked at.
 	public static void RevealFOW(MapData zone, int index, Vector3 position)
 	{
 		if (FOWTexturesColors == null)
 			return;
 		float texelWidth = zone.Width / FOWTextureSize;
 		float texelDepth = zone.Depth / FOWTextureSize;
-		for (int row = 0; row < FOWTextureSize; row++)
+		int firstRow = System.Math.Max(Mathf.FloorToInt((position.z - FOWRevealRadius - zone.Z) / texelDepth), 0);
+		int lastRow = System.Math.Min(Mathf.FloorToInt((position.z + FOWRevealRadius - zone.Z) / texelDepth), FOWTextureSize - 1);
+		int firstColumn = System.Math.Max(Mathf.FloorToInt((position.x - FOWRevealRadius - zone.X) / texelWidth), 0);
+		int lastColumn = System.Math.Min(Mathf.FloorToInt((position.x + FOWRevealRadius - zone.X) / texelWidth), FOWTextureSize - 1);
+		for (int row = firstRow; row <= lastRow; row++)
 		{
 			float dz = zone.Z + (row + 0.5f) * texelDepth - position.z;
-			for (int column = 0; column < FOWTextureSize; column++)
+			for (int column = firstColumn; column <= lastColumn; column++)
 			{
 				float dx = zone.X + (column + 0.5f) * texelWidth - position.x;
 				if (dx * dx + dz * dz <= FOWRevealRadius * FOWRevealRadius)
