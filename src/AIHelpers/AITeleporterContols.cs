@@ -28,9 +28,15 @@ namespace AIHelpers
 		private bool firstTime = true;
 		[System.NonSerialized]
 		private Vector3 hidePosition = Vector3.zero;
+		// Set from the hit until the AI is back, so a hit during the disappear delay starts no
+		// second hide.
+		[System.NonSerialized]
+		private bool teleporting;
 		// public funcs:
 		
 		public void OnHit(AI ai, FPSPlayer player, int mask) { 
+			if ( teleporting ) return;
+			teleporting = true;
 			// Started on the player, not the AI, because the AI's object is deactivated below and
 			// Unity stops coroutines running on an inactive object.
 			player.StartCoroutine(TeleporterLogics(ai,player.CachedTransform,mask));
@@ -145,6 +151,7 @@ namespace AIHelpers
 
 			if ( InPartSyst != null ) InPartSyst.Stop();
 			if ( OutPartSyst != null ) OutPartSyst.Stop();
+			teleporting = false;
 		}
 	}
 }

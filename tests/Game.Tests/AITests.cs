@@ -60,7 +60,7 @@ public class AITests : EngineTest
 	[Fact]
 	public void HitTeleporterVanishesAndComesBackBehindThePlayer()
 	{
-		Armed(1);
+		Armed(2);
 		AI ai = Teleporter(new Vector3(0f, 0f, 10f));
 		ParticleSystem effect = Spawn<ParticleSystem>("out", Vector3.zero);
 		effect.gameObject.AddComponent<AudioSource>();
@@ -71,9 +71,14 @@ public class AITests : EngineTest
 		Assert.NotSame(effect, shown);
 		Assert.True(shown.isPlaying);
 		Assert.Equal(new Vector3(0f, 0f, 10f), shown.transform.position);
-		Engine.RunFrames(36);
+		// A second hit before it has gone starts no second hide.
+		Engine.RunFrames(22);
+		Fire();
+		Assert.Same(shown, ai.Teleporter.OutPartSyst);
+		Engine.RunFrames(14);
 		Assert.False(ai.gameObject.activeSelf);
 		Assert.False(shown.isPlaying);
+		Assert.Equal(1, MasterSpawner.S.AllTriggerableObjects.size);
 		Assert.True(MasterSpawner.S.AllTriggerableObjects.Contains(ai.gameObject));
 		Engine.RunFrames(150);
 		Assert.False(ai.gameObject.activeSelf);
