@@ -156,6 +156,9 @@ public class GameClient : MonoBehaviour
 	
 	void OnDestroy()
 	{
+		// A second instance, destroyed at its wake, leaves the first one's state alone.
+		if (_S != this)
+			return;
 		GridStreaming.Reset();
 		SpawnRandomizerServer.ClearAll();
 		
@@ -446,11 +449,11 @@ public class GameClient : MonoBehaviour
 		// Incremented before the duplicate check, so HasPlayer is true as soon as any instance has
 		// woken; OnDestroy resets it to 0.
 		_HasPlayer++;
-		// A second instance destroys itself but still continues below, so S is reassigned to it
-		// and its data is loaded.
+		// A second instance destroys itself and leaves S and the loaded data to the first.
 		if (_S != null && _S != this)
 		{
 			Destroy(gameObject);
+			return;
 		}
 		S = this;
 		

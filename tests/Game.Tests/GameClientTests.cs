@@ -56,6 +56,12 @@ public class GameClientTests : EngineTest
 		Assert.Equal(37f, FPSPlayer.Instance.hitPoints);
 		Assert.Equal(110f, player.PlayerData.MaxHealth);
 		Assert.Equal(seed, MasterSpawner.S.SpawnSeed);
+		// A scene's own game client beside the running one goes, and leaves its session alone.
+		GameClient client = GameClient.S;
+		new GameObject("GameClient").AddComponent<GameClient>();
+		Engine.Frame();
+		Assert.Same(client, GameClient.S);
+		Assert.Same(player, GameClient.player);
 		Item backpack = Assert.Single(player.Inventory.GetItemsByType(Item.Types.BACKPACK));
 		player.InventorySlots.InsertItem(backpack, 1, false);
 		player.Inventory.RemoveItem(backpack);
