@@ -40,10 +40,12 @@ public partial class HUD : CachedMonoBehaviour {
                 }
             }
 
-            // In story mode, when the inventory is unavailable, a premium weapon's pass does not
-            // count toward the loop bound.
+            // In story mode, when the inventory is unavailable, a premium weapon gets no button and
+            // its pass does not count toward the loop bound.
             if (GlobalPlayerData.S.CurrentGameMode == GameModes.STORY && weapon != null && weapon.IsPremium && !GameClient.player.PlayerData.IsInventoryAvailable) {
                 i--;
+                curInventoryIndex++;
+                continue;
             }
             if (!canFishingHandBeShown && weapon != null && weapon.WeaponType == WeaponItem.Types.FISHING_ROD) {
                 weapon = null;
@@ -238,6 +240,8 @@ public partial class HUD : CachedMonoBehaviour {
 
             if (GlobalPlayerData.S.CurrentGameMode == GameModes.STORY && weapon != null && weapon.IsPremium && !GameClient.player.PlayerData.IsInventoryAvailable) {
                 i--;
+                curInventoryIndex++;
+                continue;
             }
             if (!canFishingHandBeShown && weapon != null && weapon.WeaponType == WeaponItem.Types.FISHING_ROD) {
                 weapon = null;

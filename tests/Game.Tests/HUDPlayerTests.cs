@@ -227,4 +227,20 @@ public class HUDPlayerTests : EngineTest
 		Assert.False(hud.ThrowableButtons[3].Visible);
 		UICamera.Press(hud.ThrowableButtons[0].gameObject, false);
 	}
+
+	[Fact]
+	public void InTheStoryBeforeTheInventoryOpensAPremiumWeaponIsNotListed()
+	{
+		HUD hud = HUDTests.StartGame(GameModes.STORY);
+		give(Item.Types.WEAPON, 10, 1, true);
+		give(Item.Types.WEAPON, 1, 1, true);
+		give(Item.Types.WEAPON, 2, 1, true);
+		give(Item.Types.WEAPON, 12, 1);
+		give(Item.Types.WEAPON, 13, 1);
+		UICamera.Click(hud.WeaponButtons[0].gameObject);
+		Assert.Equal("Pistol", hud.WeaponButtons[1].CurrentWeapon.Title);
+		Assert.Null(hud.WeaponButtons[2].CurrentWeapon);
+		Assert.Equal(13, hud.WeaponButtons[3].CurrentWeapon.ID);
+		Assert.Equal(12, hud.WeaponButtons[4].CurrentWeapon.ID);
+	}
 }
