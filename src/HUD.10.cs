@@ -146,10 +146,10 @@ public partial class HUD : CachedMonoBehaviour
 		float distance			= new Vector2( deltaX , deltaY ).magnitude ;
 
 		// The flight time scales with the ratio of straight-line distance to vertical distance, so
-		// a button that sits level with the target flies longer than one directly above or below
-		// it. With a base time of 0.5, deltaX 30 and deltaY 40, the distance is 50 and the
-		// duration is 0.5 * 50 / 40 = 0.625.
-		animatedButton.Interpolator.Duration = GameSettings.S.HUDCraftShortcutVanishingAnimationTime * ( distance / verticalDistance ) ;
+		// a button off to the side flies longer than one directly above or below it; one level
+		// with the target flies in the base time. With a base time of 0.5, deltaX 30 and deltaY
+		// 40, the distance is 50 and the duration is 0.5 * 50 / 40 = 0.625.
+		animatedButton.Interpolator.Duration = GameSettings.S.HUDCraftShortcutVanishingAnimationTime * ( verticalDistance > 0.0f ? distance / verticalDistance : 1.0f ) ;
 		animatedButton.Interpolator.Start() ;
 		animatedButton.Visible = true ;
 

@@ -1048,8 +1048,8 @@ public partial class HUD : CachedMonoBehaviour
                     ConstructionPlaceholderTrigger previousTrigger = this.nearestPlaceholderTrigger;
                     this.nearestPlaceholderTrigger = ConstructionPlaceholderTrigger.NearestPlaceholder;
                     // The title popup appears only on a forced update when a placeholder was
-                    // already tracked.
-                    if (this.bForceNearbyConstructionUpdate && previousTrigger != null)
+                    // already tracked and one is still found.
+                    if (this.bForceNearbyConstructionUpdate && previousTrigger != null && this.nearestPlaceholderTrigger != null)
                     {
                         int resultingItemID = this.nearestPlaceholderTrigger.Placeholder.Recipe.ResultingItemID;
                         Item item = ShopsManager.S.GetAnyShopItem(resultingItemID);

@@ -398,10 +398,10 @@ public partial class HUD : CachedMonoBehaviour {
 					{
 						// If any artifact is 2 zones away - mark secondary zone passage
 						criticalZonePassageIdx = playerMapIndex > objectMapIndex ? criticalZonePassageIdx - 1 : criticalZonePassageIdx + 1;
-						// The second marker is not null-checked before its position is read below.
+						// Without a second marker the arrow keeps its target.
 						criticalZonePassage = ZonesPassageMarker.GetMarkerByIndex(criticalZonePassageIdx);
 
-						sqrDistance = (playerPosition - criticalZonePassage.CachedTransform.position).sqrMagnitude;
+						sqrDistance = criticalZonePassage != null ? (playerPosition - criticalZonePassage.CachedTransform.position).sqrMagnitude : 0.0f;
 						if (sqrDistance > 400.0f)
 						{
 							// If distance from player to critical zone passage is more then 20 units, mark critical zone passage
