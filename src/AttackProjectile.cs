@@ -51,6 +51,13 @@ public class AttackProjectile : CachedMonoBehaviour {
 		
 		float len1 = Mathf.Sqrt(xzSqrLength);
 		
+		// Straight above or below, or with no direction, there is no horizontal speed to scale:
+		// the projectile goes straight up or down at XSpeed.
+		if ( len1 == 0f ) {
+			ySpeed = Y < 0f ? -XSpeed : XSpeed;
+			return;
+		}
+		
 		Direction = Direction*XSpeed/ len1;
 		
 		Direction.y = XSpeed*Y/len1 + GravityAcceleration*len1/(XSpeed*2);

@@ -228,13 +228,13 @@ public partial class HUD : CachedMonoBehaviour
             messageBoxSettings.Message = Locale.Instance.Get("UI/Messages/OptionalQuestRefusalConfirmation");
             messageBoxSettings.LeftButtonText = Locale.Instance.Get("UI/Global/No");
             messageBoxSettings.RightButtonText = Locale.Instance.Get("UI/Global/Yes");
-            // activeTask is read when the player confirms, not when the dialog opens. If the
-            // active task changes while the box is showing, the task that is current at
-            // confirmation is the one abandoned.
+            // The task shown when the box opens is the one abandoned, even if the active task
+            // changes while the box is showing.
+            QuestTaskData refusedTask = activeTask;
             messageBoxSettings.OnRightButtonClick = () =>
             {
-                GameClient.player.tasksManager.AbandonOptionalQuest(activeTask);
-                OnPlayerAbandonedSecondaryQuestTask(activeTask);
+                GameClient.player.tasksManager.AbandonOptionalQuest(refusedTask);
+                OnPlayerAbandonedSecondaryQuestTask(refusedTask);
             };
             UIMessageBox.Show(messageBoxSettings);
         }
@@ -295,11 +295,11 @@ public partial class HUD : CachedMonoBehaviour
 
                             if (ShopWindow.NoCraftLimits)
                             {
-                                // When NoCraftLimits is set, the placeholder is filled with the
-                                // amount that is still missing. In that case missingAmount is not
-                                // reset, so the part that was missing is still reported as missing
-                                // below.
-                                addedCount = missingAmount;
+                                // When NoCraftLimits is set, the placeholder is also filled with
+                                // the amount that is still missing, and nothing is reported as
+                                // missing below.
+                                addedCount += missingAmount;
+                                missingAmount = 0;
                             }
 
                             // Ingredients go into the placeholder one unit per clone, each with

@@ -820,8 +820,11 @@ public partial class HUD : CachedMonoBehaviour
 		{
 			UITexturesManager.Unload(BlackoutTexture);
 		}
-		// The routine is kept so StopBlackout(true) can stop it. If the HUD object is inactive,
-		// StartCoroutine cannot run it, so it is queued in nonStartedCoroutines instead.
+		// The routine is kept so StopBlackout(true) can stop it, and a new blackout stops the one
+		// before it. If the HUD object is inactive, StartCoroutine cannot run it, so it is queued
+		// in nonStartedCoroutines instead.
+		if (blackoutRoutine != null)
+			StopCoroutine(blackoutRoutine);
 		blackoutRoutine = DoBlackout(maxAlpha, fadeLength, delayBetweenBlinks);
 		if (CachedGameObject.activeInHierarchy)
 		{
@@ -964,7 +967,7 @@ public partial class HUD : CachedMonoBehaviour
 				{
 					RemedyItem remedy = button.UserData as RemedyItem;
 					UITexture iconTexture = button.GetTexture(0);
-					iconTexture.color = remedy != null && remedy.IsBroken ? UIColors.Instance.BrokenItemColor : Color.white;
+					iconTexture.color = ((Item)button.UserData).IsBroken ? UIColors.Instance.BrokenItemColor : Color.white;
 					if (remedy != null)
 					{
 						float itemCooldown = GameClient.player.PlayerData.GetItemCooldownEndTime(remedy.ID);

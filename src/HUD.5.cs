@@ -876,9 +876,7 @@ public partial class HUD : CachedMonoBehaviour
                     }
 
                     ++dialogIndex;
-                    // When there is no intro, the pages after the first outro page are read as
-                    // AFTER_START, not as outroDialogType.
-                    outro = getDialogPart(quest.ID, DialogTypes.AFTER_START, dialogIndex, descriptor.DialogNPCID, ref outroIconPostfix);
+                    outro = getDialogPart(quest.ID, outroDialogType, dialogIndex, descriptor.DialogNPCID, ref outroIconPostfix);
                     if (outro.Length == 0)
                     {
                         UIInfoBox.Instance.ActionButton.Text = Locale.Instance.Get("UI/Global/Ok");
