@@ -323,11 +323,11 @@ public class SettingsWindow : UIWindow
 		// Slider factor 0..1 mapped to a whole percent, e.g. 0.456 becomes 46.
 		int num = Mathf.RoundToInt(0f + MusicVolumeSlider.FactorValue * 100f);
 		GlobalPlayerData.S.Settings.MusicVolumePercent = num;
-		// While muted, the music box is checked again: its check action un-mutes and sets the
-		// listener from the new percent.
+		// While muted the listener stays at 0 and the music box stays unchecked; the new percent is
+		// only stored for later.
 		if (GlobalPlayerData.S.Settings.MuteSound)
 		{
-			MuteSoundCheckBox.IsChecked = true;
+			MuteSoundCheckBox.IsChecked = false;
 		}
 		else
 		{

@@ -72,9 +72,12 @@ public class SettingsWindowTests : EngineTest
 		Click(window.MuteSoundCheckBox);
 		Assert.True(Settings.MuteSound);
 		Assert.Equal(0f, AudioListener.volume);
-		// A music volume change while muted checks the music box again, which un-mutes.
+		// A music volume change while muted is kept for when the music is back on.
 		UICamera.Drag(window.MusicVolumeSlider.gameObject, new Vector2(-100f, 0f));
-		Assert.False(Settings.MuteSound);
+		Assert.True(Settings.MuteSound);
+		Assert.False(window.MuteSoundCheckBox.IsChecked);
+		Assert.Equal(0f, AudioListener.volume);
+		Click(window.MuteSoundCheckBox);
 		Assert.Equal(0.5f, AudioListener.volume);
 		Click(window.ShowGrassCheckBox);
 		Assert.False(player.IsGrassVisible || grid.IsGrassVisible || Settings.IsGrassVisible);
