@@ -810,6 +810,8 @@ public partial class HUD : CachedMonoBehaviour
 	
 	public void StartBlackout(float maxAlpha, float fadeLength, float delayBetweenBlinks, Color color, string maskTextureName=null)
 	{
+		// A new blackout stops the one before it.
+		StopBlackout(true);
 		bBlackout = true;
 		BlackoutTexture.color = color;
 		if (maskTextureName != null && maskTextureName.Length > 0)
@@ -820,11 +822,8 @@ public partial class HUD : CachedMonoBehaviour
 		{
 			UITexturesManager.Unload(BlackoutTexture);
 		}
-		// The routine is kept so StopBlackout(true) can stop it, and a new blackout stops the one
-		// before it. If the HUD object is inactive, StartCoroutine cannot run it, so it is queued
-		// in nonStartedCoroutines instead.
-		if (blackoutRoutine != null)
-			StopCoroutine(blackoutRoutine);
+		// The routine is kept so StopBlackout(true) can stop it. If the HUD object is inactive,
+		// StartCoroutine cannot run it, so it is queued in nonStartedCoroutines instead.
 		blackoutRoutine = DoBlackout(maxAlpha, fadeLength, delayBetweenBlinks);
 		if (CachedGameObject.activeInHierarchy)
 		{
