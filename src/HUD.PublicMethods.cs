@@ -899,10 +899,10 @@ public partial class HUD : CachedMonoBehaviour
 		{
 			// Belt slots start at slot id 20, so belt button i maps to slot 20 + i.
 			int slotID = 20 + i;
-			Item belItem = GameClient.player.InventorySlots.GetItemForSlot(slotID);
-			if (belItem == item)
+			Item beltItem = GameClient.player.InventorySlots.GetItemForSlot(slotID);
+			if (beltItem == item)
 			{
-				System.Collections.Generic.List<Item> otherItems = GameClient.player.Inventory.GetItemsByID(belItem.ID);
+				System.Collections.Generic.List<Item> otherItems = GameClient.player.Inventory.GetItemsByID(beltItem.ID);
 				Item nextItem = null;
 				if (otherItems != null && otherItems.Count > 0)
 				{
@@ -920,7 +920,7 @@ public partial class HUD : CachedMonoBehaviour
 				// in its slot.
 				if (nextItem != null)
 				{
-					GameClient.player.InventorySlots.RemoveItem(belItem);
+					GameClient.player.InventorySlots.RemoveItem(beltItem);
 					GameClient.player.InventorySlots.InsertItem(nextItem, slotID, true);
 				}
 				break;
@@ -1027,18 +1027,18 @@ public partial class HUD : CachedMonoBehaviour
 		// 10 and 30 and a max of 50, a radiation of 20 reads 50.
 		for (int i = 0; i < rc.RadiationChangePlaces.Count; i++)
 		{
-			float val = rc.RadiationChangePlaces[i];
-			if (radiation > val)
+			float changePlace = rc.RadiationChangePlaces[i];
+			if (radiation > changePlace)
 			{
-				min = val;
+				min = changePlace;
 				// The last match wins, so the band is the highest change place below the radiation
 				// and the next place, or the max.
 				max = (i + 1 < rc.RadiationChangePlaces.Count) ? rc.RadiationChangePlaces[i + 1] : rc.MaxRadiation;
 			}
-			else if (i == 0 && radiation < val)
+			else if (i == 0 && radiation < changePlace)
 			{
 				min = 0f;
-				max = val;
+				max = changePlace;
 				break;
 			}
 		}
