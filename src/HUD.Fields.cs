@@ -800,9 +800,9 @@ public partial class HUD : CachedMonoBehaviour
                 this.crosshairScaleFactor = Mathf.Clamp01(value);
                 // Linear scale between 1 and the configured maximum. With a maximum of 2 and a
                 // factor of 0.5, a 40x40 default crosshair becomes 60x60.
-                float num = 1f + this.crosshairScaleFactor * (GameSettings.S.HUDMaxCrosshairScaleFactor - 1f);
-                this.Crosshair.width = Mathf.RoundToInt(this.defaultCrosshairSize.x * num);
-                this.Crosshair.height = Mathf.RoundToInt(this.defaultCrosshairSize.y * num);
+                float scale = 1f + this.crosshairScaleFactor * (GameSettings.S.HUDMaxCrosshairScaleFactor - 1f);
+                this.Crosshair.width = Mathf.RoundToInt(this.defaultCrosshairSize.x * scale);
+                this.Crosshair.height = Mathf.RoundToInt(this.defaultCrosshairSize.y * scale);
             }
         }
     }
@@ -982,11 +982,11 @@ public partial class HUD : CachedMonoBehaviour
                 }
                 else if (itemByID != null && itemByID.Type == Item.Types.SIMPLE_CONSTRUCTION)
                 {
-                    foreach (SimpleConstruction current in SimpleConstruction.AllSimpleConstructions)
+                    foreach (SimpleConstruction construction in SimpleConstruction.AllSimpleConstructions)
                     {
                         // Only constructions that have an activation time and are not yet
                         // activated count.
-                        if (current.ActivationTime > 0.0 && !current.IsActivated && current.ItemID == iItemID)
+                        if (construction.ActivationTime > 0.0 && !construction.IsActivated && construction.ItemID == iItemID)
                         {
                             return true;
                         }
@@ -1104,8 +1104,8 @@ public partial class HUD : CachedMonoBehaviour
             // label shows right now.
             if (bPreventDupes && data.MessageSource is string)
             {
-                string b = Locale.Instance.Get((string)data.MessageSource);
-                if (this.MessageLabel.text.Equals(b))
+                string translatedText = Locale.Instance.Get((string)data.MessageSource);
+                if (this.MessageLabel.text.Equals(translatedText))
                 {
                     return;
                 }
