@@ -779,7 +779,7 @@ public partial class HUD : CachedMonoBehaviour
             // The value is kept even when no HUD exists; the jump button is updated only when one
             // does.
             HUD.bAllowPlayerJump = value;
-            if ((UnityEngine.Object)HUD.Instance != (UnityEngine.Object)null)
+            if (HUD.Instance != null)
             {
                 HUD.Instance.JumpButton.Visible = HUD.bAllowPlayerJump;
             }
@@ -890,7 +890,7 @@ public partial class HUD : CachedMonoBehaviour
             // Hiding passes the empty list, so every keyword collision control is synchronized
             // away; emptyOffsetsList must therefore stay empty.
             BetterList<BaseTaskData.OffsetData> activeList = (!value) ? this.emptyOffsetsList : this.offsetsList;
-            UI.SynchronizeKeywordCollisions((TaskDetailsDescriptionLabel.cachedTransform.parent).gameObject, this.MobKeywordPrefab, popupDepth, ref activeList, ref this.keywordControlsList);
+            UI.SynchronizeKeywordCollisions(TaskDetailsDescriptionLabel.cachedTransform.parent.gameObject, this.MobKeywordPrefab, popupDepth, ref activeList, ref this.keywordControlsList);
         }
     }
 
@@ -935,12 +935,12 @@ public partial class HUD : CachedMonoBehaviour
         // only while GetZone finds that zone; a null zone ends the check with false.
         if (this.activeTask.CompletionZoneID >= 0 && this.activeTask.State == BaseTaskData.States.COMPLETED && !this.activeTask.IsDelivered)
         {
-            return (UnityEngine.Object)QuestZoneTrigger.GetZone(this.activeTask.CompletionZoneID) != (UnityEngine.Object)null;
+            return QuestZoneTrigger.GetZone(this.activeTask.CompletionZoneID) != null;
         }
         if (this.activeTask.Type == TaskTypes.REACH_ZONE)
         {
             QuestZoneTrigger zone = QuestZoneTrigger.GetZone(this.activeTask.TargetID);
-            if (this.activeTask.IsIndicationForbidden || (UnityEngine.Object)zone == (UnityEngine.Object)null)
+            if (this.activeTask.IsIndicationForbidden || zone == null)
             {
                 return false;
             }

@@ -902,7 +902,7 @@ public partial class HUD : CachedMonoBehaviour
 			Item beltItem = GameClient.player.InventorySlots.GetItemForSlot(slotID);
 			if (beltItem == item)
 			{
-				System.Collections.Generic.List<Item> otherItems = GameClient.player.Inventory.GetItemsByID(beltItem.ID);
+				List<Item> otherItems = GameClient.player.Inventory.GetItemsByID(beltItem.ID);
 				Item nextItem = null;
 				if (otherItems != null && otherItems.Count > 0)
 				{
@@ -1045,7 +1045,7 @@ public partial class HUD : CachedMonoBehaviour
 		
 		// When both bounds stay 0 (no change places, or radiation equals the first one), the
 		// result is 0 and the division is skipped.
-		float progress = (min == 0.0f && max == 0.0f) ? 0.0f : (float)(radiation - min) / (max - min);
+		float progress = (min == 0.0f && max == 0.0f) ? 0.0f : (radiation - min) / (max - min);
 		
 		PlayerVirusLabel.text = Mathf.RoundToInt(progress * 100).ToString();
 	}
