@@ -703,8 +703,7 @@ public partial class HUD : CachedMonoBehaviour
 		FireButton.IsDisabled = true;
 		fireButtonCooldownTime = cooldownTime;
 		fireButtonCooldownEndTime = Time.time + cooldownTime;
-		UISprite sprite = FireButton.GetSprite(1);
-		sprite.fillAmount = 1f;
+		FireButton.GetSprite(1).fillAmount = 1f;
 	}
 	
 	
@@ -877,8 +876,7 @@ public partial class HUD : CachedMonoBehaviour
 			blackoutFadeInterpolator.Start();
 			while (bBlackout && blackoutFadeInterpolator.IsActive)
 			{
-				float factor = 1f - blackoutFadeInterpolator.GetValue(0f);
-				BlackoutPanel.alpha = maxAlpha * factor;
+				BlackoutPanel.alpha = maxAlpha * (1f - blackoutFadeInterpolator.GetValue(0f));
 				blackoutFadeInterpolator.Duration = fadeLength * pd.BlackoutSpeedFactor;
 				yield return 0;
 			}
@@ -945,8 +943,7 @@ public partial class HUD : CachedMonoBehaviour
 				button.DynamicIconSubFolder = "Items";
 				button.DynamicIcon = item != null ? item.IconName : null;
 				button.UserData = item;
-				UITexture iconTexture = button.GetTexture(0);
-				iconTexture.color = item != null && item.IsBroken ? UIColors.Instance.BrokenItemColor : Color.white;
+				button.GetTexture(0).color = item != null && item.IsBroken ? UIColors.Instance.BrokenItemColor : Color.white;
 				button.Text = item != null ? "x" + GameClient.player.Inventory.GetTotalAmount(item.ID) : string.Empty;
 			}
 		}
@@ -965,8 +962,7 @@ public partial class HUD : CachedMonoBehaviour
 				if (button.UserData != null)
 				{
 					RemedyItem remedy = button.UserData as RemedyItem;
-					UITexture iconTexture = button.GetTexture(0);
-					iconTexture.color = ((Item)button.UserData).IsBroken ? UIColors.Instance.BrokenItemColor : Color.white;
+					button.GetTexture(0).color = ((Item)button.UserData).IsBroken ? UIColors.Instance.BrokenItemColor : Color.white;
 					if (remedy != null)
 					{
 						float itemCooldown = GameClient.player.PlayerData.GetItemCooldownEndTime(remedy.ID);
@@ -1142,8 +1138,7 @@ public partial class HUD : CachedMonoBehaviour
 		// Weight is stored in grams and shown in kilograms to one decimal place, against the
 		// strength value.
 		InventoryWeightLabel.text = (GameClient.player.Inventory.CurrentWeight/1000.0f).ToString("0.0") + " / " + GameClient.player.PlayerData.StrengthValue.ToString("0") + " " + Locale.Instance.Get("UI/Characteristics/Kg", null);
-		UITexture iconTexture = InventoryButton.GetTexture(0);
-		iconTexture.color = isRed ? Color.red : Color.white;
+		InventoryButton.GetTexture(0).color = isRed ? Color.red : Color.white;
 	}
 	
 	
