@@ -721,9 +721,9 @@ public partial class HUD : CachedMonoBehaviour
 
     private void onPlayerInventoryChanged()
     {
-        // Despite its name, this flag is true only when no throwable button holds an item. In that
-        // case a new throwable is picked automatically.
-        bool anyThrowableSelected = true;
+        // This flag is true only when no throwable button holds an item. In that case a new
+        // throwable is picked automatically.
+        bool noThrowableSelected = true;
         for (int i = 0; i < ThrowableButtons.Length; ++i)
         {
             UIThrowableButton throwableButton = ThrowableButtons[i];
@@ -739,10 +739,10 @@ public partial class HUD : CachedMonoBehaviour
             }
             if (throwableButton.CurrentItem != null)
             {
-                anyThrowableSelected = false;
+                noThrowableSelected = false;
             }
         }
-        if (anyThrowableSelected || ThrowableButtons[0].CurrentItem == null)
+        if (noThrowableSelected || ThrowableButtons[0].CurrentItem == null)
         {
             // The first throwable by sort order is chosen. If there is none, the stored selection
             // is set to -1.
