@@ -361,12 +361,12 @@ public partial class HUD : CachedMonoBehaviour
                     bool bRequiredCollectibles = false;
                     // A recipe that is not a construction and already appears in CraftedItemsMap
                     // is sent to the shop instead of being crafted again.
-                    bool bRequiredItems = recipe.Type != RecipeData.Types.CONSTRUCTION && GameClient.player.CraftedItemsMap.ContainsKey(recipe.ID);
+                    bool bIsBeingCrafted = recipe.Type != RecipeData.Types.CONSTRUCTION && GameClient.player.CraftedItemsMap.ContainsKey(recipe.ID);
                     // If the recipe is blocked in any way (not enough collectibles, cannot be
                     // crafted, or the player is not near the required construction), the shop is
                     // opened so the player can see what is missing.
                     if (((item.ShopInfo != null) && bShouldBeBought && !GameClient.player.DoesPlayerHaveEnoughCollectiblesForPurchase(item, recipe, out bRequiredCollectibles)) ||
-                        (bRequiredItems || !GameClient.player.CanRecipeBeCrafted(recipe) || !GameClient.player.IsPlayerNearRequiredConstruction(recipe)))
+                        (bIsBeingCrafted || !GameClient.player.CanRecipeBeCrafted(recipe) || !GameClient.player.IsPlayerNearRequiredConstruction(recipe)))
                     {
                         // Вызови окно магазина, где можно посмотреть, какие еще нужны сущности
                         StoreButton.IsChecked = true;
@@ -376,7 +376,7 @@ public partial class HUD : CachedMonoBehaviour
                     #endregion
 
                     int shopID = ShopsManager.S.GetItemShopDataID(item.ID);
-                    ShopData data = ShopsManager.S.GetShopData(shopID);
+                    ShopData shopData = ShopsManager.S.GetShopData(shopID);
 
                     if (bShouldBeBought)
                     {
@@ -385,7 +385,7 @@ public partial class HUD : CachedMonoBehaviour
                         // shortcuts are not rebuilt partway through. They are refreshed once below
                         // if the purchase succeeded.
                         this.bBlockNearbyConstructionShortcutsUpdate = true;
-                        GameClient.player.BuyItem(data, item, recipe, 1, ref bClearIngredients, false);
+                        GameClient.player.BuyItem(shopData, item, recipe, 1, ref bClearIngredients, false);
                         this.bBlockNearbyConstructionShortcutsUpdate = false;
                         // When bClearIngredients is left false, the purchase is treated as having
                         // gone through.
