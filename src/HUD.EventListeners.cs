@@ -115,10 +115,10 @@ public partial class HUD : CachedMonoBehaviour
                         if (activeTask.Type == TaskTypes.BLOW_ITEM || activeTask.Type == TaskTypes.USE_ITEM || activeTask.Type == TaskTypes.SLEEP)
                         {
                             int targetID = activeTask.TargetID;
-                            Item candidate = ShopsManager.S.GetAnyShopItem(targetID);
+                            Item targetItem = ShopsManager.S.GetAnyShopItem(targetID);
                             // A sleep task only points to the minimap if a sanctuary with the
                             // target item ID exists in the world.
-                            if ((activeTask.Type == TaskTypes.SLEEP) && (candidate != null) && (candidate.Type == Item.Types.SANCTUARY))
+                            if ((activeTask.Type == TaskTypes.SLEEP) && (targetItem != null) && (targetItem.Type == Item.Types.SANCTUARY))
                             {
                                 foreach (Sanctuary sanctuary in Sanctuary.AllSanctuaries)
                                 {
@@ -130,7 +130,7 @@ public partial class HUD : CachedMonoBehaviour
                                     }
                                 }
                             }
-                            else if (candidate != null && candidate.Type == Item.Types.SIMPLE_CONSTRUCTION)
+                            else if (targetItem != null && targetItem.Type == Item.Types.SIMPLE_CONSTRUCTION)
                             {
                                 foreach (SimpleConstruction construction in SimpleConstruction.AllSimpleConstructions)
                                 {
