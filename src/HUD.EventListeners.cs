@@ -384,9 +384,9 @@ public partial class HUD : CachedMonoBehaviour
                         // This flag is set while the purchase runs so the nearby construction
                         // shortcuts are not rebuilt partway through. They are refreshed once below
                         // if the purchase succeeded.
-                        this.bBlockNearbyConstructionShortcutsUpdate = true;
+                        bBlockNearbyConstructionShortcutsUpdate = true;
                         GameClient.player.BuyItem(shopData, item, recipe, 1, ref bClearIngredients, false);
-                        this.bBlockNearbyConstructionShortcutsUpdate = false;
+                        bBlockNearbyConstructionShortcutsUpdate = false;
                         // When bClearIngredients is left false, the purchase is treated as having
                         // gone through.
                         if (!bClearIngredients)
@@ -824,21 +824,21 @@ public partial class HUD : CachedMonoBehaviour
             // Keyword widgets are drawn above the label. Their depth is the panel depth times 1000
             // plus the label depth plus 1.
             int keywordBaseDepth = MainPanel.depth * 1000 + TaskDetailsDescriptionLabel.depth + 1;
-            this.TaskDetailsDescriptionLabel.text = activeTask.GetEnhancedDescription(TaskDetailsDescriptionLabel, GameClient.player.LoadedLocationID, ref offsetsList);
-            UI.SynchronizeKeywordCollisions(this.TaskDetailsDescriptionLabel.cachedTransform.parent.gameObject, MobKeywordPrefab, keywordBaseDepth, ref offsetsList, ref keywordControlsList);
+            TaskDetailsDescriptionLabel.text = activeTask.GetEnhancedDescription(TaskDetailsDescriptionLabel, GameClient.player.LoadedLocationID, ref offsetsList);
+            UI.SynchronizeKeywordCollisions(TaskDetailsDescriptionLabel.cachedTransform.parent.gameObject, MobKeywordPrefab, keywordBaseDepth, ref offsetsList, ref keywordControlsList);
         }
 
-        this.AreTaskDetailsVisible = button.IsChecked;
+        AreTaskDetailsVisible = button.IsChecked;
 
         // A display duration of 0 keeps the details open until the player closes them. A closure
         // time of 0 means no automatic closing.
         if (button.IsChecked && (GameSettings.S.HUDTaskDetailsDisplayDuration != 0))
         {
-            this.taskDetailsClosureTime = Time.time + GameSettings.S.HUDTaskDetailsDisplayDuration;
+            taskDetailsClosureTime = Time.time + GameSettings.S.HUDTaskDetailsDisplayDuration;
         }
         else
         {
-            this.taskDetailsClosureTime = 0f;
+            taskDetailsClosureTime = 0f;
         }
     }
 
@@ -885,11 +885,11 @@ public partial class HUD : CachedMonoBehaviour
         // quests are queued for completion and may show their completion message right away.
         if (questTask.IsPrimaryQuest || GlobalPlayerData.S.IsSecondMapMode())
         {
-            this.completedQuestTasksWhichNeedReporting.Add(questTask);
+            completedQuestTasksWhichNeedReporting.Add(questTask);
         }
         else
         {
-            this.optionalQuestsWhichNeedCompletion.Add(questTask);
+            optionalQuestsWhichNeedCompletion.Add(questTask);
 
             string conclusionKey = "QuestTasks/" + QuestTaskIdentifiers.S.GetValue(questTask.ID) + "/CompletionMessage";
             // The message is shown only if the locale has a non-empty completion text for this
@@ -928,7 +928,7 @@ public partial class HUD : CachedMonoBehaviour
     {
         if (questTask.IsPrimaryQuest || GlobalPlayerData.S.IsSecondMapMode())
         {
-            this.questTasksWhichNeedDeliveryStartReporting.Add(questTask);
+            questTasksWhichNeedDeliveryStartReporting.Add(questTask);
         }
     }
 
