@@ -177,9 +177,9 @@ public partial class HUD : CachedMonoBehaviour {
                 }
 
                 WeaponItem weaponItem = (WeaponItem)item;
-                WeaponItem weaponItemToStore = null;
-                if (tempWeaponsMap.TryGetValue(item.ID, out weaponItemToStore)) {
-                    if (weaponItemToStore.Durability < weaponItem.Durability) {
+                WeaponItem storedWeaponItem = null;
+                if (tempWeaponsMap.TryGetValue(item.ID, out storedWeaponItem)) {
+                    if (storedWeaponItem.Durability < weaponItem.Durability) {
                         tempWeaponsMap[item.ID] = weaponItem;
                     }
                 } else {
