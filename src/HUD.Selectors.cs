@@ -21,7 +21,7 @@ public partial class HUD : CachedMonoBehaviour {
         bool canFishingHandBeShown = FishingRod.IsFishingAllowed();
         // While the held weapon is non-null, one empty (bare-hands) entry may be shown. After that
         // first empty entry, further null weapons get no button.
-        bool isCurrentWeaponNull = (WeaponButtons[0].CurrentWeapon == null);
+        bool isEmptyEntryShown = (WeaponButtons[0].CurrentWeapon == null);
         bool isCurrentWeaponEquipped = true;
 
         gatherUnequippedWeapons(ref tempWeaponsList);
@@ -51,7 +51,7 @@ public partial class HUD : CachedMonoBehaviour {
                 weapon = null;
             }
 
-            bool doWeaponButtonExist = (weapon != null || !isCurrentWeaponNull);
+            bool doWeaponButtonExist = (weapon != null || !isEmptyEntryShown);
             if (doWeaponButtonExist) {
                 UIWeaponButton weaponButton = WeaponButtons[curWeaponSelectorIndex];
                 weaponButton.Phase = (int)(isCurrentWeaponEquipped ? WeaponButtonPhases.EQUIPPED : WeaponButtonPhases.DEFAULT);
@@ -65,7 +65,7 @@ public partial class HUD : CachedMonoBehaviour {
                 secondaryLabel.color = weapon != null && weapon.IsPremium ? UIColors.Instance.PremiumItemColor : Color.white;
 
                 if (weapon == null) {
-                    isCurrentWeaponNull = true;
+                    isEmptyEntryShown = true;
                 }
 
                 curWeaponSelectorIndex++;
@@ -219,7 +219,7 @@ public partial class HUD : CachedMonoBehaviour {
         int extraInventoryIndex = 0;
 
         bool canFishingHandBeShown = FishingRod.IsFishingAllowed();
-        bool isCurrentWeaponNull = (weaponButton.CurrentWeapon == null);
+        bool isEmptyEntryShown = (weaponButton.CurrentWeapon == null);
         bool isCurrentWeaponEquipped = true;
 
         gatherUnequippedWeapons(ref tempWeaponsList);
@@ -247,7 +247,7 @@ public partial class HUD : CachedMonoBehaviour {
                 weapon = null;
             }
 
-            if (weapon != null || !isCurrentWeaponNull) {
+            if (weapon != null || !isEmptyEntryShown) {
                 isMorePresent = true;
                 break;
             } else if (isCurrentWeaponEquipped) {
