@@ -115,10 +115,10 @@ public partial class HUD : CachedMonoBehaviour
                         if (activeTask.Type == TaskTypes.BLOW_ITEM || activeTask.Type == TaskTypes.USE_ITEM || activeTask.Type == TaskTypes.SLEEP)
                         {
                             int targetID = activeTask.TargetID;
-                            Item candidate = ShopsManager.S.GetAnyShopItem(targetID);
+                            Item targetItem = ShopsManager.S.GetAnyShopItem(targetID);
                             // A sleep task only points to the minimap if a sanctuary with the
                             // target item ID exists in the world.
-                            if ((activeTask.Type == TaskTypes.SLEEP) && (candidate != null) && (candidate.Type == Item.Types.SANCTUARY))
+                            if ((activeTask.Type == TaskTypes.SLEEP) && (targetItem != null) && (targetItem.Type == Item.Types.SANCTUARY))
                             {
                                 foreach (Sanctuary sanctuary in Sanctuary.AllSanctuaries)
                                 {
@@ -130,7 +130,7 @@ public partial class HUD : CachedMonoBehaviour
                                     }
                                 }
                             }
-                            else if (candidate != null && candidate.Type == Item.Types.SIMPLE_CONSTRUCTION)
+                            else if (targetItem != null && targetItem.Type == Item.Types.SIMPLE_CONSTRUCTION)
                             {
                                 foreach (SimpleConstruction construction in SimpleConstruction.AllSimpleConstructions)
                                 {
@@ -361,12 +361,12 @@ public partial class HUD : CachedMonoBehaviour
                     bool bRequiredCollectibles = false;
                     // A recipe that is not a construction and already appears in CraftedItemsMap
                     // is sent to the shop instead of being crafted again.
-                    bool bRequiredItems = recipe.Type != RecipeData.Types.CONSTRUCTION && GameClient.player.CraftedItemsMap.ContainsKey(recipe.ID);
+                    bool bIsBeingCrafted = recipe.Type != RecipeData.Types.CONSTRUCTION && GameClient.player.CraftedItemsMap.ContainsKey(recipe.ID);
                     // If the recipe is blocked in any way (not enough collectibles, cannot be
                     // crafted, or the player is not near the required construction), the shop is
                     // opened so the player can see what is missing.
                     if (((item.ShopInfo != null) && bShouldBeBought && !GameClient.player.DoesPlayerHaveEnoughCollectiblesForPurchase(item, recipe, out bRequiredCollectibles)) ||
-                        (bRequiredItems || !GameClient.player.CanRecipeBeCrafted(recipe) || !GameClient.player.IsPlayerNearRequiredConstruction(recipe)))
+                        (bIsBeingCrafted || !GameClient.player.CanRecipeBeCrafted(recipe) || !GameClient.player.IsPlayerNearRequiredConstruction(recipe)))
                     {
                         // Вызови окно магазина, где можно посмотреть, какие еще нужны сущности
                         StoreButton.IsChecked = true;
@@ -376,7 +376,7 @@ public partial class HUD : CachedMonoBehaviour
                     #endregion
 
                     int shopID = ShopsManager.S.GetItemShopDataID(item.ID);
-                    ShopData data = ShopsManager.S.GetShopData(shopID);
+                    ShopData shopData = ShopsManager.S.GetShopData(shopID);
 
                     if (bShouldBeBought)
                     {
@@ -384,9 +384,9 @@ public partial class HUD : CachedMonoBehaviour
                         // This flag is set while the purchase runs so the nearby construction
                         // shortcuts are not rebuilt partway through. They are refreshed once below
                         // if the purchase succeeded.
-                        this.bBlockNearbyConstructionShortcutsUpdate = true;
-                        GameClient.player.BuyItem(data, item, recipe, 1, ref bClearIngredients, false);
-                        this.bBlockNearbyConstructionShortcutsUpdate = false;
+                        bBlockNearbyConstructionShortcutsUpdate = true;
+                        GameClient.player.BuyItem(shopData, item, recipe, 1, ref bClearIngredients, false);
+                        bBlockNearbyConstructionShortcutsUpdate = false;
                         // When bClearIngredients is left false, the purchase is treated as having
                         // gone through.
                         if (!bClearIngredients)
@@ -721,9 +721,9 @@ public partial class HUD : CachedMonoBehaviour
 
     private void onPlayerInventoryChanged()
     {
-        // Despite its name, this flag is true only when no throwable button holds an item. In that
-        // case a new throwable is picked automatically.
-        bool anyThrowableSelected = true;
+        // This flag is true only when no throwable button holds an item. In that case a new
+        // throwable is picked automatically.
+        bool noThrowableSelected = true;
         for (int i = 0; i < ThrowableButtons.Length; ++i)
         {
             UIThrowableButton throwableButton = ThrowableButtons[i];
@@ -739,10 +739,10 @@ public partial class HUD : CachedMonoBehaviour
             }
             if (throwableButton.CurrentItem != null)
             {
-                anyThrowableSelected = false;
+                noThrowableSelected = false;
             }
         }
-        if (anyThrowableSelected || ThrowableButtons[0].CurrentItem == null)
+        if (noThrowableSelected || ThrowableButtons[0].CurrentItem == null)
         {
             // The first throwable by sort order is chosen. If there is none, the stored selection
             // is set to -1.
@@ -824,21 +824,21 @@ public partial class HUD : CachedMonoBehaviour
             // Keyword widgets are drawn above the label. Their depth is the panel depth times 1000
             // plus the label depth plus 1.
             int keywordBaseDepth = MainPanel.depth * 1000 + TaskDetailsDescriptionLabel.depth + 1;
-            this.TaskDetailsDescriptionLabel.text = activeTask.GetEnhancedDescription(TaskDetailsDescriptionLabel, GameClient.player.LoadedLocationID, ref offsetsList);
-            UI.SynchronizeKeywordCollisions(this.TaskDetailsDescriptionLabel.cachedTransform.parent.gameObject, MobKeywordPrefab, keywordBaseDepth, ref offsetsList, ref keywordControlsList);
+            TaskDetailsDescriptionLabel.text = activeTask.GetEnhancedDescription(TaskDetailsDescriptionLabel, GameClient.player.LoadedLocationID, ref offsetsList);
+            UI.SynchronizeKeywordCollisions(TaskDetailsDescriptionLabel.cachedTransform.parent.gameObject, MobKeywordPrefab, keywordBaseDepth, ref offsetsList, ref keywordControlsList);
         }
 
-        this.AreTaskDetailsVisible = button.IsChecked;
+        AreTaskDetailsVisible = button.IsChecked;
 
         // A display duration of 0 keeps the details open until the player closes them. A closure
         // time of 0 means no automatic closing.
         if (button.IsChecked && (GameSettings.S.HUDTaskDetailsDisplayDuration != 0))
         {
-            this.taskDetailsClosureTime = Time.time + GameSettings.S.HUDTaskDetailsDisplayDuration;
+            taskDetailsClosureTime = Time.time + GameSettings.S.HUDTaskDetailsDisplayDuration;
         }
         else
         {
-            this.taskDetailsClosureTime = 0f;
+            taskDetailsClosureTime = 0f;
         }
     }
 
@@ -885,11 +885,11 @@ public partial class HUD : CachedMonoBehaviour
         // quests are queued for completion and may show their completion message right away.
         if (questTask.IsPrimaryQuest || GlobalPlayerData.S.IsSecondMapMode())
         {
-            this.completedQuestTasksWhichNeedReporting.Add(questTask);
+            completedQuestTasksWhichNeedReporting.Add(questTask);
         }
         else
         {
-            this.optionalQuestsWhichNeedCompletion.Add(questTask);
+            optionalQuestsWhichNeedCompletion.Add(questTask);
 
             string conclusionKey = "QuestTasks/" + QuestTaskIdentifiers.S.GetValue(questTask.ID) + "/CompletionMessage";
             // The message is shown only if the locale has a non-empty completion text for this
@@ -928,7 +928,7 @@ public partial class HUD : CachedMonoBehaviour
     {
         if (questTask.IsPrimaryQuest || GlobalPlayerData.S.IsSecondMapMode())
         {
-            this.questTasksWhichNeedDeliveryStartReporting.Add(questTask);
+            questTasksWhichNeedDeliveryStartReporting.Add(questTask);
         }
     }
 
