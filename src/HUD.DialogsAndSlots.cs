@@ -8,11 +8,11 @@ using Debuffs;
 public partial class HUD : CachedMonoBehaviour
 {
 	#region private
-	private string getDialogPart(int questID, DialogTypes dialogType, int n, int dialogNPC, ref string iconPostfix, bool bVerifyOnly = false)
+	private string getDialogPart(int questID, DialogTypes dialogType, int partIndex, int dialogNPC, ref string iconPostfix, bool bVerifyOnly = false)
 	{
-		// The key is "<task id>/<dialog type>/<n>". A bare key or one with "/N" is an NPC line; if
+		// The key is "<task id>/<dialog type>/<part index>". A bare key or one with "/N" is an NPC line; if
 		// neither exists, "/P" is tried as a player line.
-		string key = QuestTaskIdentifiers.S.GetValue(questID) + "/" + dialogType + "/" + n;
+		string key = QuestTaskIdentifiers.S.GetValue(questID) + "/" + dialogType + "/" + partIndex;
 		bool isNPCMessage = true;
 		// Choose dialog according to locale.
 		if (!Locale.Instance.ContainsKey(key))
@@ -30,20 +30,20 @@ public partial class HUD : CachedMonoBehaviour
 		// speaker prefix and iconPostfix stays unchanged.
 		if (!bVerifyOnly && dialogText.Length > 0)
 		{
-			NPCData n2 = isNPCMessage ? NPCsManager.S[dialogNPC] : null;
+			NPCData npc = isNPCMessage ? NPCsManager.S[dialogNPC] : null;
 			// An NPC line needs a valid dialogNPC; otherwise it logs an error and returns an empty
 			// string, so nothing is shown.
-			if (isNPCMessage && n2 == null)
+			if (isNPCMessage && npc == null)
 			{
 				Debug.LogError("Can't show dialog part, because dialog NPC is not specified for quest " + QuestTaskIdentifiers.S.GetValue(questID) + "!");
 				return string.Empty;
 			}
-			string encodedNPCName = isNPCMessage ? encodedNPCColor : encodedPlayerColor;
-			string npcTitle = isNPCMessage ? n2.Title : Locale.Instance.Get("UI/Dialogs/Player", null);
+			string encodedSpeakerColor = isNPCMessage ? encodedNPCColor : encodedPlayerColor;
+			string speakerTitle = isNPCMessage ? npc.Title : Locale.Instance.Get("UI/Dialogs/Player", null);
 			// The colour code opens the speaker name and "[-]" closes it, so the line text keeps
 			// its default colour.
-			dialogText = encodedNPCName + npcTitle + "[-]: " + dialogText;
-			iconPostfix = "/NPCs/" + (isNPCMessage ? n2.IconName : "player");
+			dialogText = encodedSpeakerColor + speakerTitle + "[-]: " + dialogText;
+			iconPostfix = "/NPCs/" + (isNPCMessage ? npc.IconName : "player");
 		}
 		return dialogText;
 	}
