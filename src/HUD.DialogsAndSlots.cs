@@ -90,10 +90,10 @@ public partial class HUD : CachedMonoBehaviour
 					// default-backpack item from the inventory, when there is one.
 					if (artifact.EquipmentType == Item.EquipmentTypes.BACKPACK)
 					{
-						List<Item> zeroBackpacks = GameClient.player.Inventory.GetItemsByID(GameClient.player.PlayerData.DefaultBackpackID);
-						if (zeroBackpacks != null && zeroBackpacks.Count > 0)
+						List<Item> defaultBackpacks = GameClient.player.Inventory.GetItemsByID(GameClient.player.PlayerData.DefaultBackpackID);
+						if (defaultBackpacks != null && defaultBackpacks.Count > 0)
 						{
-							GameClient.player.InventorySlots.InsertItem(zeroBackpacks[0], i, true);
+							GameClient.player.InventorySlots.InsertItem(defaultBackpacks[0], i, true);
 						}
 
 					}
