@@ -72,10 +72,10 @@ public partial class HUD : CachedMonoBehaviour
 				PopupMessageData? lastMessage = null;
 				for (int i = popupMessagesList.size - 1; i >= 0; i--)
 				{
-					var message0 = popupMessagesList.buffer[i];
-					if (arePopupAnimationTypesEqual(message0.AnimationType, animationType))
+					var shownMessage = popupMessagesList.buffer[i];
+					if (arePopupAnimationTypesEqual(shownMessage.AnimationType, animationType))
 					{
-						lastMessage = message0;
+						lastMessage = shownMessage;
 						break;
 					}
 				}
@@ -776,9 +776,9 @@ public partial class HUD : CachedMonoBehaviour
 			// recipe to place.
 			int recipeID = oldNightMessageMode == NightMessageModes.OUTBURST ? GameSettings.S.OutburstMessageSanctuaryIdentifier : GameSettings.S.NightMessageCampfireIdentifier;
 			RecipeData recipe = RecipesManager.S[recipeID];
-			Item resItem = ShopsManager.S.GetAnyShopItem(recipe.ResultingItemID);
+			Item resultingItem = ShopsManager.S.GetAnyShopItem(recipe.ResultingItemID);
 			
-			GameClient.player.BuildConstructionPlaceholder(resItem, recipe);
+			GameClient.player.BuildConstructionPlaceholder(resultingItem, recipe);
 		}
 	}
 	
