@@ -545,8 +545,7 @@ public partial class HUD : CachedMonoBehaviour
 		// placed.
 		if (showIndicator && ConstructionPlaceholderTrigger.LastPlacedPlaceholder != null && nightMessageState == NightMessageStates.HIDDEN)
 		{
-			GameObject placeholderObject = ConstructionPlaceholderTrigger.LastPlacedPlaceholder.CachedGameObject;
-			if (placeholderObject == target.CachedGameObject)
+			if (ConstructionPlaceholderTrigger.LastPlacedPlaceholder.CachedGameObject == target.CachedGameObject)
 				showIndicator = false;
 		}
 
