@@ -240,7 +240,7 @@ public partial class HUD : CachedMonoBehaviour
         return getQuests(out primaryTask, out optionalTask, out contract);
     }
 
-    private void getQuests(ref BetterList<QuestTaskData> questsList, BaseTaskData exception = null)
+    private void getQuests(ref BetterList<QuestTaskData> questsList, BaseTaskData excludedTask = null)
     {
         questsList.Clear();
 
@@ -251,18 +251,18 @@ public partial class HUD : CachedMonoBehaviour
         getQuests(out primaryTask, out optionalTask, out contract);
         
         // The check compares references, so a different QuestTaskData object that is equal to the
-        // exception is still added. Order is always primary, then optional, then contract.
-        if (primaryTask != null && (object)primaryTask != (object)exception)
+        // excluded task is still added. Order is always primary, then optional, then contract.
+        if (primaryTask != null && (object)primaryTask != (object)excludedTask)
         {
             questsList.Add(primaryTask);
         }
 
-        if (optionalTask != null && (object)optionalTask != (object)exception)
+        if (optionalTask != null && (object)optionalTask != (object)excludedTask)
         {
             questsList.Add(optionalTask);
         }
 
-        if (contract != null && (object)contract != (object)exception)
+        if (contract != null && (object)contract != (object)excludedTask)
         {
             questsList.Add(contract);
         }
@@ -622,21 +622,21 @@ public partial class HUD : CachedMonoBehaviour
 
                 if (descriptor != null)
                 {
-                    string message = string.Empty;
+                    string messageKey = string.Empty;
 
                     switch (descriptor.UnlockedActionType)
                     {
                         case QuestTaskDescriptor.UnlockedActionTypes.ALLOW_INVENTORY_ACCESS:
-                            message = "UI/Tutorial/InventoryBecameAvailableMessage";
+                            messageKey = "UI/Tutorial/InventoryBecameAvailableMessage";
                             break;
                         case QuestTaskDescriptor.UnlockedActionTypes.ALLOW_THROWABLE_WEAPONS:
-                            message = "UI/Tutorial/ThrowableWeaponsBecameAvailableMessage";
+                            messageKey = "UI/Tutorial/ThrowableWeaponsBecameAvailableMessage";
                             break;
                     }
 
-                    if (message.Length > 0)
+                    if (messageKey.Length > 0)
                     {
-                        Instance.ShowPopupMessage(Locale.Instance.Get(message), 3.0f, UIColors.Instance.AvailableRecipeReportColor);
+                        Instance.ShowPopupMessage(Locale.Instance.Get(messageKey), 3.0f, UIColors.Instance.AvailableRecipeReportColor);
                     }
                 }
             };
