@@ -252,17 +252,17 @@ public partial class HUD : CachedMonoBehaviour
         
         // The check compares references, so a different QuestTaskData object that is equal to the
         // excluded task is still added. Order is always primary, then optional, then contract.
-        if (primaryTask != null && (object)primaryTask != (object)excludedTask)
+        if (primaryTask != null && primaryTask != excludedTask)
         {
             questsList.Add(primaryTask);
         }
 
-        if (optionalTask != null && (object)optionalTask != (object)excludedTask)
+        if (optionalTask != null && optionalTask != excludedTask)
         {
             questsList.Add(optionalTask);
         }
 
-        if (contract != null && (object)contract != (object)excludedTask)
+        if (contract != null && contract != excludedTask)
         {
             questsList.Add(contract);
         }
@@ -497,7 +497,7 @@ public partial class HUD : CachedMonoBehaviour
     {
         // The comparison is by reference. Abandoning a quest that is not active only refreshes the
         // selector.
-        if ((object)activeTask == (object)questTask)
+        if (activeTask == questTask)
         {
             selectOptimalQuest(GlobalPlayerData.S.CurrentGameMode == GameModes.SURVIVAL2);
         }
