@@ -72,10 +72,10 @@ public partial class HUD : CachedMonoBehaviour
 				PopupMessageData? lastMessage = null;
 				for (int i = popupMessagesList.size - 1; i >= 0; i--)
 				{
-					var message0 = popupMessagesList.buffer[i];
-					if (arePopupAnimationTypesEqual(message0.AnimationType, animationType))
+					var shownMessage = popupMessagesList.buffer[i];
+					if (arePopupAnimationTypesEqual(shownMessage.AnimationType, animationType))
 					{
-						lastMessage = message0;
+						lastMessage = shownMessage;
 						break;
 					}
 				}
@@ -545,8 +545,7 @@ public partial class HUD : CachedMonoBehaviour
 		// placed.
 		if (showIndicator && ConstructionPlaceholderTrigger.LastPlacedPlaceholder != null && nightMessageState == NightMessageStates.HIDDEN)
 		{
-			GameObject placeholderObject = ConstructionPlaceholderTrigger.LastPlacedPlaceholder.CachedGameObject;
-			if (placeholderObject == target.CachedGameObject)
+			if (ConstructionPlaceholderTrigger.LastPlacedPlaceholder.CachedGameObject == target.CachedGameObject)
 				showIndicator = false;
 		}
 
@@ -776,9 +775,9 @@ public partial class HUD : CachedMonoBehaviour
 			// recipe to place.
 			int recipeID = oldNightMessageMode == NightMessageModes.OUTBURST ? GameSettings.S.OutburstMessageSanctuaryIdentifier : GameSettings.S.NightMessageCampfireIdentifier;
 			RecipeData recipe = RecipesManager.S[recipeID];
-			Item resItem = ShopsManager.S.GetAnyShopItem(recipe.ResultingItemID);
+			Item resultingItem = ShopsManager.S.GetAnyShopItem(recipe.ResultingItemID);
 			
-			GameClient.player.BuildConstructionPlaceholder(resItem, recipe);
+			GameClient.player.BuildConstructionPlaceholder(resultingItem, recipe);
 		}
 	}
 	
