@@ -9,90 +9,90 @@ public partial class HUD : CachedMonoBehaviour
 	{
 		if (healthIconSizeInterpolator.IsActive)
 		{
-			float v = healthIconSizeInterpolator.GetValue();
+			float scale = healthIconSizeInterpolator.GetValue();
 			// GetValue can end the interpolator. Snapping to 1 then leaves the icon at exactly its
 			// default size rather than at the last fractional step.
 			if (!healthIconSizeInterpolator.IsActive)
 			{
-				v = 1f;
+				scale = 1f;
 			}
-			HealthIcon.width = Mathf.RoundToInt(defaultHealthIconSize.x * v);
-			HealthIcon.height = Mathf.RoundToInt(defaultHealthIconSize.y * v);
+			HealthIcon.width = Mathf.RoundToInt(defaultHealthIconSize.x * scale);
+			HealthIcon.height = Mathf.RoundToInt(defaultHealthIconSize.y * scale);
 		}
 		if (moraleIconSizeInterpolator.IsActive)
 		{
-			float v2 = moraleIconSizeInterpolator.GetValue();
+			float scale = moraleIconSizeInterpolator.GetValue();
 			if (!moraleIconSizeInterpolator.IsActive)
 			{
-				v2 = 1f;
+				scale = 1f;
 			}
-			MoraleIcon.width = Mathf.RoundToInt(defaultMoraleIconSize.x * v2);
-			MoraleIcon.height = Mathf.RoundToInt(defaultMoraleIconSize.y * v2);
+			MoraleIcon.width = Mathf.RoundToInt(defaultMoraleIconSize.x * scale);
+			MoraleIcon.height = Mathf.RoundToInt(defaultMoraleIconSize.y * scale);
 		}
 		if (satiationIconSizeInterpolator.IsActive)
 		{
-			float v3 = satiationIconSizeInterpolator.GetValue();
+			float scale = satiationIconSizeInterpolator.GetValue();
 			if (!satiationIconSizeInterpolator.IsActive)
 			{
-				v3 = 1f;
+				scale = 1f;
 			}
-			SatiationIcon.width = Mathf.RoundToInt(defaultSatiationIconSize.x * v3);
-			SatiationIcon.height = Mathf.RoundToInt(defaultSatiationIconSize.y * v3);
+			SatiationIcon.width = Mathf.RoundToInt(defaultSatiationIconSize.x * scale);
+			SatiationIcon.height = Mathf.RoundToInt(defaultSatiationIconSize.y * scale);
 		}
 		if (virusIconSizeInterpolator.IsActive)
 		{
-			float v4 = virusIconSizeInterpolator.GetValue();
+			float scale = virusIconSizeInterpolator.GetValue();
 			if (!virusIconSizeInterpolator.IsActive)
 			{
-				v4 = 1f;
+				scale = 1f;
 			}
-			VirusIcon.width = Mathf.RoundToInt(defaultVirusIconSize.x * v4);
-			VirusIcon.height = Mathf.RoundToInt(defaultVirusIconSize.y * v4);
+			VirusIcon.width = Mathf.RoundToInt(defaultVirusIconSize.x * scale);
+			VirusIcon.height = Mathf.RoundToInt(defaultVirusIconSize.y * scale);
 		}
 		if (inventoryButtonInterpolator.IsActive)
 		{
-			float v5 = inventoryButtonInterpolator.GetValue();
-			UITexture tex = InventoryButton.GetTexture();
+			float scale = inventoryButtonInterpolator.GetValue();
+			UITexture buttonTexture = InventoryButton.GetTexture();
 			if (!inventoryButtonInterpolator.IsActive)
 			{
-				v5 = 1f;
+				scale = 1f;
 			}
-			tex.width = Mathf.RoundToInt(defaultInventoryButtonDynamicTextureSize.x * v5);
-			tex.height = Mathf.RoundToInt(defaultInventoryButtonDynamicTextureSize.y * v5);
+			buttonTexture.width = Mathf.RoundToInt(defaultInventoryButtonDynamicTextureSize.x * scale);
+			buttonTexture.height = Mathf.RoundToInt(defaultInventoryButtonDynamicTextureSize.y * scale);
 		}
 		if (recipesButtonInterpolator.IsActive)
 		{
-			float v6 = recipesButtonInterpolator.GetValue();
-			UITexture tex2 = StoreButton.GetTexture();
+			float scale = recipesButtonInterpolator.GetValue();
+			UITexture buttonTexture = StoreButton.GetTexture();
 			if (!recipesButtonInterpolator.IsActive)
 			{
-				v6 = 1f;
+				scale = 1f;
 			}
-			tex2.width = Mathf.RoundToInt(defaultRecipesButtonDynamicTextureSize.x * v6);
-			tex2.height = Mathf.RoundToInt(defaultRecipesButtonDynamicTextureSize.y * v6);
+			buttonTexture.width = Mathf.RoundToInt(defaultRecipesButtonDynamicTextureSize.x * scale);
+			buttonTexture.height = Mathf.RoundToInt(defaultRecipesButtonDynamicTextureSize.y * scale);
 		}
 		if (tasksButtonInterpolator.IsActive)
 		{
-			float v7 = tasksButtonInterpolator.GetValue();
-			UITexture tex3 = GlobalTasksButton.GetTexture();
+			float scale = tasksButtonInterpolator.GetValue();
+			UITexture buttonTexture = GlobalTasksButton.GetTexture();
 			if (!tasksButtonInterpolator.IsActive)
 			{
-				v7 = 1f;
+				scale = 1f;
 			}
-			tex3.width = Mathf.RoundToInt(defaultTasksButtonDynamicTextureSize.x * v7);
-			tex3.height = Mathf.RoundToInt(defaultTasksButtonDynamicTextureSize.y * v7);
+			buttonTexture.width = Mathf.RoundToInt(defaultTasksButtonDynamicTextureSize.x * scale);
+			buttonTexture.height = Mathf.RoundToInt(defaultTasksButtonDynamicTextureSize.y * scale);
 		}
 		if (timeIndicatorInterpolator.IsActive)
 		{
-			float v8 = timeIndicatorInterpolator.GetValue();
+			float scale = timeIndicatorInterpolator.GetValue();
 			if (!timeIndicatorInterpolator.IsActive)
 			{
-				v8 = 1f;
+				scale = 1f;
 			}
-			TimeIndicatorBackground.width = Mathf.RoundToInt(defaultTimeIndicatorBackgroundTextureSize.x * v8);
-			TimeIndicatorBackground.height = Mathf.RoundToInt(defaultTimeIndicatorBackgroundTextureSize.y * v8);
-			TimeIndicatorArrow.width = Mathf.RoundToInt(defaultTimeIndicatorArrowTextureSize.x * v8);
-			TimeIndicatorArrow.height = Mathf.RoundToInt(defaultTimeIndicatorArrowTextureSize.y * v8);
+			TimeIndicatorBackground.width = Mathf.RoundToInt(defaultTimeIndicatorBackgroundTextureSize.x * scale);
+			TimeIndicatorBackground.height = Mathf.RoundToInt(defaultTimeIndicatorBackgroundTextureSize.y * scale);
+			TimeIndicatorArrow.width = Mathf.RoundToInt(defaultTimeIndicatorArrowTextureSize.x * scale);
+			TimeIndicatorArrow.height = Mathf.RoundToInt(defaultTimeIndicatorArrowTextureSize.y * scale);
 		}
 		// Coroutines queued elsewhere are started here, once per frame, until the queue is empty.
 		while (nonStartedCoroutines.Count > 0)
