@@ -106,12 +106,12 @@ public partial class HUD : CachedMonoBehaviour
 		if (DayController.S != null)
 		{
 			string text = "UI/HUD/TheDay";
-			float num = (float)DayController.S.curMinutes;
-			float num2 = 0f;
-			if (num >= 0f)
+			float curMinutes = (float)DayController.S.curMinutes;
+			float clockMinutes = 0f;
+			if (curMinutes >= 0f)
 			{
-				TimeSpan timeSpan = TimeSpan.FromSeconds(num);
-				num2 = (float)timeSpan.Minutes * 60f + (float)timeSpan.Seconds;
+				TimeSpan timeSpan = TimeSpan.FromSeconds(curMinutes);
+				clockMinutes = (float)timeSpan.Minutes * 60f + (float)timeSpan.Seconds;
 				AnomalyOutburstLabel.text = Locale.Instance.Get(text).Replace("{x}", GameClient.player.PlayerData.Day.ToString());
 			}
 			else
@@ -119,11 +119,11 @@ public partial class HUD : CachedMonoBehaviour
 				AnomalyOutburstLabel.text = string.Empty;
 			}
 			// curMinutes goes into FromSeconds, and only the Minutes and Seconds parts are kept,
-			// so num2 stays in 0..3599 and whole hours are dropped. For example, 750 gives 12 min
-			// 30 s, so num2 is 750, and 750 / 1440 * 360 = 187.5 degrees puts the arrow at 90 -
-			// 187.5 = -97.5. A negative curMinutes leaves num2 at 0, so the arrow rests at 90
-			// degrees and the label is cleared.
-			float angle = Mathf.Clamp01(num2 / 1440f) * 360f;
+			// so clockMinutes stays in 0..3599 and whole hours are dropped. For example, 750 gives
+			// 12 min 30 s, so clockMinutes is 750, and 750 / 1440 * 360 = 187.5 degrees puts the
+			// arrow at 90 - 187.5 = -97.5. A negative curMinutes leaves clockMinutes at 0, so the
+			// arrow rests at 90 degrees and the label is cleared.
+			float angle = Mathf.Clamp01(clockMinutes / 1440f) * 360f;
 			Useful.SetRotationZ(TimeIndicatorArrow.cachedTransform, 90f - angle);
 		}
 		else
@@ -137,8 +137,8 @@ public partial class HUD : CachedMonoBehaviour
 	{
 		// With the radar disabled the compass gets a new random heading every frame instead of
 		// following the player's yaw.
-		float num = ((!GameClient.player.PlayerData.DisableRadar) ? (0f - FPSPlayer.Instance.CachedTransform.eulerAngles.y) : UnityEngine.Random.Range(0f, 360f));
-		Useful.SetRotationZ(Compass.cachedTransform, num);
+		float heading = ((!GameClient.player.PlayerData.DisableRadar) ? (0f - FPSPlayer.Instance.CachedTransform.eulerAngles.y) : UnityEngine.Random.Range(0f, 360f));
+		Useful.SetRotationZ(Compass.cachedTransform, heading);
 	}
 
 	private void updateCrosshair()
@@ -158,10 +158,10 @@ public partial class HUD : CachedMonoBehaviour
 
 	private void updateConstructionIndicators()
 	{
-		// num counts the indicators handed out so far. Every pooled indicator from num upward is
-		// hidden after the loop, so the pool never shrinks and the leftovers simply turn
-		// invisible.
-		int num = 0;
+		// indicatorIndex counts the indicators handed out so far. Every pooled indicator from
+		// indicatorIndex upward is hidden after the loop, so the pool never shrinks and the
+		// leftovers simply turn invisible.
+		int indicatorIndex = 0;
 		if (!GameClient.player.PlayerData.DisableRadar)
 		{
 			constructionsList.Clear();
@@ -179,12 +179,12 @@ public partial class HUD : CachedMonoBehaviour
 			Workbench.GetWorkbenches(sqrConstructionIndicatorMinDistance, sqrConstructionIndicatorMaxDistance, ref constructionsList);
 			for (int i = 0; i < constructionsList.size; i++)
 			{
-				showConstructionIndicator(constructionsList.buffer[i], ref num);
+				showConstructionIndicator(constructionsList.buffer[i], ref indicatorIndex);
 			}
 		}
-		for (; num < constructionIndicatorsList.size; num++)
+		for (; indicatorIndex < constructionIndicatorsList.size; indicatorIndex++)
 		{
-			constructionIndicatorsList.buffer[num].Visible = false;
+			constructionIndicatorsList.buffer[indicatorIndex].Visible = false;
 		}
 	}
 
@@ -203,14 +203,14 @@ public partial class HUD : CachedMonoBehaviour
 		}
 		// This is the progress of the current sweep, from 0 to 1. For example, 0.6 s into a 1.5 s
 		// sweep gives 0.4.
-		float num = (Time.time - fishingSliderStartTime) / fishingSliderTime;
+		float sweepProgress = (Time.time - fishingSliderStartTime) / fishingSliderTime;
 		// This is the highest centre position that keeps the slider inside the background. The
 		// background is assumed to be centred on its localPosition.
-		float num2 = FishCatchingBackground.cachedTransform.localPosition.y + (float)(FishCatchingBackground.height / 2) - (float)(FishCatchingSlider.height / 2);
+		float topY = FishCatchingBackground.cachedTransform.localPosition.y + (float)(FishCatchingBackground.height / 2) - (float)(FishCatchingSlider.height / 2);
 		// This is the lowest centre position, one background height below the top, less the slider
 		// height.
-		float num3 = num2 - (float)FishCatchingBackground.height + (float)FishCatchingSlider.height;
-		float y = ((!bReverseFishingSlider) ? (num2 - (num2 - num3) * num) : (num3 + (num2 - num3) * num));
+		float bottomY = topY - (float)FishCatchingBackground.height + (float)FishCatchingSlider.height;
+		float y = ((!bReverseFishingSlider) ? (topY - (topY - bottomY) * sweepProgress) : (bottomY + (topY - bottomY) * sweepProgress));
 		UI.RepositionY(FishCatchingSlider, y);
 	}
 
@@ -219,7 +219,7 @@ public partial class HUD : CachedMonoBehaviour
 		// The radar is refreshed at most every 0.1 s, not every frame.
 		if (!(Time.time < nextMobIndicatorsUpdateTime))
 		{
-			int num = 0;
+			int indicatorIndex = 0;
 			if (!GameClient.player.PlayerData.DisableRadar)
 			{
 				nearbyMobsList.Clear();
@@ -228,7 +228,7 @@ public partial class HUD : CachedMonoBehaviour
 				for (int i = 0; i < nearbyMobsList.size; i++)
 				{
 					NearbyMobData nearbyMobData = nearbyMobsList.buffer[i];
-					showMobIndicator(null, nearbyMobData.Trans, nearbyMobData.State, nearbyMobData.SquareDistance, false, ref num);
+					showMobIndicator(null, nearbyMobData.Trans, nearbyMobData.State, nearbyMobData.SquareDistance, false, ref indicatorIndex);
 				}
 				for (int j = 0; j < rangedMobIndicatorsList.size; j++)
 				{
@@ -246,15 +246,15 @@ public partial class HUD : CachedMonoBehaviour
 						rangedMobsMap.Remove(rangedMobData.Mob);
 						continue;
 					}
-					showMobIndicator(rangedMobData.Indicator, rangedMobData.Mob, MobState.Attacking, 0f, true, ref num);
+					showMobIndicator(rangedMobData.Indicator, rangedMobData.Mob, MobState.Attacking, 0f, true, ref indicatorIndex);
 					// The ranged-attack marker fades from fully opaque to transparent over the
 					// interpolator's run.
 					rangedMobData.Indicator.alpha = 1f - rangedMobData.Interpolator.GetValue();
 				}
 			}
-			for (; num < mobIndicatorsList.size; num++)
+			for (; indicatorIndex < mobIndicatorsList.size; indicatorIndex++)
 			{
-				mobIndicatorsList.buffer[num].Visible = false;
+				mobIndicatorsList.buffer[indicatorIndex].Visible = false;
 			}
 			nextMobIndicatorsUpdateTime = Time.time + 0.1f;
 		}
@@ -266,14 +266,14 @@ public partial class HUD : CachedMonoBehaviour
 		{
 			// Both damage marks share one fade. Only the visible ones are touched, so a hidden
 			// mark keeps its alpha.
-			float num = 1f - damageMarksInterpolator.GetValue();
+			float alpha = 1f - damageMarksInterpolator.GetValue();
 			if (LeftDamageMark.Visible)
 			{
-				LeftDamageMark.alpha = num;
+				LeftDamageMark.alpha = alpha;
 			}
 			if (RightDamageMark.Visible)
 			{
-				RightDamageMark.alpha = num;
+				RightDamageMark.alpha = alpha;
 			}
 		}
 	}
@@ -286,21 +286,21 @@ public partial class HUD : CachedMonoBehaviour
 			{
 				// Only generated quests show a countdown. Zero or negative time leaves the label
 				// empty.
-				float num = ((activeTask != null && activeTask.IsGeneratedQuest) ? (activeTask.CompletionTime - Time.time) : 0f);
-				ActiveTaskTTLLabel.text = ((num <= 0f) ? string.Empty : DayController.RSecondsToString(num));
+				float timeLeft = ((activeTask != null && activeTask.IsGeneratedQuest) ? (activeTask.CompletionTime - Time.time) : 0f);
+				ActiveTaskTTLLabel.text = ((timeLeft <= 0f) ? string.Empty : DayController.RSecondsToString(timeLeft));
 			}
 			bool hidden = !ActiveTaskProgressBackground.Visible;
 			// If the progress background is hidden, the arrow and quest buttons move up or down by
 			// its height to fill the space.
-			float y = (hidden ? ActiveTaskProgressBackground.height : 0);
-			UISprite sprite = ActiveTaskCheckButton.GetSprite(2);
-			float num2 = yDefaultActiveTaskCheckButtonArrowSpritePos + y;
+			float yOffset = (hidden ? ActiveTaskProgressBackground.height : 0);
+			UISprite arrowSprite = ActiveTaskCheckButton.GetSprite(2);
+			float arrowY = yDefaultActiveTaskCheckButtonArrowSpritePos + yOffset;
 			// Repositioning happens only when the target differs, so the arrow and buttons are not
 			// moved every frame.
-			if ((double)sprite.cachedTransform.localPosition.y != (double)num2)
+			if ((double)arrowSprite.cachedTransform.localPosition.y != (double)arrowY)
 			{
-				UI.RepositionY(sprite, num2);
-				Useful.RepositionY(QuestButtons[0].CachedTransform.parent, yDefaultQuestButtonVariantsPos + y);
+				UI.RepositionY(arrowSprite, arrowY);
+				Useful.RepositionY(QuestButtons[0].CachedTransform.parent, yDefaultQuestButtonVariantsPos + yOffset);
 			}
 		}
 	}
