@@ -336,17 +336,17 @@ public partial class HUD : CachedMonoBehaviour
 		}
 		if (healthIconInterpolator.IsActive)
 		{
-			float value = healthIconInterpolator.GetValue();
+			float pulse = healthIconInterpolator.GetValue();
 			if (!bReverseHealthInterpolatorMode)
 			{
-				value = 1f - value;
+				pulse = 1f - pulse;
 			}
 			// Alpha spans MinIconsAlpha..1, and size spans 0.8..1 of the default. For example,
 			// value 0.5 gives a scale of 0.9.
-			HealthIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * value;
-			float num = 0.8f + value * (1f - 0.8f);
-			HealthIcon.width = Mathf.RoundToInt(defaultHealthIconSize.x * num);
-			HealthIcon.height = Mathf.RoundToInt(defaultHealthIconSize.y * num);
+			HealthIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * pulse;
+			float scale = 0.8f + pulse * (1f - 0.8f);
+			HealthIcon.width = Mathf.RoundToInt(defaultHealthIconSize.x * scale);
+			HealthIcon.height = Mathf.RoundToInt(defaultHealthIconSize.y * scale);
 		}
 		else if (!healthIconSizeInterpolator.IsActive)
 		{
@@ -368,15 +368,15 @@ public partial class HUD : CachedMonoBehaviour
 		}
 		if (satiationIconInterpolator.IsActive)
 		{
-			float value2 = satiationIconInterpolator.GetValue();
+			float pulse = satiationIconInterpolator.GetValue();
 			if (!bReverseSatiationInterpolatorMode)
 			{
-				value2 = 1f - value2;
+				pulse = 1f - pulse;
 			}
-			SatiationIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * value2;
-			float num2 = 0.8f + value2 * (1f - 0.8f);
-			SatiationIcon.width = Mathf.RoundToInt(defaultSatiationIconSize.x * num2);
-			SatiationIcon.height = Mathf.RoundToInt(defaultSatiationIconSize.y * num2);
+			SatiationIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * pulse;
+			float scale = 0.8f + pulse * (1f - 0.8f);
+			SatiationIcon.width = Mathf.RoundToInt(defaultSatiationIconSize.x * scale);
+			SatiationIcon.height = Mathf.RoundToInt(defaultSatiationIconSize.y * scale);
 		}
 		else if (!satiationIconSizeInterpolator.IsActive)
 		{
@@ -384,13 +384,13 @@ public partial class HUD : CachedMonoBehaviour
 			SatiationIcon.height = Mathf.RoundToInt(defaultSatiationIconSize.y);
 		}
 		// At night the morale warning uses its own threshold.
-		float num3 = ((DayController.S != null && DayController.S.CurrentDayTime == TimeOfTheDay.Night) ? GameSettings.S.HUDNightDangerousMoraleValue : GameSettings.S.HUDLowPlayerMoraleValue);
-		if ((float)GameClient.player.PlayerData.Morale <= num3 && !moraleIconInterpolator.IsActive)
+		float moraleThreshold = ((DayController.S != null && DayController.S.CurrentDayTime == TimeOfTheDay.Night) ? GameSettings.S.HUDNightDangerousMoraleValue : GameSettings.S.HUDLowPlayerMoraleValue);
+		if ((float)GameClient.player.PlayerData.Morale <= moraleThreshold && !moraleIconInterpolator.IsActive)
 		{
 			moraleIconInterpolator.Start();
 			bReverseMoraleInterpolatorMode = MoraleIcon.alpha < 1f;
 		}
-		else if ((float)GameClient.player.PlayerData.Morale > num3 && (moraleIconInterpolator.IsActive || MoraleIcon.alpha < 1f))
+		else if ((float)GameClient.player.PlayerData.Morale > moraleThreshold && (moraleIconInterpolator.IsActive || MoraleIcon.alpha < 1f))
 		{
 			bReverseMoraleInterpolatorMode = true;
 			if (!moraleIconInterpolator.IsActive)
@@ -400,15 +400,15 @@ public partial class HUD : CachedMonoBehaviour
 		}
 		if (moraleIconInterpolator.IsActive)
 		{
-			float value3 = moraleIconInterpolator.GetValue();
+			float pulse = moraleIconInterpolator.GetValue();
 			if (!bReverseMoraleInterpolatorMode)
 			{
-				value3 = 1f - value3;
+				pulse = 1f - pulse;
 			}
-			MoraleIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * value3;
-			float num4 = 0.8f + value3 * (1f - 0.8f);
-			MoraleIcon.width = Mathf.RoundToInt(defaultMoraleIconSize.x * num4);
-			MoraleIcon.height = Mathf.RoundToInt(defaultMoraleIconSize.y * num4);
+			MoraleIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * pulse;
+			float scale = 0.8f + pulse * (1f - 0.8f);
+			MoraleIcon.width = Mathf.RoundToInt(defaultMoraleIconSize.x * scale);
+			MoraleIcon.height = Mathf.RoundToInt(defaultMoraleIconSize.y * scale);
 		}
 		else if (!moraleIconSizeInterpolator.IsActive)
 		{
@@ -417,13 +417,13 @@ public partial class HUD : CachedMonoBehaviour
 		}
 		// The virus icon pulses only in the Radiated state, while the health icon's phase changes
 		// for any state other than Clean.
-		bool flag = Debuffs.RadiationDamage.curRadationState == RadiationDamage.State.Radiated;
-		if (flag && !virusIconInterpolator.IsActive)
+		bool bRadiated = Debuffs.RadiationDamage.curRadationState == RadiationDamage.State.Radiated;
+		if (bRadiated && !virusIconInterpolator.IsActive)
 		{
 			virusIconInterpolator.Start();
 			bReverseVirusInterpolatorMode = VirusIcon.alpha < 1f;
 		}
-		else if (!flag && (virusIconInterpolator.IsActive || VirusIcon.alpha < 1f))
+		else if (!bRadiated && (virusIconInterpolator.IsActive || VirusIcon.alpha < 1f))
 		{
 			bReverseVirusInterpolatorMode = true;
 			if (!virusIconInterpolator.IsActive)
@@ -433,15 +433,15 @@ public partial class HUD : CachedMonoBehaviour
 		}
 		if (virusIconInterpolator.IsActive)
 		{
-			float value4 = virusIconInterpolator.GetValue();
+			float pulse = virusIconInterpolator.GetValue();
 			if (!bReverseVirusInterpolatorMode)
 			{
-				value4 = 1f - value4;
+				pulse = 1f - pulse;
 			}
-			VirusIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * value4;
-			float num5 = 0.8f + value4 * (1f - 0.8f);
-			VirusIcon.width = Mathf.RoundToInt(defaultVirusIconSize.x * num5);
-			VirusIcon.height = Mathf.RoundToInt(defaultVirusIconSize.y * num5);
+			VirusIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * pulse;
+			float scale = 0.8f + pulse * (1f - 0.8f);
+			VirusIcon.width = Mathf.RoundToInt(defaultVirusIconSize.x * scale);
+			VirusIcon.height = Mathf.RoundToInt(defaultVirusIconSize.y * scale);
 		}
 		else if (!virusIconSizeInterpolator.IsActive)
 		{
@@ -453,80 +453,80 @@ public partial class HUD : CachedMonoBehaviour
 	private void updateTargets()
 	{
 		CurrentTarget = null;
-		UITargetData uITargetData = null;
-		float num = 0f;
-		Transform cachedTransform = FPSPlayer.Instance.CachedTransform;
-		Vector3 position = cachedTransform.position;
+		UITargetData nearestTarget = null;
+		float nearestSqrDistance = 0f;
+		Transform playerTransform = FPSPlayer.Instance.CachedTransform;
+		Vector3 playerPosition = playerTransform.position;
 		// The list is walked backwards so that RemoveAt on expired targets does not skip entries.
-		for (int num2 = targetsList.size - 1; num2 >= 0; num2--)
+		for (int i = targetsList.size - 1; i >= 0; i--)
 		{
-			UITargetData uITargetData2 = targetsList[num2];
+			UITargetData targetData = targetsList[i];
 			// Each target picks its own clock, so real-time targets still expire while game time
 			// is paused or scaled.
-			float time = (uITargetData2.Target.IsRealTime() ? Time.realtimeSinceStartup : Time.time);
-			if (time >= uITargetData2.VanishingTime)
+			float now = (targetData.Target.IsRealTime() ? Time.realtimeSinceStartup : Time.time);
+			if (now >= targetData.VanishingTime)
 			{
-				targetsList.RemoveAt(num2);
+				targetsList.RemoveAt(i);
 				continue;
 			}
-			Vector3 position2 = uITargetData2.Target.GetTransform().position;
+			Vector3 targetPosition = targetData.Target.GetTransform().position;
 			// The heights are made equal, so the nearest-target test uses horizontal distance
 			// only.
-			position.y = position2.y;
-			float sqrMagnitude = (position2 - position).sqrMagnitude;
+			playerPosition.y = targetPosition.y;
+			float sqrDistance = (targetPosition - playerPosition).sqrMagnitude;
 			// The nearest target within the maximum squared distance wins. The first candidate is
-			// accepted even though num starts at 0.
-			if (sqrMagnitude <= GameSettings.S.SqrHUDHealthBarMaxTargetDistance && (uITargetData == null || sqrMagnitude < num))
+			// accepted even though nearestSqrDistance starts at 0.
+			if (sqrDistance <= GameSettings.S.SqrHUDHealthBarMaxTargetDistance && (nearestTarget == null || sqrDistance < nearestSqrDistance))
 			{
-				uITargetData = uITargetData2;
-				num = sqrMagnitude;
+				nearestTarget = targetData;
+				nearestSqrDistance = sqrDistance;
 			}
 		}
-		if (uITargetData != null)
+		if (nearestTarget != null)
 		{
-			ProgressData progressData = uITargetData.Target.ProgressDataCallback();
+			ProgressData progressData = nearestTarget.Target.ProgressDataCallback();
 			TargetHealthBarLabel.text = progressData.ProgressString;
 			TargetHealthBar.SetProgress(progressData.ProgressFactor);
-			Vector3 worldPos = uITargetData.Target.GetTransform().position;
+			Vector3 worldPos = nearestTarget.Target.GetTransform().position;
 			// The bar is anchored above the target's pivot by its height offset.
-			worldPos.y += uITargetData.Target.GetHeightOffset();
-			Vector2 vector = UI.ProjectWorldPoint(FPSPlayer.Instance.mainCamera, worldPos);
-			Vector3 vector2 = new Vector3(worldPos.x, cachedTransform.position.y, worldPos.z);
-			Vector3 normalized = (vector2 - cachedTransform.position).normalized;
+			worldPos.y += nearestTarget.Target.GetHeightOffset();
+			Vector2 screenPoint = UI.ProjectWorldPoint(FPSPlayer.Instance.mainCamera, worldPos);
+			Vector3 flatTargetPosition = new Vector3(worldPos.x, playerTransform.position.y, worldPos.z);
+			Vector3 directionToTarget = (flatTargetPosition - playerTransform.position).normalized;
 			// A dot product of at least 0.64 keeps only targets within about 50 degrees of the
 			// player's horizontal facing.
-			float num3 = Vector3.Dot(normalized, cachedTransform.forward);
-			if (num3 >= 0.64f && num3 <= 1f && vector.y < 1536f)
+			float facingDot = Vector3.Dot(directionToTarget, playerTransform.forward);
+			if (facingDot >= 0.64f && facingDot <= 1f && screenPoint.y < 1536f)
 			{
 				// The projected point is clamped into HealthBarArea so the bar stays on screen
 				// near the edges.
-				if (vector.x < HealthBarArea.x)
+				if (screenPoint.x < HealthBarArea.x)
 				{
-					vector.x = HealthBarArea.x;
+					screenPoint.x = HealthBarArea.x;
 				}
-				else if (vector.x > HealthBarArea.x + HealthBarArea.width)
+				else if (screenPoint.x > HealthBarArea.x + HealthBarArea.width)
 				{
-					vector.x = HealthBarArea.x + HealthBarArea.width;
+					screenPoint.x = HealthBarArea.x + HealthBarArea.width;
 				}
-				if (vector.y < HealthBarArea.y)
+				if (screenPoint.y < HealthBarArea.y)
 				{
-					vector.y = HealthBarArea.y;
+					screenPoint.y = HealthBarArea.y;
 				}
-				else if (vector.y > HealthBarArea.y + HealthBarArea.height)
+				else if (screenPoint.y > HealthBarArea.y + HealthBarArea.height)
 				{
-					vector.y = HealthBarArea.y + HealthBarArea.height;
+					screenPoint.y = HealthBarArea.y + HealthBarArea.height;
 				}
-				UI.RepositionXY(TargetHealthBar, vector.x, vector.y);
+				UI.RepositionXY(TargetHealthBar, screenPoint.x, screenPoint.y);
 			}
 			else
 			{
 				// If the target is outside the view cone, the bar is hidden and CurrentTarget
 				// stays null, even though a target was in range.
-				uITargetData = null;
+				nearestTarget = null;
 			}
-			CurrentTarget = uITargetData;
+			CurrentTarget = nearestTarget;
 		}
-		TargetHealthBarLabel.Visible = uITargetData != null;
-		TargetHealthBar.Visible = uITargetData != null;
+		TargetHealthBarLabel.Visible = nearestTarget != null;
+		TargetHealthBar.Visible = nearestTarget != null;
 	}
 }
