@@ -106,7 +106,7 @@ public partial class HUD : CachedMonoBehaviour
 		if (DayController.S != null)
 		{
 			string text = "UI/HUD/TheDay";
-			float curMinutes = (float)DayController.S.curMinutes;
+			float curMinutes = DayController.S.curMinutes;
 			float clockMinutes = 0f;
 			if (curMinutes >= 0f)
 			{
@@ -297,7 +297,7 @@ public partial class HUD : CachedMonoBehaviour
 			float arrowY = yDefaultActiveTaskCheckButtonArrowSpritePos + yOffset;
 			// Repositioning happens only when the target differs, so the arrow and buttons are not
 			// moved every frame.
-			if ((double)arrowSprite.cachedTransform.localPosition.y != (double)arrowY)
+			if (arrowSprite.cachedTransform.localPosition.y != arrowY)
 			{
 				UI.RepositionY(arrowSprite, arrowY);
 				Useful.RepositionY(QuestButtons[0].CachedTransform.parent, yDefaultQuestButtonVariantsPos + yOffset);
@@ -353,12 +353,12 @@ public partial class HUD : CachedMonoBehaviour
 			HealthIcon.width = Mathf.RoundToInt(defaultHealthIconSize.x);
 			HealthIcon.height = Mathf.RoundToInt(defaultHealthIconSize.y);
 		}
-		if ((float)GameClient.player.PlayerData.Satiation <= GameSettings.S.HUDLowPlayerSatiationValue && !satiationIconInterpolator.IsActive)
+		if (GameClient.player.PlayerData.Satiation <= GameSettings.S.HUDLowPlayerSatiationValue && !satiationIconInterpolator.IsActive)
 		{
 			satiationIconInterpolator.Start();
 			bReverseSatiationInterpolatorMode = SatiationIcon.alpha < 1f;
 		}
-		else if ((float)GameClient.player.PlayerData.Satiation > GameSettings.S.HUDLowPlayerSatiationValue && (satiationIconInterpolator.IsActive || SatiationIcon.alpha < 1f))
+		else if (GameClient.player.PlayerData.Satiation > GameSettings.S.HUDLowPlayerSatiationValue && (satiationIconInterpolator.IsActive || SatiationIcon.alpha < 1f))
 		{
 			bReverseSatiationInterpolatorMode = true;
 			if (!satiationIconInterpolator.IsActive)
@@ -385,12 +385,12 @@ public partial class HUD : CachedMonoBehaviour
 		}
 		// At night the morale warning uses its own threshold.
 		float moraleThreshold = ((DayController.S != null && DayController.S.CurrentDayTime == TimeOfTheDay.Night) ? GameSettings.S.HUDNightDangerousMoraleValue : GameSettings.S.HUDLowPlayerMoraleValue);
-		if ((float)GameClient.player.PlayerData.Morale <= moraleThreshold && !moraleIconInterpolator.IsActive)
+		if (GameClient.player.PlayerData.Morale <= moraleThreshold && !moraleIconInterpolator.IsActive)
 		{
 			moraleIconInterpolator.Start();
 			bReverseMoraleInterpolatorMode = MoraleIcon.alpha < 1f;
 		}
-		else if ((float)GameClient.player.PlayerData.Morale > moraleThreshold && (moraleIconInterpolator.IsActive || MoraleIcon.alpha < 1f))
+		else if (GameClient.player.PlayerData.Morale > moraleThreshold && (moraleIconInterpolator.IsActive || MoraleIcon.alpha < 1f))
 		{
 			bReverseMoraleInterpolatorMode = true;
 			if (!moraleIconInterpolator.IsActive)
