@@ -105,14 +105,13 @@ public partial class HUD : CachedMonoBehaviour
 	{
 		if (DayController.S != null)
 		{
-			string text = "UI/HUD/TheDay";
 			float curMinutes = DayController.S.curMinutes;
 			float clockMinutes = 0f;
 			if (curMinutes >= 0f)
 			{
 				TimeSpan timeSpan = TimeSpan.FromSeconds(curMinutes);
 				clockMinutes = (float)timeSpan.Minutes * 60f + (float)timeSpan.Seconds;
-				AnomalyOutburstLabel.text = Locale.Instance.Get(text).Replace("{x}", GameClient.player.PlayerData.Day.ToString());
+				AnomalyOutburstLabel.text = Locale.Instance.Get("UI/HUD/TheDay").Replace("{x}", GameClient.player.PlayerData.Day.ToString());
 			}
 			else
 			{
