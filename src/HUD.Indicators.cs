@@ -17,24 +17,24 @@ public partial class HUD : CachedMonoBehaviour {
 		bool bShow = activeTask != null && !OutburstCountdownLabel.Visible && !activeTask.IsIndicationForbidden && (activeTask.State == BaseTaskData.States.ACTIVE || bCompletionOfQuest);
 		bool bShowPlaceholderArrow = false;
 
-		var lastPlacedPlaceholde = ConstructionPlaceholderTrigger.LastPlacedPlaceholder;
+		var lastPlacedPlaceholder = ConstructionPlaceholderTrigger.LastPlacedPlaceholder;
 		var player = FPSPlayer.Instance.CachedTransform;
 
 		// The placeholder arrow is hidden while crafting or placing, and once its own label is on
 		// screen.
-		if (lastPlacedPlaceholde != null && CraftController.Instance == null && PlaceholderPlacementController.Instance == null && !lastPlacedPlaceholde.IsLabelVisible())
+		if (lastPlacedPlaceholder != null && CraftController.Instance == null && PlaceholderPlacementController.Instance == null && !lastPlacedPlaceholder.IsLabelVisible())
 		{
-			UnityEngine.Vector3 trans = lastPlacedPlaceholde.CachedTransform.position;
-			clampObjectPosition(ref trans);
+			UnityEngine.Vector3 targetPosition = lastPlacedPlaceholder.CachedTransform.position;
+			clampObjectPosition(ref targetPosition);
 
 			// The height is flattened to the player's so the angle is taken in the horizontal
 			// plane only.
-			trans.y = player.position.y;
-			var angle = Useful.GetAngleBetweenTwoObjects(player, trans);
+			targetPosition.y = player.position.y;
+			var angle = Useful.GetAngleBetweenTwoObjects(player, targetPosition);
 			Useful.SetRotationZ(PlaceholderIndicator.ArrowIndicator.cachedTransform, -angle);
 			bShowPlaceholderArrow = true;
 
-			int placeholderResultItemId = lastPlacedPlaceholde.Placeholder.Recipe.ResultingItemID;
+			int placeholderResultItemId = lastPlacedPlaceholder.Placeholder.Recipe.ResultingItemID;
 			PlaceholderIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
 			// The icon texture is reloaded only when the target item changes, not on every 0.1 s
@@ -50,19 +50,19 @@ public partial class HUD : CachedMonoBehaviour {
 
 		if (bShow)
 		{
-			System.Collections.Generic.List<UnityEngine.Vector3> trgPos = null;
+			System.Collections.Generic.List<UnityEngine.Vector3> targetPositions = null;
 			switch (activeTask.Type)
 			{
 				case TaskTypes.KILL_MOB:
-					trgPos = killBotPositions;
+					targetPositions = killBotPositions;
 					break;
 				case TaskTypes.FIND_ITEM:
-					trgPos = getItemPositions;
+					targetPositions = getItemPositions;
 					break;
 			}
 
 			// With no candidate positions and no completion zone there is nothing to point at.
-			if ((trgPos == null || trgPos.Count == 0) && !bCompletionOfQuest)
+			if ((targetPositions == null || targetPositions.Count == 0) && !bCompletionOfQuest)
 			{
 				bShow = false;
 			}
@@ -77,11 +77,11 @@ public partial class HUD : CachedMonoBehaviour {
 
 					if (bShow)
 					{
-						UnityEngine.Vector3 trans = zone.CachedTransform.position;
-						clampObjectPosition(ref trans);
+						UnityEngine.Vector3 targetPosition = zone.CachedTransform.position;
+						clampObjectPosition(ref targetPosition);
 
-						trans.y = player.position.y;
-						var angle = Useful.GetAngleBetweenTwoObjects(player, trans);
+						targetPosition.y = player.position.y;
+						var angle = Useful.GetAngleBetweenTwoObjects(player, targetPosition);
 						Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 						QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
@@ -110,11 +110,11 @@ public partial class HUD : CachedMonoBehaviour {
 				// of zero.
 				playerPosition.y = 0f;
 
-				UnityEngine.Vector3 target = trgPos[0];
+				UnityEngine.Vector3 target = targetPositions[0];
 				float sqrDist = float.PositiveInfinity;
-				for (int i = 0; i < trgPos.Count; i++)
+				for (int i = 0; i < targetPositions.Count; i++)
 				{
-					UnityEngine.Vector3 pos = trgPos[i];
+					UnityEngine.Vector3 pos = targetPositions[i];
 					float curSqrDist = (pos - playerPosition).sqrMagnitude;
 
 					if (curSqrDist < sqrDist)
@@ -148,18 +148,18 @@ public partial class HUD : CachedMonoBehaviour {
 					{
 						if (item.ItemID == itemID)
 						{
-							UnityEngine.Vector3 trans = item.CachedTransform.position;
-							clampObjectPosition(ref trans);
+							UnityEngine.Vector3 targetPosition = item.CachedTransform.position;
+							clampObjectPosition(ref targetPosition);
 
-							trans.y = player.position.y;
-							var angle = Useful.GetAngleBetweenTwoObjects(player, trans);
+							targetPosition.y = player.position.y;
+							var angle = Useful.GetAngleBetweenTwoObjects(player, targetPosition);
 							Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 							QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
 							if (cutQuestIndicatorItemID != itemID)
 							{
-								Item currentRecipeItem = ShopsManager.S.GetAnyShopItem(itemID);
-								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + currentRecipeItem.IconName);
+								Item iconItem = ShopsManager.S.GetAnyShopItem(itemID);
+								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + iconItem.IconName);
 								QuestIndicator.Circle.color = UIColors.Instance.QuestIndicatorColor;
 								QuestIndicator.DynamicTexture.shader = defaultQuestIndicatorTextureShader;
 								QuestIndicator.DynamicTexture.color = UnityEngine.Color.white;
@@ -178,18 +178,18 @@ public partial class HUD : CachedMonoBehaviour {
 					{
 						if (item.ActivationTime > 0.0f && !item.IsActivated && !item.HasPlayerInside && item.ItemID == itemID)
 						{
-							UnityEngine.Vector3 trans = item.CachedTransform.position;
-							clampObjectPosition(ref trans);
+							UnityEngine.Vector3 targetPosition = item.CachedTransform.position;
+							clampObjectPosition(ref targetPosition);
 
-							trans.y = player.position.y;
-							var angle = Useful.GetAngleBetweenTwoObjects(player, trans);
+							targetPosition.y = player.position.y;
+							var angle = Useful.GetAngleBetweenTwoObjects(player, targetPosition);
 							Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 							QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
 							if (cutQuestIndicatorItemID != itemID)
 							{
-								Item currentRecipeItem = ShopsManager.S.GetAnyShopItem(itemID);
-								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + currentRecipeItem.IconName);
+								Item iconItem = ShopsManager.S.GetAnyShopItem(itemID);
+								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + iconItem.IconName);
 								QuestIndicator.Circle.color = UIColors.Instance.QuestIndicatorColor;
 								QuestIndicator.DynamicTexture.shader = defaultQuestIndicatorTextureShader;
 								QuestIndicator.DynamicTexture.color = UnityEngine.Color.white;
@@ -215,18 +215,18 @@ public partial class HUD : CachedMonoBehaviour {
 
 						if (recipe.ResultingItemID == itemID && !placeholder.IsLabelVisible())
 						{
-							UnityEngine.Vector3 trans = placeholder.CachedTransform.position;
-							clampObjectPosition(ref trans);
+							UnityEngine.Vector3 targetPosition = placeholder.CachedTransform.position;
+							clampObjectPosition(ref targetPosition);
 
-							trans.y = player.position.y;
-							var angle = Useful.GetAngleBetweenTwoObjects(player, trans);
+							targetPosition.y = player.position.y;
+							var angle = Useful.GetAngleBetweenTwoObjects(player, targetPosition);
 							Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 							QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
 							if (cutQuestIndicatorItemID != itemID)
 							{
-								Item currentRecipeItem = ShopsManager.S.GetAnyShopItem(itemID);
-								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + currentRecipeItem.IconName);
+								Item iconItem = ShopsManager.S.GetAnyShopItem(itemID);
+								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + iconItem.IconName);
 								QuestIndicator.Circle.color = UIColors.Instance.QuestIndicatorColor;
 								// A quest arrow to a placeholder copies the placeholder
 								// indicator's look so both arrows match.
@@ -249,11 +249,11 @@ public partial class HUD : CachedMonoBehaviour {
 					bShow = !QuestZoneTrigger.HasPlayerEnteredZone(zone.ID);
 					if (bShow)
 					{
-						UnityEngine.Vector3 trans = zone.CachedTransform.position;
-						clampObjectPosition(ref trans);
+						UnityEngine.Vector3 targetPosition = zone.CachedTransform.position;
+						clampObjectPosition(ref targetPosition);
 
-						trans.y = player.position.y;
-						var angle = Useful.GetAngleBetweenTwoObjects(player, trans);
+						targetPosition.y = player.position.y;
+						var angle = Useful.GetAngleBetweenTwoObjects(player, targetPosition);
 						Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 						QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
@@ -280,23 +280,23 @@ public partial class HUD : CachedMonoBehaviour {
 						goTransforms.RemoveAt(0);
 					if (goTransforms.size > 0)
 					{
-						UnityEngine.Transform minTrans = SpawnRandomizerServer.MarkeredItems[0];
+						UnityEngine.Transform itemTransform = SpawnRandomizerServer.MarkeredItems[0];
 						float minDist = float.MaxValue;
-						UnityEngine.Vector3 lastPosition = UnityEngine.Vector3.zero;
+						UnityEngine.Vector3 nearestPosition = UnityEngine.Vector3.zero;
 
-						lastPosition = minTrans.position;
-						minDist = (playerPos - minTrans.position).sqrMagnitude;
+						nearestPosition = itemTransform.position;
+						minDist = (playerPos - itemTransform.position).sqrMagnitude;
 
 						for (int i = 1; i < goTransforms.size; ++i)
 						{
-							minTrans = goTransforms[i];
-							if (minTrans != null)
+							itemTransform = goTransforms[i];
+							if (itemTransform != null)
 							{
-								float dist = (playerPos - minTrans.position).sqrMagnitude;
+								float dist = (playerPos - itemTransform.position).sqrMagnitude;
 								if (dist < minDist)
 								{
-									lastPosition = minTrans.position;
-									minDist = (playerPos - minTrans.position).sqrMagnitude;
+									nearestPosition = itemTransform.position;
+									minDist = (playerPos - itemTransform.position).sqrMagnitude;
 								}
 							}
 							else
@@ -308,10 +308,10 @@ public partial class HUD : CachedMonoBehaviour {
 							}
 						}
 
-						clampObjectPosition(ref lastPosition);
+						clampObjectPosition(ref nearestPosition);
 
-						lastPosition.y = player.position.y;
-						var angle = Useful.GetAngleBetweenTwoObjects(player, lastPosition);
+						nearestPosition.y = player.position.y;
+						var angle = Useful.GetAngleBetweenTwoObjects(player, nearestPosition);
 						Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 						QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
@@ -319,11 +319,11 @@ public partial class HUD : CachedMonoBehaviour {
 						// the fallback lookup.
 						if (cutQuestIndicatorItemID != activeTask.TargetID)
 						{
-							Item currentRecipeItem = ShopsManager.S.GetAnyShopItem(activeTask.TargetID);
-							if (currentRecipeItem == null) {
-								currentRecipeItem = ArtifactsDescriptions.S.GetItemByID(activeTask.TargetID);
+							Item iconItem = ShopsManager.S.GetAnyShopItem(activeTask.TargetID);
+							if (iconItem == null) {
+								iconItem = ArtifactsDescriptions.S.GetItemByID(activeTask.TargetID);
 							}
-							UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + currentRecipeItem.IconName);
+							UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + iconItem.IconName);
 							QuestIndicator.Circle.color = UIColors.Instance.QuestIndicatorColor;
 							QuestIndicator.DynamicTexture.shader = defaultQuestIndicatorTextureShader;
 							QuestIndicator.DynamicTexture.color = UnityEngine.Color.white;
