@@ -363,11 +363,11 @@ public partial class HUD : CachedMonoBehaviour {
 	{
 		// The flag is true only on the SECONDARY map type; there the map is split into indexed
 		// zones joined by passage markers, otherwise a single ZonesPassageMarker instance is used.
-		bool primaryMap = Useful.GetCurrentMapType() == MapTypes.SECONDARY;
+		bool bSecondaryMap = Useful.GetCurrentMapType() == MapTypes.SECONDARY;
 		UnityEngine.Vector3 playerPosition = FPSPlayer.Instance.CachedTransform.position;
 
 		// Check whether item is located on a map different from player's map
-		if (primaryMap)
+		if (bSecondaryMap)
 		{
 			int _playerMapIndex = -1, _objectMapIndex = -1;
 			int playerMapIndex = -1, objectMapIndex = -1;
