@@ -369,13 +369,10 @@ public partial class HUD : CachedMonoBehaviour {
 		// Check whether item is located on a map different from player's map
 		if (bSecondaryMap)
 		{
-			int _playerMapIndex = -1, _objectMapIndex = -1;
 			int playerMapIndex = -1, objectMapIndex = -1;
 
-			MiniMapWindow.GetCurrentMapData(objectPosition, out _objectMapIndex);
-			MiniMapWindow.GetCurrentMapData(playerPosition, out _playerMapIndex);
-			playerMapIndex = _playerMapIndex;
-			objectMapIndex = _objectMapIndex;
+			MiniMapWindow.GetCurrentMapData(objectPosition, out objectMapIndex);
+			MiniMapWindow.GetCurrentMapData(playerPosition, out playerMapIndex);
 
 			if (playerMapIndex != -1 && playerMapIndex != objectMapIndex)
 			{
