@@ -433,10 +433,10 @@ public partial class HUD : CachedMonoBehaviour {
 	/// returns false when the point is outside the horizontal or vertical field of view, leaving x
 	/// and y at 0.
 	/// </summary>
-	public bool GetScreenCordinates (UnityEngine.Vector3 trgPos, UnityEngine.Vector2 center, UnityEngine.Vector2 radius,
+	public bool GetScreenCordinates (UnityEngine.Vector3 targetPosition, UnityEngine.Vector2 center, UnityEngine.Vector2 radius,
 										out float x, out float y)
 	{
-		UnityEngine.Camera camera = G.S.ViewPortCamera;
+		UnityEngine.Camera viewPortCamera = G.S.ViewPortCamera;
 		UnityEngine.MeshRenderer renderer = G.S.ViewRenderedTextureMeshRenderer;
 
 		UnityEngine.Vector3 rendererSize = renderer.bounds.size;
@@ -451,18 +451,18 @@ public partial class HUD : CachedMonoBehaviour {
 		//HorizFOV = 2*atan (aspect * (height / 2) / distance)
 		//VertFOV = 2*atan ((dim.width / 2) / distance)
 
-		UnityEngine.Camera cam = FPSPlayer.Instance.mainCamera;
-		UnityEngine.Transform trans = FPSPlayer.Instance.mainCamTransform;
-		UnityEngine.Vector3 local = trans.InverseTransformPoint(trgPos);
+		UnityEngine.Camera mainCamera = FPSPlayer.Instance.mainCamera;
+		UnityEngine.Transform mainCamTransform = FPSPlayer.Instance.mainCamTransform;
+		UnityEngine.Vector3 localTarget = mainCamTransform.InverseTransformPoint(targetPosition);
 
 		// 0.017453292 is pi/180, converting degrees to radians; fieldOfView is vertical.
-		float halfFOV = (cam.fieldOfView * 0.017453292f) / 2.0f;
+		float halfFOV = (mainCamera.fieldOfView * 0.017453292f) / 2.0f;
 		// The vertical half-angle is scaled by the share of the orthographic view the rendered
 		// texture fills.
-		float vert = UnityEngine.Mathf.Atan(UnityEngine.Mathf.Tan(halfFOV) * (camera.orthographicSize * 2.0f / rendererSize.y));
-		float horz = UnityEngine.Mathf.Atan(UnityEngine.Mathf.Tan(vert) * (camera.aspect));
+		float vert = UnityEngine.Mathf.Atan(UnityEngine.Mathf.Tan(halfFOV) * (viewPortCamera.orthographicSize * 2.0f / rendererSize.y));
+		float horz = UnityEngine.Mathf.Atan(UnityEngine.Mathf.Tan(vert) * (viewPortCamera.aspect));
 
-		float azimuth = UnityEngine.Mathf.Atan2(local.x, local.z);
+		float azimuth = UnityEngine.Mathf.Atan2(localTarget.x, localTarget.z);
 		float azimuthAbs = UnityEngine.Mathf.Abs(azimuth);
 
 		if (azimuthAbs > horz) // If its out of HFov display arrow with opasity
@@ -473,7 +473,7 @@ public partial class HUD : CachedMonoBehaviour {
 		x = UnityEngine.Mathf.Clamp((UnityEngine.Mathf.Tan(azimuth) / UnityEngine.Mathf.Tan(horz)), -1f, 1f);
 		x = center.x + x * UIRoot.Root.activeWidth * 0.5f;
 
-		float elevation = UnityEngine.Mathf.Atan2(local.y, local.z);
+		float elevation = UnityEngine.Mathf.Atan2(localTarget.y, localTarget.z);
 		float elevationAbs = UnityEngine.Mathf.Abs(elevation);
 
 		if (elevationAbs > vert) //If its out of VFov display arrow with opasity
@@ -501,8 +501,8 @@ public partial class HUD : CachedMonoBehaviour {
 	{
 		float x, y;
 		// One unit up so the marker sits above the building's base.
-		bool inv = GetScreenCordinates(data.Trans.position + UnityEngine.Vector3.up, ConstructionIndicatorsCenterPoint, constructionIndicatorsCircleRadius, out x, out y);
-		if (!inv)
+		bool bOnScreen = GetScreenCordinates(data.Trans.position + UnityEngine.Vector3.up, ConstructionIndicatorsCenterPoint, constructionIndicatorsCircleRadius, out x, out y);
+		if (!bOnScreen)
 		{
 			return;
 		}
@@ -562,11 +562,11 @@ public partial class HUD : CachedMonoBehaviour {
 	private void showMobIndicator (UISprite mobIndicator, UnityEngine.Transform mob, MobState mobState, float squareDistance, bool bRangedIndicator, ref int index)
 	{
 		float dirAngle = Useful.GetAngleBetweenTwoObjects(FPSPlayer.Instance.CachedTransform, mob.position);
-		float hfov = FPSPlayer.Instance.mainCamera.fieldOfView;
+		float fov = FPSPlayer.Instance.mainCamera.fieldOfView;
 
 		// Mobs within ± field of view degrees of facing get no standard indicator, since they are
 		// on screen.
-		bool bIsStandartIndicatorVisible = dirAngle >= -hfov && dirAngle <= hfov;
+		bool bIsStandartIndicatorVisible = dirAngle >= -fov && dirAngle <= fov;
 		if (bIsStandartIndicatorVisible && !bRangedIndicator)
 		{
 			return;
