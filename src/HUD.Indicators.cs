@@ -812,7 +812,7 @@ public partial class HUD : CachedMonoBehaviour {
 			return;
 		}
 
-		float time = 0.0f;
+		float nextCheckDelay = 0.0f;
 		bool bRecipeFound = false;
 
 		// Favourite recipes are tried before all others, and only one recipe is shown per check.
@@ -822,7 +822,7 @@ public partial class HUD : CachedMonoBehaviour {
 
 			if (bRecipeFound)
 			{
-				time = 5.0f;
+				nextCheckDelay = 5.0f;
 				break;
 			}
 		}
@@ -835,13 +835,13 @@ public partial class HUD : CachedMonoBehaviour {
 
 				if (bRecipeFound)
 				{
-					time = 5.0f;
+					nextCheckDelay = 5.0f;
 					break;
 				}
 			}
 		}
 
-		nextRecipesCheckTime = UnityEngine.Time.time + time;
+		nextRecipesCheckTime = UnityEngine.Time.time + nextCheckDelay;
 	}
 
 	private bool checkRecipe (RecipeData recipe)
@@ -876,9 +876,9 @@ public partial class HUD : CachedMonoBehaviour {
 			return false;
 		}
 
-		bool bNotEnoughCollectibles = false;
+		bool bRequiresCollectibles = false;
 		bool bIsCloseToConstruction = GameClient.player.IsPlayerNearRequiredConstruction(recipe);
-		bool bIsCraftingPossible = bIsCloseToConstruction && GameClient.player.DoesPlayerHaveEnoughCollectiblesForPurchase(result, recipe, out bNotEnoughCollectibles);
+		bool bIsCraftingPossible = bIsCloseToConstruction && GameClient.player.DoesPlayerHaveEnoughCollectiblesForPurchase(result, recipe, out bRequiresCollectibles);
 
 		bool bRecipeWasAvailableBeforeCheck = GameClient.player.PlayerData.WasAvailableRecipeReported(recipe.ID);
 
