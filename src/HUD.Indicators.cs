@@ -624,8 +624,8 @@ public partial class HUD : CachedMonoBehaviour {
 		// The angle is mirrored so the marker orbits the centre with screen up matching forward;
 		// the sprite is rotated to point outward.
 		float adeg = 180.0f - dirAngle;
-		float newx = MobIndicatorsCenterPoint.x + (mobIndicatorsCircleRadius + radiusDelta) * UnityEngine.Mathf.Sin(adeg * 0.017453292f);
-		float newy = MobIndicatorsCenterPoint.y - (mobIndicatorsCircleRadius + radiusDelta) * UnityEngine.Mathf.Cos(adeg * 0.017453292f);
+		float newx = MobIndicatorsCenterPoint.x + (mobIndicatorsCircleRadius + radiusDelta) * UnityEngine.Mathf.Sin(adeg * UnityEngine.Mathf.Deg2Rad);
+		float newy = MobIndicatorsCenterPoint.y - (mobIndicatorsCircleRadius + radiusDelta) * UnityEngine.Mathf.Cos(adeg * UnityEngine.Mathf.Deg2Rad);
 
 		UI.RepositionXY(mobIndicator, newx, newy, true);
 		Useful.SetRotationZ(mobIndicator.cachedTransform, adeg + 180);
