@@ -417,8 +417,8 @@ public partial class HUD : CachedMonoBehaviour
 					// be afforded.
 					if ( craftedItems == null || craftedItems.size == 0 )
 					{
-						bool bHasEnoughCollectibles ;
-						if ( !player.DoesPlayerHaveEnoughCollectiblesForPurchase( null , button.CurrentRecipe , out bHasEnoughCollectibles ) )
+						bool bRequiresCollectibles ;
+						if ( !player.DoesPlayerHaveEnoughCollectiblesForPurchase( null , button.CurrentRecipe , out bRequiresCollectibles ) )
 						{
 							button.SetData( null , null , 0.0f ) ;
 							continue ;
@@ -573,8 +573,8 @@ public partial class HUD : CachedMonoBehaviour
 			if ( !player.CanPlayerAccessRecipe( recipe ) && !player.PlayerData.IsRecipeBeingFavourite( recipe.ID ) )
 				continue ;
 
-			bool bHasEnoughCollectibles ;
-			if ( !player.DoesPlayerHaveEnoughCollectiblesForPurchase( null , recipe , out bHasEnoughCollectibles ) )
+			bool bRequiresCollectibles ;
+			if ( !player.DoesPlayerHaveEnoughCollectiblesForPurchase( null , recipe , out bRequiresCollectibles ) )
 			{
 				// Not enough ingredients: show only if this construction is already crafting it.
 				BetterList<CraftedItemData> craftedItems ;
