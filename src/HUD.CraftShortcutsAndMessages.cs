@@ -831,10 +831,8 @@ public partial class HUD : CachedMonoBehaviour
 
 	private void processQuestTaskMessage ( QuestTaskData questTask )
 	{
-		BaseTaskData.States questTaskState = questTask.State ;
-
 		// Quest status is shown only for active tasks.
-		if ( questTaskState != BaseTaskData.States.ACTIVE )
+		if ( questTask.State != BaseTaskData.States.ACTIVE )
 			return ;
 
 		switch ( questTask.Type )
