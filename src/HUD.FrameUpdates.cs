@@ -9,90 +9,90 @@ public partial class HUD : CachedMonoBehaviour
 	{
 		if (healthIconSizeInterpolator.IsActive)
 		{
-			float v = healthIconSizeInterpolator.GetValue();
+			float scale = healthIconSizeInterpolator.GetValue();
 			// GetValue can end the interpolator. Snapping to 1 then leaves the icon at exactly its
 			// default size rather than at the last fractional step.
 			if (!healthIconSizeInterpolator.IsActive)
 			{
-				v = 1f;
+				scale = 1f;
 			}
-			HealthIcon.width = Mathf.RoundToInt(defaultHealthIconSize.x * v);
-			HealthIcon.height = Mathf.RoundToInt(defaultHealthIconSize.y * v);
+			HealthIcon.width = Mathf.RoundToInt(defaultHealthIconSize.x * scale);
+			HealthIcon.height = Mathf.RoundToInt(defaultHealthIconSize.y * scale);
 		}
 		if (moraleIconSizeInterpolator.IsActive)
 		{
-			float v2 = moraleIconSizeInterpolator.GetValue();
+			float scale = moraleIconSizeInterpolator.GetValue();
 			if (!moraleIconSizeInterpolator.IsActive)
 			{
-				v2 = 1f;
+				scale = 1f;
 			}
-			MoraleIcon.width = Mathf.RoundToInt(defaultMoraleIconSize.x * v2);
-			MoraleIcon.height = Mathf.RoundToInt(defaultMoraleIconSize.y * v2);
+			MoraleIcon.width = Mathf.RoundToInt(defaultMoraleIconSize.x * scale);
+			MoraleIcon.height = Mathf.RoundToInt(defaultMoraleIconSize.y * scale);
 		}
 		if (satiationIconSizeInterpolator.IsActive)
 		{
-			float v3 = satiationIconSizeInterpolator.GetValue();
+			float scale = satiationIconSizeInterpolator.GetValue();
 			if (!satiationIconSizeInterpolator.IsActive)
 			{
-				v3 = 1f;
+				scale = 1f;
 			}
-			SatiationIcon.width = Mathf.RoundToInt(defaultSatiationIconSize.x * v3);
-			SatiationIcon.height = Mathf.RoundToInt(defaultSatiationIconSize.y * v3);
+			SatiationIcon.width = Mathf.RoundToInt(defaultSatiationIconSize.x * scale);
+			SatiationIcon.height = Mathf.RoundToInt(defaultSatiationIconSize.y * scale);
 		}
 		if (virusIconSizeInterpolator.IsActive)
 		{
-			float v4 = virusIconSizeInterpolator.GetValue();
+			float scale = virusIconSizeInterpolator.GetValue();
 			if (!virusIconSizeInterpolator.IsActive)
 			{
-				v4 = 1f;
+				scale = 1f;
 			}
-			VirusIcon.width = Mathf.RoundToInt(defaultVirusIconSize.x * v4);
-			VirusIcon.height = Mathf.RoundToInt(defaultVirusIconSize.y * v4);
+			VirusIcon.width = Mathf.RoundToInt(defaultVirusIconSize.x * scale);
+			VirusIcon.height = Mathf.RoundToInt(defaultVirusIconSize.y * scale);
 		}
 		if (inventoryButtonInterpolator.IsActive)
 		{
-			float v5 = inventoryButtonInterpolator.GetValue();
-			UITexture tex = InventoryButton.GetTexture();
+			float scale = inventoryButtonInterpolator.GetValue();
+			UITexture buttonTexture = InventoryButton.GetTexture();
 			if (!inventoryButtonInterpolator.IsActive)
 			{
-				v5 = 1f;
+				scale = 1f;
 			}
-			tex.width = Mathf.RoundToInt(defaultInventoryButtonDynamicTextureSize.x * v5);
-			tex.height = Mathf.RoundToInt(defaultInventoryButtonDynamicTextureSize.y * v5);
+			buttonTexture.width = Mathf.RoundToInt(defaultInventoryButtonDynamicTextureSize.x * scale);
+			buttonTexture.height = Mathf.RoundToInt(defaultInventoryButtonDynamicTextureSize.y * scale);
 		}
 		if (recipesButtonInterpolator.IsActive)
 		{
-			float v6 = recipesButtonInterpolator.GetValue();
-			UITexture tex2 = StoreButton.GetTexture();
+			float scale = recipesButtonInterpolator.GetValue();
+			UITexture buttonTexture = StoreButton.GetTexture();
 			if (!recipesButtonInterpolator.IsActive)
 			{
-				v6 = 1f;
+				scale = 1f;
 			}
-			tex2.width = Mathf.RoundToInt(defaultRecipesButtonDynamicTextureSize.x * v6);
-			tex2.height = Mathf.RoundToInt(defaultRecipesButtonDynamicTextureSize.y * v6);
+			buttonTexture.width = Mathf.RoundToInt(defaultRecipesButtonDynamicTextureSize.x * scale);
+			buttonTexture.height = Mathf.RoundToInt(defaultRecipesButtonDynamicTextureSize.y * scale);
 		}
 		if (tasksButtonInterpolator.IsActive)
 		{
-			float v7 = tasksButtonInterpolator.GetValue();
-			UITexture tex3 = GlobalTasksButton.GetTexture();
+			float scale = tasksButtonInterpolator.GetValue();
+			UITexture buttonTexture = GlobalTasksButton.GetTexture();
 			if (!tasksButtonInterpolator.IsActive)
 			{
-				v7 = 1f;
+				scale = 1f;
 			}
-			tex3.width = Mathf.RoundToInt(defaultTasksButtonDynamicTextureSize.x * v7);
-			tex3.height = Mathf.RoundToInt(defaultTasksButtonDynamicTextureSize.y * v7);
+			buttonTexture.width = Mathf.RoundToInt(defaultTasksButtonDynamicTextureSize.x * scale);
+			buttonTexture.height = Mathf.RoundToInt(defaultTasksButtonDynamicTextureSize.y * scale);
 		}
 		if (timeIndicatorInterpolator.IsActive)
 		{
-			float v8 = timeIndicatorInterpolator.GetValue();
+			float scale = timeIndicatorInterpolator.GetValue();
 			if (!timeIndicatorInterpolator.IsActive)
 			{
-				v8 = 1f;
+				scale = 1f;
 			}
-			TimeIndicatorBackground.width = Mathf.RoundToInt(defaultTimeIndicatorBackgroundTextureSize.x * v8);
-			TimeIndicatorBackground.height = Mathf.RoundToInt(defaultTimeIndicatorBackgroundTextureSize.y * v8);
-			TimeIndicatorArrow.width = Mathf.RoundToInt(defaultTimeIndicatorArrowTextureSize.x * v8);
-			TimeIndicatorArrow.height = Mathf.RoundToInt(defaultTimeIndicatorArrowTextureSize.y * v8);
+			TimeIndicatorBackground.width = Mathf.RoundToInt(defaultTimeIndicatorBackgroundTextureSize.x * scale);
+			TimeIndicatorBackground.height = Mathf.RoundToInt(defaultTimeIndicatorBackgroundTextureSize.y * scale);
+			TimeIndicatorArrow.width = Mathf.RoundToInt(defaultTimeIndicatorArrowTextureSize.x * scale);
+			TimeIndicatorArrow.height = Mathf.RoundToInt(defaultTimeIndicatorArrowTextureSize.y * scale);
 		}
 		// Coroutines queued elsewhere are started here, once per frame, until the queue is empty.
 		while (nonStartedCoroutines.Count > 0)
@@ -105,25 +105,24 @@ public partial class HUD : CachedMonoBehaviour
 	{
 		if (DayController.S != null)
 		{
-			string text = "UI/HUD/TheDay";
-			float num = (float)DayController.S.curMinutes;
-			float num2 = 0f;
-			if (num >= 0f)
+			float curMinutes = DayController.S.curMinutes;
+			float clockMinutes = 0f;
+			if (curMinutes >= 0f)
 			{
-				TimeSpan timeSpan = TimeSpan.FromSeconds(num);
-				num2 = (float)timeSpan.Minutes * 60f + (float)timeSpan.Seconds;
-				AnomalyOutburstLabel.text = Locale.Instance.Get(text).Replace("{x}", GameClient.player.PlayerData.Day.ToString());
+				TimeSpan timeSpan = TimeSpan.FromSeconds(curMinutes);
+				clockMinutes = (float)timeSpan.Minutes * 60f + (float)timeSpan.Seconds;
+				AnomalyOutburstLabel.text = Locale.Instance.Get("UI/HUD/TheDay").Replace("{x}", GameClient.player.PlayerData.Day.ToString());
 			}
 			else
 			{
 				AnomalyOutburstLabel.text = string.Empty;
 			}
 			// curMinutes goes into FromSeconds, and only the Minutes and Seconds parts are kept,
-			// so num2 stays in 0..3599 and whole hours are dropped. For example, 750 gives 12 min
-			// 30 s, so num2 is 750, and 750 / 1440 * 360 = 187.5 degrees puts the arrow at 90 -
-			// 187.5 = -97.5. A negative curMinutes leaves num2 at 0, so the arrow rests at 90
-			// degrees and the label is cleared.
-			float angle = Mathf.Clamp01(num2 / 1440f) * 360f;
+			// so clockMinutes stays in 0..3599 and whole hours are dropped. For example, 750 gives
+			// 12 min 30 s, so clockMinutes is 750, and 750 / 1440 * 360 = 187.5 degrees puts the
+			// arrow at 90 - 187.5 = -97.5. A negative curMinutes leaves clockMinutes at 0, so the
+			// arrow rests at 90 degrees and the label is cleared.
+			float angle = Mathf.Clamp01(clockMinutes / 1440f) * 360f;
 			Useful.SetRotationZ(TimeIndicatorArrow.cachedTransform, 90f - angle);
 		}
 		else
@@ -137,8 +136,8 @@ public partial class HUD : CachedMonoBehaviour
 	{
 		// With the radar disabled the compass gets a new random heading every frame instead of
 		// following the player's yaw.
-		float num = ((!GameClient.player.PlayerData.DisableRadar) ? (0f - FPSPlayer.Instance.CachedTransform.eulerAngles.y) : UnityEngine.Random.Range(0f, 360f));
-		Useful.SetRotationZ(Compass.cachedTransform, num);
+		float heading = ((!GameClient.player.PlayerData.DisableRadar) ? (0f - FPSPlayer.Instance.CachedTransform.eulerAngles.y) : UnityEngine.Random.Range(0f, 360f));
+		Useful.SetRotationZ(Compass.cachedTransform, heading);
 	}
 
 	private void updateCrosshair()
@@ -158,10 +157,10 @@ public partial class HUD : CachedMonoBehaviour
 
 	private void updateConstructionIndicators()
 	{
-		// num counts the indicators handed out so far. Every pooled indicator from num upward is
-		// hidden after the loop, so the pool never shrinks and the leftovers simply turn
-		// invisible.
-		int num = 0;
+		// indicatorIndex counts the indicators handed out so far. Every pooled indicator from
+		// indicatorIndex upward is hidden after the loop, so the pool never shrinks and the
+		// leftovers simply turn invisible.
+		int indicatorIndex = 0;
 		if (!GameClient.player.PlayerData.DisableRadar)
 		{
 			constructionsList.Clear();
@@ -179,12 +178,12 @@ public partial class HUD : CachedMonoBehaviour
 			Workbench.GetWorkbenches(sqrConstructionIndicatorMinDistance, sqrConstructionIndicatorMaxDistance, ref constructionsList);
 			for (int i = 0; i < constructionsList.size; i++)
 			{
-				showConstructionIndicator(constructionsList.buffer[i], ref num);
+				showConstructionIndicator(constructionsList.buffer[i], ref indicatorIndex);
 			}
 		}
-		for (; num < constructionIndicatorsList.size; num++)
+		for (; indicatorIndex < constructionIndicatorsList.size; indicatorIndex++)
 		{
-			constructionIndicatorsList.buffer[num].Visible = false;
+			constructionIndicatorsList.buffer[indicatorIndex].Visible = false;
 		}
 	}
 
@@ -203,14 +202,14 @@ public partial class HUD : CachedMonoBehaviour
 		}
 		// This is the progress of the current sweep, from 0 to 1. For example, 0.6 s into a 1.5 s
 		// sweep gives 0.4.
-		float num = (Time.time - fishingSliderStartTime) / fishingSliderTime;
+		float sweepProgress = (Time.time - fishingSliderStartTime) / fishingSliderTime;
 		// This is the highest centre position that keeps the slider inside the background. The
 		// background is assumed to be centred on its localPosition.
-		float num2 = FishCatchingBackground.cachedTransform.localPosition.y + (float)(FishCatchingBackground.height / 2) - (float)(FishCatchingSlider.height / 2);
+		float topY = FishCatchingBackground.cachedTransform.localPosition.y + (float)(FishCatchingBackground.height / 2) - (float)(FishCatchingSlider.height / 2);
 		// This is the lowest centre position, one background height below the top, less the slider
 		// height.
-		float num3 = num2 - (float)FishCatchingBackground.height + (float)FishCatchingSlider.height;
-		float y = ((!bReverseFishingSlider) ? (num2 - (num2 - num3) * num) : (num3 + (num2 - num3) * num));
+		float bottomY = topY - (float)FishCatchingBackground.height + (float)FishCatchingSlider.height;
+		float y = ((!bReverseFishingSlider) ? (topY - (topY - bottomY) * sweepProgress) : (bottomY + (topY - bottomY) * sweepProgress));
 		UI.RepositionY(FishCatchingSlider, y);
 	}
 
@@ -219,7 +218,7 @@ public partial class HUD : CachedMonoBehaviour
 		// The radar is refreshed at most every 0.1 s, not every frame.
 		if (!(Time.time < nextMobIndicatorsUpdateTime))
 		{
-			int num = 0;
+			int indicatorIndex = 0;
 			if (!GameClient.player.PlayerData.DisableRadar)
 			{
 				nearbyMobsList.Clear();
@@ -228,7 +227,7 @@ public partial class HUD : CachedMonoBehaviour
 				for (int i = 0; i < nearbyMobsList.size; i++)
 				{
 					NearbyMobData nearbyMobData = nearbyMobsList.buffer[i];
-					showMobIndicator(null, nearbyMobData.Trans, nearbyMobData.State, nearbyMobData.SquareDistance, false, ref num);
+					showMobIndicator(null, nearbyMobData.Trans, nearbyMobData.State, nearbyMobData.SquareDistance, false, ref indicatorIndex);
 				}
 				for (int j = 0; j < rangedMobIndicatorsList.size; j++)
 				{
@@ -246,15 +245,15 @@ public partial class HUD : CachedMonoBehaviour
 						rangedMobsMap.Remove(rangedMobData.Mob);
 						continue;
 					}
-					showMobIndicator(rangedMobData.Indicator, rangedMobData.Mob, MobState.Attacking, 0f, true, ref num);
+					showMobIndicator(rangedMobData.Indicator, rangedMobData.Mob, MobState.Attacking, 0f, true, ref indicatorIndex);
 					// The ranged-attack marker fades from fully opaque to transparent over the
 					// interpolator's run.
 					rangedMobData.Indicator.alpha = 1f - rangedMobData.Interpolator.GetValue();
 				}
 			}
-			for (; num < mobIndicatorsList.size; num++)
+			for (; indicatorIndex < mobIndicatorsList.size; indicatorIndex++)
 			{
-				mobIndicatorsList.buffer[num].Visible = false;
+				mobIndicatorsList.buffer[indicatorIndex].Visible = false;
 			}
 			nextMobIndicatorsUpdateTime = Time.time + 0.1f;
 		}
@@ -266,14 +265,14 @@ public partial class HUD : CachedMonoBehaviour
 		{
 			// Both damage marks share one fade. Only the visible ones are touched, so a hidden
 			// mark keeps its alpha.
-			float num = 1f - damageMarksInterpolator.GetValue();
+			float alpha = 1f - damageMarksInterpolator.GetValue();
 			if (LeftDamageMark.Visible)
 			{
-				LeftDamageMark.alpha = num;
+				LeftDamageMark.alpha = alpha;
 			}
 			if (RightDamageMark.Visible)
 			{
-				RightDamageMark.alpha = num;
+				RightDamageMark.alpha = alpha;
 			}
 		}
 	}
@@ -286,21 +285,21 @@ public partial class HUD : CachedMonoBehaviour
 			{
 				// Only generated quests show a countdown. Zero or negative time leaves the label
 				// empty.
-				float num = ((activeTask != null && activeTask.IsGeneratedQuest) ? (activeTask.CompletionTime - Time.time) : 0f);
-				ActiveTaskTTLLabel.text = ((num <= 0f) ? string.Empty : DayController.RSecondsToString(num));
+				float timeLeft = ((activeTask != null && activeTask.IsGeneratedQuest) ? (activeTask.CompletionTime - Time.time) : 0f);
+				ActiveTaskTTLLabel.text = ((timeLeft <= 0f) ? string.Empty : DayController.RSecondsToString(timeLeft));
 			}
 			bool hidden = !ActiveTaskProgressBackground.Visible;
 			// If the progress background is hidden, the arrow and quest buttons move up or down by
 			// its height to fill the space.
-			float y = (hidden ? ActiveTaskProgressBackground.height : 0);
-			UISprite sprite = ActiveTaskCheckButton.GetSprite(2);
-			float num2 = yDefaultActiveTaskCheckButtonArrowSpritePos + y;
+			float yOffset = (hidden ? ActiveTaskProgressBackground.height : 0);
+			UISprite arrowSprite = ActiveTaskCheckButton.GetSprite(2);
+			float arrowY = yDefaultActiveTaskCheckButtonArrowSpritePos + yOffset;
 			// Repositioning happens only when the target differs, so the arrow and buttons are not
 			// moved every frame.
-			if ((double)sprite.cachedTransform.localPosition.y != (double)num2)
+			if (arrowSprite.cachedTransform.localPosition.y != arrowY)
 			{
-				UI.RepositionY(sprite, num2);
-				Useful.RepositionY(QuestButtons[0].CachedTransform.parent, yDefaultQuestButtonVariantsPos + y);
+				UI.RepositionY(arrowSprite, arrowY);
+				Useful.RepositionY(QuestButtons[0].CachedTransform.parent, yDefaultQuestButtonVariantsPos + yOffset);
 			}
 		}
 	}
@@ -336,29 +335,29 @@ public partial class HUD : CachedMonoBehaviour
 		}
 		if (healthIconInterpolator.IsActive)
 		{
-			float value = healthIconInterpolator.GetValue();
+			float pulse = healthIconInterpolator.GetValue();
 			if (!bReverseHealthInterpolatorMode)
 			{
-				value = 1f - value;
+				pulse = 1f - pulse;
 			}
 			// Alpha spans MinIconsAlpha..1, and size spans 0.8..1 of the default. For example,
 			// value 0.5 gives a scale of 0.9.
-			HealthIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * value;
-			float num = 0.8f + value * (1f - 0.8f);
-			HealthIcon.width = Mathf.RoundToInt(defaultHealthIconSize.x * num);
-			HealthIcon.height = Mathf.RoundToInt(defaultHealthIconSize.y * num);
+			HealthIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * pulse;
+			float scale = 0.8f + pulse * (1f - 0.8f);
+			HealthIcon.width = Mathf.RoundToInt(defaultHealthIconSize.x * scale);
+			HealthIcon.height = Mathf.RoundToInt(defaultHealthIconSize.y * scale);
 		}
 		else if (!healthIconSizeInterpolator.IsActive)
 		{
 			HealthIcon.width = Mathf.RoundToInt(defaultHealthIconSize.x);
 			HealthIcon.height = Mathf.RoundToInt(defaultHealthIconSize.y);
 		}
-		if ((float)GameClient.player.PlayerData.Satiation <= GameSettings.S.HUDLowPlayerSatiationValue && !satiationIconInterpolator.IsActive)
+		if (GameClient.player.PlayerData.Satiation <= GameSettings.S.HUDLowPlayerSatiationValue && !satiationIconInterpolator.IsActive)
 		{
 			satiationIconInterpolator.Start();
 			bReverseSatiationInterpolatorMode = SatiationIcon.alpha < 1f;
 		}
-		else if ((float)GameClient.player.PlayerData.Satiation > GameSettings.S.HUDLowPlayerSatiationValue && (satiationIconInterpolator.IsActive || SatiationIcon.alpha < 1f))
+		else if (GameClient.player.PlayerData.Satiation > GameSettings.S.HUDLowPlayerSatiationValue && (satiationIconInterpolator.IsActive || SatiationIcon.alpha < 1f))
 		{
 			bReverseSatiationInterpolatorMode = true;
 			if (!satiationIconInterpolator.IsActive)
@@ -368,15 +367,15 @@ public partial class HUD : CachedMonoBehaviour
 		}
 		if (satiationIconInterpolator.IsActive)
 		{
-			float value2 = satiationIconInterpolator.GetValue();
+			float pulse = satiationIconInterpolator.GetValue();
 			if (!bReverseSatiationInterpolatorMode)
 			{
-				value2 = 1f - value2;
+				pulse = 1f - pulse;
 			}
-			SatiationIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * value2;
-			float num2 = 0.8f + value2 * (1f - 0.8f);
-			SatiationIcon.width = Mathf.RoundToInt(defaultSatiationIconSize.x * num2);
-			SatiationIcon.height = Mathf.RoundToInt(defaultSatiationIconSize.y * num2);
+			SatiationIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * pulse;
+			float scale = 0.8f + pulse * (1f - 0.8f);
+			SatiationIcon.width = Mathf.RoundToInt(defaultSatiationIconSize.x * scale);
+			SatiationIcon.height = Mathf.RoundToInt(defaultSatiationIconSize.y * scale);
 		}
 		else if (!satiationIconSizeInterpolator.IsActive)
 		{
@@ -384,13 +383,13 @@ public partial class HUD : CachedMonoBehaviour
 			SatiationIcon.height = Mathf.RoundToInt(defaultSatiationIconSize.y);
 		}
 		// At night the morale warning uses its own threshold.
-		float num3 = ((DayController.S != null && DayController.S.CurrentDayTime == TimeOfTheDay.Night) ? GameSettings.S.HUDNightDangerousMoraleValue : GameSettings.S.HUDLowPlayerMoraleValue);
-		if ((float)GameClient.player.PlayerData.Morale <= num3 && !moraleIconInterpolator.IsActive)
+		float moraleThreshold = ((DayController.S != null && DayController.S.CurrentDayTime == TimeOfTheDay.Night) ? GameSettings.S.HUDNightDangerousMoraleValue : GameSettings.S.HUDLowPlayerMoraleValue);
+		if (GameClient.player.PlayerData.Morale <= moraleThreshold && !moraleIconInterpolator.IsActive)
 		{
 			moraleIconInterpolator.Start();
 			bReverseMoraleInterpolatorMode = MoraleIcon.alpha < 1f;
 		}
-		else if ((float)GameClient.player.PlayerData.Morale > num3 && (moraleIconInterpolator.IsActive || MoraleIcon.alpha < 1f))
+		else if (GameClient.player.PlayerData.Morale > moraleThreshold && (moraleIconInterpolator.IsActive || MoraleIcon.alpha < 1f))
 		{
 			bReverseMoraleInterpolatorMode = true;
 			if (!moraleIconInterpolator.IsActive)
@@ -400,15 +399,15 @@ public partial class HUD : CachedMonoBehaviour
 		}
 		if (moraleIconInterpolator.IsActive)
 		{
-			float value3 = moraleIconInterpolator.GetValue();
+			float pulse = moraleIconInterpolator.GetValue();
 			if (!bReverseMoraleInterpolatorMode)
 			{
-				value3 = 1f - value3;
+				pulse = 1f - pulse;
 			}
-			MoraleIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * value3;
-			float num4 = 0.8f + value3 * (1f - 0.8f);
-			MoraleIcon.width = Mathf.RoundToInt(defaultMoraleIconSize.x * num4);
-			MoraleIcon.height = Mathf.RoundToInt(defaultMoraleIconSize.y * num4);
+			MoraleIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * pulse;
+			float scale = 0.8f + pulse * (1f - 0.8f);
+			MoraleIcon.width = Mathf.RoundToInt(defaultMoraleIconSize.x * scale);
+			MoraleIcon.height = Mathf.RoundToInt(defaultMoraleIconSize.y * scale);
 		}
 		else if (!moraleIconSizeInterpolator.IsActive)
 		{
@@ -417,13 +416,13 @@ public partial class HUD : CachedMonoBehaviour
 		}
 		// The virus icon pulses only in the Radiated state, while the health icon's phase changes
 		// for any state other than Clean.
-		bool flag = Debuffs.RadiationDamage.curRadationState == RadiationDamage.State.Radiated;
-		if (flag && !virusIconInterpolator.IsActive)
+		bool bRadiated = Debuffs.RadiationDamage.curRadationState == RadiationDamage.State.Radiated;
+		if (bRadiated && !virusIconInterpolator.IsActive)
 		{
 			virusIconInterpolator.Start();
 			bReverseVirusInterpolatorMode = VirusIcon.alpha < 1f;
 		}
-		else if (!flag && (virusIconInterpolator.IsActive || VirusIcon.alpha < 1f))
+		else if (!bRadiated && (virusIconInterpolator.IsActive || VirusIcon.alpha < 1f))
 		{
 			bReverseVirusInterpolatorMode = true;
 			if (!virusIconInterpolator.IsActive)
@@ -433,15 +432,15 @@ public partial class HUD : CachedMonoBehaviour
 		}
 		if (virusIconInterpolator.IsActive)
 		{
-			float value4 = virusIconInterpolator.GetValue();
+			float pulse = virusIconInterpolator.GetValue();
 			if (!bReverseVirusInterpolatorMode)
 			{
-				value4 = 1f - value4;
+				pulse = 1f - pulse;
 			}
-			VirusIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * value4;
-			float num5 = 0.8f + value4 * (1f - 0.8f);
-			VirusIcon.width = Mathf.RoundToInt(defaultVirusIconSize.x * num5);
-			VirusIcon.height = Mathf.RoundToInt(defaultVirusIconSize.y * num5);
+			VirusIcon.alpha = MinIconsAlpha + (1f - MinIconsAlpha) * pulse;
+			float scale = 0.8f + pulse * (1f - 0.8f);
+			VirusIcon.width = Mathf.RoundToInt(defaultVirusIconSize.x * scale);
+			VirusIcon.height = Mathf.RoundToInt(defaultVirusIconSize.y * scale);
 		}
 		else if (!virusIconSizeInterpolator.IsActive)
 		{
@@ -453,80 +452,80 @@ public partial class HUD : CachedMonoBehaviour
 	private void updateTargets()
 	{
 		CurrentTarget = null;
-		UITargetData uITargetData = null;
-		float num = 0f;
-		Transform cachedTransform = FPSPlayer.Instance.CachedTransform;
-		Vector3 position = cachedTransform.position;
+		UITargetData nearestTarget = null;
+		float nearestSqrDistance = 0f;
+		Transform playerTransform = FPSPlayer.Instance.CachedTransform;
+		Vector3 playerPosition = playerTransform.position;
 		// The list is walked backwards so that RemoveAt on expired targets does not skip entries.
-		for (int num2 = targetsList.size - 1; num2 >= 0; num2--)
+		for (int i = targetsList.size - 1; i >= 0; i--)
 		{
-			UITargetData uITargetData2 = targetsList[num2];
+			UITargetData targetData = targetsList[i];
 			// Each target picks its own clock, so real-time targets still expire while game time
 			// is paused or scaled.
-			float time = (uITargetData2.Target.IsRealTime() ? Time.realtimeSinceStartup : Time.time);
-			if (time >= uITargetData2.VanishingTime)
+			float now = (targetData.Target.IsRealTime() ? Time.realtimeSinceStartup : Time.time);
+			if (now >= targetData.VanishingTime)
 			{
-				targetsList.RemoveAt(num2);
+				targetsList.RemoveAt(i);
 				continue;
 			}
-			Vector3 position2 = uITargetData2.Target.GetTransform().position;
+			Vector3 targetPosition = targetData.Target.GetTransform().position;
 			// The heights are made equal, so the nearest-target test uses horizontal distance
 			// only.
-			position.y = position2.y;
-			float sqrMagnitude = (position2 - position).sqrMagnitude;
+			playerPosition.y = targetPosition.y;
+			float sqrDistance = (targetPosition - playerPosition).sqrMagnitude;
 			// The nearest target within the maximum squared distance wins. The first candidate is
-			// accepted even though num starts at 0.
-			if (sqrMagnitude <= GameSettings.S.SqrHUDHealthBarMaxTargetDistance && (uITargetData == null || sqrMagnitude < num))
+			// accepted even though nearestSqrDistance starts at 0.
+			if (sqrDistance <= GameSettings.S.SqrHUDHealthBarMaxTargetDistance && (nearestTarget == null || sqrDistance < nearestSqrDistance))
 			{
-				uITargetData = uITargetData2;
-				num = sqrMagnitude;
+				nearestTarget = targetData;
+				nearestSqrDistance = sqrDistance;
 			}
 		}
-		if (uITargetData != null)
+		if (nearestTarget != null)
 		{
-			ProgressData progressData = uITargetData.Target.ProgressDataCallback();
+			ProgressData progressData = nearestTarget.Target.ProgressDataCallback();
 			TargetHealthBarLabel.text = progressData.ProgressString;
 			TargetHealthBar.SetProgress(progressData.ProgressFactor);
-			Vector3 worldPos = uITargetData.Target.GetTransform().position;
+			Vector3 worldPos = nearestTarget.Target.GetTransform().position;
 			// The bar is anchored above the target's pivot by its height offset.
-			worldPos.y += uITargetData.Target.GetHeightOffset();
-			Vector2 vector = UI.ProjectWorldPoint(FPSPlayer.Instance.mainCamera, worldPos);
-			Vector3 vector2 = new Vector3(worldPos.x, cachedTransform.position.y, worldPos.z);
-			Vector3 normalized = (vector2 - cachedTransform.position).normalized;
+			worldPos.y += nearestTarget.Target.GetHeightOffset();
+			Vector2 screenPoint = UI.ProjectWorldPoint(FPSPlayer.Instance.mainCamera, worldPos);
+			Vector3 flatTargetPosition = new Vector3(worldPos.x, playerTransform.position.y, worldPos.z);
+			Vector3 directionToTarget = (flatTargetPosition - playerTransform.position).normalized;
 			// A dot product of at least 0.64 keeps only targets within about 50 degrees of the
 			// player's horizontal facing.
-			float num3 = Vector3.Dot(normalized, cachedTransform.forward);
-			if (num3 >= 0.64f && num3 <= 1f && vector.y < 1536f)
+			float facingDot = Vector3.Dot(directionToTarget, playerTransform.forward);
+			if (facingDot >= 0.64f && facingDot <= 1f && screenPoint.y < 1536f)
 			{
 				// The projected point is clamped into HealthBarArea so the bar stays on screen
 				// near the edges.
-				if (vector.x < HealthBarArea.x)
+				if (screenPoint.x < HealthBarArea.x)
 				{
-					vector.x = HealthBarArea.x;
+					screenPoint.x = HealthBarArea.x;
 				}
-				else if (vector.x > HealthBarArea.x + HealthBarArea.width)
+				else if (screenPoint.x > HealthBarArea.x + HealthBarArea.width)
 				{
-					vector.x = HealthBarArea.x + HealthBarArea.width;
+					screenPoint.x = HealthBarArea.x + HealthBarArea.width;
 				}
-				if (vector.y < HealthBarArea.y)
+				if (screenPoint.y < HealthBarArea.y)
 				{
-					vector.y = HealthBarArea.y;
+					screenPoint.y = HealthBarArea.y;
 				}
-				else if (vector.y > HealthBarArea.y + HealthBarArea.height)
+				else if (screenPoint.y > HealthBarArea.y + HealthBarArea.height)
 				{
-					vector.y = HealthBarArea.y + HealthBarArea.height;
+					screenPoint.y = HealthBarArea.y + HealthBarArea.height;
 				}
-				UI.RepositionXY(TargetHealthBar, vector.x, vector.y);
+				UI.RepositionXY(TargetHealthBar, screenPoint.x, screenPoint.y);
 			}
 			else
 			{
 				// If the target is outside the view cone, the bar is hidden and CurrentTarget
 				// stays null, even though a target was in range.
-				uITargetData = null;
+				nearestTarget = null;
 			}
-			CurrentTarget = uITargetData;
+			CurrentTarget = nearestTarget;
 		}
-		TargetHealthBarLabel.Visible = uITargetData != null;
-		TargetHealthBar.Visible = uITargetData != null;
+		TargetHealthBarLabel.Visible = nearestTarget != null;
+		TargetHealthBar.Visible = nearestTarget != null;
 	}
 }

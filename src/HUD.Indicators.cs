@@ -17,24 +17,24 @@ public partial class HUD : CachedMonoBehaviour {
 		bool bShow = activeTask != null && !OutburstCountdownLabel.Visible && !activeTask.IsIndicationForbidden && (activeTask.State == BaseTaskData.States.ACTIVE || bCompletionOfQuest);
 		bool bShowPlaceholderArrow = false;
 
-		var lastPlacedPlaceholde = ConstructionPlaceholderTrigger.LastPlacedPlaceholder;
+		var lastPlacedPlaceholder = ConstructionPlaceholderTrigger.LastPlacedPlaceholder;
 		var player = FPSPlayer.Instance.CachedTransform;
 
 		// The placeholder arrow is hidden while crafting or placing, and once its own label is on
 		// screen.
-		if (lastPlacedPlaceholde != null && CraftController.Instance == null && PlaceholderPlacementController.Instance == null && !lastPlacedPlaceholde.IsLabelVisible())
+		if (lastPlacedPlaceholder != null && CraftController.Instance == null && PlaceholderPlacementController.Instance == null && !lastPlacedPlaceholder.IsLabelVisible())
 		{
-			UnityEngine.Vector3 trans = lastPlacedPlaceholde.CachedTransform.position;
-			clampObjectPosition(ref trans);
+			UnityEngine.Vector3 targetPosition = lastPlacedPlaceholder.CachedTransform.position;
+			clampObjectPosition(ref targetPosition);
 
 			// The height is flattened to the player's so the angle is taken in the horizontal
 			// plane only.
-			trans.y = player.position.y;
-			var angle = Useful.GetAngleBetweenTwoObjects(player, trans);
+			targetPosition.y = player.position.y;
+			var angle = Useful.GetAngleBetweenTwoObjects(player, targetPosition);
 			Useful.SetRotationZ(PlaceholderIndicator.ArrowIndicator.cachedTransform, -angle);
 			bShowPlaceholderArrow = true;
 
-			int placeholderResultItemId = lastPlacedPlaceholde.Placeholder.Recipe.ResultingItemID;
+			int placeholderResultItemId = lastPlacedPlaceholder.Placeholder.Recipe.ResultingItemID;
 			PlaceholderIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
 			// The icon texture is reloaded only when the target item changes, not on every 0.1 s
@@ -50,19 +50,19 @@ public partial class HUD : CachedMonoBehaviour {
 
 		if (bShow)
 		{
-			System.Collections.Generic.List<UnityEngine.Vector3> trgPos = null;
+			System.Collections.Generic.List<UnityEngine.Vector3> targetPositions = null;
 			switch (activeTask.Type)
 			{
 				case TaskTypes.KILL_MOB:
-					trgPos = killBotPositions;
+					targetPositions = killBotPositions;
 					break;
 				case TaskTypes.FIND_ITEM:
-					trgPos = getItemPositions;
+					targetPositions = getItemPositions;
 					break;
 			}
 
 			// With no candidate positions and no completion zone there is nothing to point at.
-			if ((trgPos == null || trgPos.Count == 0) && !bCompletionOfQuest)
+			if ((targetPositions == null || targetPositions.Count == 0) && !bCompletionOfQuest)
 			{
 				bShow = false;
 			}
@@ -77,11 +77,11 @@ public partial class HUD : CachedMonoBehaviour {
 
 					if (bShow)
 					{
-						UnityEngine.Vector3 trans = zone.CachedTransform.position;
-						clampObjectPosition(ref trans);
+						UnityEngine.Vector3 targetPosition = zone.CachedTransform.position;
+						clampObjectPosition(ref targetPosition);
 
-						trans.y = player.position.y;
-						var angle = Useful.GetAngleBetweenTwoObjects(player, trans);
+						targetPosition.y = player.position.y;
+						var angle = Useful.GetAngleBetweenTwoObjects(player, targetPosition);
 						Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 						QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
@@ -110,11 +110,11 @@ public partial class HUD : CachedMonoBehaviour {
 				// of zero.
 				playerPosition.y = 0f;
 
-				UnityEngine.Vector3 target = trgPos[0];
+				UnityEngine.Vector3 target = targetPositions[0];
 				float sqrDist = float.PositiveInfinity;
-				for (int i = 0; i < trgPos.Count; i++)
+				for (int i = 0; i < targetPositions.Count; i++)
 				{
-					UnityEngine.Vector3 pos = trgPos[i];
+					UnityEngine.Vector3 pos = targetPositions[i];
 					float curSqrDist = (pos - playerPosition).sqrMagnitude;
 
 					if (curSqrDist < sqrDist)
@@ -148,18 +148,18 @@ public partial class HUD : CachedMonoBehaviour {
 					{
 						if (item.ItemID == itemID)
 						{
-							UnityEngine.Vector3 trans = item.CachedTransform.position;
-							clampObjectPosition(ref trans);
+							UnityEngine.Vector3 targetPosition = item.CachedTransform.position;
+							clampObjectPosition(ref targetPosition);
 
-							trans.y = player.position.y;
-							var angle = Useful.GetAngleBetweenTwoObjects(player, trans);
+							targetPosition.y = player.position.y;
+							var angle = Useful.GetAngleBetweenTwoObjects(player, targetPosition);
 							Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 							QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
 							if (cutQuestIndicatorItemID != itemID)
 							{
-								Item currentRecipeItem = ShopsManager.S.GetAnyShopItem(itemID);
-								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + currentRecipeItem.IconName);
+								Item iconItem = ShopsManager.S.GetAnyShopItem(itemID);
+								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + iconItem.IconName);
 								QuestIndicator.Circle.color = UIColors.Instance.QuestIndicatorColor;
 								QuestIndicator.DynamicTexture.shader = defaultQuestIndicatorTextureShader;
 								QuestIndicator.DynamicTexture.color = UnityEngine.Color.white;
@@ -178,18 +178,18 @@ public partial class HUD : CachedMonoBehaviour {
 					{
 						if (item.ActivationTime > 0.0f && !item.IsActivated && !item.HasPlayerInside && item.ItemID == itemID)
 						{
-							UnityEngine.Vector3 trans = item.CachedTransform.position;
-							clampObjectPosition(ref trans);
+							UnityEngine.Vector3 targetPosition = item.CachedTransform.position;
+							clampObjectPosition(ref targetPosition);
 
-							trans.y = player.position.y;
-							var angle = Useful.GetAngleBetweenTwoObjects(player, trans);
+							targetPosition.y = player.position.y;
+							var angle = Useful.GetAngleBetweenTwoObjects(player, targetPosition);
 							Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 							QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
 							if (cutQuestIndicatorItemID != itemID)
 							{
-								Item currentRecipeItem = ShopsManager.S.GetAnyShopItem(itemID);
-								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + currentRecipeItem.IconName);
+								Item iconItem = ShopsManager.S.GetAnyShopItem(itemID);
+								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + iconItem.IconName);
 								QuestIndicator.Circle.color = UIColors.Instance.QuestIndicatorColor;
 								QuestIndicator.DynamicTexture.shader = defaultQuestIndicatorTextureShader;
 								QuestIndicator.DynamicTexture.color = UnityEngine.Color.white;
@@ -215,18 +215,18 @@ public partial class HUD : CachedMonoBehaviour {
 
 						if (recipe.ResultingItemID == itemID && !placeholder.IsLabelVisible())
 						{
-							UnityEngine.Vector3 trans = placeholder.CachedTransform.position;
-							clampObjectPosition(ref trans);
+							UnityEngine.Vector3 targetPosition = placeholder.CachedTransform.position;
+							clampObjectPosition(ref targetPosition);
 
-							trans.y = player.position.y;
-							var angle = Useful.GetAngleBetweenTwoObjects(player, trans);
+							targetPosition.y = player.position.y;
+							var angle = Useful.GetAngleBetweenTwoObjects(player, targetPosition);
 							Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 							QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
 							if (cutQuestIndicatorItemID != itemID)
 							{
-								Item currentRecipeItem = ShopsManager.S.GetAnyShopItem(itemID);
-								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + currentRecipeItem.IconName);
+								Item iconItem = ShopsManager.S.GetAnyShopItem(itemID);
+								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + iconItem.IconName);
 								QuestIndicator.Circle.color = UIColors.Instance.QuestIndicatorColor;
 								// A quest arrow to a placeholder copies the placeholder
 								// indicator's look so both arrows match.
@@ -249,11 +249,11 @@ public partial class HUD : CachedMonoBehaviour {
 					bShow = !QuestZoneTrigger.HasPlayerEnteredZone(zone.ID);
 					if (bShow)
 					{
-						UnityEngine.Vector3 trans = zone.CachedTransform.position;
-						clampObjectPosition(ref trans);
+						UnityEngine.Vector3 targetPosition = zone.CachedTransform.position;
+						clampObjectPosition(ref targetPosition);
 
-						trans.y = player.position.y;
-						var angle = Useful.GetAngleBetweenTwoObjects(player, trans);
+						targetPosition.y = player.position.y;
+						var angle = Useful.GetAngleBetweenTwoObjects(player, targetPosition);
 						Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 						QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
@@ -280,23 +280,23 @@ public partial class HUD : CachedMonoBehaviour {
 						goTransforms.RemoveAt(0);
 					if (goTransforms.size > 0)
 					{
-						UnityEngine.Transform minTrans = SpawnRandomizerServer.MarkeredItems[0];
+						UnityEngine.Transform itemTransform = SpawnRandomizerServer.MarkeredItems[0];
 						float minDist = float.MaxValue;
-						UnityEngine.Vector3 lastPosition = UnityEngine.Vector3.zero;
+						UnityEngine.Vector3 nearestPosition = UnityEngine.Vector3.zero;
 
-						lastPosition = minTrans.position;
-						minDist = (playerPos - minTrans.position).sqrMagnitude;
+						nearestPosition = itemTransform.position;
+						minDist = (playerPos - itemTransform.position).sqrMagnitude;
 
 						for (int i = 1; i < goTransforms.size; ++i)
 						{
-							minTrans = goTransforms[i];
-							if (minTrans != null)
+							itemTransform = goTransforms[i];
+							if (itemTransform != null)
 							{
-								float dist = (playerPos - minTrans.position).sqrMagnitude;
+								float dist = (playerPos - itemTransform.position).sqrMagnitude;
 								if (dist < minDist)
 								{
-									lastPosition = minTrans.position;
-									minDist = (playerPos - minTrans.position).sqrMagnitude;
+									nearestPosition = itemTransform.position;
+									minDist = (playerPos - itemTransform.position).sqrMagnitude;
 								}
 							}
 							else
@@ -308,10 +308,10 @@ public partial class HUD : CachedMonoBehaviour {
 							}
 						}
 
-						clampObjectPosition(ref lastPosition);
+						clampObjectPosition(ref nearestPosition);
 
-						lastPosition.y = player.position.y;
-						var angle = Useful.GetAngleBetweenTwoObjects(player, lastPosition);
+						nearestPosition.y = player.position.y;
+						var angle = Useful.GetAngleBetweenTwoObjects(player, nearestPosition);
 						Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 						QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
@@ -319,11 +319,11 @@ public partial class HUD : CachedMonoBehaviour {
 						// the fallback lookup.
 						if (cutQuestIndicatorItemID != activeTask.TargetID)
 						{
-							Item currentRecipeItem = ShopsManager.S.GetAnyShopItem(activeTask.TargetID);
-							if (currentRecipeItem == null) {
-								currentRecipeItem = ArtifactsDescriptions.S.GetItemByID(activeTask.TargetID);
+							Item iconItem = ShopsManager.S.GetAnyShopItem(activeTask.TargetID);
+							if (iconItem == null) {
+								iconItem = ArtifactsDescriptions.S.GetItemByID(activeTask.TargetID);
 							}
-							UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + currentRecipeItem.IconName);
+							UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + iconItem.IconName);
 							QuestIndicator.Circle.color = UIColors.Instance.QuestIndicatorColor;
 							QuestIndicator.DynamicTexture.shader = defaultQuestIndicatorTextureShader;
 							QuestIndicator.DynamicTexture.color = UnityEngine.Color.white;
@@ -363,19 +363,16 @@ public partial class HUD : CachedMonoBehaviour {
 	{
 		// The flag is true only on the SECONDARY map type; there the map is split into indexed
 		// zones joined by passage markers, otherwise a single ZonesPassageMarker instance is used.
-		bool primaryMap = Useful.GetCurrentMapType() == MapTypes.SECONDARY;
+		bool bSecondaryMap = Useful.GetCurrentMapType() == MapTypes.SECONDARY;
 		UnityEngine.Vector3 playerPosition = FPSPlayer.Instance.CachedTransform.position;
 
 		// Check whether item is located on a map different from player's map
-		if (primaryMap)
+		if (bSecondaryMap)
 		{
-			int _playerMapIndex = -1, _objectMapIndex = -1;
 			int playerMapIndex = -1, objectMapIndex = -1;
 
-			MiniMapWindow.GetCurrentMapData(objectPosition, out _objectMapIndex);
-			MiniMapWindow.GetCurrentMapData(playerPosition, out _playerMapIndex);
-			playerMapIndex = _playerMapIndex;
-			objectMapIndex = _objectMapIndex;
+			MiniMapWindow.GetCurrentMapData(objectPosition, out objectMapIndex);
+			MiniMapWindow.GetCurrentMapData(playerPosition, out playerMapIndex);
 
 			if (playerMapIndex != -1 && playerMapIndex != objectMapIndex)
 			{
@@ -436,10 +433,10 @@ public partial class HUD : CachedMonoBehaviour {
 	/// returns false when the point is outside the horizontal or vertical field of view, leaving x
 	/// and y at 0.
 	/// </summary>
-	public bool GetScreenCordinates (UnityEngine.Vector3 trgPos, UnityEngine.Vector2 center, UnityEngine.Vector2 radius,
+	public bool GetScreenCordinates (UnityEngine.Vector3 targetPosition, UnityEngine.Vector2 center, UnityEngine.Vector2 radius,
 										out float x, out float y)
 	{
-		UnityEngine.Camera camera = G.S.ViewPortCamera;
+		UnityEngine.Camera viewPortCamera = G.S.ViewPortCamera;
 		UnityEngine.MeshRenderer renderer = G.S.ViewRenderedTextureMeshRenderer;
 
 		UnityEngine.Vector3 rendererSize = renderer.bounds.size;
@@ -454,18 +451,18 @@ public partial class HUD : CachedMonoBehaviour {
 		//HorizFOV = 2*atan (aspect * (height / 2) / distance)
 		//VertFOV = 2*atan ((dim.width / 2) / distance)
 
-		UnityEngine.Camera cam = FPSPlayer.Instance.mainCamera;
-		UnityEngine.Transform trans = FPSPlayer.Instance.mainCamTransform;
-		UnityEngine.Vector3 local = trans.InverseTransformPoint(trgPos);
+		UnityEngine.Camera mainCamera = FPSPlayer.Instance.mainCamera;
+		UnityEngine.Transform mainCamTransform = FPSPlayer.Instance.mainCamTransform;
+		UnityEngine.Vector3 localTarget = mainCamTransform.InverseTransformPoint(targetPosition);
 
 		// 0.017453292 is pi/180, converting degrees to radians; fieldOfView is vertical.
-		float halfFOV = (cam.fieldOfView * 0.017453292f) / 2.0f;
+		float halfFOV = (mainCamera.fieldOfView * 0.017453292f) / 2.0f;
 		// The vertical half-angle is scaled by the share of the orthographic view the rendered
 		// texture fills.
-		float vert = UnityEngine.Mathf.Atan(UnityEngine.Mathf.Tan(halfFOV) * (camera.orthographicSize * 2.0f / rendererSize.y));
-		float horz = UnityEngine.Mathf.Atan(UnityEngine.Mathf.Tan(vert) * (camera.aspect));
+		float vert = UnityEngine.Mathf.Atan(UnityEngine.Mathf.Tan(halfFOV) * (viewPortCamera.orthographicSize * 2.0f / rendererSize.y));
+		float horz = UnityEngine.Mathf.Atan(UnityEngine.Mathf.Tan(vert) * (viewPortCamera.aspect));
 
-		float azimuth = UnityEngine.Mathf.Atan2(local.x, local.z);
+		float azimuth = UnityEngine.Mathf.Atan2(localTarget.x, localTarget.z);
 		float azimuthAbs = UnityEngine.Mathf.Abs(azimuth);
 
 		if (azimuthAbs > horz) // If its out of HFov display arrow with opasity
@@ -476,7 +473,7 @@ public partial class HUD : CachedMonoBehaviour {
 		x = UnityEngine.Mathf.Clamp((UnityEngine.Mathf.Tan(azimuth) / UnityEngine.Mathf.Tan(horz)), -1f, 1f);
 		x = center.x + x * UIRoot.Root.activeWidth * 0.5f;
 
-		float elevation = UnityEngine.Mathf.Atan2(local.y, local.z);
+		float elevation = UnityEngine.Mathf.Atan2(localTarget.y, localTarget.z);
 		float elevationAbs = UnityEngine.Mathf.Abs(elevation);
 
 		if (elevationAbs > vert) //If its out of VFov display arrow with opasity
@@ -504,8 +501,8 @@ public partial class HUD : CachedMonoBehaviour {
 	{
 		float x, y;
 		// One unit up so the marker sits above the building's base.
-		bool inv = GetScreenCordinates(data.Trans.position + UnityEngine.Vector3.up, ConstructionIndicatorsCenterPoint, constructionIndicatorsCircleRadius, out x, out y);
-		if (!inv)
+		bool bOnScreen = GetScreenCordinates(data.Trans.position + UnityEngine.Vector3.up, ConstructionIndicatorsCenterPoint, constructionIndicatorsCircleRadius, out x, out y);
+		if (!bOnScreen)
 		{
 			return;
 		}
@@ -565,11 +562,11 @@ public partial class HUD : CachedMonoBehaviour {
 	private void showMobIndicator (UISprite mobIndicator, UnityEngine.Transform mob, MobState mobState, float squareDistance, bool bRangedIndicator, ref int index)
 	{
 		float dirAngle = Useful.GetAngleBetweenTwoObjects(FPSPlayer.Instance.CachedTransform, mob.position);
-		float hfov = FPSPlayer.Instance.mainCamera.fieldOfView;
+		float fov = FPSPlayer.Instance.mainCamera.fieldOfView;
 
 		// Mobs within ± field of view degrees of facing get no standard indicator, since they are
 		// on screen.
-		bool bIsStandartIndicatorVisible = dirAngle >= -hfov && dirAngle <= hfov;
+		bool bIsStandartIndicatorVisible = dirAngle >= -fov && dirAngle <= fov;
 		if (bIsStandartIndicatorVisible && !bRangedIndicator)
 		{
 			return;
@@ -627,8 +624,8 @@ public partial class HUD : CachedMonoBehaviour {
 		// The angle is mirrored so the marker orbits the centre with screen up matching forward;
 		// the sprite is rotated to point outward.
 		float adeg = 180.0f - dirAngle;
-		float newx = MobIndicatorsCenterPoint.x + (mobIndicatorsCircleRadius + radiusDelta) * UnityEngine.Mathf.Sin(adeg * 0.017453292f);
-		float newy = MobIndicatorsCenterPoint.y - (mobIndicatorsCircleRadius + radiusDelta) * UnityEngine.Mathf.Cos(adeg * 0.017453292f);
+		float newx = MobIndicatorsCenterPoint.x + (mobIndicatorsCircleRadius + radiusDelta) * UnityEngine.Mathf.Sin(adeg * UnityEngine.Mathf.Deg2Rad);
+		float newy = MobIndicatorsCenterPoint.y - (mobIndicatorsCircleRadius + radiusDelta) * UnityEngine.Mathf.Cos(adeg * UnityEngine.Mathf.Deg2Rad);
 
 		UI.RepositionXY(mobIndicator, newx, newy, true);
 		Useful.SetRotationZ(mobIndicator.cachedTransform, adeg + 180);
@@ -815,7 +812,7 @@ public partial class HUD : CachedMonoBehaviour {
 			return;
 		}
 
-		float time = 0.0f;
+		float nextCheckDelay = 0.0f;
 		bool bRecipeFound = false;
 
 		// Favourite recipes are tried before all others, and only one recipe is shown per check.
@@ -825,7 +822,7 @@ public partial class HUD : CachedMonoBehaviour {
 
 			if (bRecipeFound)
 			{
-				time = 5.0f;
+				nextCheckDelay = 5.0f;
 				break;
 			}
 		}
@@ -838,13 +835,13 @@ public partial class HUD : CachedMonoBehaviour {
 
 				if (bRecipeFound)
 				{
-					time = 5.0f;
+					nextCheckDelay = 5.0f;
 					break;
 				}
 			}
 		}
 
-		nextRecipesCheckTime = UnityEngine.Time.time + time;
+		nextRecipesCheckTime = UnityEngine.Time.time + nextCheckDelay;
 	}
 
 	private bool checkRecipe (RecipeData recipe)
@@ -879,9 +876,9 @@ public partial class HUD : CachedMonoBehaviour {
 			return false;
 		}
 
-		bool bNotEnoughCollectibles = false;
+		bool bRequiresCollectibles = false;
 		bool bIsCloseToConstruction = GameClient.player.IsPlayerNearRequiredConstruction(recipe);
-		bool bIsCraftingPossible = bIsCloseToConstruction && GameClient.player.DoesPlayerHaveEnoughCollectiblesForPurchase(result, recipe, out bNotEnoughCollectibles);
+		bool bIsCraftingPossible = bIsCloseToConstruction && GameClient.player.DoesPlayerHaveEnoughCollectiblesForPurchase(result, recipe, out bRequiresCollectibles);
 
 		bool bRecipeWasAvailableBeforeCheck = GameClient.player.PlayerData.WasAvailableRecipeReported(recipe.ID);
 
