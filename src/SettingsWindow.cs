@@ -180,59 +180,59 @@ public class SettingsWindow : UIWindow
 				}
 			};
 		}
-		// num is the height to remove from the panel. The return button is forced visible, which
-		// resets it to 0, so only the separator gap is removed.
-		float num = ((!(ReturnToMenuButton != null)) ? 0f : ReturnToMenuButton.BoxCollision.size.y);
+		// removedHeight is the height to remove from the panel. The return button is forced
+		// visible, which resets it to 0, so only the separator gap is removed.
+		float removedHeight = ((!(ReturnToMenuButton != null)) ? 0f : ReturnToMenuButton.BoxCollision.size.y);
 		if (ReturnToMenuButton != null)
 		{
 			ReturnToMenuButton.Visible = true;
 			if (ReturnToMenuButton.Visible)
 			{
-				num = 0f;
+				removedHeight = 0f;
 			}
 		}
 		// The gap between the separators is the space freed by hiding the first separator and the
 		// restore button.
 		if (SecondSeparator != null && FirstSeparator != null)
 		{
-			num += Mathf.Abs(SecondSeparator.cachedTransform.localPosition.y - FirstSeparator.cachedTransform.localPosition.y);
+			removedHeight += Mathf.Abs(SecondSeparator.cachedTransform.localPosition.y - FirstSeparator.cachedTransform.localPosition.y);
 		}
 		// Without a return button the layout is left untouched.
 		if (!(ReturnToMenuButton != null))
 		{
 			return;
 		}
-		// Removing num from the background shrinks it around its centre, so the top half of the
-		// widgets moves down by half of num, e.g. num 80 gives a 40 shift.
-		float num2 = num * 0.5f;
-		Background.height -= Mathf.RoundToInt(num);
-		UI.RepositionY(Header, Header.cachedTransform.localPosition.y - num2);
-		UI.RepositionY(HeaderLabel, HeaderLabel.cachedTransform.localPosition.y - num2);
-		UI.RepositionY(CloseButton, CloseButton.CachedTransform.localPosition.y - num2);
-		UI.RepositionY(HelpButton, HelpButton.CachedTransform.localPosition.y - num2);
-		UI.RepositionY(GameLanguageLabel, GameLanguageLabel.cachedTransform.localPosition.y - num2);
-		UI.RepositionY(CurrentLanguageLabel, CurrentLanguageLabel.cachedTransform.localPosition.y - num2);
-		UI.RepositionY(NextLanguageButton, NextLanguageButton.CachedTransform.localPosition.y - num2);
-		UI.RepositionY(PreviousLanguageButton, PreviousLanguageButton.CachedTransform.localPosition.y - num2);
-		UI.RepositionY(MuteSoundCheckBox, MuteSoundCheckBox.CachedTransform.localPosition.y - num2);
-		UI.RepositionY(MusicVolumeSlider, MusicVolumeSlider.CachedTransform.localPosition.y - num2);
-		UI.RepositionY(AmbientSoundsVolumeSlider, AmbientSoundsVolumeSlider.CachedTransform.localPosition.y - num2);
-		UI.RepositionY(ShowGrassCheckBox, ShowGrassCheckBox.CachedTransform.localPosition.y - num2);
-		UI.RepositionY(RetinaQualityCheckBox, RetinaQualityCheckBox.CachedTransform.localPosition.y - num2);
-		UI.RepositionY(AndroidGraphicsQualityLabel, AndroidGraphicsQualityLabel.cachedTransform.localPosition.y - num2);
-		UI.RepositionY(AndroidCurrentGraphicsQualityLabel, AndroidCurrentGraphicsQualityLabel.cachedTransform.localPosition.y - num2);
-		UI.RepositionY(AndroidPreviousGraphicsQualityButton, AndroidPreviousGraphicsQualityButton.CachedTransform.localPosition.y - num2);
-		UI.RepositionY(AndroidNextGraphicsQualityButton, AndroidNextGraphicsQualityButton.CachedTransform.localPosition.y - num2);
-		// num3 is negative, so subtracting it moves the lower group up by the full gap on top of
-		// the half shift.
-		float num3 = 0f;
-		num3 = 0f - Mathf.Abs(SecondSeparator.cachedTransform.localPosition.y - FirstSeparator.cachedTransform.localPosition.y);
-		UI.RepositionY(ReturnToMenuButton, ReturnToMenuButton.CachedTransform.localPosition.y - num2 - num3);
-		UI.RepositionY(SecondSeparator, SecondSeparator.cachedTransform.localPosition.y - num2 - num3);
-		UI.RepositionY(PlayerProgressHeaderLabel, PlayerProgressHeaderLabel.cachedTransform.localPosition.y - num2 - num3);
-		UI.RepositionY(SuicideButton, SuicideButton.CachedTransform.localPosition.y - num2 - num3);
+		// Removing removedHeight from the background shrinks it around its centre, so the top half
+		// of the widgets moves down by half of it, e.g. 80 gives a 40 shift.
+		float halfRemovedHeight = removedHeight * 0.5f;
+		Background.height -= Mathf.RoundToInt(removedHeight);
+		UI.RepositionY(Header, Header.cachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(HeaderLabel, HeaderLabel.cachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(CloseButton, CloseButton.CachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(HelpButton, HelpButton.CachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(GameLanguageLabel, GameLanguageLabel.cachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(CurrentLanguageLabel, CurrentLanguageLabel.cachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(NextLanguageButton, NextLanguageButton.CachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(PreviousLanguageButton, PreviousLanguageButton.CachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(MuteSoundCheckBox, MuteSoundCheckBox.CachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(MusicVolumeSlider, MusicVolumeSlider.CachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(AmbientSoundsVolumeSlider, AmbientSoundsVolumeSlider.CachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(ShowGrassCheckBox, ShowGrassCheckBox.CachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(RetinaQualityCheckBox, RetinaQualityCheckBox.CachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(AndroidGraphicsQualityLabel, AndroidGraphicsQualityLabel.cachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(AndroidCurrentGraphicsQualityLabel, AndroidCurrentGraphicsQualityLabel.cachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(AndroidPreviousGraphicsQualityButton, AndroidPreviousGraphicsQualityButton.CachedTransform.localPosition.y - halfRemovedHeight);
+		UI.RepositionY(AndroidNextGraphicsQualityButton, AndroidNextGraphicsQualityButton.CachedTransform.localPosition.y - halfRemovedHeight);
+		// negativeSeparatorsGap is negative, so subtracting it moves the lower group up by the full
+		// gap on top of the half shift.
+		float negativeSeparatorsGap = 0f;
+		negativeSeparatorsGap = 0f - Mathf.Abs(SecondSeparator.cachedTransform.localPosition.y - FirstSeparator.cachedTransform.localPosition.y);
+		UI.RepositionY(ReturnToMenuButton, ReturnToMenuButton.CachedTransform.localPosition.y - halfRemovedHeight - negativeSeparatorsGap);
+		UI.RepositionY(SecondSeparator, SecondSeparator.cachedTransform.localPosition.y - halfRemovedHeight - negativeSeparatorsGap);
+		UI.RepositionY(PlayerProgressHeaderLabel, PlayerProgressHeaderLabel.cachedTransform.localPosition.y - halfRemovedHeight - negativeSeparatorsGap);
+		UI.RepositionY(SuicideButton, SuicideButton.CachedTransform.localPosition.y - halfRemovedHeight - negativeSeparatorsGap);
 		// The version label sits at the bottom edge, so it moves up by the half shift.
-		UI.RepositionY(BuildVersionLabel, BuildVersionLabel.cachedTransform.localPosition.y + num2);
+		UI.RepositionY(BuildVersionLabel, BuildVersionLabel.cachedTransform.localPosition.y + halfRemovedHeight);
 	}
 
 	protected override void Update()
@@ -297,13 +297,13 @@ public class SettingsWindow : UIWindow
 	{
 		// Two languages are cycled. Going forward past the last wraps to 0; going back below 0 is
 		// not wrapped, but the previous button is hidden at index 0.
-		int num = 2;
-		int num2 = (int)(GlobalPlayerData.S.GameLanguage + ((!bNext) ? (-1) : 1));
-		if (num2 >= num)
+		int languagesCount = 2;
+		int languageIndex = (int)(GlobalPlayerData.S.GameLanguage + ((!bNext) ? (-1) : 1));
+		if (languageIndex >= languagesCount)
 		{
-			num2 = 0;
+			languageIndex = 0;
 		}
-		GlobalPlayerData.S.GameLanguage = (Locale.Languages)num2;
+		GlobalPlayerData.S.GameLanguage = (Locale.Languages)languageIndex;
 		refreshGameLanguageWidgets();
 	}
 
@@ -312,17 +312,17 @@ public class SettingsWindow : UIWindow
 		Locale.Languages gameLanguage = GlobalPlayerData.S.GameLanguage;
 		CurrentLanguageLabel.text = Locale.Instance.Get("UI/Language/" + gameLanguage);
 		// Must match the count in changeGameLanguage or the arrow visibility goes wrong.
-		int num = 2;
-		int num2 = (int)gameLanguage;
-		NextLanguageButton.Visible = num2 < num - 1;
-		PreviousLanguageButton.Visible = num2 > 0;
+		int languagesCount = 2;
+		int languageIndex = (int)gameLanguage;
+		NextLanguageButton.Visible = languageIndex < languagesCount - 1;
+		PreviousLanguageButton.Visible = languageIndex > 0;
 	}
 
 	private void onMusicVolumeSliderValueChanged(UICustomSlider slider)
 	{
 		// Slider factor 0..1 mapped to a whole percent, e.g. 0.456 becomes 46.
-		int num = Mathf.RoundToInt(0f + MusicVolumeSlider.FactorValue * 100f);
-		GlobalPlayerData.S.Settings.MusicVolumePercent = num;
+		int volumePercent = Mathf.RoundToInt(0f + MusicVolumeSlider.FactorValue * 100f);
+		GlobalPlayerData.S.Settings.MusicVolumePercent = volumePercent;
 		// While muted the listener stays at 0 and the music box stays unchecked; the new percent is
 		// only stored for later.
 		if (GlobalPlayerData.S.Settings.MuteSound)
@@ -331,19 +331,19 @@ public class SettingsWindow : UIWindow
 		}
 		else
 		{
-			AudioListener.volume = (float)num / 100f;
+			AudioListener.volume = (float)volumePercent / 100f;
 		}
 	}
 
 	private void onAmbientVolumeSliderValueChanged(UICustomSlider slider)
 	{
-		int num = Mathf.RoundToInt(0f + AmbientSoundsVolumeSlider.FactorValue * 100f);
-		GlobalPlayerData.S.Settings.AmbientVolumePercent = num;
+		int volumePercent = Mathf.RoundToInt(0f + AmbientSoundsVolumeSlider.FactorValue * 100f);
+		GlobalPlayerData.S.Settings.AmbientVolumePercent = volumePercent;
 		// The ambient percent drives the MusicChanger source volume, separate from the listener
 		// volume.
 		if (MusicChanger.Instance != null && MusicChanger.Instance.Source != null)
 		{
-			MusicChanger.Instance.Source.volume = (float)num / 100f;
+			MusicChanger.Instance.Source.volume = (float)volumePercent / 100f;
 		}
 	}
 
@@ -370,14 +370,14 @@ public class SettingsWindow : UIWindow
 			key = "UI/Settings/SurvivalSuicideConfirmation";
 			break;
 		}
-		UIMessageBoxSettings uIMessageBoxSettings = new UIMessageBoxSettings();
-		uIMessageBoxSettings.Mode = UIMessageBox.Modes.YES_NO;
-		uIMessageBoxSettings.Message = Locale.Instance.Get(key);
-		uIMessageBoxSettings.LeftButtonText = Locale.Instance.Get("UI/Global/No");
-		uIMessageBoxSettings.RightButtonText = Locale.Instance.Get("UI/Global/Yes");
+		UIMessageBoxSettings messageBoxSettings = new UIMessageBoxSettings();
+		messageBoxSettings.Mode = UIMessageBox.Modes.YES_NO;
+		messageBoxSettings.Message = Locale.Instance.Get(key);
+		messageBoxSettings.LeftButtonText = Locale.Instance.Get("UI/Global/No");
+		messageBoxSettings.RightButtonText = Locale.Instance.Get("UI/Global/Yes");
 		// Input blocks are lifted before the windows close; Suicide waits for the close animation
 		// so it runs with no window open.
-		uIMessageBoxSettings.OnRightButtonClick = delegate
+		messageBoxSettings.OnRightButtonClick = delegate
 		{
 			if (FPSPlayer.Instance != null)
 			{
@@ -390,17 +390,17 @@ public class SettingsWindow : UIWindow
 				UIWindowsManager.CloseAllWindows(UIWindow.AnimationTypes.FADE_AND_SCALE, true);
 			}
 		};
-		UIMessageBox.Show(uIMessageBoxSettings);
+		UIMessageBox.Show(messageBoxSettings);
 	}
 
 	private void onReturnToMenuButtonClick(UICustomButton button)
 	{
-		UIMessageBoxSettings uIMessageBoxSettings = new UIMessageBoxSettings();
-		uIMessageBoxSettings.Mode = UIMessageBox.Modes.YES_NO;
-		uIMessageBoxSettings.Message = Locale.Instance.Get("UI/Settings/ReturnToMenuConfirmation");
-		uIMessageBoxSettings.LeftButtonText = Locale.Instance.Get("UI/Global/No");
-		uIMessageBoxSettings.RightButtonText = Locale.Instance.Get("UI/Global/Yes");
-		uIMessageBoxSettings.OnRightButtonClick = delegate
+		UIMessageBoxSettings messageBoxSettings = new UIMessageBoxSettings();
+		messageBoxSettings.Mode = UIMessageBox.Modes.YES_NO;
+		messageBoxSettings.Message = Locale.Instance.Get("UI/Settings/ReturnToMenuConfirmation");
+		messageBoxSettings.LeftButtonText = Locale.Instance.Get("UI/Global/No");
+		messageBoxSettings.RightButtonText = Locale.Instance.Get("UI/Global/Yes");
+		messageBoxSettings.OnRightButtonClick = delegate
 		{
 			// Fade and loading screen go up first; depth 205 keeps the loading panel above the
 			// other UI while the scene loads.
@@ -415,7 +415,7 @@ public class SettingsWindow : UIWindow
 			GameClient.S.saveData();
 			Application.LoadLevelAsync("start");
 		};
-		UIMessageBox.Show(uIMessageBoxSettings);
+		UIMessageBox.Show(messageBoxSettings);
 	}
 
 	private void onHelpButtonClick(UICustomButton button)
