@@ -113,11 +113,11 @@ public class SettingsWindow : UIWindow
 		}
 		MusicVolumeSlider.MinValueLabel.text = 0 + "%";
 		MusicVolumeSlider.MaxValueLabel.text = 100 + "%";
-		MusicVolumeSlider.FactorValue = (float)GlobalPlayerData.S.Settings.MusicVolumePercent / 100f;
+		MusicVolumeSlider.FactorValue = GlobalPlayerData.S.Settings.MusicVolumePercent / 100f;
 		MusicVolumeSlider.OnValueChanged += onMusicVolumeSliderValueChanged;
 		AmbientSoundsVolumeSlider.MinValueLabel.text = 0 + "%";
 		AmbientSoundsVolumeSlider.MaxValueLabel.text = 100 + "%";
-		AmbientSoundsVolumeSlider.FactorValue = (float)GlobalPlayerData.S.Settings.AmbientVolumePercent / 100f;
+		AmbientSoundsVolumeSlider.FactorValue = GlobalPlayerData.S.Settings.AmbientVolumePercent / 100f;
 		AmbientSoundsVolumeSlider.OnValueChanged += onAmbientVolumeSliderValueChanged;
 		if (RestoreIAPTransactionsButtons != null)
 		{
@@ -146,7 +146,7 @@ public class SettingsWindow : UIWindow
 			GlobalPlayerData.S.Settings.MuteSound = !button.IsChecked;
 			// Muting sets the global listener to 0; unmuting restores it from the music percent,
 			// e.g. 75 gives 0.75.
-			AudioListener.volume = ((!GlobalPlayerData.S.Settings.MuteSound) ? ((float)GlobalPlayerData.S.Settings.MusicVolumePercent / 100f) : 0f);
+			AudioListener.volume = ((!GlobalPlayerData.S.Settings.MuteSound) ? (GlobalPlayerData.S.Settings.MusicVolumePercent / 100f) : 0f);
 		};
 		ShowGrassCheckBox.IsChecked = GlobalPlayerData.S.Settings.IsGrassVisible;
 		ShowGrassCheckBox.Text = Locale.Instance.Get("UI/Settings/ShowGrass");
@@ -331,7 +331,7 @@ public class SettingsWindow : UIWindow
 		}
 		else
 		{
-			AudioListener.volume = (float)volumePercent / 100f;
+			AudioListener.volume = volumePercent / 100f;
 		}
 	}
 
@@ -343,7 +343,7 @@ public class SettingsWindow : UIWindow
 		// volume.
 		if (MusicChanger.Instance != null && MusicChanger.Instance.Source != null)
 		{
-			MusicChanger.Instance.Source.volume = (float)volumePercent / 100f;
+			MusicChanger.Instance.Source.volume = volumePercent / 100f;
 		}
 	}
 
