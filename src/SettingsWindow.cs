@@ -111,12 +111,12 @@ public class SettingsWindow : UIWindow
 			HelpButton.DynamicIcon = "helpIcon";
 			HelpButton.onClickAction = onHelpButtonClick;
 		}
-		MusicVolumeSlider.MinValueLabel.text = 0 + "%";
-		MusicVolumeSlider.MaxValueLabel.text = 100 + "%";
+		MusicVolumeSlider.MinValueLabel.text = MinVolumePercent + "%";
+		MusicVolumeSlider.MaxValueLabel.text = MaxVolumePercent + "%";
 		MusicVolumeSlider.FactorValue = GlobalPlayerData.S.Settings.MusicVolumePercent / 100f;
 		MusicVolumeSlider.OnValueChanged += onMusicVolumeSliderValueChanged;
-		AmbientSoundsVolumeSlider.MinValueLabel.text = 0 + "%";
-		AmbientSoundsVolumeSlider.MaxValueLabel.text = 100 + "%";
+		AmbientSoundsVolumeSlider.MinValueLabel.text = MinVolumePercent + "%";
+		AmbientSoundsVolumeSlider.MaxValueLabel.text = MaxVolumePercent + "%";
 		AmbientSoundsVolumeSlider.FactorValue = GlobalPlayerData.S.Settings.AmbientVolumePercent / 100f;
 		AmbientSoundsVolumeSlider.OnValueChanged += onAmbientVolumeSliderValueChanged;
 		if (RestoreIAPTransactionsButtons != null)
