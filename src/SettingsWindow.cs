@@ -225,8 +225,7 @@ public class SettingsWindow : UIWindow
 		UI.RepositionY(AndroidNextGraphicsQualityButton, AndroidNextGraphicsQualityButton.CachedTransform.localPosition.y - halfRemovedHeight);
 		// negativeSeparatorsGap is negative, so subtracting it moves the lower group up by the full
 		// gap on top of the half shift.
-		float negativeSeparatorsGap = 0f;
-		negativeSeparatorsGap = 0f - Mathf.Abs(SecondSeparator.cachedTransform.localPosition.y - FirstSeparator.cachedTransform.localPosition.y);
+		float negativeSeparatorsGap = 0f - Mathf.Abs(SecondSeparator.cachedTransform.localPosition.y - FirstSeparator.cachedTransform.localPosition.y);
 		UI.RepositionY(ReturnToMenuButton, ReturnToMenuButton.CachedTransform.localPosition.y - halfRemovedHeight - negativeSeparatorsGap);
 		UI.RepositionY(SecondSeparator, SecondSeparator.cachedTransform.localPosition.y - halfRemovedHeight - negativeSeparatorsGap);
 		UI.RepositionY(PlayerProgressHeaderLabel, PlayerProgressHeaderLabel.cachedTransform.localPosition.y - halfRemovedHeight - negativeSeparatorsGap);
