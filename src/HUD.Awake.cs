@@ -49,36 +49,36 @@ public partial class HUD : CachedMonoBehaviour
         // Six artifact indicators, ten craft shortcuts and ten fuel buttons are created up front
         // and hidden. Later code shows the ones it needs.
         for (int i = 0; i < 6; ++i) {
-            UIArtifactIndicatorButton ART = UI.AddUIObject<UIArtifactIndicatorButton>(ArtifactIndicatorsGroup.CachedGameObject, ArtifactIndicatorPrefab);
-            artifactIndicators.Add(ART);
+            UIArtifactIndicatorButton artifactIndicator = UI.AddUIObject<UIArtifactIndicatorButton>(ArtifactIndicatorsGroup.CachedGameObject, ArtifactIndicatorPrefab);
+            artifactIndicators.Add(artifactIndicator);
 
-            ART.onClickAction = onArtifactIndicatorButtonClick;
-            ART.Visible = false;
+            artifactIndicator.onClickAction = onArtifactIndicatorButtonClick;
+            artifactIndicator.Visible = false;
         }
 
         for (int i = 0; i < 10; ++i) {
-            UICraftShortcutButton CSB = UI.AddUIObject<UICraftShortcutButton>(CraftShortcutsGroup.CachedGameObject, CraftShortcutPrefab);
-            craftShortcutButtons.Add(CSB);
+            UICraftShortcutButton craftShortcutButton = UI.AddUIObject<UICraftShortcutButton>(CraftShortcutsGroup.CachedGameObject, CraftShortcutPrefab);
+            craftShortcutButtons.Add(craftShortcutButton);
 
-            CSB.onClickAction = onCraftShortcutButtonClick;
-            CSB.Visible = false;
+            craftShortcutButton.onClickAction = onCraftShortcutButtonClick;
+            craftShortcutButton.Visible = false;
         }
 
         for (int i = 0; i < 10; ++i)
         {
-            UICustomButton CFB = UI.AddUIObject<UICustomButton>(CampfireFuelGroup.CachedGameObject, CampfireFuelButtonPrefab);
-            campfireFuelButtons.Add(CFB);
+            UICustomButton fuelButton = UI.AddUIObject<UICustomButton>(CampfireFuelGroup.CachedGameObject, CampfireFuelButtonPrefab);
+            campfireFuelButtons.Add(fuelButton);
 
             // On the mobile resolution, both labels of each fuel button are set to a fixed size of
             // 20.
             if (areMobileScreenParametersActive) {
-                CFB.GetLabel((int) UICampfireFuelButtonLabelsIndex.ITEM_NAME).fontSize = 20;
-                CFB.GetLabel((int) UICampfireFuelButtonLabelsIndex.ITEM_QUANTITY).fontSize = 20;
+                fuelButton.GetLabel((int) UICampfireFuelButtonLabelsIndex.ITEM_NAME).fontSize = 20;
+                fuelButton.GetLabel((int) UICampfireFuelButtonLabelsIndex.ITEM_QUANTITY).fontSize = 20;
             }
 
-            CFB.onClickAction = onCampfireFuelButtonClick;
-            CFB.DynamicIconSubFolder = "Items";
-            CFB.Visible = false;
+            fuelButton.onClickAction = onCampfireFuelButtonClick;
+            fuelButton.DynamicIconSubFolder = "Items";
+            fuelButton.Visible = false;
         }
 
         // The primary map gets seven debuff slots and every other map type gets five.
@@ -86,9 +86,9 @@ public partial class HUD : CachedMonoBehaviour
             ? 7
             : 5;
         for (int i = 0; i < maxDebuffsCount; ++i) {
-            UIDebuffButton DB = UI.AddUIObject<UIDebuffButton>(DebuffsGroup.CachedGameObject, DebuffButtonPrefab);
-            debuffButtonsList.Add(DB);
-            DB.Visible = false;
+            UIDebuffButton debuffButton = UI.AddUIObject<UIDebuffButton>(DebuffsGroup.CachedGameObject, DebuffButtonPrefab);
+            debuffButtonsList.Add(debuffButton);
+            debuffButton.Visible = false;
         }
 
         // Init slots bar buttons.
@@ -262,7 +262,7 @@ public partial class HUD : CachedMonoBehaviour
             // The left edge of the first weapon button before any scaling. It is compared with the
             // value at the later "Move debuffs icons" step to find how far the weapon column
             // shifted.
-            float initialWeaponButtonPositionCenterX = WeaponButtons[0].CachedTransform.localPosition.x - WeaponButtonBackgroundSprite.width / 2;
+            float initialWeaponButtonLeftX = WeaponButtons[0].CachedTransform.localPosition.x - WeaponButtonBackgroundSprite.width / 2;
 
             float weaponButtonsScaleMultiplier = 1.5f;
             float firstWeaponButtonAddedWidthDelta = WeaponButtons[0].GetScaleWidthDelta(weaponButtonsScaleMultiplier);
@@ -341,10 +341,10 @@ public partial class HUD : CachedMonoBehaviour
                 SelectedWeaponDurabilityProgressBar.CachedTransform.localPosition.y - addedSelectedWeaponBarHeight);
 
             // Move debuffs icons group a little to the left, so that it won't overlap weapon buttons.
-            float newWeaponButtonPositionCenterX = WeaponButtons[0].CachedTransform.localPosition.x - WeaponButtonBackgroundSprite.width / 2;
+            float newWeaponButtonLeftX = WeaponButtons[0].CachedTransform.localPosition.x - WeaponButtonBackgroundSprite.width / 2;
             // Half of the distance the first weapon button's left edge moved, taken as a positive
             // number. The debuff group moves left by that amount.
-            float horzPosDelta = Mathf.Abs(Mathf.Round((newWeaponButtonPositionCenterX - initialWeaponButtonPositionCenterX) * 0.5f));
+            float horzPosDelta = Mathf.Abs(Mathf.Round((newWeaponButtonLeftX - initialWeaponButtonLeftX) * 0.5f));
 
             Useful.RepositionX(DebuffsGroup.CachedTransform, DebuffsGroup.CachedTransform.localPosition.x - horzPosDelta);
 
@@ -493,12 +493,12 @@ public partial class HUD : CachedMonoBehaviour
             NightMessageIndicator.ScaleContents(nightMessageWindowScaleMultiplier, nightMessageWindowScaleMultiplier);
             NightMessageButton.ScaleContents(nightMessageWindowScaleMultiplier, nightMessageWindowScaleMultiplier);
 
-            float newIndicatorXpos = NightMessageButton.CachedTransform.localPosition.x;
+            float xPosBeforeScaling = NightMessageButton.CachedTransform.localPosition.x;
             // The button's X is scaled about the group origin, so its distance to the scaled
             // window grows by the same factor.
-            UI.RepositionX(NightMessageButton, Mathf.Round(newIndicatorXpos * nightMessageWindowScaleMultiplier));
-            newIndicatorXpos = NightMessageIndicator.CachedTransform.localPosition.x;
-            Useful.RepositionX(NightMessageIndicator.CachedTransform, Mathf.Round(newIndicatorXpos * nightMessageWindowScaleMultiplier));
+            UI.RepositionX(NightMessageButton, Mathf.Round(xPosBeforeScaling * nightMessageWindowScaleMultiplier));
+            xPosBeforeScaling = NightMessageIndicator.CachedTransform.localPosition.x;
+            Useful.RepositionX(NightMessageIndicator.CachedTransform, Mathf.Round(xPosBeforeScaling * nightMessageWindowScaleMultiplier));
 
             // Raised by the height the window gained. For example, 100 scaled to 150 raises the
             // group by 50.
@@ -531,12 +531,12 @@ public partial class HUD : CachedMonoBehaviour
 
             UI.RepositionXY(TaskDetailsFocusButton, TaskDetailsFocusButton.CachedTransform.localPosition.x + newActiveTaskIconXDelta, TaskDetailsFocusButton.CachedTransform.localPosition.y - newActiveTaskIconYDelta);
 
-            UISprite taskWindowRefuseButtonLabel = TaskRefuseButton.GetSprite((int) TRSpriteIndex.ICON);
+            UISprite taskWindowRefuseButtonIcon = TaskRefuseButton.GetSprite((int) TRSpriteIndex.ICON);
             // The result is rounded to an int, then stored in a float. The offset is half of the
             // size difference between the two icons, scaled by 1/2, and places the refuse button
             // relative to the focus button.
-            float initialRefuseButtonIconXPos = Mathf.RoundToInt((taskWindowActiveIcon.width - taskWindowRefuseButtonLabel.width) / (taskWindowScaleMultiplier * 2.0f));
-            float initialRefuseButtonIconYPos = Mathf.RoundToInt((taskWindowActiveIcon.height - taskWindowRefuseButtonLabel.height) / (taskWindowScaleMultiplier * 2.0f));
+            float refuseButtonXOffset = Mathf.RoundToInt((taskWindowActiveIcon.width - taskWindowRefuseButtonIcon.width) / (taskWindowScaleMultiplier * 2.0f));
+            float refuseButtonYOffset = Mathf.RoundToInt((taskWindowActiveIcon.height - taskWindowRefuseButtonIcon.height) / (taskWindowScaleMultiplier * 2.0f));
 
             TaskRefuseButton.ScaleContents(taskWindowScaleMultiplier, taskWindowScaleMultiplier);
 
@@ -546,7 +546,7 @@ public partial class HUD : CachedMonoBehaviour
 
             taskWindowRefuseTaskLabel.fontSize = Mathf.RoundToInt(taskWindowRefuseTaskLabel.fontSize * taskWindowScaleMultiplier);
 
-            UI.RepositionXY(TaskRefuseButton, TaskDetailsFocusButton.CachedTransform.localPosition.x + initialRefuseButtonIconXPos, TaskDetailsFocusButton.CachedTransform.localPosition.y - initialRefuseButtonIconYPos);
+            UI.RepositionXY(TaskRefuseButton, TaskDetailsFocusButton.CachedTransform.localPosition.x + refuseButtonXOffset, TaskDetailsFocusButton.CachedTransform.localPosition.y - refuseButtonYOffset);
 
             // Align and scale InfoMessage window.
             float initialInfoMessageHorzWidthDelta = Mathf.Round(InfoMessageBackground.width / taskWindowScaleMultiplier);
