@@ -39,7 +39,7 @@ public partial class HUD : CachedMonoBehaviour
         crosshairInterpolator = new CustomInterpolator(UIAnimationCurves.Instance.UICrosshairAnimationCurve);
         timeIndicatorInterpolator = new CustomInterpolator(UIAnimationCurves.Instance.HUDTimeIndicatorCurve);
 
-        audioManager = this.GetComponent<AudioManager>();
+        audioManager = GetComponent<AudioManager>();
         bluePrintsManager = BlueprintsManager.S;
 
         // The resolution check runs once. All of the mobile-specific font and layout changes below
@@ -584,7 +584,7 @@ public partial class HUD : CachedMonoBehaviour
         UITexture NightMessageButtonIcon = NightMessageButton.GetTexture((int) NightMessageButtonTexturesIndex.ICON);
         // The icon size and position are stored after the button's contents were scaled, so they
         // hold the current values.
-        defaultNightMessageButtonIconSize.Set((float) NightMessageButtonIcon.width, (float) NightMessageButtonIcon.height);
+        defaultNightMessageButtonIconSize.Set(NightMessageButtonIcon.width, NightMessageButtonIcon.height);
         defaultNightMessageButtonIconPos.Set(NightMessageButtonIcon.cachedTransform.localPosition.x, NightMessageButtonIcon.cachedTransform.localPosition.y);
         NightMessageLabel.Visible = false;
         NightMessageBackground.Visible = false;
