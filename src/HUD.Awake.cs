@@ -258,7 +258,7 @@ public partial class HUD : CachedMonoBehaviour
             UI.RepositionXY(InventoryWeightLabel, InventoryButton.CachedTransform.localPosition.x - inventoryIconXDelta, InventoryButton.CachedTransform.localPosition.y - inventoryIconYDelta);
 
             // Change size and horizontal position of weapon buttons. Increase SelectedWeaponDurabilityProgressBar sizes too.
-            UISprite WeaponButtonBackgroundSprite = WeaponButtons[0].GetSprite(0);
+            UISprite WeaponButtonBackgroundSprite = WeaponButtons[0].GetSprite((int) WBSpritesIndex.BACKGROUND);
             // The left edge of the first weapon button before any scaling. It is compared with the
             // value at the later "Move debuffs icons" step to find how far the weapon column
             // shifted.
