@@ -139,17 +139,17 @@ public partial class HUD : CachedMonoBehaviour
                 // DayLength 1200 and 1500 s left, that is 1.25 days: 1 day, then 0.25 * 24 = 6
                 // hours, then 0 minutes. Zero parts replace their placeholder with an empty
                 // string.
-                float AnomalyCheckDays = OutburstController.S.SecondsTillOutburst / DayController.S.DayLength;
-                int IntAnomalyCheckDays = Mathf.FloorToInt(AnomalyCheckDays);
-                Message = Message.Replace("{d}", IntAnomalyCheckDays <= 0 ? String.Empty : (" " + IntAnomalyCheckDays + " " + Locale.Instance.Get("UI/HUD/Days")));
+                float TimeTillOutburst = OutburstController.S.SecondsTillOutburst / DayController.S.DayLength;
+                int DaysTillOutburst = Mathf.FloorToInt(TimeTillOutburst);
+                Message = Message.Replace("{d}", DaysTillOutburst <= 0 ? String.Empty : (" " + DaysTillOutburst + " " + Locale.Instance.Get("UI/HUD/Days")));
                 //
-                AnomalyCheckDays = (AnomalyCheckDays - IntAnomalyCheckDays)*24.0f;
-                int AnomalyCheckHours = Mathf.FloorToInt(AnomalyCheckDays);
-                Message = Message.Replace("{h}", AnomalyCheckHours <= 0 ? String.Empty : (" " + AnomalyCheckHours + " " + Locale.Instance.Get("UI/HUD/Hours")));
+                TimeTillOutburst = (TimeTillOutburst - DaysTillOutburst)*24.0f;
+                int HoursTillOutburst = Mathf.FloorToInt(TimeTillOutburst);
+                Message = Message.Replace("{h}", HoursTillOutburst <= 0 ? String.Empty : (" " + HoursTillOutburst + " " + Locale.Instance.Get("UI/HUD/Hours")));
                 //
-                AnomalyCheckDays = (AnomalyCheckDays - AnomalyCheckHours)*60.0f;
-                int AnomalyCheckMinutes = Mathf.FloorToInt(AnomalyCheckDays);
-                Message = Message.Replace("{m}", AnomalyCheckMinutes <= 0 ? String.Empty : (" " + AnomalyCheckMinutes + " " + Locale.Instance.Get("UI/HUD/Minutes")));
+                TimeTillOutburst = (TimeTillOutburst - HoursTillOutburst)*60.0f;
+                int MinutesTillOutburst = Mathf.FloorToInt(TimeTillOutburst);
+                Message = Message.Replace("{m}", MinutesTillOutburst <= 0 ? String.Empty : (" " + MinutesTillOutburst + " " + Locale.Instance.Get("UI/HUD/Minutes")));
                 //
                 AnomalyOutburstWarningLabel.text = Message;
                 AnomalyOutburstWarningLabel.Visible = true;
@@ -167,8 +167,8 @@ public partial class HUD : CachedMonoBehaviour
 					OutburstCountdownLabel.Visible = OutburstController.S.OutburstSecondsLeft >= 0.0f;
 					// Real seconds are converted to in-game minutes as seconds * 1440 / DayLength.
 					// For example, with DayLength 1440, 90 s left shows as 90 minutes.
-					float AnomalyCheckDays = OutburstController.S.OutburstSecondsLeft*24.0f*60.0f/DayController.S.DayLength;
-					OutburstCountdownLabel.text = Locale.Instance.Get("UI/HUD/TimeTillAnomalyOutburstEnd") + " " + Mathf.FloorToInt(AnomalyCheckDays) + " " + Locale.Instance.Get("UI/HUD/Minutes");
+					float OutburstMinutesLeft = OutburstController.S.OutburstSecondsLeft*24.0f*60.0f/DayController.S.DayLength;
+					OutburstCountdownLabel.text = Locale.Instance.Get("UI/HUD/TimeTillAnomalyOutburstEnd") + " " + Mathf.FloorToInt(OutburstMinutesLeft) + " " + Locale.Instance.Get("UI/HUD/Minutes");
 				}
 			}
         }
@@ -366,16 +366,16 @@ public partial class HUD : CachedMonoBehaviour
 				// The delayed messages are copied out before Clear. ShowPopupMessage is then
 				// replayed from the copy, with the last argument true, and any entries it queues
 				// again are not iterated in this pass.
-				List<DelayedPopupMessageData> NewList = new List<DelayedPopupMessageData>();
+				List<DelayedPopupMessageData> DelayedMessagesCopy = new List<DelayedPopupMessageData>();
 				for (int i = 0; i < delayedPopupMessages.size; i++)
 				{
-					NewList.Add(delayedPopupMessages[i]);
+					DelayedMessagesCopy.Add(delayedPopupMessages[i]);
 				}
 
 				delayedPopupMessages.Clear();
-				for (int i = 0; i < NewList.Count; i++)
+				for (int i = 0; i < DelayedMessagesCopy.Count; i++)
 				{
-					DelayedPopupMessageData MessageData = NewList[i];
+					DelayedPopupMessageData MessageData = DelayedMessagesCopy[i];
 					ShowPopupMessage(MessageData.animationType, MessageData.message, MessageData.TTL, MessageData.color, MessageData.iconFolder, MessageData.iconName, MessageData.backgroundSpriteName, MessageData.overlaySpriteName, MessageData.AlignType, true);
 				}
 			} else
@@ -417,9 +417,9 @@ public partial class HUD : CachedMonoBehaviour
 		{
             if ( activeTask.Type == TaskTypes.LEARN_RECIPE )
 			{
-				bool bLearnRecipeTask = activeTask != null && activeTask.IsProgressRequired();
-				ActiveTaskProgressBackground.Visible = bLearnRecipeTask && !ActiveTaskCompletionIcon.Visible;
-				ActiveTaskProgressLabel.Visible = bLearnRecipeTask;
+				bool bProgressRequired = activeTask != null && activeTask.IsProgressRequired();
+				ActiveTaskProgressBackground.Visible = bProgressRequired && !ActiveTaskCompletionIcon.Visible;
+				ActiveTaskProgressLabel.Visible = bProgressRequired;
 				updateTaskProgress();
 			} else if (ActiveTaskProgressLabel.Visible == true && activeTask.Type == TaskTypes.HOLD_OUT)
 			{
@@ -535,11 +535,11 @@ public partial class HUD : CachedMonoBehaviour
 				// Showing quest message.
 				if (bShowQuest == true)
 				{
-					string Message = "QuestTasks/" + QuestTaskIdentifiers.S.GetValue(questTask.ID) + (bCompletedQuestTask == true ? "/CompletionMessage" : "/DeliveryMessage");
+					string MessageKey = "QuestTasks/" + QuestTaskIdentifiers.S.GetValue(questTask.ID) + (bCompletedQuestTask == true ? "/CompletionMessage" : "/DeliveryMessage");
 					// When the localized message is missing or empty, no info box appears. The log
 					// entries are still registered, and a completed task goes directly to the
 					// completion window.
-					if ( Locale.Instance.ContainsKey(Message) && Locale.Instance.Get(Message).Length > 0 )
+					if ( Locale.Instance.ContainsKey(MessageKey) && Locale.Instance.Get(MessageKey).Length > 0 )
 					{
 						// Registering quest track.
 						if (bCompletedQuestTask == true)
@@ -574,7 +574,7 @@ public partial class HUD : CachedMonoBehaviour
 						Settings.BackgroundType = bCompletedQuestTask == true ? UIInfoBox.BackgroundTypes.QUEST : UIInfoBox.BackgroundTypes.QUEST_DELIVERY;
 						// Localized strings store line breaks as the two characters backslash and
 						// n. They are turned into real newlines here.
-						Settings.Message = Title + Locale.Instance.Get(Message).Replace("\\n", "\n");
+						Settings.Message = Title + Locale.Instance.Get(MessageKey).Replace("\\n", "\n");
 						Settings.ButtonText = Locale.Instance.Get("UI/Global/Ok");
 						if (questDescriptor != null && questDescriptor.MessageIconPath.Length > 0)
 						{
