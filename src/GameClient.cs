@@ -71,7 +71,7 @@ public class GameClient : MonoBehaviour
 		{
 			if (_S == null)
 			{
-				_S = FindObjectOfType<GameClient>() as GameClient;
+				_S = FindObjectOfType<GameClient>();
 				if (_S == null)
 				{
 					GameObject client = new GameObject("GameClient");
@@ -92,7 +92,7 @@ public class GameClient : MonoBehaviour
 		{
 			if (_S == null && !WasInstantiated)
 			{
-				_S = FindObjectOfType<GameClient>() as GameClient;
+				_S = FindObjectOfType<GameClient>();
 				if (_S == null)
 				{
 					GameObject client = new GameObject("GameClient");
