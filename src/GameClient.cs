@@ -787,11 +787,11 @@ public class GameClient : MonoBehaviour
 
 	void saveCraftedItems(BinaryWriter writer){
 		writer.Write(player.CraftedItemsMap.Count);
-		foreach(var dict in player.CraftedItemsMap){
-			writer.Write(dict.Key);
-			writer.Write(dict.Value.size);
-			for(int i=0;i<dict.Value.size;i++){
-				dict.Value.buffer[i].Save(writer);
+		foreach(var entry in player.CraftedItemsMap){
+			writer.Write(entry.Key);
+			writer.Write(entry.Value.size);
+			for(int i=0;i<entry.Value.size;i++){
+				entry.Value.buffer[i].Save(writer);
 			}
 		}
 	}
@@ -818,11 +818,11 @@ public class GameClient : MonoBehaviour
 	{
 		// Skips the version byte without checking it.
 		reader.ReadByte();
-		int length = reader.ReadByte();
-		for (int i = 0; i < length; i++)
+		int texturesCount = reader.ReadByte();
+		for (int i = 0; i < texturesCount; i++)
 		{
-			int buffer_length = reader.ReadInt32();
-			byte[] buffer = reader.ReadBytes(buffer_length);
+			int compressedCount = reader.ReadInt32();
+			byte[] buffer = reader.ReadBytes(compressedCount);
 			// Each file holds every zone's texture as it was at its save, but only its own zone's
 			// is the latest: a zone's file is written whenever the zone has been entered.
 			if (i == currentMapIndex)
@@ -843,10 +843,10 @@ public class GameClient : MonoBehaviour
 		else if(FPSPlayer.Instance != null) {
 			FPSPlayer.Instance.SaveHelperData();
 		}
-		GameObject LevelLoadFadeObject = Resources.Load<GameObject>("LevelLoadFadeObj");
-		GameObject instantiatedWin = (GameObject)Instantiate(LevelLoadFadeObject);
-		LevelLoadFade temp = instantiatedWin.GetComponent<LevelLoadFade>();
-		temp.FadeAndLoadLevel (Color.black, 2f, false, sceneName, false);
+		GameObject levelLoadFadePrefab = Resources.Load<GameObject>("LevelLoadFadeObj");
+		GameObject levelLoadFadeObject = (GameObject)Instantiate(levelLoadFadePrefab);
+		LevelLoadFade levelLoadFade = levelLoadFadeObject.GetComponent<LevelLoadFade>();
+		levelLoadFade.FadeAndLoadLevel (Color.black, 2f, false, sceneName, false);
 	}
 
 	private void onPlayerInventoryEquippedItemRemoved(Item removedItem)
@@ -908,17 +908,17 @@ public class GameClient : MonoBehaviour
 		// Cleared first so a retry after a failed load does not duplicate keys, since Add throws
 		// on a repeated ID.
 		player.CraftedItemsMap.Clear();
-		int gsiAmount = reader.ReadInt32 ();
-		for (int i = 0; i < gsiAmount; i++) {
-			int battleShopID=reader.ReadInt32();
+		int recipesCount = reader.ReadInt32 ();
+		for (int i = 0; i < recipesCount; i++) {
+			int recipeID=reader.ReadInt32();
 			int size=reader.ReadInt32();
-			BetterList<CraftedItemData> l = new BetterList<CraftedItemData>();
+			BetterList<CraftedItemData> crafts = new BetterList<CraftedItemData>();
 			for (int j = 0; j < size; j++)
 			{
-				CraftedItemData bsid=new CraftedItemData();bsid.Load(reader);
-				l.Add(bsid);
+				CraftedItemData craft=new CraftedItemData();craft.Load(reader);
+				crafts.Add(craft);
 			}
-			player.CraftedItemsMap.Add(battleShopID,l);
+			player.CraftedItemsMap.Add(recipeID,crafts);
 		}
 	}
 	#endregion
