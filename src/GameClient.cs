@@ -178,8 +178,7 @@ public class GameClient : MonoBehaviour
 
 	private static void SetUpUDID()
 	{
-		string openUDID = NativePlugin.GetOpenUDID();
-		_OUDID = openUDID;
+		_OUDID = NativePlugin.GetOpenUDID();
 	}
 
 	public void LoadAllData()
@@ -732,10 +731,8 @@ public class GameClient : MonoBehaviour
 	
 	private bool canSaveData()
 	{
-		bool rVal = true;
 		// Saving is blocked while a GameLauncher object is present.
-		rVal = GameLauncher.InstanceGameObject == null;
-		return rVal;
+		return GameLauncher.InstanceGameObject == null;
 	}
 
 	private void processDataSaving(bool bCheckpoint)
