@@ -253,7 +253,7 @@ public class GameClient : MonoBehaviour
 				}
 				else
 				{
-					this.processCorruptedPlayerDataLoading(GlobalPlayerData.S.CurrentGameMode, GlobalPlayerData.S.CurrentMapID);
+					processCorruptedPlayerDataLoading(GlobalPlayerData.S.CurrentGameMode, GlobalPlayerData.S.CurrentMapID);
 					// Recovery from the checkpoint also failed, so the save is removed and the
 					// player starts empty.
 					_player = new Player();
@@ -261,13 +261,13 @@ public class GameClient : MonoBehaviour
 			}
 			else
 			{
-				this.processCorruptedPlayerDataLoading(GlobalPlayerData.S.CurrentGameMode, GlobalPlayerData.S.CurrentMapID);
+				processCorruptedPlayerDataLoading(GlobalPlayerData.S.CurrentGameMode, GlobalPlayerData.S.CurrentMapID);
 			}
 
 		}
 		else if (playerDataLoad == DeserializationResults.VERSIONS_MISMATCH)
 		{
-			this.processCorruptedPlayerDataLoading(GlobalPlayerData.S.CurrentGameMode, GlobalPlayerData.S.CurrentMapID);
+			processCorruptedPlayerDataLoading(GlobalPlayerData.S.CurrentGameMode, GlobalPlayerData.S.CurrentMapID);
 			
 			_player = new Player();
 			FPSPlayer.ReportSaveVersionsMismatch = true;
