@@ -52,8 +52,8 @@ public class StaticDataManager
             string fileName = loadPair.Key + ".bytes";
             // Throws KeyNotFoundException if Load was not called first, since every loader's file
             // must be in DataFiles.
-            MemoryStream m = new MemoryStream(DataFiles[fileName].Data);
-            DataStreams.Add(loadPair.Key, m);
+            MemoryStream stream = new MemoryStream(DataFiles[fileName].Data);
+            DataStreams.Add(loadPair.Key, stream);
             loadPair.Value();
         }
         IsParsed = true;
@@ -70,9 +70,9 @@ public class StaticDataManager
     private void AddDataFolder(string name, string pattern)
     {
         string[] files = Directory.GetFiles(Path.Combine(BasePath, name), pattern);
-        foreach(string f in files)
+        foreach(string filePath in files)
         {
-            string fileName = name + "/" + Path.GetFileName(f);
+            string fileName = name + "/" + Path.GetFileName(filePath);
             StaticDataFile file = new StaticDataFile(fileName);
             // Unlike AddDataFile, a duplicate name here throws.
             DataFiles.Add(fileName, file);
@@ -84,9 +84,9 @@ public class StaticDataManager
     /// </summary>
     public void FlushDataFiles()
     {
-        foreach(KeyValuePair<string,StaticDataFile> file in DataFiles)
+        foreach(KeyValuePair<string,StaticDataFile> entry in DataFiles)
         {
-            File.WriteAllBytes(Path.Combine(BasePath, file.Value.FileName), file.Value.Data);
+            File.WriteAllBytes(Path.Combine(BasePath, entry.Value.FileName), entry.Value.Data);
         }
     }
 }
