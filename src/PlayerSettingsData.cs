@@ -68,10 +68,10 @@ public class PlayerSettingsData : ISerializable
 		IsRetinaGraphicsQuality = UIRoot.IsHighQuality ? false : true;
 		
 		// устройства высшего класса, которым по умолчанию в настройках графики выставляем HI:
-		string GPU = SystemInfo.graphicsDeviceName.ToLower().Trim();
+		string gpuName = SystemInfo.graphicsDeviceName.ToLower().Trim();
 		// The GPU name is lower-cased and trimmed, so the configured name sets must hold
 		// lower-case, trimmed entries to match.
-		if (GameSettings.S.AndroidHiEndDevicesGPUNamesSet.Contains(GPU))
+		if (GameSettings.S.AndroidHiEndDevicesGPUNamesSet.Contains(gpuName))
 		{
 			IsRetinaGraphicsQuality = true;
 			Debug.Log("Hi-End device -> using high graphics quality by default");
@@ -80,7 +80,7 @@ public class PlayerSettingsData : ISerializable
 			IsRetinaGraphicsQuality = false; // возможно еще не конец
 		
 		// Low-end detection only applies when the device was not already classed as high-end.
-		if (IsRetinaGraphicsQuality == false && GameSettings.S.AndroidLowEndDevicesGPUNamesSet.Contains(GPU))
+		if (IsRetinaGraphicsQuality == false && GameSettings.S.AndroidLowEndDevicesGPUNamesSet.Contains(gpuName))
 		{
 			GraphicsQuality = GraphicsQualityTypes.LOW;
 			Debug.Log("Low-End device -> using low graphics quality by default");
@@ -129,7 +129,7 @@ public class PlayerSettingsData : ISerializable
 	
 	public void Load(BinaryReader reader)
 	{
-		byte _version = reader.ReadByte();
+		byte savedVersion = reader.ReadByte();
 		
 		AllowPlayerJump = reader.ReadBoolean();
 		AutomaticLootPickup = reader.ReadBoolean();
@@ -156,7 +156,7 @@ public class PlayerSettingsData : ISerializable
 		
 		// Only version 1+ streams carry the quality byte; older ones keep the quality chosen in
 		// the constructor, while VisibilityDistance keeps the loaded value.
-		if (_version >= 1)
+		if (savedVersion >= 1)
 			GraphicsQuality = (GraphicsQualityTypes)reader.ReadByte();
 	}
 }
