@@ -13,25 +13,25 @@ public class AggressionLevel {
 	
 	public float Value {
 		get {
-			float val = 0;
+			float aggression = 0;
 			float time = Time.time;
 			
 			// MemoryMod shortens memory: a 10 s sound with mod 0.5 lasts 5 s, and with 0 it
 			// expires on the next read.
-			float indf = Mathf.Clamp01(owner.MemoryMod);
+			float memoryMod = Mathf.Clamp01(owner.MemoryMod);
 			
 			// Iterates backwards so RemoveAt does not skip entries.
 			for ( int i = heardSoundsList.size - 1; i >= 0; --i ) {
-				HeardSoundData h = heardSoundsList.buffer[i];
-				if ( time - h.SoundTime < h.SoundMemoryTime*indf) {
-					val += h.AggresionPoints;
+				HeardSoundData sound = heardSoundsList.buffer[i];
+				if ( time - sound.SoundTime < sound.SoundMemoryTime*memoryMod) {
+					aggression += sound.AggresionPoints;
 				} else {
 					// do not listen it anymore!
 					heardSoundsList.RemoveAt(i);
 				}
 			}
 
-			return val;
+			return aggression;
 		}
 	}
 	
