@@ -6,12 +6,12 @@ public class AgressionLevelSList {
 	/// <summary>
 	/// Keys are expiry times, so the earliest-expiring sound comes first.
 	/// </summary>
-	private static System.Func<float,float, float> pr = (left,right)=>{ return (left - right); };
+	private static System.Func<float,float, float> compareExpiryTimes = (left,right)=>{ return (left - right); };
 	
 	
 	
 	public AgressionLevelSList(Transform myTransform, float maxMagnitude, float timeMod = 1f) {
-		heardSounds = new SortedBetterList<float,float>(pr);
+		heardSounds = new SortedBetterList<float,float>(compareExpiryTimes);
 		
 		_agressionLevel = 0;
 		
@@ -32,9 +32,9 @@ public class AgressionLevelSList {
 				SortedBetterList<float,float>.Node node = null;
 				for ( int i = 0; i < heardSounds.Count; ++i) {
 					node = heardSounds[i];
-					float time = node.key;
+					float expiryTime = node.key;
 					// Sorted by expiry, so the scan stops at the first sound still remembered.
-					if ( time < Time.time ) {
+					if ( expiryTime < Time.time ) {
 						_agressionLevel -= node.value;
 						heardSounds.RemoveAt(i);
 						// Steps back after removal so the next node is not skipped.
@@ -63,11 +63,11 @@ public class AgressionLevelSList {
 		float hrange = data.SoundHearingRange; // hrange!
 		
 		// when all the suspect data changes
-		float time = Time.time + data.SoundMemoryTime*timeMod;
+		float expiryTime = Time.time + data.SoundMemoryTime*timeMod;
 		
 		// Heard only when closer than maxMagnitude + hrange.
-		float mod = dist - maxMagnitude - hrange;
-		if ( mod  < 0 ) {
+		float distanceBeyondReach = dist - maxMagnitude - hrange;
+		if ( distanceBeyondReach  < 0 ) {
 
 			// Full points inside maxMagnitude, then quadratic falloff to zero at the edge. With
 			// maxMagnitude 5, hrange 10 and dist 10, x = 0.5 and the sound gives 0.75 × points.
@@ -76,7 +76,7 @@ public class AgressionLevelSList {
 			aggression = (1 - aggression*aggression)*data.AggresionPoints*extraMult;
 
 			// Stored under its expiry time so exactly this amount is subtracted later.
-			heardSounds.Add(time, aggression);
+			heardSounds.Add(expiryTime, aggression);
 
 			_agressionLevel += aggression;
 			LastHeardPosition = data.SoundPosition;
