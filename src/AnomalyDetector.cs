@@ -36,15 +36,15 @@ public class AnomalyDetector : CachedMonoBehaviour {
                                                                         this.NearbyAnomalyMaxDistance, true, out dummyAnomaly, true);
 
         // Check for random anomalies too
-        Anomalies.RandomAnomaly dummyAnomaly2 = null;
-        float distance2 = Anomalies.RandomAnomaly.GetNearestAnomalySqrDistance(FPSPlayer.Instance.CachedTransform.position,
-                                                                                this.NearbyAnomalyMaxDistance, true, out dummyAnomaly2);
+        Anomalies.RandomAnomaly dummyRandomAnomaly = null;
+        float randomAnomalyDistance = Anomalies.RandomAnomaly.GetNearestAnomalySqrDistance(FPSPlayer.Instance.CachedTransform.position,
+                                                                                            this.NearbyAnomalyMaxDistance, true, out dummyRandomAnomaly);
 
         // Keep the smaller of the two results, so the closest anomaly of either kind decides the
         // clip.
-        if (distance > distance2) {
+        if (distance > randomAnomalyDistance) {
             // Use the closest distance
-            distance = distance2;
+            distance = randomAnomalyDistance;
         }
         // The queries give squared distances; the bands below are plain distances.
         distance = Mathf.Sqrt(distance);
