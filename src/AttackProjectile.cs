@@ -44,23 +44,23 @@ public class AttackProjectile : CachedMonoBehaviour {
 		origPosition = CachedTransform.position;
 		
 		//math magic:
-		float Y = Direction.y;
+		float directionY = Direction.y;
 		Direction.y = 0;
 		
 		float xzSqrLength = Direction.sqrMagnitude;
 		
-		float len1 = Mathf.Sqrt(xzSqrLength);
+		float xzLength = Mathf.Sqrt(xzSqrLength);
 		
 		// Straight above or below, or with no direction, there is no horizontal speed to scale:
 		// the projectile goes straight up or down at XSpeed.
-		if ( len1 == 0f ) {
-			ySpeed = Y < 0f ? -XSpeed : XSpeed;
+		if ( xzLength == 0f ) {
+			ySpeed = directionY < 0f ? -XSpeed : XSpeed;
 			return;
 		}
 		
-		Direction = Direction*XSpeed/ len1;
+		Direction = Direction*XSpeed/ xzLength;
 		
-		Direction.y = XSpeed*Y/len1 + GravityAcceleration*len1/(XSpeed*2);
+		Direction.y = XSpeed*directionY/xzLength + GravityAcceleration*xzLength/(XSpeed*2);
 		
 		// Rotates the whole velocity, so the arc no longer passes exactly through the target.
 		Direction = Inaccuracy*Direction;
@@ -85,11 +85,11 @@ public class AttackProjectile : CachedMonoBehaviour {
 	}
 	
 	public void OnTriggerEnter(Collider col) {
-		GameObject t = col.gameObject;
-		if ( t == Source )  return;
+		GameObject hitObject = col.gameObject;
+		if ( hitObject == Source )  return;
 		
 		// Only colliders on the masked layers trigger the callback and the projectile's death.
-		if ( (CaresAboutLayers.value & (1 << t.layer ) ) > 0 ) {
+		if ( (CaresAboutLayers.value & (1 << hitObject.layer ) ) > 0 ) {
 			if ( Callback != null ) { 
 				Callback(col, CachedGameObject);
 			}
