@@ -57,10 +57,10 @@ namespace AIHelpers
 			// hide guy, dispose particle data, stop particle system and make it unfindable :
 			
 			if ( OutPartSyst != null ) {
-				Transform ops = OutPartSyst.transform;
-				ops.position = hidePosition;
+				Transform outEffectTransform = OutPartSyst.transform;
+				outEffectTransform.position = hidePosition;
 				// Detached so the effect plays at the hide position on its own.
-				ops.parent = null;
+				outEffectTransform.parent = null;
 				OutPartSyst.Play();
 
 				if ( OutSound != null && OutPartSyst.audio != null ) {
@@ -71,8 +71,8 @@ namespace AIHelpers
 				OutPartSyst.Stop();
 
 				// Reattached so the reused instance travels with the AI and goes inactive with it.
-				ops.parent = ai.CachedTransform;
-				ops.localPosition = Vector3.zero;
+				outEffectTransform.parent = ai.CachedTransform;
+				outEffectTransform.localPosition = Vector3.zero;
 			}
 			else {
 				yield return new WaitForSeconds(DisappearTime);
@@ -94,18 +94,18 @@ namespace AIHelpers
 			// target is farther, the AI reappears where it hid.
 			if ( (target.position - hidePosition).sqrMagnitude < Distance*Distance ) {
 				// Spot AppearDist units behind the target along its facing, e.g. 7 units.
-				Vector3 desPos = target.position - target.forward*AppearDist;
+				Vector3 behindTarget = target.position - target.forward*AppearDist;
 				NavMeshPath path = new NavMeshPath();
 				// The path starts at the target, so a partial path still ends at a reachable point
 				// nearest the spot behind it.
-				NavMesh.CalculatePath(target.position,desPos,mask,path);
+				NavMesh.CalculatePath(target.position,behindTarget,mask,path);
 				
 				if (path.status != NavMeshPathStatus.PathInvalid ) {
 					ai.CachedTransform.position = path.corners[ path.corners.Length -1];
-					Vector3 tpos = target.position;
+					Vector3 lookTarget = target.position;
 					// Flattened height so LookAt only turns the AI around the vertical axis.
-					tpos.y = ai.CachedTransform.position.y;
-					ai.CachedTransform.LookAt( tpos ); // try, no matter the probabilities ...
+					lookTarget.y = ai.CachedTransform.position.y;
+					ai.CachedTransform.LookAt( lookTarget ); // try, no matter the probabilities ...
 
 					if ( path.status == NavMeshPathStatus.PathPartial ) {
 						// forget about hunting, my friend, nothing personal ...						
@@ -122,9 +122,9 @@ namespace AIHelpers
 			}
 			if (InPartSyst != null)
 			{
-				Transform ips = InPartSyst.transform;
-				ips.parent = null;
-				ips.position = ai.CachedTransform.position;
+				Transform inEffectTransform = InPartSyst.transform;
+				inEffectTransform.parent = null;
+				inEffectTransform.position = ai.CachedTransform.position;
 				InPartSyst.Play();
 				if ( InSound != null && InPartSyst.audio != null ) {
 					InPartSyst.audio.PlayOneShot(InSound);
@@ -133,8 +133,8 @@ namespace AIHelpers
 				yield return new WaitForSeconds(AppearTime);
 				InPartSyst.Stop();
 
-				ips.parent = ai.CachedTransform;
-				ips.localPosition = Vector3.zero;
+				inEffectTransform.parent = ai.CachedTransform;
+				inEffectTransform.localPosition = Vector3.zero;
 			} else {
 				yield return new WaitForSeconds(AppearTime);
 			}
