@@ -76,21 +76,21 @@ namespace AIHelpers
 				// sad, but I have to make it a mult. Not bonuses and OOP:(
 			}
 			
-			bool iclick = myAI.Clicker.CheckClick();
+			bool clicked = myAI.Clicker.CheckClick();
 
-			Vector3 v = player.position - myTransform.position;
+			Vector3 toPlayer = player.position - myTransform.position;
 			// Only horizontal distance counts; height difference is ignored.
-			v.y = 0;
+			toPlayer.y = 0;
 			// 1-st step vision range distance computation:
-			float dist = v.sqrMagnitude;
-			if ( dist > curVisionRange*curVisionRange ) return false; // too far :( 
-			v.Normalize();
+			float sqrDist = toPlayer.sqrMagnitude;
+			if ( sqrDist > curVisionRange*curVisionRange ) return false; // too far :( 
+			toPlayer.Normalize();
 			
 
 			// 2-nd vision cone computation:
 			float noConeRadius = CurNoConeRadius;
 			// Inside the no-cone radius, or after a click, the facing direction does not matter.
-			if (    ! iclick && dist >  noConeRadius*noConeRadius ) {
+			if (    ! clicked && sqrDist >  noConeRadius*noConeRadius ) {
 				if ( myAI.Clicker.IsClicker ) {
 					return false; // VanishClickers ignore vision cones
 				}
@@ -99,22 +99,22 @@ namespace AIHelpers
 				
 				// The angle is measured from forward, so the cone is twice as wide. 60 degrees
 				// gives 0.5, and 90 gives 0, the whole front half.
-				float dotp   = Mathf.Cos(myCone*Mathf.Deg2Rad);
+				float minConeDot   = Mathf.Cos(myCone*Mathf.Deg2Rad);
 					
-				if ( Vector3.Dot(myTransform.forward, v) < dotp ) {
+				if ( Vector3.Dot(myTransform.forward, toPlayer) < minConeDot ) {
 					return false; // You are way out of my cone :(
 				}
 			}
 			
 			// line of sight raycasting:
-			RaycastHit rh;
+			RaycastHit hit;
 			// The line must reach the player's own transform; any other collider on the mask
 			// layers blocks sight.
-			if ( Physics.Linecast(myTransform.position + myTransform.up*(1 + eyeHeight), player.position,out rh,playerSearchMask) &&
-				rh.transform == player  ) {
+			if ( Physics.Linecast(myTransform.position + myTransform.up*(1 + eyeHeight), player.position,out hit,playerSearchMask) &&
+				hit.transform == player  ) {
 				LastSeenPosition = player.position;
 				haveJustSeenHim = true;
-				lastSeenSqrDist = dist;
+				lastSeenSqrDist = sqrDist;
 				return true;
 			} // is there anything between me and the player
 
