@@ -11,7 +11,7 @@ namespace AIHelpers
 		private static int RealSpeed = Animator.StringToHash("RealSpeed");
 		
 		private Animator animator;
-		private CharacterController charContr;
+		private CharacterController characterController;
 		
 		public void Start() {
 			animator = GetComponent<Animator>();
@@ -20,8 +20,8 @@ namespace AIHelpers
 				Destroy(CachedGameObject);
 			}
 			
-			charContr = GetComponent<CharacterController>();
-			if ( charContr == null ) {
+			characterController = GetComponent<CharacterController>();
+			if ( characterController == null ) {
 				Debug.LogError(name + " disappeares, because he can not survive without Character Controller");
 				Destroy(CachedGameObject);
 			}
@@ -30,12 +30,12 @@ namespace AIHelpers
 		public void Update () {
 			float speed = animator.GetFloat(RealSpeed);
 			// Tiny and negative speeds are ignored, so this never moves backwards.
-			if ( speed >= 0.001 && charContr != null && charContr.enabled ) {
+			if ( speed >= 0.001 && characterController != null && characterController.enabled ) {
 				Vector3 move = CachedTransform.forward;
 				// Forward is flattened so a tilted body still moves at full speed. SimpleMove
 				// takes units per second and adds gravity.
 				move.y = 0;
-				move = move.normalized * speed; charContr.SimpleMove(move);
+				move = move.normalized * speed; characterController.SimpleMove(move);
 			}
 		}
 	}
