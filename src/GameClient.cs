@@ -71,7 +71,7 @@ public class GameClient : MonoBehaviour
 		{
 			if (_S == null)
 			{
-				_S = FindObjectOfType<GameClient>() as GameClient;
+				_S = FindObjectOfType<GameClient>();
 				if (_S == null)
 				{
 					GameObject client = new GameObject("GameClient");
@@ -92,7 +92,7 @@ public class GameClient : MonoBehaviour
 		{
 			if (_S == null && !WasInstantiated)
 			{
-				_S = FindObjectOfType<GameClient>() as GameClient;
+				_S = FindObjectOfType<GameClient>();
 				if (_S == null)
 				{
 					GameObject client = new GameObject("GameClient");
@@ -178,8 +178,7 @@ public class GameClient : MonoBehaviour
 
 	private static void SetUpUDID()
 	{
-		string openUDID = NativePlugin.GetOpenUDID();
-		_OUDID = openUDID;
+		_OUDID = NativePlugin.GetOpenUDID();
 	}
 
 	public void LoadAllData()
@@ -254,7 +253,7 @@ public class GameClient : MonoBehaviour
 				}
 				else
 				{
-					this.processCorruptedPlayerDataLoading(GlobalPlayerData.S.CurrentGameMode, GlobalPlayerData.S.CurrentMapID);
+					processCorruptedPlayerDataLoading(GlobalPlayerData.S.CurrentGameMode, GlobalPlayerData.S.CurrentMapID);
 					// Recovery from the checkpoint also failed, so the save is removed and the
 					// player starts empty.
 					_player = new Player();
@@ -262,13 +261,13 @@ public class GameClient : MonoBehaviour
 			}
 			else
 			{
-				this.processCorruptedPlayerDataLoading(GlobalPlayerData.S.CurrentGameMode, GlobalPlayerData.S.CurrentMapID);
+				processCorruptedPlayerDataLoading(GlobalPlayerData.S.CurrentGameMode, GlobalPlayerData.S.CurrentMapID);
 			}
 
 		}
 		else if (playerDataLoad == DeserializationResults.VERSIONS_MISMATCH)
 		{
-			this.processCorruptedPlayerDataLoading(GlobalPlayerData.S.CurrentGameMode, GlobalPlayerData.S.CurrentMapID);
+			processCorruptedPlayerDataLoading(GlobalPlayerData.S.CurrentGameMode, GlobalPlayerData.S.CurrentMapID);
 			
 			_player = new Player();
 			FPSPlayer.ReportSaveVersionsMismatch = true;
@@ -732,10 +731,8 @@ public class GameClient : MonoBehaviour
 	
 	private bool canSaveData()
 	{
-		bool rVal = true;
 		// Saving is blocked while a GameLauncher object is present.
-		rVal = GameLauncher.InstanceGameObject == null;
-		return rVal;
+		return GameLauncher.InstanceGameObject == null;
 	}
 
 	private void processDataSaving(bool bCheckpoint)
@@ -787,11 +784,11 @@ public class GameClient : MonoBehaviour
 
 	void saveCraftedItems(BinaryWriter writer){
 		writer.Write(player.CraftedItemsMap.Count);
-		foreach(var dict in player.CraftedItemsMap){
-			writer.Write(dict.Key);
-			writer.Write(dict.Value.size);
-			for(int i=0;i<dict.Value.size;i++){
-				dict.Value.buffer[i].Save(writer);
+		foreach(var entry in player.CraftedItemsMap){
+			writer.Write(entry.Key);
+			writer.Write(entry.Value.size);
+			for(int i=0;i<entry.Value.size;i++){
+				entry.Value.buffer[i].Save(writer);
 			}
 		}
 	}
@@ -818,11 +815,11 @@ public class GameClient : MonoBehaviour
 	{
 		// Skips the version byte without checking it.
 		reader.ReadByte();
-		int length = reader.ReadByte();
-		for (int i = 0; i < length; i++)
+		int texturesCount = reader.ReadByte();
+		for (int i = 0; i < texturesCount; i++)
 		{
-			int buffer_length = reader.ReadInt32();
-			byte[] buffer = reader.ReadBytes(buffer_length);
+			int compressedCount = reader.ReadInt32();
+			byte[] buffer = reader.ReadBytes(compressedCount);
 			// Each file holds every zone's texture as it was at its save, but only its own zone's
 			// is the latest: a zone's file is written whenever the zone has been entered.
 			if (i == currentMapIndex)
@@ -843,10 +840,10 @@ public class GameClient : MonoBehaviour
 		else if(FPSPlayer.Instance != null) {
 			FPSPlayer.Instance.SaveHelperData();
 		}
-		GameObject LevelLoadFadeObject = Resources.Load<GameObject>("LevelLoadFadeObj");
-		GameObject instantiatedWin = (GameObject)Instantiate(LevelLoadFadeObject);
-		LevelLoadFade temp = instantiatedWin.GetComponent<LevelLoadFade>();
-		temp.FadeAndLoadLevel (Color.black, 2f, false, sceneName, false);
+		GameObject levelLoadFadePrefab = Resources.Load<GameObject>("LevelLoadFadeObj");
+		GameObject levelLoadFadeObject = (GameObject)Instantiate(levelLoadFadePrefab);
+		LevelLoadFade levelLoadFade = levelLoadFadeObject.GetComponent<LevelLoadFade>();
+		levelLoadFade.FadeAndLoadLevel (Color.black, 2f, false, sceneName, false);
 	}
 
 	private void onPlayerInventoryEquippedItemRemoved(Item removedItem)
@@ -908,17 +905,17 @@ public class GameClient : MonoBehaviour
 		// Cleared first so a retry after a failed load does not duplicate keys, since Add throws
 		// on a repeated ID.
 		player.CraftedItemsMap.Clear();
-		int gsiAmount = reader.ReadInt32 ();
-		for (int i = 0; i < gsiAmount; i++) {
-			int battleShopID=reader.ReadInt32();
+		int recipesCount = reader.ReadInt32 ();
+		for (int i = 0; i < recipesCount; i++) {
+			int recipeID=reader.ReadInt32();
 			int size=reader.ReadInt32();
-			BetterList<CraftedItemData> l = new BetterList<CraftedItemData>();
+			BetterList<CraftedItemData> crafts = new BetterList<CraftedItemData>();
 			for (int j = 0; j < size; j++)
 			{
-				CraftedItemData bsid=new CraftedItemData();bsid.Load(reader);
-				l.Add(bsid);
+				CraftedItemData craft=new CraftedItemData();craft.Load(reader);
+				crafts.Add(craft);
 			}
-			player.CraftedItemsMap.Add(battleShopID,l);
+			player.CraftedItemsMap.Add(recipeID,crafts);
 		}
 	}
 	#endregion
