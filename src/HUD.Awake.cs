@@ -679,7 +679,7 @@ public partial class HUD : CachedMonoBehaviour
         HealthInteractiveArea.OnPressAction = onHealthInteractiveAreaPress;
         SatiationInteractiveArea.OnPressAction = onSatiationInteractiveAreaPress;
         MoraleInteractiveArea.OnPressAction = onMoraleInteractiveAreaPress;
-        StaminaInteractiveArea.OnPressAction = omStaminaInteractiveAreaPress;
+        StaminaInteractiveArea.OnPressAction = onStaminaInteractiveAreaPress;
 
         // The virus area handlers are bound only on the secondary map. The press handlers for the
         // other areas are bound on every map.

@@ -1004,7 +1004,7 @@ public partial class HUD : CachedMonoBehaviour
         }
     }
 
-    private void omStaminaInteractiveAreaPress(bool bPressed)
+    private void onStaminaInteractiveAreaPress(bool bPressed)
     {
         if (bPressed)
         {

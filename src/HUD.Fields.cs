@@ -476,7 +476,7 @@ public partial class HUD : CachedMonoBehaviour
 
     private int curPlaceholderIconID = -1;
 
-    private int cutQuestIndicatorItemID = -1;
+    private int curQuestIndicatorItemID = -1;
 
     private int previouslySelectedWeaponIndex;
 
@@ -597,7 +597,7 @@ public partial class HUD : CachedMonoBehaviour
 
     private float delayedCrosshairAnimationTime;
 
-    private float delayedCrosshairAnimationStretchMode;
+    private float delayedCrosshairAnimationStretch;
 
     private AudioManager audioManager;
 

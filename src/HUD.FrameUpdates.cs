@@ -144,7 +144,7 @@ public partial class HUD : CachedMonoBehaviour
 	{
 		if (delayedCrosshairAnimationTime > 0f && Time.time >= delayedCrosshairAnimationTime)
 		{
-			AnimateCrosshair(delayedCrosshairAnimationStretchMode);
+			AnimateCrosshair(delayedCrosshairAnimationStretch);
 			// Zero means nothing is pending, so clearing it makes the delayed animation fire only
 			// once.
 			delayedCrosshairAnimationTime = 0f;

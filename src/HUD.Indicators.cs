@@ -87,14 +87,14 @@ public partial class HUD : CachedMonoBehaviour {
 
 						// -13 is the cached ID used for the generic quest icon, so the zone icon
 						// and the item icons do not reload each other.
-						if (cutQuestIndicatorItemID != -13)
+						if (curQuestIndicatorItemID != -13)
 						{
 							UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Info/" + "QuestIcon");
 							QuestIndicator.Circle.color = UIColors.Instance.QuestIndicatorColor;
 							QuestIndicator.DynamicTexture.shader = defaultQuestIndicatorTextureShader;
 							QuestIndicator.DynamicTexture.color = UnityEngine.Color.white;
 
-							cutQuestIndicatorItemID = -13;
+							curQuestIndicatorItemID = -13;
 						}
 					}
 				}
@@ -156,7 +156,7 @@ public partial class HUD : CachedMonoBehaviour {
 							Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 							QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
-							if (cutQuestIndicatorItemID != itemID)
+							if (curQuestIndicatorItemID != itemID)
 							{
 								Item iconItem = ShopsManager.S.GetAnyShopItem(itemID);
 								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + iconItem.IconName);
@@ -164,7 +164,7 @@ public partial class HUD : CachedMonoBehaviour {
 								QuestIndicator.DynamicTexture.shader = defaultQuestIndicatorTextureShader;
 								QuestIndicator.DynamicTexture.color = UnityEngine.Color.white;
 
-								cutQuestIndicatorItemID = activeTask.TargetID;
+								curQuestIndicatorItemID = activeTask.TargetID;
 							}
 
 							bShow = true;
@@ -186,7 +186,7 @@ public partial class HUD : CachedMonoBehaviour {
 							Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 							QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
-							if (cutQuestIndicatorItemID != itemID)
+							if (curQuestIndicatorItemID != itemID)
 							{
 								Item iconItem = ShopsManager.S.GetAnyShopItem(itemID);
 								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + iconItem.IconName);
@@ -194,7 +194,7 @@ public partial class HUD : CachedMonoBehaviour {
 								QuestIndicator.DynamicTexture.shader = defaultQuestIndicatorTextureShader;
 								QuestIndicator.DynamicTexture.color = UnityEngine.Color.white;
 
-								cutQuestIndicatorItemID = activeTask.TargetID;
+								curQuestIndicatorItemID = activeTask.TargetID;
 							}
 
 							bShow = true;
@@ -223,7 +223,7 @@ public partial class HUD : CachedMonoBehaviour {
 							Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 							QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
-							if (cutQuestIndicatorItemID != itemID)
+							if (curQuestIndicatorItemID != itemID)
 							{
 								Item iconItem = ShopsManager.S.GetAnyShopItem(itemID);
 								UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Items/" + iconItem.IconName);
@@ -232,7 +232,7 @@ public partial class HUD : CachedMonoBehaviour {
 								// indicator's look so both arrows match.
 								QuestIndicator.DynamicTexture.shader = PlaceholderIndicator.DynamicTexture.shader;
 								QuestIndicator.DynamicTexture.color = PlaceholderIndicator.DynamicTexture.color;
-								cutQuestIndicatorItemID = itemID;
+								curQuestIndicatorItemID = itemID;
 							}
 
 							bShow = true;
@@ -257,13 +257,13 @@ public partial class HUD : CachedMonoBehaviour {
 						Useful.SetRotationZ(QuestIndicator.ArrowIndicator.cachedTransform, -angle);
 						QuestIndicator.Rotate(angle, ArrowIndicatorsRadius);
 
-						if (cutQuestIndicatorItemID != -13)
+						if (curQuestIndicatorItemID != -13)
 						{
 							UI.LoadDynamicTexture(QuestIndicator.DynamicTexture, "/Info/" + "QuestIcon");
 							QuestIndicator.Circle.color = UIColors.Instance.QuestIndicatorColor;
 							QuestIndicator.DynamicTexture.shader = defaultQuestIndicatorTextureShader;
 							QuestIndicator.DynamicTexture.color = UnityEngine.Color.white;
-							cutQuestIndicatorItemID = -13;
+							curQuestIndicatorItemID = -13;
 						}
 					}
 				}
@@ -317,7 +317,7 @@ public partial class HUD : CachedMonoBehaviour {
 
 						// The task target may be an artifact that is not sold in any shop, hence
 						// the fallback lookup.
-						if (cutQuestIndicatorItemID != activeTask.TargetID)
+						if (curQuestIndicatorItemID != activeTask.TargetID)
 						{
 							Item iconItem = ShopsManager.S.GetAnyShopItem(activeTask.TargetID);
 							if (iconItem == null) {
@@ -328,7 +328,7 @@ public partial class HUD : CachedMonoBehaviour {
 							QuestIndicator.DynamicTexture.shader = defaultQuestIndicatorTextureShader;
 							QuestIndicator.DynamicTexture.color = UnityEngine.Color.white;
 
-							cutQuestIndicatorItemID = activeTask.TargetID;
+							curQuestIndicatorItemID = activeTask.TargetID;
 						}
 						bShow = true;
 					}

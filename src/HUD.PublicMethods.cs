@@ -620,7 +620,7 @@ public partial class HUD : CachedMonoBehaviour
 		if (delay > 0f)
 		{
 			delayedCrosshairAnimationTime = Time.time + delay ;
-			delayedCrosshairAnimationStretchMode = fStretch;
+			delayedCrosshairAnimationStretch = fStretch;
 
 			// A delayed request also waits for the running animation to end. With 0.2 s of it
 			// left, a 0.1 s delay fires after 0.3 s.
