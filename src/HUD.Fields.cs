@@ -13,7 +13,7 @@ public partial class HUD : CachedMonoBehaviour
 
     private const int AIAttackingState = 3;
 
-    public static bool ForcebShowUnlockedRecipes;
+    public static bool ForceShowUnlockedRecipes;
 
     private static bool bAllowPlayerJump;
 
@@ -458,7 +458,7 @@ public partial class HUD : CachedMonoBehaviour
 
     private float nightMessageTime;
 
-    private float unreadBookNotificationEndTime;
+    private float nightObjectMessageEndTime;
 
     private float fishingSliderStartTime;
 

@@ -511,7 +511,7 @@ public partial class HUD : CachedMonoBehaviour
 				// stays queued.
 				if (i == 0)
 				{
-					unreadBookNotificationEndTime = 0f;
+					nightObjectMessageEndTime = 0f;
 					nightObjectMessagesQueue.RemoveAt(0);
 				}
 				break;
@@ -543,7 +543,7 @@ public partial class HUD : CachedMonoBehaviour
 			{
 				if (i == 0)
 				{
-					unreadBookNotificationEndTime = 0f;
+					nightObjectMessageEndTime = 0f;
 					nightObjectMessagesQueue.RemoveAt(0);
 				}
 				break;
@@ -563,7 +563,7 @@ public partial class HUD : CachedMonoBehaviour
 				{
 					// Only the notification timer of the shown entry is cleared; the queue entry
 					// itself stays.
-					unreadBookNotificationEndTime = 0f;
+					nightObjectMessageEndTime = 0f;
 				}
 				break;
 			}

@@ -761,8 +761,8 @@ public partial class HUD : CachedMonoBehaviour
         if (questTask.IsPrimaryQuest)
         {
             selectOptimalQuest();
-			ProcessActiveTask(ForcebShowUnlockedRecipes);
-			ForcebShowUnlockedRecipes = false;
+			ProcessActiveTask(ForceShowUnlockedRecipes);
+			ForceShowUnlockedRecipes = false;
         }
     }
 

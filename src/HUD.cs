@@ -297,13 +297,13 @@ public partial class HUD : CachedMonoBehaviour
 	private void updateNightMessage()
 	{
 		// check for notification removal
-		if (nightObjectMessagesQueue.size > 0 && unreadBookNotificationEndTime != 0)
+		if (nightObjectMessagesQueue.size > 0 && nightObjectMessageEndTime != 0)
 		{
 			// The head notification is dropped once its display time ends or its object has been
 			// handled, which lets the next queued notification show.
-			if (Time.time >= unreadBookNotificationEndTime || isNightMessageObjectProcessed(nightObjectMessagesQueue[0]))
+			if (Time.time >= nightObjectMessageEndTime || isNightMessageObjectProcessed(nightObjectMessagesQueue[0]))
 			{
-				unreadBookNotificationEndTime = 0;
+				nightObjectMessageEndTime = 0;
 				nightObjectMessagesQueue.RemoveAt(0);
 			}
 		}
@@ -320,7 +320,7 @@ public partial class HUD : CachedMonoBehaviour
 
 				// Removing the head restarts the timer so the new head gets its full duration.
 				if (index == 0)
-					unreadBookNotificationEndTime = 0;
+					nightObjectMessageEndTime = 0;
 			}
 			else
 				index++;
@@ -358,8 +358,8 @@ public partial class HUD : CachedMonoBehaviour
 
 			// The timer starts only once per head notification. The early return keeps station
 			// guidance hidden while notifications are pending.
-			if (unreadBookNotificationEndTime == 0)
-				unreadBookNotificationEndTime = Time.time + GameSettings.S.HUDNightMessageDuration;
+			if (nightObjectMessageEndTime == 0)
+				nightObjectMessageEndTime = Time.time + GameSettings.S.HUDNightMessageDuration;
 			
 			return;
 		}
@@ -729,7 +729,7 @@ public partial class HUD : CachedMonoBehaviour
 			// Each accepted action removes the head notification, since the button always shows
 			// the head of the queue.
 			nightObjectMessagesQueue.RemoveAt(0);
-			unreadBookNotificationEndTime = 0;
+			nightObjectMessageEndTime = 0;
 		}
 		else if (secondaryQuestDescriptor != null)
 		{
@@ -738,7 +738,7 @@ public partial class HUD : CachedMonoBehaviour
 			OnTakeOptionalQuest(task);
 			
 			nightObjectMessagesQueue.RemoveAt(0);
-			unreadBookNotificationEndTime = 0;
+			nightObjectMessageEndTime = 0;
 		}
 		else if (blueprint != null)
 		{
@@ -746,7 +746,7 @@ public partial class HUD : CachedMonoBehaviour
 			UIWindowsManager.OpenWindow<BlueprintWindow>();
 			
 			nightObjectMessagesQueue.RemoveAt(0);
-			unreadBookNotificationEndTime = 0;
+			nightObjectMessageEndTime = 0;
 		}
 		else if (item != null)
 		{
@@ -761,7 +761,7 @@ public partial class HUD : CachedMonoBehaviour
 					InventoryButton.IsChecked = true;
 				
 				nightObjectMessagesQueue.RemoveAt(0);
-				unreadBookNotificationEndTime = 0;
+				nightObjectMessageEndTime = 0;
 			}
 			else if (item.Type == Item.Types.BOOK)
 			{
