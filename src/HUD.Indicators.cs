@@ -455,8 +455,8 @@ public partial class HUD : CachedMonoBehaviour {
 		UnityEngine.Transform mainCamTransform = FPSPlayer.Instance.mainCamTransform;
 		UnityEngine.Vector3 localTarget = mainCamTransform.InverseTransformPoint(targetPosition);
 
-		// 0.017453292 is pi/180, converting degrees to radians; fieldOfView is vertical.
-		float halfFOV = (mainCamera.fieldOfView * 0.017453292f) / 2.0f;
+		// fieldOfView is vertical.
+		float halfFOV = (mainCamera.fieldOfView * UnityEngine.Mathf.Deg2Rad) / 2.0f;
 		// The vertical half-angle is scaled by the share of the orthographic view the rendered
 		// texture fills.
 		float vert = UnityEngine.Mathf.Atan(UnityEngine.Mathf.Tan(halfFOV) * (viewPortCamera.orthographicSize * 2.0f / rendererSize.y));
